@@ -5,8 +5,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 
-using Selmetra.Calibration.Metcal.Fsc.Type;
-
 namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 {
     /// <summary>
