@@ -79,7 +79,7 @@ namespace Selmetra.Calibration.Metcal.Prompts
             try
             {
                 // Rewrites older type names to the current namespace before the type check runs.
-                var json = prompt.ToString().Replace(@"""Metcal.Prompts", @"""Selmetra.Calibration.Metcal.Prompts").Replace(@" Metcal.Prompts""", @" Selmetra.Calibration.Prompts""");
+                var json = prompt.ToString().Replace(@"""Metcal.Prompts", @"""Selmetra.Calibration.Metcal.Prompts").Replace(@" Metcal.Prompts""", @" Selmetra.Calibration.Metcal.Prompts""");
                 // Rejects the text before any object is created if it names a type outside this
                 // library.
                 if (!HasOnlyPromptTypes(json))
