@@ -54,7 +54,7 @@ namespace Zaltevik.Prompts
 			PromptLabelText = comboField.Label;
 			// A stored value wins; the default is shown only when the stored value is null, empty
 			// or whitespace.
-			PromptValue = string.IsNullOrWhiteSpace(comboField.Value) ? comboField.DefaultValue : comboField.Value;
+			PromptValue = string.IsNullOrWhiteSpace(comboField.Value) ? $"{comboField.DefaultValue}" : comboField.Value;
 			Instructions = comboField.Instructions;
             // The label doubles as the automation id, so UI automation finds the combo box by its
             // visible label.

@@ -93,8 +93,8 @@ namespace Zaltevik.Prompts
         /// </summary>
         private ObservableCollection<DataTypeItem> DataTypeItemsSource = new ObservableCollection<DataTypeItem>
         {
-            new DataTypeItem() { Name = L.Instance.__(Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.PromptComboBox.GetDescription()), Value = Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.PromptComboBox},
-            new DataTypeItem() { Name = L.Instance.__(Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.PromptTextBox.GetDescription()), Value = Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.PromptTextBox}
+            new DataTypeItem() { Name = L.Instance.__(Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.Combo.GetDescription()), Value = Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.Combo},
+            new DataTypeItem() { Name = L.Instance.__(Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.Text.GetDescription()), Value = Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.Text}
         };
 
         public ObservableCollection<Selmetra.Calibration.Metcal.Prompts.IField> Fields

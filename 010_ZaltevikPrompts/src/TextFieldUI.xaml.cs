@@ -43,7 +43,7 @@ namespace Zaltevik.Prompts
 			PromptLabelText = textField.Label;
 			// A stored value wins; the default is shown only when the stored value is null, empty
 			// or whitespace.
-			PromptValue = string.IsNullOrWhiteSpace(textField.Value) ? textField.DefaultValue : textField.Value;
+			PromptValue = string.IsNullOrWhiteSpace(textField.Value) ? $"{textField.DefaultValue}" : textField.Value;
 			MaxLength = textField.Length;
 			Instructions = textField.Instructions;
 			// The label doubles as the automation id, so UI automation finds the text box by its

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selmetra.Calibration.Metcal.Helpers;
 using Metcal.i18n;
+using Selmetra.Calibration.Metcal.Models;
 
 namespace Selmetra.Calibration.Metcal.Dialogs
 {

@@ -3,9 +3,7 @@ using System.Windows;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using Selmetra.Calibration.Metcal.Helpers;
-using mcc;
 using System.ComponentModel;
-using Metcal.Common;
 
 using L = Metcal.i18n.L;
 using Metcal.i18n;

@@ -1,9 +1,7 @@
 using System.Windows;
 using Selmetra.Calibration.Metcal.Helpers;
-using mcc;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Metcal.Common;
 using Metcal.i18n;
 using System.Windows.Controls;
 

@@ -8,9 +8,7 @@ using System.Windows.Controls;
 
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.Utilities;
 using L = Metcal.i18n.L;
-using Metcal.Logger;
 
 namespace Selmetra.Calibration.Metcal.Dialogs
 {

@@ -1,6 +1,5 @@
 using Selmetra.Calibration.DatabaseUtils;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.PE6;
 using Metcal.i18n;
 using System;
 using System.Globalization;

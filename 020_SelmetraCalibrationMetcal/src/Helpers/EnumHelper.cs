@@ -33,7 +33,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
         /// <param name="description">Description.</param>
         /// <exception cref="ArgumentException"><paramref name="description" /> is not found.</exception>
         /// <returns>Enum value.</returns>
-        public static T GetValueFromDescription<T>(string description) where T : Enum
+        public static T GetValueFromDescription<T>(this string description) where T : Enum
         {
             // Loop through each enum field (constant).
             foreach (var field in typeof(T).GetFields())

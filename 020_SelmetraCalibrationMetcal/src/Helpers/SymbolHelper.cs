@@ -16,7 +16,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
         private static readonly Dictionary<string, string> _symbolReplacements = new Dictionary<string, string>
         {
             {"Î©", "â„¦"},
-            {"Ω", "Ω"},
+            {"Ω", "\u2126"},
         };
 
         /// <summary>

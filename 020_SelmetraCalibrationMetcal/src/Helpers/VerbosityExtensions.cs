@@ -12,7 +12,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
             switch (verbosity)
             {
                 case LogVerbosity.Minimum:
-                    return LogMessageVerbosity.Minimal;
+                    return LogMessageVerbosity.Minimum;
                 case LogVerbosity.Normal:
                     return LogMessageVerbosity.Normal;
                 case LogVerbosity.Detailed:
@@ -27,7 +27,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
         {
             switch (verbosity)
             {
-                case LogMessageVerbosity.Minimal:
+                case LogMessageVerbosity.Minimum:
                     return LogVerbosity.Minimum;
                 case LogMessageVerbosity.Normal:
                     return LogVerbosity.Normal;

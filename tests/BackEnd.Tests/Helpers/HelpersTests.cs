@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading;
+using Caliburn.Micro;
+using Selmetra.Calibration.Metcal;
+using Selmetra.Calibration.Metcal.Events;
+using Selmetra.Calibration.Metcal.Helpers;
+using Xunit;
+
+namespace BackEnd.Tests.Helpers
+{
+    public class HelpersTests
+    {
+        private static string NewTempDir()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "backend-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void MCLogger_WritesToItsFileAndHonoursVerbosityAndEnabled()
+        {
+            var dir = NewTempDir();
+            MCLogger.SetLogDirectory(dir);
+            MCLogger.SetLogName("metcal");
+            MCLogger.Verbosity = LogVerbosity.Normal;
+            MCLogger.Enabled = true;
+            try
+            {
+                MCLogger.Log("detail line", LogVerbosity.Detailed);
+                MCLogger.Log("normal line");
+                MCLogger.Log("debug line", LogVerbosity.Debug);   // names beyond the three log at Normal
+                MCLogger.Log(new InvalidOperationException("failure line"), false);
+                MCLogger.Flush();
+
+                MCLogger.Enabled = false;
+                MCLogger.Log("disabled line", LogVerbosity.Minimum);
+                MCLogger.Enabled = true;
+                MCLogger.Flush();
+
+                var text = File.ReadAllText(Directory.GetFiles(dir, "metcal_*.log").Single());
+                Assert.Contains("normal line", text);
+                Assert.Contains("debug line", text);
+                Assert.Contains("failure line", text);
+                Assert.DoesNotContain("detail line", text);
+                Assert.DoesNotContain("disabled line", text);
+
+                MCLogger.Verbosity = LogVerbosity.Detail;
+                Assert.Equal(LogVerbosity.Normal, MCLogger.Verbosity);
+            }
+            finally
+            {
+                MCLogger.Enabled = false;
+            }
+        }
+
+        [Fact]
+        public void UnitAndStringHelpers_SplitValuesUnitsAndWords()
+        {
+            Assert.Equal("mV", UnitHelper.ParseUnit("10 mV"));
+            Assert.Equal(string.Empty, UnitHelper.ParseUnit("5"));
+            Assert.Equal("10", UnitHelper.RemoveUnit(" 10   mV "));
+            Assert.Equal(string.Empty, UnitHelper.RemoveUnit("mV"));
+
+            Assert.Equal(new[] { "a", "b c", "d" }, StringHelper.ParseText("a \"b c\"\td"));
+            Assert.Equal(new[] { "xy z" }, StringHelper.ParseText("x\"y z\""));
+            Assert.Empty(StringHelper.ParseText(null));
+        }
+
+        [Fact]
+        public void SymbolHelper_ReplacesGreekOmegaWithOhmSignAndSpotsCorruptibleText()
+        {
+            var text = SymbolHelper.ReplaceInvalidSymbols("10 \u03a9 and 2 \u03a9", out List<string> found);
+            Assert.Equal("10 \u2126 and 2 \u2126", text);
+            Assert.Equal(new[] { "\u03a9" }, found);
+
+            Assert.True(SymbolHelper.ContainsCorruptibleSymbol("25 \u00c2\u00b0C"));
+            Assert.False(SymbolHelper.ContainsCorruptibleSymbol("25 \u00b0C"));
+        }
+
+        [Fact]
+        public void FloatingPointCalculator_AddsSubtractsAndRounds()
+        {
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                Assert.Equal(0.3, FloatingPointCalculator.Add(0.1, 0.2));
+                Assert.Equal(0.2, FloatingPointCalculator.Subtract(0.3, 0.1));
+                Assert.Equal(1.14, FloatingPointCalculator.RoundToDecimalPlaces(1.145, 2));
+                Assert.Equal(-1.16, FloatingPointCalculator.RoundToDecimalPlaces(-1.155, 2));
+                Assert.Equal("1.50", FloatingPointCalculator.RoundToDecimalPlaces(CultureInfo.InvariantCulture, 1.5, 2));
+                Assert.Throws<ArgumentOutOfRangeException>(() => FloatingPointCalculator.RoundToDecimalPlaces(1.5, -1));
+                Assert.Equal(15, FloatingPointCalculator.RoundToIncrement(15.8, 5));
+                Assert.Equal(1.1, FloatingPointCalculator.RoundToIncrement(1.125, 0.05));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
+        public void DateTimeHelper_FormatsAndParsesVariableDatDates()
+        {
+            var when = new DateTime(2024, 1, 31, 14, 5, 9);
+            Assert.Equal("2024-01-31 14:05:09", DateTimeHelper.GetDateTimeAsString(when));
+            Assert.Equal("2024-01-31", DateTimeHelper.GetDateAsString(when));
+            Assert.Equal("14:05:09", DateTimeHelper.GetTimeAsString(when));
+            Assert.Equal(string.Empty, DateTimeHelper.GetDateAsString(null));
+
+            Assert.Equal("2021-03-05 00:00:00", DateTimeHelper.ParseVariableDatDate("05-3\u6708-21"));
+            Assert.Equal("31-2-21", DateTimeHelper.ParseVariableDatDate("31-2-21"));   // no such date: kept
+            Assert.Equal("not a date", DateTimeHelper.ParseVariableDatDate("not a date"));
+        }
+
+        [Fact]
+        public void EncryptionHelper_HashesAFileThroughTheEncryptionLibrary()
+        {
+            var file = Path.Combine(NewTempDir(), "config.dat");
+            var bytes = new byte[] { 1, 2, 3, 250, 251 };
+            File.WriteAllBytes(file, bytes);
+
+            string expected;
+            using (var md5 = MD5.Create()) expected = BitConverter.ToString(md5.ComputeHash(bytes)).Replace("-", "");
+            // Hex, as 030 gives it, so it compares with the storages' ComputeMD5ForFile values.
+            Assert.Equal(expected, EncryptionHelper.ComputeFileMD5(file));
+            Assert.Equal(Selmetra.Calibration.Encryption.Encryption.ComputeMD5ForFile(file), EncryptionHelper.ComputeFileMD5(file));
+            Assert.Throws<FileNotFoundException>(() => EncryptionHelper.ComputeFileMD5(file + ".missing"));
+        }
+
+        private class StatusHandler : IHandle<EventStatusBarInfo>, IHandle<EventTabChange>
+        {
+            public readonly List<object> Received = new List<object>();
+            public void Handle(EventStatusBarInfo message) => Received.Add(message);
+            public void Handle(EventTabChange message) => Received.Add(message);
+        }
+
+        private class PromptAnswerer
+        {
+            public void Handle(EventDisplayMessage message) => message.Response = MessageResponse.Terminate;
+        }
+
+        [Fact]
+        public void CommandRunner_DeliversPublishedEventsToSubscribedHandlers()
+        {
+            var runner = new CommandRunner(new EventAggregator());
+            var status = new StatusHandler();
+            var answerer = new PromptAnswerer();
+            runner.Subscribe<EventStatusBarInfo>(status);
+            runner.Subscribe<EventStatusBarInfo>(status);   // a second subscription delivers once
+            runner.Subscribe(answerer);
+
+            var info = new EventStatusBarInfo(StatusBarItemType.User, "operator");
+            runner.TriggerEvent(info);
+            runner.TriggerEvent(new EventTabChange(2));   // not subscribed for this type
+
+            Assert.Same(info, Assert.Single(status.Received));
+
+            // A subscriber with only a Handle method answers; the sender reads it when TriggerEvent returns.
+            var prompt = new EventDisplayMessage("Connect the probe", "Setup", MessageButtons.AdvanceTerminate);
+            runner.TriggerEvent(prompt);
+            Assert.Equal(MessageResponse.Terminate, prompt.Response);
+            Assert.Equal(new[] { "Connect the probe" }, prompt.MessageEx.MessageLines.Select(l => l.Message));
+        }
+
+        [Fact]
+        public void Translation_ReturnsTheTextOrTheKeyItself()
+        {
+            Assert.Equal("Please Wait", Metcal.i18n.L.Instance.__("M_PLEASEWAIT_TITLE"));
+            Assert.Equal("NO_SUCH_KEY_42", Metcal.i18n.L.Instance.__("NO_SUCH_KEY_42"));
+            Assert.Equal("Pass (Marginal)", Zaltevik.i18n.L.Instance.EN__("Pass_Marginal"));
+            Assert.Equal("Pass_Marginal", Metcal.i18n.L.Instance.GetKey("Pass (Marginal)"));
+            Assert.Equal("English", Zaltevik.i18n.L.Instance.GetLanguages()["EN"]);
+        }
+    }
+}
