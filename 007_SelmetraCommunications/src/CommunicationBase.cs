@@ -162,7 +162,7 @@ namespace Selmetra.Communications
             {
                 _status = value;
                 // Each status change is also written to the comm log at Fine verbosity.
-                LogHelper.CommLogger?.Log("Port Status: " + _status, LogMessageVerbosity.Fine);
+                LogHelper.CommLogger?.Log("Port Status: " + _status, LogMessageVerbosity.Detailed);
                 NotifyPropertyChanged();
             }
         }
@@ -200,7 +200,7 @@ namespace Selmetra.Communications
         {
             // This throws if settings is null, because AllSettings is read before anything is
             // checked.
-            LogHelper.CommLogger?.Log("ConfigureCommSettings: settings: " + settings.AllSettings, LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log("ConfigureCommSettings: settings: " + settings.AllSettings, LogMessageVerbosity.Detailed);
 
             StatusMessage = "Configuring...";
             Settings = settings;
@@ -218,7 +218,7 @@ namespace Selmetra.Communications
         /// <param name="timeout">the port timeout</param>
         public void ConfigureCommSettings(InterfaceType interfaceType, string spec = "", string commandTerminator = null, string responseTerminator = null, int timeout = int.MinValue)
         {
-            LogHelper.CommLogger?.Log($"ConfigureCommSettings: type: {interfaceType} spec: {spec} cmdTerm: {commandTerminator} respTerm: {responseTerminator} timeout: {timeout}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"ConfigureCommSettings: type: {interfaceType} spec: {spec} cmdTerm: {commandTerminator} respTerm: {responseTerminator} timeout: {timeout}", LogMessageVerbosity.Detailed);
 
             StatusMessage = "Configuring...";
 
@@ -253,7 +253,7 @@ namespace Selmetra.Communications
         /// <returns>true if the operation succeeds, false otherwise.</returns>
         public bool FlushInputBuffer()
         {
-            LogHelper.CommLogger?.Log($"FlushInputBuffer", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"FlushInputBuffer", LogMessageVerbosity.Detailed);
 
             StatusMessage = "Flushing input buffer...";
             // False when no port is open.
@@ -266,7 +266,7 @@ namespace Selmetra.Communications
         /// <returns>true if the operation succeeds, false otherwise.</returns>
         public bool Open()
         {
-            LogHelper.CommLogger?.Log($"Open", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"Open", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -336,7 +336,7 @@ namespace Selmetra.Communications
         /// <returns>true if the operation succeeds, false otherwise.</returns>
         public bool Close()
         {
-            LogHelper.CommLogger?.Log($"Close", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"Close", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -371,7 +371,7 @@ namespace Selmetra.Communications
         /// <returns>0 if successful. See Status enumeration list for error codes.</returns>
         public int Query(string command, out string response, bool retry)
         {
-            LogHelper.CommLogger?.Log($"Query: command: {command} retry: {retry}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"Query: command: {command} retry: {retry}", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -410,7 +410,7 @@ namespace Selmetra.Communications
         /// <returns> 0 upon success.  See Status enumeration list for error codes.</returns>
         public int Send(string command, bool retry)
         {
-            LogHelper.CommLogger?.Log($"Send: command: {command} retry: {retry}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"Send: command: {command} retry: {retry}", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -441,7 +441,7 @@ namespace Selmetra.Communications
             // Binary commands are logged and stored as LastCommand in hex form, using only the
             // first count bytes.
             var strCmd = LogHelper.CommandToHexBytes(command, count);
-            LogHelper.CommLogger?.Log($"Send: command: {strCmd} count: {count} retry: {retry}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"Send: command: {strCmd} count: {count} retry: {retry}", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -469,7 +469,7 @@ namespace Selmetra.Communications
         /// <returns>0 if successful. See Status enumeration list for error codes.</returns>
         public int Receive(out string response, bool retry)
         {
-            LogHelper.CommLogger?.Log($"Receive: retry: {retry}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"Receive: retry: {retry}", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -496,7 +496,7 @@ namespace Selmetra.Communications
         /// <returns>0 if successful. See Status enumeration list for error codes.</returns>
         public int ReceiveBinary (out byte[] response, bool retry)
         {
-            LogHelper.CommLogger?.Log($"ReceiveBinary: retry: {retry}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"ReceiveBinary: retry: {retry}", LogMessageVerbosity.Detailed);
 
             LastErrorCode = 0;
             LastErrorMessage = string.Empty;
@@ -532,7 +532,7 @@ namespace Selmetra.Communications
         /// <param name="state"> True enables the poll, False disables it. </param>
         public void SetEnablePoll(bool state)
         {
-            LogHelper.CommLogger?.Log($"SetEnablePoll: state: {state}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"SetEnablePoll: state: {state}", LogMessageVerbosity.Detailed);
 
             if (_port == null)
                 throw new SelmetraCommException("Failed to set EnablePoll - port is not configured.");
@@ -552,7 +552,7 @@ namespace Selmetra.Communications
         /// <param name="state">True enables the stripping, False disables it</param>
         public void SetStripCrLf(bool state)
         {
-            LogHelper.CommLogger?.Log($"SetStripCrLf: state: {state}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"SetStripCrLf: state: {state}", LogMessageVerbosity.Detailed);
 
             if (_port == null)
                 throw new SelmetraCommException("Failed to set StripCrLf - port is not configured.");
@@ -567,7 +567,7 @@ namespace Selmetra.Communications
         /// <param name="value"> Option value (e.g. 5000.</param>
         public void GpibConfigureAttribute(int option, int value)
         {
-            LogHelper.CommLogger?.Log($"GpibConfigureAttribute: option: {option} value: {value}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibConfigureAttribute: option: {option} value: {value}", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             // This tests the port type, not just IsOpen, so an open non-GPIB port triggers Open.
@@ -585,7 +585,7 @@ namespace Selmetra.Communications
         /// </summary>
         public void GpibDeviceClear()
         {
-            LogHelper.CommLogger?.Log($"GpibDeviceClear", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibDeviceClear", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             // The remaining GPIB and VISA calls test only IsOpen before casting. They rely on the
@@ -600,7 +600,7 @@ namespace Selmetra.Communications
         /// </summary>
         public void GpibEnableRemote()
         {
-            LogHelper.CommLogger?.Log($"GpibEnableRemote", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibEnableRemote", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -613,7 +613,7 @@ namespace Selmetra.Communications
         /// </summary>
         public void GpibGoToLocal()
         {
-            LogHelper.CommLogger?.Log($"GpibGoToLocal", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibGoToLocal", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -626,7 +626,7 @@ namespace Selmetra.Communications
         /// </summary>
         public void GpibLocalLockOut()
         {
-            LogHelper.CommLogger?.Log($"GpibLocalLockOut", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibLocalLockOut", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -640,7 +640,7 @@ namespace Selmetra.Communications
         /// <returns>instrument status byte</returns>
         public int GpibSerialPoll()
         {
-            LogHelper.CommLogger?.Log($"GpibSerialPoll", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibSerialPoll", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -657,7 +657,7 @@ namespace Selmetra.Communications
         /// <returns>the instrument's status byte</returns>
         public int GpibSerialPollSlow(int delay)
         {
-            LogHelper.CommLogger?.Log($"GpibSerialPollSlow", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibSerialPollSlow", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -671,7 +671,7 @@ namespace Selmetra.Communications
         /// </summary>
         public void GpibTrigger()
         {
-            LogHelper.CommLogger?.Log($"GpibTrigger", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GpibTrigger", LogMessageVerbosity.Detailed);
 
             if (!IsGpib) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -684,7 +684,7 @@ namespace Selmetra.Communications
         /// </summary>
         public int VisaReadSTB(ref int statusByte)
         {
-            LogHelper.CommLogger?.Log($"VisaReadSTB", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"VisaReadSTB", LogMessageVerbosity.Detailed);
 
             if (!IsVisa) throw new SelmetraCommException("Not applicable to current interface type");
             if (!IsOpen && !Open()) throw new SelmetraCommException("Unable to open port");
@@ -705,7 +705,7 @@ namespace Selmetra.Communications
         #region Private Methods
         private void ConfigurePort()
         {
-            LogHelper.CommLogger?.Log($"ConfigurePort", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"ConfigurePort", LogMessageVerbosity.Detailed);
 
             if (_port != null)
             {
@@ -729,7 +729,7 @@ namespace Selmetra.Communications
 
         private CommunicationPort GetPortInstance()
         {
-            LogHelper.CommLogger?.Log($"GetPortInstance", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GetPortInstance", LogMessageVerbosity.Detailed);
 
             // Errors are reset here so that Open can read any constructor error from the new port
             // itself.
@@ -757,7 +757,7 @@ namespace Selmetra.Communications
 
         private IInterfaceSettings GetSettings(InterfaceType type, string spec)
         {
-            LogHelper.CommLogger?.Log($"GetSettings: type: {type} : spec: {spec}", LogMessageVerbosity.Finest);
+            LogHelper.CommLogger?.Log($"GetSettings: type: {type} : spec: {spec}", LogMessageVerbosity.Detailed);
 
             switch (type)
             {

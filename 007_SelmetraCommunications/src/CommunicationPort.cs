@@ -810,7 +810,7 @@ namespace Selmetra.Communications
 		/// </summary>
 		public void Dispose()
 		{
-            Helpers.LogHelper.CommLogger?.Log("Dispose", LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("Dispose", LogMessageVerbosity.Detailed);
 
 			if (_disposing)
 				return;
@@ -1223,7 +1223,7 @@ namespace Selmetra.Communications
 		/// </returns>
 		public int QueryBlocking(string cmd, out IOQuery q, bool retry)
 		{
-            Helpers.LogHelper.CommLogger?.Log("QueryBlocking (IOQuery): cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("QueryBlocking (IOQuery): cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.Detailed);
 			q = new IOQuery(2, cmd, 0);
 
 			if (_disposing)
@@ -1289,7 +1289,7 @@ namespace Selmetra.Communications
 		/// </returns>
 		public int QueryBlocking(string cmd, out string resp, bool retry)
 		{
-            Helpers.LogHelper.CommLogger?.Log("QueryBlocking (string): cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("QueryBlocking (string): cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.Detailed);
 
 			resp = null;
 
@@ -1328,7 +1328,7 @@ namespace Selmetra.Communications
 		/// </returns>
 		public int QueryBlockingBinary(string cmd, out Byte[] resp, bool retry)
 		{
-            Helpers.LogHelper.CommLogger?.Log("QueryBlockingBinary: cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("QueryBlockingBinary: cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.Detailed);
 
 			resp = null;
 
@@ -1367,7 +1367,7 @@ namespace Selmetra.Communications
 		/// </returns>
 		public int QueryBlocking(string cmd, out Byte[] resparr, bool retry)
 		{
-            Helpers.LogHelper.CommLogger?.Log("QueryBlocking (byte[]): cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("QueryBlocking (byte[]): cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.Detailed);
 			resparr = null;
 
 			// Return abort
@@ -1407,7 +1407,7 @@ namespace Selmetra.Communications
 		/// </returns>
 		public int SendBlocking(string cmd, bool retry)
 		{
-            Helpers.LogHelper.CommLogger?.Log("SendBlocking: cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("SendBlocking: cmd: " + cmd + " retry: " + retry, LogMessageVerbosity.Detailed);
 
 			// Return abort
 			if (_disposing)
@@ -1474,7 +1474,7 @@ namespace Selmetra.Communications
 		{
 			string cmdStr = Helpers.LogHelper.CommandToHexBytes(cmd, count);
 
-            Helpers.LogHelper.CommLogger?.Log("SendBlocking: cmd: " + cmdStr + " retry: " + retry, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("SendBlocking: cmd: " + cmdStr + " retry: " + retry, LogMessageVerbosity.Detailed);
 			
 			if (_disposing)
 				return -2;
@@ -1595,7 +1595,7 @@ namespace Selmetra.Communications
 		/// <returns>0 if successful</returns>
 		protected int MakeQueryAsync(string cmd, StringBuilder responseBuffer, IOCallback callback, bool cbWait, bool retry, int tag)
 		{
-            Helpers.LogHelper.CommLogger?.Log("MakeQueryAsync: cmd: " + cmd + " retry: " + retry + " tag: " + tag, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("MakeQueryAsync: cmd: " + cmd + " retry: " + retry + " tag: " + tag, LogMessageVerbosity.Detailed);
 			if (_disposing)
 				return -2;
 
@@ -1624,7 +1624,7 @@ namespace Selmetra.Communications
         /// <returns>0 if successful</returns>
 		protected int MakeSendAsync(string cmd, IOCallback callback, bool cbWait, bool retry, int tag)
 		{
-            Helpers.LogHelper.CommLogger?.Log("MakeSendAsync: cmd: " + cmd + " retry: " + retry + " tag: " + tag, LogMessageVerbosity.DEBUG);
+            Helpers.LogHelper.CommLogger?.Log("MakeSendAsync: cmd: " + cmd + " retry: " + retry + " tag: " + tag, LogMessageVerbosity.Detailed);
 			if (_disposing)
 				return -2;
 

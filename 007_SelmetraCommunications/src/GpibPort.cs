@@ -156,6 +156,22 @@ namespace Selmetra.Communications
             // DO NOTHING
             return true;
         }
+
+        /// <summary>
+        /// Sets the device I/O timeout, rounded up to the next NI timeout step.
+        /// </summary>
+        public override void SetTimeout(int timeout)
+        {
+            if (this._device != null) this._device.IOTimeout = ConvertTimeout(timeout);
+        }
+
+        /// <summary>
+        /// Reads end on EOI, so the GPIB port keeps no terminator.
+        /// </summary>
+        public override void SetTerminator(string terminator)
+        {
+            // DO NOTHING
+        }
         #endregion
 
         #region Protected Methods
@@ -360,7 +376,7 @@ namespace Selmetra.Communications
                 LogHelper.CommLogger?.Log(gex);
                 // On failure, arr still holds whatever the caller passed in, so the logged text is
                 // not data from this read.
-                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr) + "')", LogMessageVerbosity.HandledException);
+                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr) + "')", LogMessageVerbosity.Normal);
 
                 errCode = Convert.ToInt32(gex.ErrorCode);
                 errMsg = gex.Message;
@@ -370,7 +386,7 @@ namespace Selmetra.Communications
             catch (Exception ex)
             {
                 LogHelper.CommLogger?.Log(ex);
-                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr) + "')", LogMessageVerbosity.HandledException);
+                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr) + "')", LogMessageVerbosity.Normal);
 
                 rtn = (int)TestResult.ErrorCommunicatingWithInstrument;
                 errMsg = ex.Message;

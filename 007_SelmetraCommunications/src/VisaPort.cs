@@ -5,6 +5,7 @@ using Selmetra.Communications.Helpers;
 using Selmetra.Communications.Interfaces;
 using Selmetra.Communications.Settings;
 using Selmetra.Calibration.Logger;
+using NationalInstruments.Visa;
 
 namespace Selmetra.Communications
 {

@@ -6,7 +6,6 @@ namespace Selmetra.Calibration.Communications
     using Selmetra.Calibration.Communications.Helpers;
     using System.IO.Ports;
     using Selmetra.Calibration.Communications;
-    using Selmetra.Calibration.Metcal.Communications;
     using Selmetra.Communications.Settings;
     using Selmetra.Communications.Interfaces;
     using Selmetra.Communications.Enumerations;

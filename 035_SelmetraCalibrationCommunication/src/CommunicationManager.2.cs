@@ -7,11 +7,9 @@ namespace Selmetra.Calibration.Communications
     using Selmetra.Calibration.Communications.UserInterface;
     using Selmetra.Calibration.Metcal.Helpers;
     using System.IO.Ports;
-    using Logger4Net;
     using NationalInstruments.NI4882;
     using System.Windows.Interop;
     using System.Net.Sockets;
-    using Metcal.i18n;
     using Selmetra.Communications.Interfaces;
     using Selmetra.Communications.Settings;
     using Selmetra.Communications.Helpers;

@@ -2416,7 +2416,7 @@ namespace Selmetra.Calibration.Metcal.Configuration {
                 for (var i = 0; i < Settings.Count; i++) {
                     var settingItem = Settings.ElementAt(i);
                     value = settingItem.Value;
-                    if (ExtractSectionAndKey(settingItem.Key, ref section, ref key)) {
+                    if (ExtractSectionAndKey(settingItem.Key, out section, out key)) {
                         MCLogger.Log("Validating setting from section [" + section + "] key '" + key + "' with value '" + MaskSecretValue(key, value) + "'", LogVerbosity.Trace);
 
                         // does this particular key having validation handling specified
@@ -2477,7 +2477,10 @@ namespace Selmetra.Calibration.Metcal.Configuration {
                 // The save runs in finally, so corrected values are written even when validation
                 // stopped on an exception.
                 if (isSaveRequired) {
+                    // SaveSettings starts a new message queue; the validation messages are kept.
+                    var validationMessages = MessageQueue;
                     SaveSettings();
+                    AppendMessageToQueue(validationMessages.TrimEnd());
                 }
 
                 // to avoid saving INI file each time the settings are reloaded,
@@ -2924,7 +2927,7 @@ namespace Selmetra.Calibration.Metcal.Configuration {
             foreach (string settingKey in Settings.Keys) {
                 MetcalIniKey metcalIniKey;
 
-                if (!ExtractSectionAndKey(settingKey, ref section, ref key)) {
+                if (!ExtractSectionAndKey(settingKey, out section, out key)) {
                     continue;
                 }
 

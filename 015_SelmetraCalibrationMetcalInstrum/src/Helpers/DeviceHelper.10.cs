@@ -9,7 +9,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Helpers
     /// codes can share a string (Selmetra6060B and HewlettPackard6060B both give "6060B"), so a
     /// model string cannot be turned back into a code.
     /// </summary>
-    public static class DeviceHelper
+    public static partial class DeviceHelper
     {
         /// <summary>
         /// Returns the standard calibrator (PC) model number corresponding to the device code.

@@ -8,7 +8,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Helpers
     /// nested, so adding a new DeviceCode means checking each switch separately, since a code
     /// missing from any list silently gets false.
     /// </summary>
-    public static class DeviceHelper
+    public static partial class DeviceHelper
     {
         /// <summary>
         ///  Device is marked as enabled or not for the current license/build type

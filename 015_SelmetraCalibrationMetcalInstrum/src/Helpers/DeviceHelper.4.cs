@@ -3,7 +3,7 @@ using Selmetra.Communications;
 
 namespace Selmetra.Calibration.Metcal.Instruments.Helpers
 {
-    public static class DeviceHelper
+    public static partial class DeviceHelper
     {
         /// <summary>
         /// True for manually handled system standards and, through the final IsPowerSensor term,

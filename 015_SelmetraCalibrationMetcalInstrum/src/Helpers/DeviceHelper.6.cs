@@ -3,7 +3,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Helpers
     using Selmetra.Calibration.Metcal.Instruments.Enums;
     using System;
 
-    public static class DeviceHelper
+    public static partial class DeviceHelper
     {
         /// <summary>
         /// Used to get the attribute code of specific device

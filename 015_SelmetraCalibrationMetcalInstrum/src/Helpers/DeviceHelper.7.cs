@@ -5,7 +5,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Helpers;
 /// <summary>
 /// Device Helper
 /// </summary>
-public static class DeviceHelper
+public static partial class DeviceHelper
 {
     /// <summary>
     /// Returns correct description for each device attribute

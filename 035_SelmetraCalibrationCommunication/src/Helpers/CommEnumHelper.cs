@@ -21,7 +21,7 @@ namespace Selmetra.Calibration.Communications.Helpers
             return (attributes != null && attributes.Any()) ? attributes.FirstOrDefault()?.Value : value.ToString();
         }
 
-        public static MetcalSerialPort GetMetcalSerialPortFromPortName(string portName)
+        public static MetcalSerialPort GetMetcalSerialPortFromPortName(this string portName)
         {
             // Matches either the attribute value or, for fields without the attribute, the field
             // name, with a case-sensitive comparison. The first match in field order wins.
@@ -124,7 +124,7 @@ namespace Selmetra.Calibration.Communications.Helpers
                     return Handshake.None;
             }
         }
-        public static bool ConfigureHandshakeSettings(SerialSettings settings, HandshakeOptions handshake)
+        public static bool ConfigureHandshakeSettings(this SerialSettings settings, HandshakeOptions handshake)
         {
             // Returns false for null settings or an unknown option instead of throwing.
             if (settings == null)

@@ -1,6 +1,4 @@
 using System;
-using Selmetra.Calibration.Metcal.Communications;
-using Selmetra.Calibration.Metcal.Instruments;
 using Selmetra.Communications.Enumerations;
 using Selmetra.Communications.Interfaces;
 using Selmetra.Communications.Settings;

@@ -13,7 +13,6 @@ namespace Selmetra.Calibration.Communications.UserInterface
     using Selmetra.Calibration.Communications;
     using Selmetra.Calibration.Communications.Helpers;
     using Selmetra.Communications.Helpers;
-    using Logger4Net;
     using System.Windows.Input;
     using System.ComponentModel;
     using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using Selmetra.Communications.Enumerations;
 using Selmetra.Communications.Helpers;
 using Selmetra.Communications.Interfaces;
 using Selmetra.Communications.Settings;
-using Selmetra.Metcal.Configuration.BusinessRules;
 using Metcal.i18n;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

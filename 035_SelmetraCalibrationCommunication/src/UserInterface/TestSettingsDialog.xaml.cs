@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using Selmetra.Calibration.Communications.Helpers;
 using Selmetra.Communications.Enumerations;
+using Selmetra.Communications.Helpers;
 using Selmetra.Communications.Interfaces;
 using Selmetra.Communications.Settings;
 using Metcal.i18n;
@@ -167,7 +168,7 @@ namespace Selmetra.Calibration.Communications.UserInterface
 					}
 					else
 					{
-						ResponseText = result == Error.Ok ? "<command sent>" : $"<error sending command: {_commInterface.LastErrorMessage} (Code: {_commInterface.LastErrorCode})>";
+						ResponseText = result == CommunicationConstants.FCERR_NO_ERROR ? "<command sent>" : $"<error sending command: {_commInterface.LastErrorMessage} (Code: {_commInterface.LastErrorCode})>";
                         // Clearing the counter ends the loop after any outcome that is not a stale
                         // session.
                         retries = 0;
@@ -210,7 +211,7 @@ namespace Selmetra.Calibration.Communications.UserInterface
 					var response = "";
 					// Receive sends nothing. It only reads whatever the instrument already has
 					// waiting, for example the reply to an earlier Send.
-					var result = _commInterface.Receive(ref response, false);
+					var result = _commInterface.Receive(out response, false);
 					if (_commInterface.LastErrorCode == 120u)
 					{
 						// This happens when we close the session but then use it again on the first subsequent call. We
@@ -223,7 +224,7 @@ namespace Selmetra.Calibration.Communications.UserInterface
 					{
 						// On success the raw reply replaces the whole response text, with no
 						// status prefix.
-						ResponseText = result == Error.Ok ? response : $"<error receiving response: {_commInterface.LastErrorMessage} (Code: {_commInterface.LastErrorCode})>";
+						ResponseText = result == CommunicationConstants.FCERR_NO_ERROR ? response : $"<error receiving response: {_commInterface.LastErrorMessage} (Code: {_commInterface.LastErrorCode})>";
 						retries = 0;
 					}
 				}
@@ -265,7 +266,7 @@ namespace Selmetra.Calibration.Communications.UserInterface
 					// terminator handling as Send.
 					var result = _commInterface.Query(
 						_commandText + System.Text.RegularExpressions.Regex.Unescape(_commInterface.Settings.CommandTerminator)
-                        , ref response, false);
+                        , out response, false);
 					if (_commInterface.LastErrorCode == 120u)
 					{
 						// This happens when we close the session but then use it again on the first subsequent call. We
@@ -276,7 +277,7 @@ namespace Selmetra.Calibration.Communications.UserInterface
 					}
 					else
 					{
-						ResponseText = result == Error.Ok ? response : $"<error querying response: {_commInterface.LastErrorMessage} (Code: {_commInterface.LastErrorCode})>";
+						ResponseText = result == CommunicationConstants.FCERR_NO_ERROR ? response : $"<error querying response: {_commInterface.LastErrorMessage} (Code: {_commInterface.LastErrorCode})>";
 						retries = 0;
 					}
 				}

@@ -19,7 +19,7 @@ namespace Selmetra.Calibration.Metcal.Configuration.Helpers
         /// <param name="keyName">The name of the key.</param>
         /// <param name="enumKey">The enum metcal ini keys List</param>
         /// <returns><c>true</c> if the key is found; otherwise, <c>false</c>.</returns>
-        public static bool TryGetMetcalIniKey(string keyName, out List<MetcalIniKey> enumKey)
+        public static bool TryGetMetcalIniKey(this string keyName, out List<MetcalIniKey> enumKey)
         {
             // Key names are compared case-insensitively, and the same key name can appear in
             // several sections, so every match is returned. The list is empty, not null, when
@@ -38,7 +38,7 @@ namespace Selmetra.Calibration.Metcal.Configuration.Helpers
         /// <param name="keyName">The name of the key.</param>
         /// <param name="enumKey">The enum metcal ini key </param>
         /// <returns><c>true</c> if the key is found; otherwise, <c>false</c>.</returns>
-        public static bool TryGetMetcalIniKey(string sectionName, string keyName, out MetcalIniKey enumKey)
+        public static bool TryGetMetcalIniKey(this string sectionName, string keyName, out MetcalIniKey enumKey)
         {
             // Both the section and the key must match, ignoring case. Only the first match is
             // returned, so a duplicate section and key pair on two enum members would hide the

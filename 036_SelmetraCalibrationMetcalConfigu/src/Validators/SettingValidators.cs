@@ -438,7 +438,7 @@ namespace Selmetra.Calibration.Metcal.Configuration.Validators
                 // Out-of-range statuses are only logged and the value is still accepted; only an
                 // exception from FrequencyRange rejects it.
                 FrequencyRange range = new FrequencyRange(data, value);
-                if (range.Status != FrequencyRangeStatus.OK && range.Status != FrequencyRangeStatus.None)
+                if (range.Status != FrequencyRangeStatus.OK && range.Status != FrequencyRangeStatus.Undefined)
                     MCLogger.Log(range.StatusMessage);
             }
             catch (Exception e)
