@@ -81,7 +81,7 @@ namespace Selmetra.Calibration.Flukium
     /// <summary>Helper method to log messages using our internal logger.</summary>
     internal void Log(string message)
     {
-      _flukiumLogger?.Log(message, LogMessageVerbosity.Information);
+      _flukiumLogger?.Log(message, LogMessageVerbosity.Normal);
     }
 
     /// <summary>Helper method to log messages using our internal logger with a custom log level.</summary>
@@ -126,10 +126,10 @@ namespace Selmetra.Calibration.Flukium
       Window parent = null)
     {
       _flukiumLogger?.Log("FlukiumBrowser - CreateBrowser");
-      _flukiumLogger?.Log($"  icon: {icon}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  showReloadButton: {showReloadButton}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  placement: {placement}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  parent: {parent}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  icon: {icon}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  showReloadButton: {showReloadButton}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  placement: {placement}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  parent: {parent}", LogMessageVerbosity.Detailed);
 
       var uid = Guid.NewGuid();
 
@@ -173,7 +173,7 @@ namespace Selmetra.Calibration.Flukium
         PasswordPrompt?.Invoke(this, e);
       };
       
-      _flukiumLogger?.Log($"Adding browser to dictionary: {uid}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"Adding browser to dictionary: {uid}", LogMessageVerbosity.Detailed);
       // Add throws on a duplicate key. Guid.NewGuid makes a collision practically impossible, so
       // each call registers a new entry.
       _browsers.Add(uid, browser);
@@ -186,11 +186,11 @@ namespace Selmetra.Calibration.Flukium
     public void CloseBrowser(Guid uid)
     {
       _flukiumLogger?.Log("FlukiumBrowser - CloseBrowser");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
 
       if (!IsBrowserClosed(uid))
       {
-        _flukiumLogger?.Log("Browser found - closing...", LogMessageVerbosity.Verbose);
+        _flukiumLogger?.Log("Browser found - closing...", LogMessageVerbosity.Detailed);
         try
         {
           _browsers[uid].DispatchClose();
@@ -248,9 +248,9 @@ namespace Selmetra.Calibration.Flukium
       bool uniqueCache = false)
     {
       _flukiumLogger?.Log("FlukiumBrowser - Initialize");
-      _flukiumLogger?.Log("  locale: " + locale, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  tls12Only: {tls12Only}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  uniqueCache: {uniqueCache}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log("  locale: " + locale, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  tls12Only: {tls12Only}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  uniqueCache: {uniqueCache}", LogMessageVerbosity.Detailed);
 
       // Repeat calls are ignored, so the locale, TLS and cache arguments of a later call have no
       // effect. They are still logged above, which can make a log look as if new values were
@@ -266,7 +266,7 @@ namespace Selmetra.Calibration.Flukium
       
       if (tls12Only)
       {
-        _flukiumLogger?.Log("Setting up TLS1.2 settings...", LogMessageVerbosity.Verbose);
+        _flukiumLogger?.Log("Setting up TLS1.2 settings...", LogMessageVerbosity.Detailed);
     
         // Clearing the older protocols one at a time and then OR-ing in TLS 1.2 leaves any other
         // protocol flags already set in the process as they were. This setting is process-wide, so
@@ -281,7 +281,7 @@ namespace Selmetra.Calibration.Flukium
       {
         try
         {
-          _flukiumLogger?.Log("Creating log files folder: " + LogFilesFolder, LogMessageVerbosity.Verbose);
+          _flukiumLogger?.Log("Creating log files folder: " + LogFilesFolder, LogMessageVerbosity.Detailed);
           System.IO.Directory.CreateDirectory(LogFilesFolder);
         }
         catch (Exception ex)
@@ -299,11 +299,11 @@ namespace Selmetra.Calibration.Flukium
         LogFilesFolder = System.IO.Path.GetTempPath();
       }
       
-      _flukiumLogger?.Log("Log files folder: " + LogFilesFolder, LogMessageVerbosity.Verbose);    
+      _flukiumLogger?.Log("Log files folder: " + LogFilesFolder, LogMessageVerbosity.Detailed);    
       
       var path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
       
-      _flukiumLogger?.Log("path: " + path, LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log("path: " + path, LogMessageVerbosity.Detailed);
       
       // Characters that are not valid in a file name are stripped from AppName so it can be used
       // as part of a folder name. For example, "Cal:Tool?" becomes "CalTool" and gives the cache
@@ -320,15 +320,15 @@ namespace Selmetra.Calibration.Flukium
         System.IO.Path.GetTempPath(),
         "FlukiumCache-" + folder + postfix);
       
-      _flukiumLogger?.Log("cachePath: " + cachePath, LogMessageVerbosity.Verbose);   
+      _flukiumLogger?.Log("cachePath: " + cachePath, LogMessageVerbosity.Detailed);   
 
       var cefAssembly = typeof(CefSettings).Assembly.GetName();
       var cefAssemblyVersion = cefAssembly.Version.ToVersionString();
-      _flukiumLogger?.Log("Chromium version: " + cefAssemblyVersion, LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log("Chromium version: " + cefAssemblyVersion, LogMessageVerbosity.Detailed);
 
       var fluAssembly = typeof(FlukiumBrowser).Assembly.GetName();
       var fluAssemblyVersion = fluAssembly.Version.ToVersionString();
-      _flukiumLogger?.Log("Flukium version: " + fluAssemblyVersion, LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log("Flukium version: " + fluAssemblyVersion, LogMessageVerbosity.Detailed);
 
       var settings = new CefSettings()
       {
@@ -346,7 +346,7 @@ namespace Selmetra.Calibration.Flukium
 
       if (EnableDebugging)
       {
-        _flukiumLogger?.Log($"Enabled debugging on port {_debuggingPort}", LogMessageVerbosity.Verbose);
+        _flukiumLogger?.Log($"Enabled debugging on port {_debuggingPort}", LogMessageVerbosity.Detailed);
         // The remote debugging endpoint listens on this fixed port. A second process started with
         // debugging enabled would compete for the same port.
         settings.RemoteDebuggingPort = _debuggingPort;
@@ -354,7 +354,7 @@ namespace Selmetra.Calibration.Flukium
 
       try
       {
-        _flukiumLogger?.Log("Initializing Chromium embedded browser...", LogMessageVerbosity.Verbose);
+        _flukiumLogger?.Log("Initializing Chromium embedded browser...", LogMessageVerbosity.Detailed);
 
         // CEF can be initialized only once per process. For that reason the _initialized guard
         // returns early before any setting is touched, and Dispose clears the flag only after
@@ -362,7 +362,7 @@ namespace Selmetra.Calibration.Flukium
         // half-initialized state with _initialized still false and no error.
         if (!Cef.Initialize(settings))
         {
-          _flukiumLogger?.Log("ERROR: Failed to initialize Chromium Embedded Framework!", LogMessageVerbosity.Error);
+          _flukiumLogger?.Log("ERROR: Failed to initialize Chromium Embedded Framework!", LogMessageVerbosity.Minimum);
           throw new ApplicationException("CEF is not initialized.");
         }
       }
@@ -380,7 +380,7 @@ namespace Selmetra.Calibration.Flukium
     public bool IsBrowserClosed(Guid uid)
     {
       _flukiumLogger?.Log("FlukiumBrowser - IsBrowserClosed");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
 
       if (_browsers.ContainsKey(uid))
       {
@@ -399,9 +399,9 @@ namespace Selmetra.Calibration.Flukium
     public void ResizeBrowser(Guid uid, double width, double height)
     {
       _flukiumLogger?.Log("FlukiumBrowser - ResizeBrowser");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Detailed);
 
       if (_browsers.ContainsKey(uid))
       {
@@ -414,7 +414,7 @@ namespace Selmetra.Calibration.Flukium
     public void RevealBrowser(Guid uid)
     {
       _flukiumLogger?.Log("FlukiumBrowser - RevealBrowser");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
 
       if (_browsers.ContainsKey(uid))
       {
@@ -432,12 +432,12 @@ namespace Selmetra.Calibration.Flukium
     public void Show(Guid uid, string navigationUrl, string title, bool isHidden = false, double width = 1024, double height = 1024)
     {
       _flukiumLogger?.Log("FlukiumBrowser - Show");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log("  navigationUrl: " + navigationUrl, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log("  title: " + title, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  isHidden: {isHidden}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log("  navigationUrl: " + navigationUrl, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log("  title: " + title, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  isHidden: {isHidden}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Detailed);
 
       // A blank URL makes Show do nothing, so the window is neither configured nor shown.
       // ShowDialog handles a blank URL the same way.
@@ -445,13 +445,13 @@ namespace Selmetra.Calibration.Flukium
 
       if (_browsers.ContainsKey(uid))
       {
-        _flukiumLogger?.Log("Configuring browser...", LogMessageVerbosity.Verbose);
+        _flukiumLogger?.Log("Configuring browser...", LogMessageVerbosity.Detailed);
         
         ConfigureBrowser(_browsers[uid], navigationUrl, title, width, height);
 
         if (isHidden)
         {
-          _flukiumLogger?.Log("Setting up hidden browser window...", LogMessageVerbosity.Verbose);
+          _flukiumLogger?.Log("Setting up hidden browser window...", LogMessageVerbosity.Detailed);
 
           _browsers[uid].Focusable = false;
           _browsers[uid].WindowState = WindowState.Minimized;
@@ -478,17 +478,17 @@ namespace Selmetra.Calibration.Flukium
     public void ShowDialog(Guid uid, string navigationUrl, string title, double width = 1024, double height = 1024)
     {
       _flukiumLogger?.Log("FlukiumBrowser - ShowDialog");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log("  navigationUrl: " + navigationUrl, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log("  title: " + title, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log("  navigationUrl: " + navigationUrl, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log("  title: " + title, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Detailed);
 
       if (string.IsNullOrWhiteSpace(navigationUrl)) return;
 
       if (_browsers.ContainsKey(uid))
       {
-        _flukiumLogger?.Log("Configuring browser...", LogMessageVerbosity.Verbose);
+        _flukiumLogger?.Log("Configuring browser...", LogMessageVerbosity.Detailed);
         
         ConfigureBrowser(_browsers[uid], navigationUrl, title, width, height);
 
@@ -503,8 +503,8 @@ namespace Selmetra.Calibration.Flukium
     public void UpdateProgressMessage(Guid uid, string message = "")
     {
       _flukiumLogger?.Log("FlukiumBrowser - UpdateProgressMessage");
-      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log("  message: " + message, LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log($"  uid: {uid}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log("  message: " + message, LogMessageVerbosity.Detailed);
 
       if (_browsers.ContainsKey(uid))
       {
@@ -521,10 +521,10 @@ namespace Selmetra.Calibration.Flukium
     private void ConfigureBrowser(CefEmbeddedBrowser browser, string navigationUrl, string title, double width, double height)
     {
       _flukiumLogger?.Log("FlukiumBrowser - ConfigureBrowser");
-      _flukiumLogger?.Log("  navigationUrl: " + navigationUrl, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log("  title: " + title, LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Verbose);
-      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Verbose);
+      _flukiumLogger?.Log("  navigationUrl: " + navigationUrl, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log("  title: " + title, LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  width: {width}", LogMessageVerbosity.Detailed);
+      _flukiumLogger?.Log($"  height: {height}", LogMessageVerbosity.Detailed);
 
       browser.Title = title;
       browser.Width = width;

@@ -938,7 +938,7 @@ namespace Selmetra.Calibration.Metcal.Instruments
             return false;
         }
 
-        public bool ValidateUniqueCommAddress(IInterfaceSettings settings, bool settingsExist, bool findUniqueAddress)
+        public bool ValidateUniqueCommAddress(IInterfaceSettings settings, bool settingsExist, bool findUniqueAddress = true)
         {
             string address = settings.GetName();
             if (settings.IsSerial && CommEnumHelper.IsSpecialSerialPort((MetcalSerialPort)System.Enum.Parse(typeof(MetcalSerialPort), address)))

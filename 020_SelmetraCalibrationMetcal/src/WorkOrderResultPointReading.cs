@@ -25,6 +25,9 @@ namespace Selmetra.Calibration.Metcal
 
         public string ReadingUnit { get; set; }
 
+        /// <summary>The address of the reading's image, if it has one.</summary>
+        public string ImageUrl { get; set; }
+
         /// <summary>
         /// Hidden in the grid, but settable by code that tracks edits.
         /// </summary>

@@ -1,5 +1,4 @@
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.PdfExport;
 using Metcal.i18n;
 using System;
 using System.Collections.Generic;
@@ -143,7 +142,7 @@ namespace MetConnect.Storage
 			};
 		}
 
-		public static RaldeNor.SecurityGroup ToSecurityGroup(string groupName, Guid groupID)
+		public static RaldeNor.SecurityGroup ToSecurityGroup(this string groupName, Guid groupID)
 		{
 			// A null or empty name gives null rather than a group, so callers must check the
 			// result before saving.

@@ -4,19 +4,17 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using Selmetra.Calibration.Metcal;
-using Metcal.Common;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Metcal.i18n;
 using System.IO;
 using System.Security.Cryptography;
 using Metcal.Storage;
 using GuidHelper;
-using MetConnectClient;
 using RaldeNor;
 using System.Data.Services.Client;
-using Metcal.GetFiles;
 using Zaltevik.Prompts;
 using Selmetra.Calibration.Metcal.Helpers;
+using File = System.IO.File;
 
 namespace MetConnect.Storage
 {

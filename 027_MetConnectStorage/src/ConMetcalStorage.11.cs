@@ -7,15 +7,8 @@ namespace MetConnect.Storage
   using System.Diagnostics;
   using System.Linq;
   using System.Net.Http;
-  using Selmetra.Calibration.Exceptions;
   using Selmetra.Calibration.Metcal;
-  using Selmetra.Calibration.Metcal.Calibration;
-  using Selmetra.Calibration.Metcal.Certificate;
-  using Selmetra.Calibration.Metcal.Certificate.Uncertainty;
   using Selmetra.Calibration.Metcal.Helpers;
-  using Selmetra.Calibration.Metcal.Procedure;
-  using Selmetra.Calibration.Metcal.Product;
-  using Selmetra.Calibration.Metcal.User;
   using Metcal.Storage;
   using MC = RaldeNor;
 

@@ -10,7 +10,7 @@ using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Helpers;
 using Metcal.i18n;
 using Selmetra.Calibration.Encryption;
-using Selmetra.Calibration.Encryption.FIPS;
+using Encryption = Selmetra.Calibration.Encryption.FIPS.Encryption;
 using System.Data.Services.Client;
 using System.Data;
 using System.IO;
@@ -282,7 +282,7 @@ namespace MetConnect.Storage
                         }
 
                         var licVersion = Version.Parse(lic.METCALVersion);
-                        var version = Selmetra.Calibration.Metcal.MetCalVersionUtilities.GetMetCalVersion();
+                        var version = Selmetra.Calibration.Metcal.VersionUtilites.MetcalVersion;
                         if (!$"{licVersion.Major}.{licVersion.Minor}".Equals($"{version.Major}.{version.Minor}"))
                         {
                             MCMessageBox.ShowErrorDialog("INVALID_LICENSE_DATA_VERSION");
@@ -672,7 +672,7 @@ namespace MetConnect.Storage
                     metcalLicense.MaxUsers = 3;
                     metcalLicense.LicenseAdded = now;
                     metcalLicense.DatabaseAddedDate = now;
-                    metcalLicense.METCALVersion = Selmetra.Calibration.Metcal.MetCalVersionUtilities.GetMetCalVersionString();
+                    metcalLicense.METCALVersion = Selmetra.Calibration.Metcal.VersionUtilites.MetcalVersionString;
                     metcalLicense.METCONVersion = serviceVersion;
 
                     var licData = Encryption.EncryptWithPublicKey(metcalLicense.Serialize(GetDatabaseIdentifier()), GetCryptoProvider().ToXmlString(false));

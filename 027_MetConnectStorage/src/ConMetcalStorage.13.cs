@@ -11,44 +11,18 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web.Script.Serialization;
-using TagMapper;
-using Selmetra.Calibration.DataTransfer.Base;
-using Selmetra.Calibration.DataTransfer.Mobile;
 using Selmetra.Calibration.Encryption;
-using Selmetra.Calibration.Encryption.Utility;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Dialogs;
-using Selmetra.Calibration.Metcal.Encryption;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.Storage;
-using Selmetra.Calibration.PdfExport.Templates;
-using Selmetra.Calibration.Procedure.DataDefinition;
 using RaldeNor;
-using Metcal.Common.Helpers;
 using Metcal.i18n;
 using Metcal.Storage;
-using Metcal.Storage.Helpers;
-using Metcal.Storage.Utility;
 using Newtonsoft.Json;
-using ProcedureSectionStandardMapper;
-using static Zaltevik.Storage.StorageLogger;
-using static MetConnect.Storage.AssetCommonUtilities;
+using static Metcal.Storage.StorageLogger;
 using Asset = RaldeNor.Asset;
-using AssetClass = RaldeNor.AssetClass;
-using AssetUnitDesignator = RaldeNor.AssetUnitDesignator;
-using Component = RaldeNor.Component;
-using Definable = RaldeNor.Definable;
 using Encryption = Selmetra.Calibration.Encryption.FIPS.Encryption;
-using Location = RaldeNor.Location;
-using MobileProvider = Metcal.Storage.Helpers.MobileProvider;
-using RangeSetting = RaldeNor.RangeSetting;
 using Server = RaldeNor.Server;
-using Structure = RaldeNor.Structure;
-using Tolerance = RaldeNor.Tolerance;
-using TolCalcMethodType = RaldeNor.TolCalcMethodType;
-using Uncertainty = RaldeNor.Uncertainty;
-using UncertCalcMethodType = RaldeNor.UncertCalcMethodType;
-using Utility = Metcal.Storage.Utility.Utility;
 using System.Windows;
 
 namespace MetConnect.Storage
@@ -112,7 +86,7 @@ namespace MetConnect.Storage
                 {
                     MaxUsers = 3,
                     LicenseAdded = currentDateTimeUtc,
-                    METCALVersion = MetCalVersionUtilities.GetMetCalVersionString(),
+                    METCALVersion = VersionUtilites.MetcalVersionString,
                     METCONVersion = GetServiceVersionString(),
                     DatabaseAddedDate = currentDateTimeUtc,
                     // For trial, set up the internal check of the license expiration date

@@ -1,17 +1,8 @@
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.Metcal.AppLog;
-using Selmetra.Calibration.Metcal.DataTransfer;
 using Selmetra.Calibration.Metcal.Dialogs;
-using Selmetra.Calibration.Metcal.Encryption;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.MigrationFunctions;
-using Selmetra.Calibration.Metcal.ProcedureSectionStandardMapper;
-using Selmetra.Calibration.Metcal.TagMap;
-using Selmetra.Calibration.PdfExport;
-using Metcal.Common;
 using Metcal.i18n;
 using Zaltevik.Prompts;
-using Zaltevik.Prompts.Controls;
 using Zaltevik.Prompts.Helpers;
 using Metcal.Storage;
 using RaldeNor;
@@ -27,6 +18,7 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.Windows;
+using File = System.IO.File;
 
 namespace MetConnect.Storage
 {
@@ -289,7 +281,7 @@ namespace MetConnect.Storage
                     return;
                 }
 
-                MCPleaseWait.ShowWindow(WindowHelper.MainWindow, 0, L.Instance.__("EXPORT_WAIT"), false);
+                MCPleaseWait.ShowWindow(WindowHelper.MainWindow, 0, L.Instance.__("EXPORT_WAIT"), false, false);
 
                 // Files are written under outputPath\Results, which is created if it is missing.
                 var dir = Path.Combine(outputPath, "Results");

@@ -1,6 +1,5 @@
 using Selmetra.Calibration.Encryption.FIPS;
 using Selmetra.Calibration.Metcal.Helpers;
-using Metcal.Common;
 using Metcal.Storage;
 using RaldeNor;
 using System;

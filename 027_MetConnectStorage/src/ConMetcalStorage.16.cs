@@ -16,6 +16,7 @@ using Metcal.Storage;
 using RaldeNor;
 
 using Newtonsoft.Json;
+using File = System.IO.File;
 
 #endregion
 

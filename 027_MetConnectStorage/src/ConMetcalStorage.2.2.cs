@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
-using Metcal.Common;
 using RaldeNor;
 using Selmetra.Calibration.Metcal.Dialogs;
 using System.Data.Services.Client;

@@ -9,6 +9,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using Metcal.Storage;
+using File = System.IO.File;
 
 namespace MetConnect.Storage
 {

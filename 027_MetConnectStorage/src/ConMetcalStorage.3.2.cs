@@ -3,7 +3,6 @@ using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
 using System;
 using System.Linq;
-using MetConnect.Client;
 using System.Data.Services.Client;
 using RaldeNor;
 

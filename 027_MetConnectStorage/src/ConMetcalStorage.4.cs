@@ -18,6 +18,7 @@ namespace MetConnect.Storage
     using RaldeNor;
     using Zaltevik.ProcedureSplitter;
     using Metcal.Storage;
+    using File = System.IO.File;
 
     /// <inheritdoc cref="IMetcalStorage" />
     public partial class ConMetcalStorage : IMetcalStorage, IDisposable, IMobileStorage, IExportStorage, ICalStudioStorage

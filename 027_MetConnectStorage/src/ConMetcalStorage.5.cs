@@ -2,12 +2,9 @@ using Selmetra.Calibration.DataTransfer;
 using Selmetra.Calibration.Logger;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.Instruments;
 using Metcal.i18n;
 using Metcal.Storage;
-using MetcalConfigurationManager;
 using RaldeNor;
-using MigrationFunctions;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Data.Common;
@@ -18,7 +15,6 @@ using System.Linq;
 using System.Security;
 using System.Windows;
 using DataServiceQuery = System.Data.Services.Client.DataServiceQuery;
-using PdfExport = Selmetra.Calibration.PdfExport;
 
 namespace MetConnect.Storage
 {

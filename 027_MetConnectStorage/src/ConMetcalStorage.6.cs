@@ -1,6 +1,4 @@
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.PdfExport;
-using MetConnect.Client;
 using RaldeNor;
 using Metcal.Storage;
 using System;
@@ -12,10 +10,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Net.Http;
 using Metcal.i18n;
-using GlobalString = Metcal.i18n.MetcalGlobalResource;
-using static Selmetra.Calibration.Metcal.Helpers.Locale;
-using Selmetra.Calibration.DataTransfer.Dto;
-using MigrationFunctions.ExtensionFunctions;
 
 namespace MetConnect.Storage
 {
@@ -78,7 +72,7 @@ namespace MetConnect.Storage
                     }
                     // ---------- end specific/idiosyncratic testing scenario - can happen when interacting with old ITS ---------------
 
-                    foreach (Zaltevik.Storage.Result result in calibration.Results)
+                    foreach (Metcal.Storage.Result result in calibration.Results)
                     {
                         resultPoint = new ConResultToPoint();
                         resultPoint.TransformResult(calibration.CallSheet, result, this);

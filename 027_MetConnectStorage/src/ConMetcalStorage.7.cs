@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.IO;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.DataModel;
 using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using Metcal.i18n;
@@ -21,24 +20,20 @@ using System.Collections.ObjectModel;
 using System.Web.Script.Serialization;
 using System.Data;
 using Selmetra.Calibration.Encryption.FIPS;
-using Selmetra.Calibration.ModelTypes.MobileModels;
-using Selmetra.Calibration.ModelTypes.DataTransferObjects;
 using Selmetra.Calibration.Flukium;
 using System.Net;
 using System.Net.Http;
 using Microsoft.Data.OData;
 using System.Timers;
 using System.Security.Cryptography;
-using MetConnectMigration;
-using MetConnectMigration.Migration;
-using static Zaltevik.Storage.StorageLogger;
+using static Metcal.Storage.StorageLogger;
 using System.Diagnostics;
 using System.Configuration;
-using Metcal.Storage.Export;
 using System.Text;
 using System.Web;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
+using Selmetra.Calibration.Metcal.Constants;
 
 namespace MetConnect.Storage
 {
@@ -46,7 +41,7 @@ namespace MetConnect.Storage
     {
         #region :: Private::
 
-        public void LogException(Exception ex, string context)
+        public void LogException(Exception ex, string context = null)
         {
             StorageLogger.Log(context + " exception", LogVerbosity.High);
             StorageLogger.Log(ex, true);
@@ -713,7 +708,7 @@ namespace MetConnect.Storage
                                 // Pump the WPF dispatcher while this thread blocks so the browser
                                 // window stays responsive. The 100 ms sleep keeps the wait loop
                                 // from spinning the CPU.
-                                EventProcessing.WpfDoEvents();
+                                Selmetra.Calibration.Metcal.Helpers.EventProcessing.WpfDoEvents();
                                 Thread.Sleep(100);
                             }
                         }

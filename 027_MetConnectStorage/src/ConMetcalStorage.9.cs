@@ -3,7 +3,6 @@ using Selmetra.Calibration.Logger;
 using Selmetra.Calibration.Metcal.Helpers;
 using Zaltevik.Prompts;
 using Metcal.Storage;
-using MetConnect.Client;
 using RaldeNor;
 using Microsoft.Data.OData;
 using System;

@@ -11,6 +11,7 @@ using Selmetra.Calibration.Metcal.Helpers;
 using GuidHelper;
 using RaldeNor;
 using Metcal.Storage;
+using File = System.IO.File;
 
 namespace MetConnect.Storage
 {
@@ -397,7 +398,7 @@ namespace MetConnect.Storage
                             // 100-byte body with the marker at index 12, the name is bytes 0 to 11
                             // and the data is the 85 bytes from index 15.
                             var endFileMarkerBytes = Encoding.UTF8.GetBytes("$$$");
-                            var indexes = byteArray.IndexOfSequence(endFileMarkerBytes);
+                            var indexes = byteArray.IndexOfSequence(endFileMarkerBytes, 0);
                             // A body without the marker yields no file and a false result rather
                             // than an exception.
                             if (indexes.Count > 0)

@@ -5,7 +5,6 @@ using RaldeNor;
 using Metcal.Storage;
 using System;
 using System.Collections.Generic;
-using System.Data.Entity;
 using System.Linq;
 
 

@@ -17,6 +17,7 @@ namespace Selmetra.Calibration.DataTransfer
         public PointExNumericDto PointExNumeric { get; set; }
         public PointExStringDto PointExString { get; set; }
         public List<PointReadingDto> PointReadings { get; set; } = new List<PointReadingDto>();
+        public List<PointReadingImageUrlDto> PointReadingImageUrls { get; set; } = new List<PointReadingImageUrlDto>();
     }
 
     /// <summary>

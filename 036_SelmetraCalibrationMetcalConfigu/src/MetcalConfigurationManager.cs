@@ -27,7 +27,7 @@ namespace Selmetra.Calibration.Metcal.Configuration {
         /// </summary>
         private bool _isUiDirty = false;
 
-        [DllImport("kernel32.dll", EntryPoint = "GetPrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
+        [DllImport("kernel32", EntryPoint = "GetPrivateProfileStringA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         private static extern int GetPrivateProfileString(string lpApplicationName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
 
         /// <summary>
@@ -2300,7 +2300,7 @@ namespace Selmetra.Calibration.Metcal.Configuration {
         /// <param name="thisAppName">Name of this app.</param>
         /// <returns></returns>
         public bool ConfigurationFileChanged(string thisAppName) {
-            var sbConfigChange = new StringBuilder();
+            var sbConfigChange = new StringBuilder(100);
             // This reads the file on disk rather than the in-memory Settings, so it sees a value
             // written by another process. The buffer holds 100 characters including the
             // terminator, so at most 99 are returned. A missing key yields the empty default.

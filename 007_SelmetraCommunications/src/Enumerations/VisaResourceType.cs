@@ -7,6 +7,10 @@ namespace Selmetra.Communications.Enumerations
     {
         Undefined = 0,
         USBTMC = 1,
-        VXI11 = 2
+        VXI11 = 2,
+
+        // Other names the parts use for the same kinds: a TCPIP resource, a USB resource.
+        TcpIpSocket = VXI11,
+        UsbRaw = USBTMC
     }
 }

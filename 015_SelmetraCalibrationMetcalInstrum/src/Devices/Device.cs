@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Selmetra.Calibration.Communications;
+using Selmetra.Calibration.Metcal.Instruments.Enums;
 using Selmetra.Communications.Interfaces;
 
 namespace Selmetra.Calibration.Metcal.Instruments.Devices
@@ -11,6 +12,24 @@ namespace Selmetra.Calibration.Metcal.Instruments.Devices
     /// </summary>
     public class Device : DeviceBase
     {
+        public Device() { }
+
+        /// <summary>A new device of the given (system or user-configured) instrument name.</summary>
+        public Device(string name, bool isUserDefined)
+        {
+            Name = name;
+            IsUserDefined = isUserDefined;
+        }
+
+        public bool IsUserDefined { get; set; }
+
+        /// <summary>Manual for a standard without remote interface (the manual-standard page).</summary>
+        public DeviceType DeviceType { get; set; }
+
+        /// <summary>Whether the configured-instruments list shows the device expanded.</summary>
+        [JsonIgnore]
+        public bool Expanded { get; set; }
+
         public IInterfaceSettings InterfaceSettings { get; set; }
 
         /// <summary>
@@ -19,8 +38,8 @@ namespace Selmetra.Calibration.Metcal.Instruments.Devices
         /// </summary>
         public CommSettings LegacyCommSettings { get; set; }
 
-        public List<string> Aliases { get; set; }
-        public List<AuxDevice> AuxiliaryDevices { get; set; }
+        public List<string> Aliases { get; set; } = new List<string>();
+        public List<AuxDevice> AuxiliaryDevices { get; set; } = new List<AuxDevice>();
         public bool IsHidden { get; set; }
         public bool IsFrequencyReference { get; set; }
         public bool CanBeFrequencyReference { get; set; }

@@ -13,7 +13,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Devices
         public string Name { get; set; }
         public DeviceCode DeviceCode { get; set; }
         public string AssetNumber { get; set; }
-        public List<string> Attributes { get; set; }
+        public List<string> Attributes { get; set; } = new List<string>();
         public DeviceAttribute AttributeFlags { get; set; }
         public Interval Interval { get; set; }
 

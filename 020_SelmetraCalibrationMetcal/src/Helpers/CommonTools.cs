@@ -28,6 +28,9 @@ namespace Selmetra.Calibration.Metcal.Helpers
         /// <value>The CMMS System.</value>
         public static bool AutoRun_CmmsSystem { get; private set; } = false;
 
+        /// <summary>Whether this run was started from the results service of the other product (CalStudio).</summary>
+        public static bool LaunchedFromCalStudio { get; set; }
+
         /// <summary>
         /// Gets the Local.
         /// </summary>

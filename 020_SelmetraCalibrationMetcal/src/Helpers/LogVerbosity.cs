@@ -13,6 +13,6 @@ namespace Selmetra.Calibration.Metcal.Helpers
 
         Alarm, Brief, Complex, Critical, D, Debug, DebugDetail, Detail, Diagnostic, DiagnosticsVerbose,
         ERROR, Error, Full, Function, High, Info, Informational, Informative, Light, Low, Medium, Min,
-        Minimal, Profiling, Quiet, RTV, Simple, Trace, VERBOSE, Verbose, Warning, hi,
+        Minimal, Profiling, Quiet, RTV, RTV1, RTV2, Simple, Trace, VERBOSE, Verbose, Warning, hi,
     }
 }

@@ -31,10 +31,36 @@ namespace Selmetra.Calibration.Metcal.Helpers
         [DllImport("user32.dll")]
         private static extern bool EnableMenuItem(IntPtr hMenu, uint uIDEnableItem, uint uEnable);
 
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        [DllImport("user32.dll")]
+        private static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+        private static Window _mainWindow;
+
         /// <summary>
-        /// The application's main window, or null when there is no WPF application.
+        /// The program's main window (set by the runtime's main view), else the application's,
+        /// or null when there is no WPF application.
         /// </summary>
-        public static Window MainWindow => Application.Current?.MainWindow;
+        public static Window MainWindow
+        {
+            get { return _mainWindow ?? Application.Current?.MainWindow; }
+            set { _mainWindow = value; }
+        }
+
+        /// <summary>The application's window with the given native handle; null if none has it.</summary>
+        public static Window GetWindowFromHandle(IntPtr handle)
+        {
+            if (Application.Current == null)
+                return null;
+            foreach (Window window in Application.Current.Windows)
+            {
+                if (new WindowInteropHelper(window).Handle == handle)
+                    return window;
+            }
+            return null;
+        }
 
         public static void BringToTop(this Window window)
         {
@@ -72,6 +98,16 @@ namespace Selmetra.Calibration.Metcal.Helpers
         public static void RemoveControlBox(this Window window)
         {
             ChangeStyle(window, WS_SYSMENU);
+        }
+
+        /// <summary>
+        /// Shows or hides the top-level window of that class (and title, when not empty), e.g. a
+        /// splash screen; false when there is no such window.
+        /// </summary>
+        public static bool ShowWindow(string className, string windowName, bool show)
+        {
+            var handle = FindWindow(className, string.IsNullOrEmpty(windowName) ? null : windowName);
+            return handle != IntPtr.Zero && ShowWindow(handle, show ? 5 /* SW_SHOW */ : 0 /* SW_HIDE */);
         }
 
         private static void ChangeStyle(Window window, int styleToRemove)

@@ -44,7 +44,10 @@ namespace Selmetra.Calibration.Metcal.Enums
     /// <summary>How the results grid shows the rows of a chosen test pass status (metcal.ini ResultFilter).</summary>
     public enum ResultFilterTypeOption
     {
-        [Description("Display")] Display,
+        [Description("Filter")] Display,
         [Description("Highlight")] Highlight,
+        // The names the options page (004) uses for the same two settings.
+        [Description("Filter")] DeleteFiles = Display,
+        [Description("Highlight")] DeleteRunInfo = Highlight,
     }
 }

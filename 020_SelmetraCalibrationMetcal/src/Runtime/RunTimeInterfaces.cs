@@ -7,9 +7,10 @@ namespace Selmetra.Calibration.Metcal.Interfaces
 {
     /// <summary>
     /// The runtime application: logon, asset and procedure selection, users, security groups and
-    /// licences. MetcalClassic (part 011) implements it over Zaltevik.RunTime.
+    /// licences; it is also its own engine (App.RunTime.Engine = App.RunTime). MetcalClassic
+    /// (part 011) implements it over Zaltevik.RunTime.
     /// </summary>
-    public interface IRunTimeApp : IDisposable
+    public interface IRunTimeApp : IRunTimeEngine, IDisposable
     {
         IRunTimeEngine Engine { get; set; }
         IRunTimeAsset SelectedAsset { get; }

@@ -75,6 +75,14 @@ namespace Selmetra.Calibration.Metcal.Configuration.Helpers
         /// <summary>Gets the frequency range status.</summary>
         public FrequencyRangeStatus Status => _status;
 
+        /// <summary>The status flags under the names the options page tests them by.</summary>
+        public static class Statuses
+        {
+            public const FrequencyRangeStatus FreqLowUnitsIncorrect = FrequencyRangeStatus.LowerInvalidUnits;
+            public const FrequencyRangeStatus FreqHighUnitsIncorrect = FrequencyRangeStatus.UpperInvalidUnits;
+            public const FrequencyRangeStatus FreqRangeIncorrect = FrequencyRangeStatus.InvalidRange | FrequencyRangeStatus.LowerOutOfRange | FrequencyRangeStatus.UpperOutOfRange;
+        }
+
         /// <summary>Gets the status message.</summary>
         public string StatusMessage => GetStatusMessage();
 

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using Metcal.Storage;
+
+namespace MetConnect.Storage
+{
+    /// <summary>One calibration run of a MET/CONNECT asset: the runtime's data and the database rows made for it.</summary>
+    public class ConCalibration : ICalibration
+    {
+        public ConCalibration(ConAsset asset)
+        {
+            Asset = asset;
+        }
+
+        public ConAsset Asset { get; }
+
+        /// <summary>The work order (call sheet) the run is saved under, and its extension row.</summary>
+        public RaldeNor.CallSheet CallSheet { get; set; }
+        public RaldeNor.CallSheetEx CallSheetEx { get; set; }
+
+        /// <summary>The result sections of the work order, with their extension rows.</summary>
+        public IList<RaldeNor.CallSheetResult> CallSheetResults { get; set; } = new List<RaldeNor.CallSheetResult>();
+        public IList<RaldeNor.CallSheetResultEx> CallSheetResultExes { get; set; } = new List<RaldeNor.CallSheetResultEx>();
+        public DateTime? StartDateTime { get; set; }
+        public DateTime? StopDateTime { get; set; }
+        public string ProcedureUsed { get; set; }
+        public string ProcPath { get; set; }
+        public string Rev { get; set; }
+        public string RevDate { get; set; }
+        public string TPDUid { get; set; }
+        public string ProcedureSplitterTagMap { get; set; }
+        public IList<IAsset> Standards { get; set; } = new List<IAsset>();
+        public IList<Result> Results { get; set; } = new List<Result>();
+        public IList<ResultsRaw> ResultsRaw { get; set; } = new List<ResultsRaw>();
+        public IList<CalResults> CalResults { get; set; } = new List<CalResults>();
+    }
+}

@@ -1,0 +1,46 @@
+// Stands in (test run under Mono only) for the PresentationCore types the tested code touches: the element
+// base (UIElement/Visual), a few enums (same values as WPF), ImageSource, XmlLanguage and routed events.
+namespace System.Windows
+{
+    public enum Visibility { Visible = 0, Hidden = 1, Collapsed = 2 }
+
+    public enum TextWrapping { WrapWithOverflow = 0, NoWrap = 1, Wrap = 2 }
+
+    public enum SizeToContent { Manual = 0, Width = 1, Height = 2, WidthAndHeight = 3 }
+
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
+    public class UIElement : Media.Visual
+    {
+        public Visibility Visibility { get; set; }
+
+        public bool Focusable { get; set; }
+    }
+}
+
+namespace System.Windows.Media
+{
+    public abstract class Visual : DependencyObject
+    {
+    }
+
+    public abstract class ImageSource
+    {
+    }
+}
+
+namespace System.Windows.Markup
+{
+    public class XmlLanguage
+    {
+        private XmlLanguage(string tag) { IetfLanguageTag = tag; }
+
+        public string IetfLanguageTag { get; }
+
+        public static XmlLanguage GetLanguage(string ietfLanguageTag) => new XmlLanguage(ietfLanguageTag ?? string.Empty);
+    }
+}

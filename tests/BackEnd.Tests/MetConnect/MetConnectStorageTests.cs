@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MetConnect.Storage;
+using MetConnectService;
+using Metcal.Storage;
+using ODataStandIn;
+using RaldeNor;
+using Xunit;
+using Fips = Selmetra.Calibration.Encryption.FIPS.Encryption;
+
+namespace BackEnd.Tests.MetConnect
+{
+    /// <summary>ConMetcalStorage, created as the runtime creates it, against the MET/CONNECT stand-in on loopback.</summary>
+    public class MetConnectStorageTests : IDisposable
+    {
+        private static readonly Guid AdminUid = new Guid("915F9722-3175-4E4D-A571-4A478E8E5172");
+        private readonly Guid _techUid = Guid.NewGuid();
+        private readonly Guid _assetUid = Guid.NewGuid();
+        private readonly Guid _procedureUid = Guid.NewGuid();
+        private readonly Guid _tpdUid = Guid.NewGuid();
+        private readonly MetConnectServer _server;
+        private readonly ConMetcalStorage _storage;
+
+        public MetConnectStorageTests()
+        {
+            _server = new MetConnectServer($"http://127.0.0.1:{StandInServer.FreePort()}/");
+            _server.AddUser(AdminUid, "admin", "secret", "Ada", "Admin");
+            _server.AddUser(_techUid, "tech", "pw", "Tom", "Tech");
+            Guid group = Guid.NewGuid(), field = Guid.NewGuid();
+            _server.SecurityFields[field] = "Manage Users";
+            _server.Store.Add("SecurityGroups", ConExtensions.ToSecurityGroup("Techs", group));
+            _server.Store.Add("SecurityGroupMembers", ConExtensions.ToSecurityGroupMember(group, _techUid));
+            _server.Store.Add("SecurityGroupFieldLinks", ConExtensions.ToSecurityGroupFieldLinks(group, field));
+            var serviceType = Guid.NewGuid();
+            _server.Store.Add("ServiceTypes", new ServiceType { nServiceTypeUID = serviceType, cServiceType = "Calibration", cServiceName = "Calibration", lActive = -1 });
+            _server.Store.Add("Assets", new Asset { nAssetUID = _assetUid, cBarcode = "A-100", cSerialNumber = "SN1", cModelNumber = "8846A", lActive = -1 });
+            _server.Store.Add("AssetServices", new AssetService { nAssetServiceUID = Guid.NewGuid(), nAssetUID = _assetUid, nServiceTypeUID = serviceType, cInterval = "12", cIntervalUOM = "Months", lActive = -1 });
+            _server.Store.Add("Procedures", new Procedure { nProcedureUID = _procedureUid, cProcedureName = "8846A Verify", cProcedureType = "Calibration", lActive = -1 });
+            _server.Store.Add("TypeProcedureDefaults", new TypeProcedureDefault { nTypeProcedureDefaultUID = _tpdUid, nProcedureUID = _procedureUid, lActive = -1 });
+            _server.Start();
+
+            // As Zaltevik.RunTime creates the configured back end: (url, browser language, chunk size, editor).
+            _storage = (ConMetcalStorage)Activator.CreateInstance(typeof(ConMetcalStorage), _server.BaseUrl, "en-US", 100, false);
+        }
+
+        public void Dispose()
+        {
+            _storage.Dispose();
+            _server.Dispose();
+        }
+
+        private static string Encrypted(string password) =>
+            Fips.Encrypt(password, "PASSWORD_KEY_PLACEHOLDER", "SALT_PLACEHOLDER", "IV_PLACEHOLDER");
+
+        /// <summary>Signs in to the service (version and database checks, unit cache) and logs the user on.</summary>
+        private bool Connect(string user, string password, out string error)
+        {
+            error = "sign-in failed";
+            return _storage.SignIn(null, null) && _storage.Connect(user, Encrypted(password), "WS1", false, IntPtr.Zero, out error);
+        }
+
+        [Fact]
+        public void LogsOnUsersAndReadsPermissions()
+        {
+            Assert.False(Connect("admin", "wrong", out string wrong));
+            Assert.False(string.IsNullOrEmpty(wrong));
+            Assert.False(Connect("nobody", "pw", out _));
+
+            // No licence is installed and the licence side refuses: only the admin gets in.
+            Assert.False(Connect("tech", "pw", out string unlicensed));
+            Assert.False(string.IsNullOrEmpty(unlicensed));
+
+            Assert.True(Connect("admin", "secret", out string error), error);
+            Assert.Equal(AdminUid.ToString(), _storage.UserId);
+            Assert.Contains("Ada", _storage.UserFullName);
+            Assert.NotNull(_server.Store.Query<User>("Users").Single(u => u.nUserUID == AdminUid).tLastLogin);
+
+            _storage.SetSecurityConfiguration(true);
+            Assert.Contains("Manage Users", _storage.SecurityConfig);
+            Assert.Equal(new[] { "Manage Users" }, _storage.GetSecuritySettingsForUser(_techUid).Select(s => s.cField));
+        }
+
+        [Fact]
+        public void ReadsAnAssetItsProcedureAndIntervals()
+        {
+            Assert.True(Connect("admin", "secret", out string error), error);
+
+            IAsset asset = _storage.GetAsset("A-100");
+            Assert.Equal("SN1", asset.SerialNumber);
+            Assert.Equal("8846A", asset.Model);
+            Assert.Equal(12, asset.RecallInterval);
+            Assert.Equal("m", asset.RecallIntervalUnits);
+            Assert.Equal("8846A Verify", _storage.GetLegacyProcName(_tpdUid.ToString()));
+
+            Assert.True(_storage.SaveAssetIntervalInfo(new AssetIntervalInfo { AssetUID = _assetUid, Interval = "6", IntervalUnits = "Weeks" }));
+            IAsset again = _storage.GetAssetByUid(_assetUid);
+            Assert.Equal(6, again.RecallInterval);
+            Assert.Equal("w", again.RecallIntervalUnits);
+        }
+
+        [Fact]
+        public void SavesACalibrationWithItsPointsAndReadsThemBack()
+        {
+            Assert.True(Connect("admin", "secret", out string error), error);
+            IAsset asset = _storage.GetAsset("A-100");
+
+            var calibration = (ConCalibration)_storage.NewCalibration(asset, "WO-1", null);
+            calibration.ProcedureUsed = "8846A Verify";
+            calibration.StartDateTime = DateTime.UtcNow.AddMinutes(-5);
+            calibration.StopDateTime = DateTime.UtcNow;
+            var result = new Result { RowNum = 1, TestStartTime = calibration.StartDateTime.Value, TestDesc = "DCV 10 V", TestStatus = "Pass", Fsc = "ACC" };
+            result.UutInd.Number = "10.0002"; result.UutInd.Unit = "V";
+            result.SysActual.Number = "10.0000"; result.SysActual.Unit = "V";
+            _storage.SaveResults(calibration, new List<Result> { result });
+            _storage.SaveCalibration(calibration, 1);
+
+            string workOrder = calibration.CallSheet.nCallSheetUID.ToString();
+            Assert.Equal(1, _storage.GetResultRowCountForCal(workOrder));
+            Assert.Equal("ACC", _storage.GetResultData(workOrder, "fsc", 1));
+            Assert.Single(_server.Store.Query<Point>("Points"));
+            Assert.Equal("Pass", _server.Store.Query<CallSheetResult>("CallSheetResults").Single().cStatus);
+        }
+    
+        [Fact]
+        public void MobileCallsOfCheckOutAndCheckIn()
+        {
+            Assert.True(Connect("admin", "secret", out string error), error);
+            IMobileStorage mobile = _storage;
+            using (var local = new MetConnectServer($"http://127.0.0.1:{StandInServer.FreePort()}/"))
+            {
+                local.Start();
+                Assert.Equal(1, mobile.GetServiceVersion(null));
+                Assert.Equal(1, mobile.GetServiceVersion(local.BaseUrl));
+                Assert.True(Math.Abs((mobile.GetServiceDateTimeUtc(local.BaseUrl) - DateTime.UtcNow).TotalMinutes) < 1);
+
+                // Check-out: the package of this workstation, with the licence it takes along.
+                Guid package = Guid.NewGuid(), licence = Guid.NewGuid();
+                var checkOut = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
+                mobile.CreatePackageHistoryRecord(null, "WS1", checkOut, package);
+                mobile.StoreLicenseUid(null, package, licence);
+                Assert.True(mobile.GetWorkstationCheckOutState(null, "WS1"));
+                var info = mobile.GetPackageHistoryInfo("WS1");
+                Assert.Equal(licence, info.Item1);
+                Assert.Equal(checkOut, info.Item3.ToUniversalTime());
+                Assert.Equal(package, info.Item4);
+
+                // The server's records go to the workstation's own service.
+                string json = mobile.GetUpdatedRecords("Assets", DateTime.MinValue, 10, out DateTime next);
+                Assert.Equal(DateTime.MinValue, next);
+                mobile.PostUpdatedRecords(local.BaseUrl, "Assets", json);
+                Assert.Equal("A-100", local.Store.Query<Asset>("Assets").Single().cBarcode);
+
+                // Check-in closes the package.
+                Assert.True(mobile.UpdatePackageHistoryRecord(null, package, DateTime.UtcNow));
+                Assert.False(mobile.GetWorkstationCheckOutState(null, "WS1"));
+                Assert.Null(mobile.GetPackageHistoryInfo("WS1"));
+            }
+        }
+    }
+}
