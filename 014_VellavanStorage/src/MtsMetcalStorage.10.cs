@@ -10,9 +10,9 @@ using Selmetra.Calibration.Metcal.Configuration;
 using System.Collections.Generic;
 using Metcal.i18n;
 using Metcal.Storage;
+using MetConnect.Storage;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.DataTransfer;
-using Selmetra.Calibration.DataTransfer.TransferObjects;
 using Selmetra.Calibration.Metcal.Helpers;
 using Selmetra.Calibration.Metcal.Instruments;
 using Selmetra.Calibration.Encryption;
@@ -209,7 +209,7 @@ namespace Vellavan.Storage
             {
                 LogException(e, "SaveProcedureData");
                 MCMessageBox.ShowErrorDialog("CAL_SAVED_BUT_ERROR_PROCEDURE");
-                objectDumper.DumpData(e);
+                objectDumper.DumpData(e, false);
                 return;
             }
             finally
@@ -238,7 +238,7 @@ namespace Vellavan.Storage
                     {
                         LogException(ex, "SaveProcedureData (savechanges)");
                         MCMessageBox.ShowErrorDialog("CAL_SAVED_BUT_ERROR_PROCEDURE");
-                        objectDumper.DumpData(ex);
+                        objectDumper.DumpData(ex, false);
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace Vellavan.Storage
                     StorageLogger.Log("No TypeProcedureDefault defined - Checking System Default setting...");
                     GetSystemDefaults();
 
-                    if (_sysDefaults.ContainsKey("Create TPD Linkage from MET/CAL"))
+                    if (GetSystemDefaults().ContainsKey("Create TPD Linkage from MET/CAL"))
                     {
                         StorageLogger.Log("Checking for existing TypeProcedureDefault...");
                         // Guid.Parse throws on a malformed TypeUid. The catch below turns that
@@ -283,7 +283,7 @@ namespace Vellavan.Storage
                 LogException(e, "SaveProcedureData");
 
                 MCMessageBox.ShowErrorDialog("CAL_SAVED_BUT_ERROR_PROCEDURE");
-                objectDumper.DumpData(e);
+                objectDumper.DumpData(e, false);
                 return;
             }
         }
@@ -626,7 +626,7 @@ namespace Vellavan.Storage
                 if (prodCallSheetResults.Count > 0)
                 {
                     // Use the remaining proc-level CSR records to determine overall pass/fail
-                    calibration.CallSheet.cWorkOrderResults = this.DeterminePassFail(prodCallSheetResults.AsEnumerable());
+                    calibration.CallSheet.cWorkOrderResults = DeterminePassFail(prodCallSheetResults.AsEnumerable());
                     dataContext.UpdateObject(calibration.CallSheet);
 
                     StorageLogger.Log("Saving calibration callsheet...");

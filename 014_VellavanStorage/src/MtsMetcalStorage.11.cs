@@ -1,24 +1,13 @@
 using Selmetra.Calibration;
-using Selmetra.Calibration.DataTransfer.v2_3_0;
 using Selmetra.Calibration.Encryption;
-using Selmetra.Calibration.Flukium.Infrastructure.Data.DataAccess;
-using Selmetra.Calibration.Flukium.Infrastructure.Data.DataAccess.MemberFilters;
-using Selmetra.Calibration.Flukium.ModelingLanguage;
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.Metcal.C2A;
-using Selmetra.Calibration.Metcal.Core;
-using Selmetra.Calibration.Metcal.Core.Calibration;
-using Selmetra.Calibration.Metcal.Core.MCInstruments;
-using Selmetra.Calibration.Metcal.Core.Repository;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Helpers;
 using GuidHelper;
-using Metcal.Common;
 using Metcal.i18n;
 using Metcal.Storage;
 using Vellavan.Client;
 using Newtonsoft.Json;
-using ProcedureSectionStandardMapper;
 using System;
 using System.Collections.Generic;
 using System.Data.Services.Client;
@@ -30,6 +19,7 @@ using System.Runtime.Versioning;
 using System.Text;
 using System.Web;
 using System.Windows;
+using Point = Vellavan.Client.Point;
 
 namespace Vellavan.Storage
 {

@@ -172,14 +172,14 @@ namespace Vellavan.Storage
                     // Handlers are attached before the browser is created so its first navigations
                     // are seen. The finally block detaches them so repeated sign-ins don't stack
                     // handlers.
-                    _embeddedBrowser.BrowserNavigation += browserEvents.CatchBrowserNavigationComplete;
+                    _embeddedBrowser.BrowserNavigation += CatchBrowserNavigationComplete;
                     _embeddedBrowser.BrowserClosing += ClosingHandler;
 
                     browserUid = _embeddedBrowser.CreateBrowser(
                         null,
-                        makeCloseableOutsideDynamicBrowser: false,
-                        askToSaveFile: false,
-                        position: WindowStartupLocation.CenterScreen);
+                        showReloadButton: false,
+                        showExportDialog: false,
+                        placement: WindowStartupLocation.CenterScreen);
 
                     if (browserUid.HasValue)
                     {
@@ -245,7 +245,7 @@ namespace Vellavan.Storage
                 }
                 finally
                 {
-                    _embeddedBrowser.BrowserNavigation -= browserEvents.CatchBrowserNavigationComplete;
+                    _embeddedBrowser.BrowserNavigation -= CatchBrowserNavigationComplete;
                     _embeddedBrowser.BrowserClosing -= ClosingHandler;
                     if (browserUid.HasValue)
                     {
@@ -352,7 +352,7 @@ namespace Vellavan.Storage
             StorageLogger.Log("  url: " + (url == null || string.IsNullOrEmpty(AccessToken) ? url : url.Replace(AccessToken, "***")), LogVerbosity.Minimal);
             StorageLogger.Log("  title: " + title, LogVerbosity.Minimal);
 
-            string uid = null;
+            string uid = _selectedUid = null;
             Guid? browserUid = null;
 
             try
@@ -360,7 +360,7 @@ namespace Vellavan.Storage
                 _embeddedBrowser.BrowserNavigation += CatchBrowserNavigationComplete;
                 // The picker is owned by the main window and can be closed from outside the
                 // dynamic browser.
-                browserUid = _embeddedBrowser.CreateBrowser(makeCloseableOutsideDynamicBrowser: true, askToSaveFile: MetcalConfigurationManager.Instance.PromptToSelectDownloadLocation, position: WindowStartupLocation.CenterOwner, parentWindow: WindowHelper.MainWindow);
+                browserUid = _embeddedBrowser.CreateBrowser(showReloadButton: true, showExportDialog: MetcalConfigurationManager.Instance.PromptToSelectDownloadLocation, placement: WindowStartupLocation.CenterOwner, parent: WindowHelper.MainWindow);
 
                 if (browserUid.HasValue)
                 {
@@ -381,6 +381,7 @@ namespace Vellavan.Storage
                 }
             }
 
+            uid = _selectedUid;
             StorageLogger.Log("Uid selected: " + uid, LogVerbosity.Minimal);
             // Null means nothing was selected.
             return uid == null ? null : uid;
@@ -507,8 +508,8 @@ namespace Vellavan.Storage
                 try
                 {
                     _embeddedBrowser.BrowserNavigation += CatchBrowserNavigationComplete;
-                    browserUid = _embeddedBrowser.CreateBrowser(makeCloseableOutsideDynamicBrowser: true, askToSaveFile: MetcalConfigurationManager.Instance.PromptToSelectDownloadLocation,
-                        position: WindowStartupLocation.CenterOwner, parentWindow: WindowHelper.MainWindow);
+                    browserUid = _embeddedBrowser.CreateBrowser(showReloadButton: true, showExportDialog: MetcalConfigurationManager.Instance.PromptToSelectDownloadLocation,
+                        placement: WindowStartupLocation.CenterOwner, parent: WindowHelper.MainWindow);
 
                     if (browserUid.HasValue)
                     {
@@ -610,7 +611,7 @@ namespace Vellavan.Storage
 
                 // Only the key's presence matters; its value is never read.
                 bool ignoreTimeOnInCalCheck =
-                    _sysDefaults.ContainsKey("Ignore time on In Calibration check");
+                    GetSystemDefaults().ContainsKey("Ignore time on In Calibration check");
 
                 StorageLogger.Log(string.Format("SD Ignore time on In Calibration check: {0}", ignoreTimeOnInCalCheck), LogVerbosity.Minimal);
 
@@ -850,7 +851,7 @@ namespace Vellavan.Storage
 
             try
             {
-                var procedure = GetProcedure(procedureName, revision, md5);
+                var procedure = GetProcedure(procedureName, revision, md5, true);
                 // Null when no procedure matches the name, revision and MD5.
                 var val = procedure != null ? new Guid?(procedure.nProcedureUID) : null;
                 return val;

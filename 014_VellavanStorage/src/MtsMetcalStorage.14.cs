@@ -1,11 +1,11 @@
 using Selmetra.Calibration.DataTransfer;
 using Selmetra.Calibration.Encryption;
 using Selmetra.Calibration.Flukium;
+using Selmetra.Calibration.Flukium.Events;
 using Selmetra.Calibration.Logger;
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Common.Metcal.Print.Core.Engine;
 using GuidHelper;
 using Metcal.i18n;
 using Metcal.Storage;
@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Data.Services.Client;
 using System.Globalization;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -22,13 +23,7 @@ using System.Threading;
 using System.Web;
 using System.Windows;
 using System.Web.Script.Serialization;
-using MigrationFunctions;
 using Newtonsoft.Json;
-using Selmetra.MET_CAL.MapProcedureModels;
-using ProcedureSectionStandardMapper;
-using TAGMapModel = TagMap.Procedure;
-using MccProcedureModel = MCC.Procedure;
-using Selmetra.Calibration.StyleXstep.MapProcedure;
 
 namespace Vellavan.Storage
 {
@@ -361,6 +356,19 @@ namespace Vellavan.Storage
                 bool cancelCal = true;
 
                 Dictionary<string, string> userValues = null;
+
+                // The prompt page ends with metcal://promptcomplete?Table.Column=value&... (saved) or
+                // metcal://cancel; either ends the prompt and closes its browser.
+                void OnBrowserNavigation(object sender, BrowserNavigationEventArgs e)
+                {
+                    if (!IsMetcalNavigation(e)) return;
+                    if (e.Uri.Host.Equals("promptcomplete", StringComparison.OrdinalIgnoreCase))
+                    {
+                        userValues = ReadNavigationValues(e.Uri);
+                        cancelCal = false;
+                    }
+                    CatchBrowserNavigationComplete(sender, e);
+                }
 
                 // MET-968 Wait for the prompt to return values before checking the prompt dataset again.
                 {

@@ -47,7 +47,7 @@ namespace Vellavan.Storage
                             {
                                 ComputerName = configFile.cComputerName,
                                 WorkstationName = configFile.cWorkstationName,
-                                LastUpdated = configFile.tUpdateTime.ConvertUTCDatetoLocalDate()
+                                LastUpdated = DateTimeHelper.ConvertUTCDatetoLocalDate(configFile.tUpdateTime)
                             };
 
                             list.Add(key, li);

@@ -2,17 +2,12 @@ using System;
 using System.Linq;
 using System.Diagnostics;
 
-using Microsoft.Data.Services.Client;
 
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.Objects;
-using Selmetra.Calibration.Metcal.Objects.Entity;
-using Selmetra.Calibration.Metcal.Objects.Interfaces;
 
 using Metcal.Storage;
 
 using Vellavan.Client;
-using Selmetra.Calibration.Metcal.i18nHelpers;
 
 namespace Vellavan.Storage
 {

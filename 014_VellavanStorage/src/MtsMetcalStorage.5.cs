@@ -1,4 +1,3 @@
-using Metcal.Common;
 using Metcal.Storage;
 using Vellavan.Client;
 using System;

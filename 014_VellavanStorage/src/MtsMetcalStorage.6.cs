@@ -9,11 +9,7 @@ using System.Web;
 using System.Windows;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
-using Metcal.Common;
 using Metcal.Storage;
-using Metcal.Storage.ClientAssetConfigs;
-using Metcal.Storage.DataContainers;
-using Metcal.Storage.Datacontainers;
 using Vellavan.Client;
 
 namespace Vellavan.Storage

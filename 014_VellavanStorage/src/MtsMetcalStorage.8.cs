@@ -7,27 +7,19 @@ using System.Windows;
 using System.Data.Services.Client;
 using Newtonsoft.Json.Linq;
 using Vellavan.Client;
-using LogFragment = Metcal.Storage.LogFragment;
 
-using MetcalConfigurationManager = Selmetra.Calibration.Metcal.Helpers.MetcalConfigurationManager;
+using MetcalConfigurationManager = Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager;
 using Selmetra.Calibration.Encryption;
 
 using Zaltevik.ProcedureSplitter;
 
-using mcc = Selmetra.Calibration.Metcal.Client;
 using L = Metcal.i18n.L;
 
-using Container = Selmetra.Calibration.DataTransfer.Container;
-using Instrument = Selmetra.Calibration.DataTransfer.Instrument;
-using cInstrument = Selmetra.Calibration.DataTransfer.cInstrument;
 
-using RangeInfo = Selmetra.Calibration.Metcal.ReportView.RangeInfo;
-using FixedEntityTag = Selmetra.Calibration.Metcal.ReportView.FixedEntityTag;
-using ValueEntityTag = Selmetra.Calibration.Metcal.ReportView.ValueEntityTag;
 
 namespace Vellavan.Storage
 {
-    public partial class MtsMetcalStorage : Zaltevik.Storage.IMetcalStorage, Zaltevik.Storage.IPromptStorage, IDisposable
+    public partial class MtsMetcalStorage : Metcal.Storage.IMetcalStorage, Metcal.Storage.IPromptStorage, IDisposable
     {
         /// <summary>
         /// Gets the calibration facility.
@@ -36,8 +28,8 @@ namespace Vellavan.Storage
         /// <returns></returns>
         private Facility GetFacility(Guid uid)
         {
-            Zaltevik.Storage.StorageLogger.Log("GetFacility", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
-            Zaltevik.Storage.StorageLogger.Log($"  ID: {uid}");
+            Metcal.Storage.StorageLogger.Log("GetFacility", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log($"  ID: {uid}");
 
             try
             {
@@ -75,8 +67,8 @@ namespace Vellavan.Storage
 
         private string GetPartialCalInfo(Guid nCallSheetUID)
         {
-            Zaltevik.Storage.StorageLogger.Log("GetPartialCalInfo", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
-            Zaltevik.Storage.StorageLogger.Log($"  Work Order: {nCallSheetUID}");
+            Metcal.Storage.StorageLogger.Log("GetPartialCalInfo", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log($"  Work Order: {nCallSheetUID}");
 
             try
             {
@@ -120,7 +112,7 @@ namespace Vellavan.Storage
         /// </summary>
         /// <param name="uid">Callsheet uid.</param>
         /// <returns></returns>
-        public Zaltevik.Storage.IAsset GetAssetByCallsheetUID(string uid)
+        public Metcal.Storage.IAsset GetAssetByCallsheetUID(string uid)
         {
             if (string.IsNullOrWhiteSpace(uid))
             {
@@ -140,7 +132,7 @@ namespace Vellavan.Storage
             }
             catch (Exception ex)
             {
-                Zaltevik.Storage.StorageLogger.Log(ex, true);
+                Metcal.Storage.StorageLogger.Log(ex, true);
                 return null;
             }
 
@@ -165,8 +157,8 @@ namespace Vellavan.Storage
         /// </returns>
         private string GetActiveFacilityName(Guid facilityId)
         {
-            Zaltevik.Storage.StorageLogger.Log("GetActiveFacilityName", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
-            Zaltevik.Storage.StorageLogger.Log($"  Facility: {facilityId}");
+            Metcal.Storage.StorageLogger.Log("GetActiveFacilityName", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log($"  Facility: {facilityId}");
 
             string val = string.Empty;
 
@@ -190,12 +182,12 @@ namespace Vellavan.Storage
 
                     if (fac != null)
                     {
-                        Zaltevik.Storage.StorageLogger.Log($"Unable to retrieve facility data (nFacilityUID: {fac.nFacilityUID} FN: {fac.cFacilityName} " +
+                        Metcal.Storage.StorageLogger.Log($"Unable to retrieve facility data (nFacilityUID: {fac.nFacilityUID} FN: {fac.cFacilityName} " +
                                                               $"Act: {fac.lActive} Del: {fac.lDeleted})", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Warning);
                     }
                     else
                     {
-                        Zaltevik.Storage.StorageLogger.Log($"Facility record not found (nFacilityUID: {facilityId})", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Warning);
+                        Metcal.Storage.StorageLogger.Log($"Facility record not found (nFacilityUID: {facilityId})", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Warning);
                     }
                 }
             }
@@ -204,7 +196,7 @@ namespace Vellavan.Storage
                 LogException(ex, "GetActiveFacilityName");
             }
 
-            Zaltevik.Storage.StorageLogger.Log("Facility: " + val);
+            Metcal.Storage.StorageLogger.Log("Facility: " + val);
 
             return val;
         }
@@ -216,8 +208,8 @@ namespace Vellavan.Storage
         /// <returns>File name and path, if file was copied. Otherwise null</returns>
         public string DownloadPxeToTempFile(string fileUid)
         {
-            Zaltevik.Storage.StorageLogger.Log("DownloadPxeToTempFile", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
-            Zaltevik.Storage.StorageLogger.Log("  ID: " + fileUid);
+            Metcal.Storage.StorageLogger.Log("DownloadPxeToTempFile", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("  ID: " + fileUid);
 
             try
             {
@@ -319,10 +311,10 @@ namespace Vellavan.Storage
         /// </summary>
         /// <param name="asset">The asset.</param>
         /// <returns>The Work Order UID if success; otherwise null.</returns>
-        public string GetWorkOrderUid(Zaltevik.Storage.IAsset asset)
+        public string GetWorkOrderUid(Metcal.Storage.IAsset asset)
         {
-            Zaltevik.Storage.StorageLogger.Log("GetWorkOrderUid", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
-            Zaltevik.Storage.StorageLogger.Log("  Asset: " + asset.Model + " " + asset.SerialNumber + " " + asset.Manufacturer);
+            Metcal.Storage.StorageLogger.Log("GetWorkOrderUid", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("  Asset: " + asset.Model + " " + asset.SerialNumber + " " + asset.Manufacturer);
 
             try
             {
@@ -332,7 +324,7 @@ namespace Vellavan.Storage
                 // the catch below logs before the method returns null.
                 var nAssetUid = (asset as MtsAsset).MtcAsset.nAssetUID;
 
-                Zaltevik.Storage.StorageLogger.Log(string.Format("Searching for open work orders for: {0}", nAssetUid));
+                Metcal.Storage.StorageLogger.Log(string.Format("Searching for open work orders for: {0}", nAssetUid));
 
                 // Filter out closed work orders
                 var listOpenCallSheets = dataContext.CallSheets.Where(c => c.nAssetUID == nAssetUid &&
@@ -341,7 +333,7 @@ namespace Vellavan.Storage
                                                                            c.lActive != 0)
                                                                .ToList();
 
-                Zaltevik.Storage.StorageLogger.Log(string.Format("  Work Orders found: {0}", listOpenCallSheets?.Count));
+                Metcal.Storage.StorageLogger.Log(string.Format("  Work Orders found: {0}", listOpenCallSheets?.Count));
 
                 // System defaults are loaded lazily the first time they are needed. Both flags
                 // below are true when their key is present, whatever the value stored under that
@@ -352,20 +344,20 @@ namespace Vellavan.Storage
                 }
 
                 bool allowWorkOrderCreation = _sysDefaults.ContainsKey("Work Order - MET/CAL Work Order Creation");
-                Zaltevik.Storage.StorageLogger.Log(string.Format("  SD allow create: {0}", allowWorkOrderCreation));
+                Metcal.Storage.StorageLogger.Log(string.Format("  SD allow create: {0}", allowWorkOrderCreation));
 
                 bool allowMultipleWorkOrders = _sysDefaults.ContainsKey("Receiving - Allow Multiple Work Orders");
-                Zaltevik.Storage.StorageLogger.Log(string.Format("  SD allow multiple: {0}", allowMultipleWorkOrders));
+                Metcal.Storage.StorageLogger.Log(string.Format("  SD allow multiple: {0}", allowMultipleWorkOrders));
 
                 // SD Work Order - MET/CAL Work Order Creation = yes|no
                 if (allowWorkOrderCreation)
                 {
-                    Zaltevik.Storage.StorageLogger.Log("Checking if Work Order needs to be created...");
+                    Metcal.Storage.StorageLogger.Log("Checking if Work Order needs to be created...");
 
                     // Create a Work Order if one with the same asset is not open
                     if (listOpenCallSheets?.Any() != true)
                     {
-                        Zaltevik.Storage.StorageLogger.Log(string.Format("No open Work Order for Asset {0} - creating Work Order...", nAssetUid));
+                        Metcal.Storage.StorageLogger.Log(string.Format("No open Work Order for Asset {0} - creating Work Order...", nAssetUid));
 
                         cs = CreateCallSheet(nAssetUid);
                     }
@@ -375,7 +367,7 @@ namespace Vellavan.Storage
                         // SD Allow Multiple Work Orders = yes|no
                         if (allowMultipleWorkOrders)
                         {
-                            Zaltevik.Storage.StorageLogger.Log("Multiple Work Orders allowed - prompting user whether to create new or append to existing...");
+                            Metcal.Storage.StorageLogger.Log("Multiple Work Orders allowed - prompting user whether to create new or append to existing...");
 
                             Selmetra.Calibration.Metcal.Dialogs.MBButton button = Selmetra.Calibration.Metcal.Dialogs.MCMessageBox.ShowDialog(
                                                                                     "APPEND_RESULTS_OPEN_WORK_ORDER",
@@ -389,7 +381,7 @@ namespace Vellavan.Storage
 
                             if (button == Selmetra.Calibration.Metcal.Dialogs.MBButton.YES)
                             {
-                                Zaltevik.Storage.StorageLogger.Log("User chose to use existing Work Order...");
+                                Metcal.Storage.StorageLogger.Log("User chose to use existing Work Order...");
 
                                 // Single is safe on this branch because the count was just checked
                                 // to be 1.
@@ -397,14 +389,14 @@ namespace Vellavan.Storage
                             }
                             else if (button == Selmetra.Calibration.Metcal.Dialogs.MBButton.NO)
                             {
-                                Zaltevik.Storage.StorageLogger.Log("User chose to create new Work Order...");
+                                Metcal.Storage.StorageLogger.Log("User chose to create new Work Order...");
 
                                 // Create a new CallSheet and associate to existing asset
                                 cs = CreateCallSheet(nAssetUid);
                             }
                             else
                             {
-                                Zaltevik.Storage.StorageLogger.Log("User chose to abort...");
+                                Metcal.Storage.StorageLogger.Log("User chose to abort...");
                                 // Cancel, or closing the dialog without choosing, aborts the whole
                                 // run. The caller sees null, which NewCalibration treats as
                                 // nothing to do.
@@ -413,19 +405,19 @@ namespace Vellavan.Storage
                         }
                         else
                         {
-                            Zaltevik.Storage.StorageLogger.Log("Getting open Work Order...");
+                            Metcal.Storage.StorageLogger.Log("Getting open Work Order...");
                             cs = listOpenCallSheets.Single();
                         }
                     }
                     // Create a new CallSheet and associate to existing asset if allowed
                     else if (allowMultipleWorkOrders)
                     {
-                        Zaltevik.Storage.StorageLogger.Log("Creating new Work Order...");
+                        Metcal.Storage.StorageLogger.Log("Creating new Work Order...");
                         cs = CreateCallSheet(nAssetUid);
                     }
                     else
                     {
-                        Zaltevik.Storage.StorageLogger.Log("Multiple Work Orders are open, but SD setting indicates multiple Work Orders are not allowed...");
+                        Metcal.Storage.StorageLogger.Log("Multiple Work Orders are open, but SD setting indicates multiple Work Orders are not allowed...");
                         Selmetra.Calibration.Metcal.Dialogs.MCMessageBox.ShowDialog(
                                     "CANNOT_CREATE_NEW_WORK_ORDER",
                                     string.Empty,
@@ -437,12 +429,12 @@ namespace Vellavan.Storage
                 // Work Order not allowed to be created
                 else
                 {
-                    Zaltevik.Storage.StorageLogger.Log("Verifying there is an existing Work Order...");
+                    Metcal.Storage.StorageLogger.Log("Verifying there is an existing Work Order...");
 
                     // There is no Work Order
                     if (listOpenCallSheets?.Any() != true)
                     {
-                        Zaltevik.Storage.StorageLogger.Log("No Work Order - aborting");
+                        Metcal.Storage.StorageLogger.Log("No Work Order - aborting");
                         Selmetra.Calibration.Metcal.Dialogs.MCMessageBox.ShowDialog(
                                     "NO_OPEN_WORK_ORDER",
                                     string.Empty,
@@ -453,14 +445,14 @@ namespace Vellavan.Storage
                     // There is one Work Order for this instrument
                     else if (listOpenCallSheets?.Count == 1)
                     {
-                        Zaltevik.Storage.StorageLogger.Log("Selecting the existing Work Order...");
+                        Metcal.Storage.StorageLogger.Log("Selecting the existing Work Order...");
 
                         cs = listOpenCallSheets.Single();
                     }
                     // There are more than one Work Order for this instrument
                     else
                     {
-                        Zaltevik.Storage.StorageLogger.Log("Determining which open Work Order to select...");
+                        Metcal.Storage.StorageLogger.Log("Determining which open Work Order to select...");
                         // Two or more open work orders with creation not allowed: the choice is
                         // handed to SelectCallSheetForAsset. A null result from it aborts the run.
                         cs = SelectCallSheetForAsset(nAssetUid);
@@ -468,12 +460,12 @@ namespace Vellavan.Storage
 
                     if (cs == null)
                     {
-                        Zaltevik.Storage.StorageLogger.Log("Unable to select a Work Order - aborting");
+                        Metcal.Storage.StorageLogger.Log("Unable to select a Work Order - aborting");
                         return null;
                     }
                 }
 
-                Zaltevik.Storage.StorageLogger.Log($"WorkOrderUid: {cs?.nCallSheetUID}");
+                Metcal.Storage.StorageLogger.Log($"WorkOrderUid: {cs?.nCallSheetUID}");
                 // The uid is returned as a string; NewCalibration parses it back into a Guid.
                 return $"{cs?.nCallSheetUID}";
             }
@@ -492,11 +484,11 @@ namespace Vellavan.Storage
         /// <param name="workOrder">The work order.</param>
         /// <param name="procedureSplitterTagMap">The procedure tag map.</param>
         /// <returns></returns>
-        public Zaltevik.Storage.ICalibration NewCalibration(Zaltevik.Storage.IAsset asset, string workOrder, string procedureSplitterTagMap)
+        public Metcal.Storage.ICalibration NewCalibration(Metcal.Storage.IAsset asset, string workOrder, string procedureSplitterTagMap)
         {
-            Zaltevik.Storage.StorageLogger.Log("NewCalibration", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
-            Zaltevik.Storage.StorageLogger.Log("  Asset: " + asset.Model + " " + asset.SerialNumber + " " + asset.Manufacturer);
-            Zaltevik.Storage.StorageLogger.Log("  workOrder: " + workOrder);
+            Metcal.Storage.StorageLogger.Log("NewCalibration", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("  Asset: " + asset.Model + " " + asset.SerialNumber + " " + asset.Manufacturer);
+            Metcal.Storage.StorageLogger.Log("  workOrder: " + workOrder);
 
             try
             {
@@ -540,7 +532,7 @@ namespace Vellavan.Storage
                 if (callsheets != null)
                 {
                     cs = callsheets.Single<CallSheet>();
-                    Zaltevik.Storage.StorageLogger.Log(string.Format("Work Order found: {0}", cs.nCallSheetUID));
+                    Metcal.Storage.StorageLogger.Log(string.Format("Work Order found: {0}", cs.nCallSheetUID));
                 }
 
                 if (cs == null)
@@ -557,13 +549,13 @@ namespace Vellavan.Storage
                     return null;
                 }
 
-                Zaltevik.Storage.StorageLogger.Log("Creating new calibration record...");
+                Metcal.Storage.StorageLogger.Log("Creating new calibration record...");
                 MtsCalibration cal = new MtsCalibration(iAsset);
 
-                Zaltevik.Storage.StorageLogger.Log("Getting TagMap...");
+                Metcal.Storage.StorageLogger.Log("Getting TagMap...");
                 cal.ProcedureSplitterTagMap = procedureSplitterTagMap;
 
-                Zaltevik.Storage.StorageLogger.Log("Getting CallSheetEx record...");
+                Metcal.Storage.StorageLogger.Log("Getting CallSheetEx record...");
                 // When several active CallSheetEx rows exist, the most recently added one is used.
                 // A new row is created only when none exists.
                 List<CallSheetEx> lcs = dataContext.CallSheetEx.Where(cse => cse.nCallSheetUID == cs.nCallSheetUID && cse.lDeleted == 0 && cse.lActive != 0)
@@ -577,7 +569,7 @@ namespace Vellavan.Storage
                 }
                 else
                 {
-                    Zaltevik.Storage.StorageLogger.Log("Creating new CallSheetEx record...");
+                    Metcal.Storage.StorageLogger.Log("Creating new CallSheetEx record...");
                     // The new CallSheetEx is added to the context here but is linked to the call
                     // sheet only further down, just before SaveChanges. All additions and links
                     // are sent in one SaveChanges call.
@@ -595,18 +587,18 @@ namespace Vellavan.Storage
                 // at "0001".
                 var csr = new CallSheetResult { cDescription = "MET/CAL Results", cCallSheetResultType = "pending", nCallSheetResultOrdinal = nCallSheetResultOrdinal };
 
-                Zaltevik.Storage.StorageLogger.Log("Creating CallSheetResultEx record...");
+                Metcal.Storage.StorageLogger.Log("Creating CallSheetResultEx record...");
                 var csrx = new CallSheetResultEx { cField049 = "0000", cField050 = groupRunUID };
 
-                Zaltevik.Storage.StorageLogger.Log("Adding CallSheetResults...");
+                Metcal.Storage.StorageLogger.Log("Adding CallSheetResults...");
                 cal.CallSheetResults.Add(csr);
                 cal.CallSheetResultExs.Add(csrx);
 
-                Zaltevik.Storage.StorageLogger.Log("Updating database...");
+                Metcal.Storage.StorageLogger.Log("Updating database...");
                 this.dataContext.AddToCallSheetResults(csr);
                 this.dataContext.AddToCallSheetResultEx(csrx);
 
-                Zaltevik.Storage.StorageLogger.Log("Updating links...");
+                Metcal.Storage.StorageLogger.Log("Updating links...");
                 this.dataContext.SetLink(csrx, "CallSheetResult", csr);
                 this.dataContext.SetLink(csr, "CallSheet", cal.CallSheet);
 
@@ -687,9 +679,9 @@ namespace Vellavan.Storage
         /// <param name="calibration">The calibration.</param>
         /// <param name="standards">The standards.</param>
         /// <exception cref="System.NullReferenceException"></exception>
-        public void SaveStandards(Zaltevik.Storage.ICalibration calibration, IList<Zaltevik.Storage.IAsset> standards)
+        public void SaveStandards(Metcal.Storage.ICalibration calibration, IList<Metcal.Storage.IAsset> standards)
         {
-            Zaltevik.Storage.StorageLogger.Log("SaveStandards", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("SaveStandards", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
 
             // The save-results stopwatch is restarted here, so timing starts when the standards
             // are saved.
@@ -720,9 +712,9 @@ namespace Vellavan.Storage
         /// <param name="calibration">The calibration.</param>
         /// <param name="results">The results.</param>
         /// <exception cref="System.NullReferenceException"></exception>
-        public void SaveResults(Zaltevik.Storage.ICalibration calibration, IList<Zaltevik.Storage.Result> results)
+        public void SaveResults(Metcal.Storage.ICalibration calibration, IList<Metcal.Storage.Result> results)
         {
-            Zaltevik.Storage.StorageLogger.Log("SaveResults", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("SaveResults", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
 
             try
             {
@@ -748,9 +740,9 @@ namespace Vellavan.Storage
         /// <param name="calibration">The calibration.</param>
         /// <param name="results">The results.</param>
         /// <exception cref="System.NullReferenceException"></exception>
-        public void SaveResultsRaw(Zaltevik.Storage.ICalibration calibration, IList<Zaltevik.Storage.ResultsRaw> results)
+        public void SaveResultsRaw(Metcal.Storage.ICalibration calibration, IList<Metcal.Storage.ResultsRaw> results)
         {
-            Zaltevik.Storage.StorageLogger.Log("SaveResultsRaw", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("SaveResultsRaw", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
 
             try
             {
@@ -775,9 +767,9 @@ namespace Vellavan.Storage
         /// <param name="calibration">The calibration.</param>
         /// <param name="results">The results.</param>
         /// <exception cref="System.NullReferenceException"></exception>
-        public void SaveCalResults(Zaltevik.Storage.ICalibration calibration, IList<Zaltevik.Storage.CalResults> results)
+        public void SaveCalResults(Metcal.Storage.ICalibration calibration, IList<Metcal.Storage.CalResults> results)
         {
-            Zaltevik.Storage.StorageLogger.Log("SaveCalResults", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
+            Metcal.Storage.StorageLogger.Log("SaveCalResults", Selmetra.Calibration.Metcal.Helpers.LogVerbosity.Function);
 
             try
             {

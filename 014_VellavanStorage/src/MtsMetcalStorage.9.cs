@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Text;
 using System.Web;
@@ -14,8 +15,8 @@ using Selmetra.Calibration.Metcal.Helpers;
 using Selmetra.Calibration.Metcal.Instruments;
 using Metcal.i18n;
 using Metcal.Storage;
+using MetConnect.Storage;
 using Vellavan.Client;
-using Vellavan.Client.Extensions;
 using Newtonsoft.Json;
 using L = Metcal.i18n.L;
 
@@ -26,16 +27,8 @@ namespace Vellavan.Storage
 	/// </summary>
 	public partial class MtsMetcalStorage : IMetcalStorage, IPromptStorage , IDisposable
 	{
-		private const string CALIBRATION = "Calibration";
 		#region Private Fields
 
-		private Dictionary<string, string> _sysDefaults;
-		private EmxWebRemoteDataContextExt dataContext;
-		/// <summary>
-		///     The base uri
-		/// </summary>
-		private readonly Uri _vellavanUri;
-		private readonly Stopwatch swSaveResults;
 		#endregion
 
 		
@@ -533,7 +526,7 @@ namespace Vellavan.Storage
 
 				// Storing labor of actuall calibrator time used during procedure. 
 				if (
-					 _sysDefaults.ContainsKey("Labor - MET/CAL")
+					 GetSystemDefaults().ContainsKey("Labor - MET/CAL")
 					&& calibration.StopDateTime != null
 					&& calibration.StartDateTime != null
 					&& calibration.StopDateTime != null

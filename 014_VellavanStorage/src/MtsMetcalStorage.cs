@@ -22,11 +22,7 @@ using JsonOptions = Newtonsoft.Json.Formatting;
 using JsonSettings = Newtonsoft.Json.JsonSerializerSettings;
 using M = Vellavan.Client;
 using Vellavan.Client;
-using Metcal.Common.Migration;
-using MigrationHelpers;
-using Metcal.Common;
 using Metcal.Storage;
-using Selmetra.Calibration.Metcal.MetcalDTData.Serialization;
 using Newtonsoft.Json;
 using System.Xml;
 using System.Windows.Controls;
@@ -199,7 +195,7 @@ namespace Vellavan.Storage
                 _embeddedBrowser.Logger = StorageLogger.GetInstance();
                 _embeddedBrowser.LogFilesFolder = MetcalPath.LogFilesPath();
                 _embeddedBrowser.DownloadsFolder = MetcalPath.GetDownloadsPath();
-                _embeddedBrowser.Initialize(_browserLanguage, deleteCache: true, isEditor);
+                _embeddedBrowser.Initialize(_browserLanguage, uniqueCache: true);
             }
             catch (Exception e)
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Metcal.i18n
 {
@@ -19,6 +20,9 @@ namespace Metcal.i18n
         public void InitLang(string locale, bool showLanguageTags) => Shared.InitLang(locale, showLanguageTags);
 
         public string __(string key) => Shared.__(key);
+
+        /// <summary>The text with its {0}.. placeholders filled; a text without them gets the values appended.</summary>
+        public string __(string key, params object[] args) => __(key) is string text && text.Contains("{0}") ? string.Format(text, args) : string.Join(" ", new object[] { __(key) }.Concat(args));
 
         public string this[string key] => Shared.__(key);
 

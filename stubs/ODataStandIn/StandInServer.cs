@@ -139,6 +139,7 @@ namespace ODataStandIn
                 case "POST":
                 {
                     var row = JObject.Parse(body);
+                    OnInserting(set, row);
                     if (!Store.Insert(set, row)) WriteError(ctx, 409, "Conflict", "An entity with the key " + Store.KeyOf(set, row) + " exists already in " + set + ".");
                     else WriteJson(ctx, 201, Store.Find(set, Store.KeyOf(set, row)));
                     return;
@@ -160,6 +161,11 @@ namespace ODataStandIn
                     WriteError(ctx, 405, "MethodNotAllowed", method + " is not allowed on " + set + ".");
                     return;
             }
+        }
+
+        /// <summary>Lets a stand-in fill what its service sets on an inserted entity (defaults, audit columns).</summary>
+        protected virtual void OnInserting(string set, JObject row)
+        {
         }
 
         /// <summary>A service operation of the data service ({service}/{name}); false if there is none of that name.</summary>

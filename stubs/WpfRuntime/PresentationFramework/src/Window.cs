@@ -88,7 +88,7 @@ namespace System.Windows
         }
     }
 
-    public class Application
+    public partial class Application
     {
         public static Application Current { get; private set; }
 
@@ -98,6 +98,8 @@ namespace System.Windows
 
 namespace System.Windows.Controls
 {
+    public enum CharacterCasing { Normal = 0, Lower = 1, Upper = 2 }
+
     public class Control : FrameworkElement
     {
     }
