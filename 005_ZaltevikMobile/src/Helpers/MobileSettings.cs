@@ -1,5 +1,3 @@
-using Metcal.Common;
-using Metcal.Common.Helpers;
 using System;
 
 namespace Zaltevik.Mobile.Helpers

@@ -203,7 +203,7 @@ namespace Zaltevik.Mobile.Steps
                     // The query window starts an hour before the last check-out, so records near
                     // that boundary are fetched again rather than missed.
                     var queryDate = lastCheckoutDateUtc.AddMinutes(-60); // Various changes derived off a date that doesn't update can cause synch problems.
-                    // GetUpdatedRecords sets until through ref. Leaving it at MinValue ends the
+                    // GetUpdatedRecords sets until through out. Leaving it at MinValue ends the
                     // batch loop for this entity, so it must be reset whenever a pass should stop.
                     var until = DateTime.MinValue;
                     var queries = 0;
@@ -223,7 +223,7 @@ namespace Zaltevik.Mobile.Steps
 
                         try
                         {
-                            jsonRecords = db.GetUpdatedRecords(entity.Item1, queryDate, batchSize, ref until);
+                            jsonRecords = db.GetUpdatedRecords(entity.Item1, queryDate, batchSize, out until);
 
                             MCLogger.Log($"Received json length: {jsonRecords.Length} bytes", LogVerbosity.Verbose);
 

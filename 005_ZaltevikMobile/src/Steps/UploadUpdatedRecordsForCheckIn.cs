@@ -80,7 +80,7 @@ namespace Zaltevik.Mobile.Steps
                             // The method returns one batch as JSON and, through the out parameter,
                             // the date to continue from. A MinValue date means there are no more
                             // batches.
-                            json = db.GetUpdatedRecords(entity, lastUpdatedDate, MobileSettings.BatchSize, out lastUpdatedLocal);
+                            json = db.GetUpdatedRecords(entity, lastUpdatedDate, batchSize, out lastUpdatedLocal);
 
                             MCLogger.Log($"Received json length: {json.Length} bytes", LogVerbosity.Debug);
 

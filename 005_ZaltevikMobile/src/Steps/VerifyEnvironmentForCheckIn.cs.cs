@@ -1,8 +1,6 @@
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Helpers;
-using Metcal.Common;
 using Metcal.i18n;
-using Zaltevik.Mobile.Dialogs;
 using Zaltevik.Mobile.Helpers;
 using Metcal.Storage;
 using System;

@@ -1,10 +1,7 @@
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Helpers;
-using Metcal.Common;
 using Metcal.i18n;
-using Zaltevik.Mobile.Dialogs;
 using Zaltevik.Mobile.Helpers;
-using Zaltevik.Mobile.ServiceRef;
 using Metcal.Storage;
 using System;
 using System.IO;
