@@ -192,7 +192,7 @@ namespace MetCalInstrumentLibrary
                         string name = genericPrompt.ItemValue.Trim();
                         // A user-defined name may not match a known instrument type, otherwise it
                         // would shadow the system definition.
-                        if (Instruments.GetDeviceCode(name) != DeviceCode.Undefined)
+                        if (Zaltevik.Instruments.GetDeviceCode(name) != DeviceCode.Undefined)
                         {
                             MCMessageBox.ShowDialog(L.Instance.__("INSTRUMENT_IN_LIST", name));
                             isSuccessful = false;

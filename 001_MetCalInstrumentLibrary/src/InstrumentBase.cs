@@ -9,6 +9,7 @@ using Selmetra.Calibration.Metcal.Instruments.Enums;
 using Selmetra.Calibration.Metcal.Instruments.Helpers;
 using Zaltevik;
 using Metcal.i18n;
+using Metcal.Storage;
 using MetCalInstrumentLibrary.GeneralControls;
 using MetCalInstrumentLibrary.Helpers;
 using System;
@@ -22,7 +23,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 
 
-namespace MetCalInstrumentLibrary
+namespace MetCalInstrumentLibrary.Instruments
 {
     //Defines interfaces common to all instruments and base functionality to keep things generic.
     //Uses the Template Method pattern for setup and teardown of data specific to each instrument.
@@ -123,7 +124,7 @@ namespace MetCalInstrumentLibrary
         /// Sets up the common controls of AssetNumberControl, AliasControl, and InterfaceSettingsControl if they exist.
         /// This should be called at the end of setting up the instrument's controls.
         /// </summary>
-        public void PopulateCommonControls(AssetInfoControl assetInfoControl, AliasesControl aliasControl, InterfacesControl interfacesControl)
+        public void PopulateCommonControls(AssetInfoControl assetInfoControl, AliasesControl aliasControl = null, InterfacesControl interfacesControl = null)
         {
             if (SelectedDevice != null)
             {
@@ -180,7 +181,7 @@ namespace MetCalInstrumentLibrary
                 _initialCommSettings = new CommSettings( SelectedDevice.InterfaceSettings );
             }
 
-            return Instruments.SetupForInstrumentConfigurationDialogForIcm(this.IsEditing, SelectedDevice);
+            return Zaltevik.Instruments.SetupForInstrumentConfigurationDialogForIcm(this.IsEditing, SelectedDevice);
         }
 
         /// <summary>
@@ -330,28 +331,28 @@ namespace MetCalInstrumentLibrary
             if (IsUserConfiguredInstrument)
             {
                 //Save the FSC information for the default interfaces
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.IEEE1));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.InstrumentOptions));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.OutputCalibrationInterface));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.IEEE1));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.InstrumentOptions));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.OutputCalibrationInterface));
                 FscInfo.SetFscInfo(RemoteInterface.IEEE488, string.Join(", ", lstFsc));
 
                 lstFsc.Clear();
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.IEEE1A));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.InstrumentOptions));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.OutputCalibrationInterface));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.IEEE1A));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.InstrumentOptions));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.OutputCalibrationInterface));
                 FscInfo.SetFscInfo(RemoteInterface.IEEE488_OverUsb, string.Join(", ", lstFsc));
 
                 lstFsc.Clear();
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.USB1A));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.USBBootLoader));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.USBDisable));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.InstrumentOptions));
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.OutputCalibrationInterface));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.USB1A));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.USBBootLoader));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.USBDisable));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.InstrumentOptions));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.OutputCalibrationInterface));
                 FscInfo.SetFscInfo(RemoteInterface.Usb, string.Join(", ", lstFsc));
                 FscInfo.SetFscInfo(RemoteInterface.VirtualComPort, string.Join(", ", lstFsc));
 
                 lstFsc.Clear();
-                lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.GPIBEmulationMimic));
+                lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.GPIBEmulationMimic));
                 FscInfo.SetFscInfo(RemoteInterface.Serial, string.Join(", ", lstFsc));
 
             }
@@ -360,18 +361,18 @@ namespace MetCalInstrumentLibrary
                 if (SelectedDevice.HasCommInterface)
                 {
                     //Save the FSC information for the default interfaces
-                    lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.GPIBEmulationMimic));
+                    lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.GPIBEmulationMimic));
                     FscInfo.SetFscInfo(RemoteInterface.Serial, string.Join(", ", lstFsc));
 
                     //Stores the FSC list for the aux device interfaces
-                    lstFsc = Instruments.GetSystemInstrumentFscList(SelectedDevice.DeviceCode, RemoteInterface.IEEE488);
+                    lstFsc = Zaltevik.Instruments.GetSystemInstrumentFscList(SelectedDevice.DeviceCode, RemoteInterface.IEEE488);
                     FscInfo.SetFscInfo(RemoteInterface.IEEE488, string.Join(", ", lstFsc));
-                    lstFsc = Instruments.GetSystemInstrumentFscList(SelectedDevice.DeviceCode, RemoteInterface.IEEE488_OverUsb);
+                    lstFsc = Zaltevik.Instruments.GetSystemInstrumentFscList(SelectedDevice.DeviceCode, RemoteInterface.IEEE488_OverUsb);
                     FscInfo.SetFscInfo(RemoteInterface.IEEE488_OverUsb, string.Join(", ", lstFsc));
                 }
                 else
                 {
-                    lstFsc.Add(Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.GPIBEmulationMimic));
+                    lstFsc.Add(Zaltevik.Instruments.GetFscName((uint)FSCGlobalVariableStartAddress.GPIBEmulationMimic));
                     FscInfo.SetFscInfo(RemoteInterface.Serial, string.Join(", ", lstFsc));
                 }
             }
@@ -464,7 +465,7 @@ namespace MetCalInstrumentLibrary
         }
 
         //Saves a power sensor as an auxiliary device of the selected device if the sensor type is known.
-        internal void SavePowerSensor(Dictionary<int, string> sensors, int key, int chan)
+        internal void SavePowerSensor(Dictionary<int, string> sensors, int key, int chan = 1)
         {
             DeviceCode device = DeviceCode.Undefined;
             DeviceAttribute attributes = DeviceAttribute.None;
@@ -475,7 +476,7 @@ namespace MetCalInstrumentLibrary
                 string value = sensors[key] ?? string.Empty;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
-                    if (Instruments.GetPowerSensorCodeAndAttributes(value, ref device, ref attributes))
+                    if (Zaltevik.Instruments.GetPowerSensorCodeAndAttributes(value, ref device, ref attributes))
                     {
                         string asset = sensors.Keys.Contains(key + 1) ? sensors[key + 1] : string.Empty;
                         // A chan of -1 means no channel, which leaves ChannelOrGroup null.
@@ -542,7 +543,7 @@ namespace MetCalInstrumentLibrary
                     // then, the restore copy was never made and this throws.
                     SelectedDevice.InterfaceSettings = _initialCommSettings.ToInterfaceSettings();
 
-                    Instruments.CancelConfigurationDialogForIcm(SelectedDevice, SecondaryDevice);
+                    Zaltevik.Instruments.CancelConfigurationDialogForIcm(SelectedDevice, SecondaryDevice);
 
                     if ( SecondaryDevice != null)
                     {

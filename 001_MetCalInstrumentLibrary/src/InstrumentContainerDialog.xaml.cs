@@ -6,6 +6,10 @@ using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Instruments.Devices;
 using Selmetra.Communications.Settings;
 using Selmetra.Calibration.Metcal.Helpers;
+using Selmetra.Communications.Enumerations;
+using MetCalInstrumentLibrary.Instruments;
+using Dialogs = Selmetra.Calibration.Metcal.Dialogs;
+using i18n = Metcal.i18n;
 
 namespace MetCalInstrumentLibrary
 {

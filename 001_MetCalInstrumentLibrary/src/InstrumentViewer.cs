@@ -3,6 +3,7 @@ using Selmetra.Calibration.Metcal.Instruments.Devices;
 using MetCalInstrumentLibrary.Helpers;
 using Zaltevik;
 using MetCalInstrumentLibrary.Instruments;
+using i18n = Metcal.i18n;
 
 namespace MetCalInstrumentLibrary
 {

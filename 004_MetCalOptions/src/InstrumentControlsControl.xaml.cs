@@ -402,7 +402,7 @@ namespace MetCalOptions
                 this.SelectedComPort = 0;
                 // Only the port key is saved here, so the reset persists even if the rest of the
                 // page's changes are later discarded.
-                _mcm.SaveSetting(MetcalIniKey.DefaultRS232Port);
+                _mcm.SaveSetting(MetcalIniKey.DefaultRs232Port);
 
                 MCMessageBox.ShowDialog(L.Instance.__("DEFAULT_RS232_PORT_RESET_MESSAGE"), null);
             }

@@ -15,7 +15,6 @@ using Selmetra.Calibration.Metcal.Helpers;
 using MetCalOptions.Enumerations;
 using Selmetra.Calibration.Metcal.Configuration.Helpers;
 using MetCalOptions.Helpers;
-using Selmetra.Calibration.Metcal.Configuration.ViewModels;
 
 namespace MetCalOptions
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Selmetra.Calibration.Metcal.Configuration;
-using Selmetra.Calibration.Metcal.Configuration.ViewModels;
 
 namespace MetCalOptions
 {

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 
 using Caliburn.Micro;
 using Selmetra.Calibration.Metcal.Events;
+using Selmetra.Calibration.Metcal.DrawLib;
 using Selmetra.Calibration.Metcal.Exceptions;
 using Selmetra.Calibration.Metcal.Helpers;
 using Selmetra.Calibration.Metcal.Interfaces;

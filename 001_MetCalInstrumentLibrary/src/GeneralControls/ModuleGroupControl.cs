@@ -186,7 +186,7 @@ namespace MetCalInstrumentLibrary.GeneralControls
         /// Writes each slot as a pair of keys: the item at an odd offset and the asset number after
         /// it. With startKeyValue 1, slot 1 uses keys 1 and 2, and slot 2 uses keys 3 and 4.
         /// </summary>
-        public void GetData(ref Dictionary<int, string> data, int startKeyValue)
+        public void GetData(ref Dictionary<int, string> data, int startKeyValue = 0)
         {
             int currentKeyValue = startKeyValue;
 

@@ -9,6 +9,7 @@ using Selmetra.Calibration.Metcal.Instruments.Devices;
 using Selmetra.Calibration.Metcal.Instruments.Enums;
 using System.Linq;
 using MetCalInstrumentLibrary.Helpers;
+using i18n = Metcal.i18n;
 
 namespace MetCalInstrumentLibrary.Instruments
 {

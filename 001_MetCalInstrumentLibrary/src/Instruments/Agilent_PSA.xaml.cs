@@ -1,5 +1,4 @@
 using Selmetra.Calibration.Communications;
-using Selmetra.Calibration.Communications.Communications.InstrumentRemoteInterface;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Instruments;
 using Selmetra.Calibration.Metcal.Instruments.Devices;

@@ -1,21 +1,11 @@
 using System;
 using Selmetra.Calibration.Communications;
 using Selmetra.Calibration.Metcal.Instruments;
-using Selmetra.Calibration.Metcal.Instruments.Cables;
-using Selmetra.Calibration.Metcal.Instruments.Communications;
 using Selmetra.Calibration.Metcal.Instruments.Devices;
 using Selmetra.Calibration.Metcal.Instruments.Enums;
-using Selmetra.Calibration.Metcal.Instruments.Exceptions;
-using Selmetra.Calibration.Metcal.Instruments.Interfaces;
-using Selmetra.Calibration.Metcal.Instruments.Interfaces.Common;
-using Selmetra.Calibration.Metcal.Instruments.Interfaces.Connections;
-using Selmetra.Calibration.Metcal.Instruments.Interfaces.DsrFeatures;
-using Selmetra.Calibration.Metcal.Instruments.Utilities;
 using Metcal.i18n;
 using MetCalInstrumentLibrary.GeneralControls;
-using DataSet = Selmetra.Calibration.Metcal.Instruments.Cables.DataSet;
 using L = Metcal.i18n.L;
-using ActiveCalReadyEventArgs = Selmetra.Calibration.Metcal.Instruments.Interfaces.Common.ActiveCalReadyEventArgs;
 
 namespace MetCalInstrumentLibrary.Instruments
 {

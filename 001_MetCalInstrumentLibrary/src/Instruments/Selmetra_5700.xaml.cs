@@ -1,15 +1,8 @@
 using System.Windows;
 using Selmetra.Calibration.Communications;
-using Selmetra.Calibration.Metcal.Instruments.Drivers;
 using Selmetra.Calibration.Metcal.Instruments.Enums;
 using Selmetra.Calibration.Metcal.Instruments.Devices;
-using Selmetra.DataAccess.ConfigAud;
-using SelmetraComponents;
-using CommonInstrumentLibrary;
 using MetCalInstrumentLibrary.GeneralControls;
-using Selmetra.i18n;
-using Selmetra.Calibration.Metcal.Common;
-using MetCalInstrumentLibrary.Utilities;
 using System;
 
 namespace MetCalInstrumentLibrary.Instruments

@@ -1,9 +1,7 @@
 using Selmetra.Calibration.Communications;
-using Selmetra.Calibration.Metcal.i18n;
 using Selmetra.Calibration.Metcal.Instruments;
 using Selmetra.Calibration.Metcal.Instruments.Devices;
 using Selmetra.Calibration.Metcal.Instruments.Enums;
-using Selmetra.Calibration.Metcal.MetcalConfiguration;
 using System;
 using System.Windows;
 using System.Windows.Controls;

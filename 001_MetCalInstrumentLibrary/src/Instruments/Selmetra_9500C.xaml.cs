@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using Selmetra.Calibration.Communications;
-using Selmetra.Calibration.Metcal.Common;
 using Selmetra.Calibration.Metcal.Helpers;
 using Selmetra.Calibration.Metcal.Instruments;
 using Selmetra.Calibration.Metcal.Instruments.Devices;

@@ -1,6 +1,5 @@
 using Selmetra.Calibration.Communications;
 using Selmetra.Calibration.Metcal.Dialogs;
-using Selmetra.Calibration.Metcal.i18n;
 using Selmetra.Calibration.Metcal.Instruments;
 using Selmetra.Calibration.Metcal.Instruments.Devices;
 using Selmetra.Calibration.Metcal.Instruments.Enums;

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.Runtime.CompilerServices;
 using Selmetra.Calibration.Metcal.Helpers;
 using Selmetra.Calibration.Metcal.ViewModels;
-using Selmetra.Calibration.Metcal.Results;
 using System.Windows.Forms;
 using Caliburn.Micro;
 using Selmetra.Calibration.Metcal.Converters;

@@ -2,7 +2,6 @@ using Caliburn.Micro;
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.DrawLib;
-using Selmetra.Calibration.Metcal.EventArgs;
 using Selmetra.Calibration.Metcal.Enums;
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.Helpers;
@@ -10,7 +9,6 @@ using Selmetra.Calibration.Metcal.Interfaces;
 using Zaltevik;
 using Metcal.i18n;
 using Zaltevik.Prompts.Helpers;
-using Zaltevik.Prompts.Model;
 using MetCalConfigurationLib;
 using System;
 using System.Dynamic;
@@ -307,8 +305,8 @@ namespace Selmetra.Calibration.Metcal.ViewModels
 
         void ClearData()
         {
-            _runner.TriggerEvent<EventUpdateTestPoint>(new EventUpdateTestPoint(TestPointMode.CLEAR_MEMORY, null));
-            _runner.TriggerEvent<EventResultCount>(new EventResultCount(ResultCountMode.CLEAR_RESULTS, null));
+            _runner.TriggerEvent<EventUpdateTestPoint>(new EventUpdateTestPoint(TestPointMode.ResetGrid, null));
+            _runner.TriggerEvent<EventResultCount>(new EventResultCount(ResultCountMode.Reset, null));
         }
 
         //runs delays
@@ -420,14 +418,11 @@ namespace Selmetra.Calibration.Metcal.ViewModels
             //confirm the abort
             EventDisplayMessage msgPayLoad = new EventDisplayMessage(
                         message: L.Instance.__("TERMINATE_CONFIRM"),
-                         caption: L.Instance.__("TERMINATE_RUN"),
+                         title: L.Instance.__("TERMINATE_RUN"),
                          buttons: MessageButtons.YesNo,
                          response: MessageResponse.No,
-                         valueType: MessageValueType.none,
-                         type: MessageDisplayType.Question,
-                         isMetroTalkMessage: false,
-                         metroTalkFileName: "",
-                         resultVariable: "");
+                         valueType: MessageValueType.None,
+                         type: MessageDisplayType.Question);
             // The confirmation goes through the same message handler as procedure messages. Handle
             // writes the user's choice back into msgPayLoad.Response, so the check below reads the
             // answer from that payload.
@@ -548,13 +543,13 @@ namespace Selmetra.Calibration.Metcal.ViewModels
             //update the status bar. I didn't want to publish two events from a single event handler, so doing it this way is a bit of a hack.  
             if (CanPlay)
             {
-                EventStatusBarInfo statusBarInfo = new EventStatusBarInfo(StatusBarStatuses.READY);
+                EventStatusBarInfo statusBarInfo = new EventStatusBarInfo(StatusBarStatuses.Ready);
                 _runner.TriggerEvent(statusBarInfo);
             }
             else if (CanStop)
             {
                 // An empty text with the PROCEDURE item type is published as the running status.
-                EventStatusBarInfo statusBarInfo = new EventStatusBarInfo(StatusBarItemType.PROCEDURE, ""); //If a user can stop, the procedure is alreaddy running
+                EventStatusBarInfo statusBarInfo = new EventStatusBarInfo(StatusBarItemType.Run_Datetime, ""); //If a user can stop, the procedure is alreaddy running
                 _runner.TriggerEvent(statusBarInfo);
             }
 

@@ -1,4 +1,5 @@
 using Caliburn.Micro;
+using TestPassStatus = Selmetra.Calibration.DatabaseUtils.TestPassStatuses;
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.Interfaces;
 using System.Windows;
@@ -198,9 +199,9 @@ namespace Selmetra.Calibration.Metcal.ViewModels
             // Insertion order must match the INDEX_ constants, because GetCountItemToUpdate reads
             // rows by those fixed positions.
             CountData.Add(new ResultCountData((int)TestPassStatus.Pass, 0));
-            CountData.Add(new ResultCountData((int)TestPassStatus.PassIndeterminate, 0));
+            CountData.Add(new ResultCountData((int)TestPassStatus.Indeterminate_pass, 0));
             CountData.Add(new ResultCountData((int)TestPassStatus.Marginal, 0));
-            CountData.Add(new ResultCountData((int)TestPassStatus.FailIndeterminate, 0));
+            CountData.Add(new ResultCountData((int)TestPassStatus.Indeterminate_fail, 0));
             CountData.Add(new ResultCountData((int)TestPassStatus.Fail, 0));
         }
         /// <summary>
@@ -221,11 +222,11 @@ namespace Selmetra.Calibration.Metcal.ViewModels
             {
                 case (int)TestPassStatus.Pass:
                     return CountData[INDEX_PASS];
-                case (int)TestPassStatus.PassIndeterminate:
+                case (int)TestPassStatus.Indeterminate_pass:
                     return CountData[INDEX_PASS_INDETERMINATE];
                 case (int)TestPassStatus.Marginal:
                     return CountData[INDEX_MARGINAL];
-                case (int)TestPassStatus.FailIndeterminate:
+                case (int)TestPassStatus.Indeterminate_fail:
                     return CountData[INDEX_FAIL_INDETERMINATE];
                 case (int)TestPassStatus.Fail:
                     return CountData[INDEX_FAIL];

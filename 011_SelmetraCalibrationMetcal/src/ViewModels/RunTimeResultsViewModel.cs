@@ -1,4 +1,5 @@
 using Caliburn.Micro;
+using TestPassStatus = Selmetra.Calibration.DatabaseUtils.TestPassStatuses;
 using System;
 using System.Linq;
 using System.Text;

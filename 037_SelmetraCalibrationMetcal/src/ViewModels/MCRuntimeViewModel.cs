@@ -9,7 +9,7 @@ using Selmetra.Calibration.Metcal.Interfaces;
 using static Selmetra.Calibration.Metcal.McRegistry;
 using MetCalOptions.ViewModels;
 using MetConnect.Export.Views;
-using Selmetra.Calibration.PdfExport;
+using MetConnect.Storage;
 using Zaltevik;
 using Metcal.i18n;
 using Metcal.Storage;
@@ -431,7 +431,7 @@ namespace Selmetra.Calibration.Metcal.ViewModels
                 // Permissions are reset before the LogIn event is raised, because its handler
                 // re-reads every Show and CanAccess value from _metcalConfig.
                 _metcalConfig.ResetPermissions();
-                _runner.TriggerEvent(new EventStatusBarInfo(StatusBarItemType.UserName, MetcalStorage.UserFullName));
+                _runner.TriggerEvent(new EventStatusBarInfo(StatusBarItemType.User, MetcalStorage.UserFullName));
                 _runner.TriggerEvent(new EventLogInAsNewUser());
             }
             catch

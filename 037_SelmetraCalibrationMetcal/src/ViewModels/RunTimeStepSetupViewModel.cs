@@ -11,18 +11,15 @@ using System.Windows.Input;
 using Caliburn.Micro;
 using Selmetra.Calibration;
 using Selmetra.Calibration.Metcal.Configuration;
-using Selmetra.Calibration.Metcal.Configuration.RuntimeExtensions;
 using Selmetra.Calibration.Metcal.Dialogs;
 using Selmetra.Calibration.Metcal.Enums;
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.Helpers;
 using Selmetra.Calibration.Metcal.Interfaces;
 using Zaltevik;
-using MetConnect.Export.AssetManagement;
+using Metcal.Storage;
 using MetCalConfigurationLib;
 using Metcal.i18n;
-using Metcal.TPDExecution;
-using Metcal.TPD_Creator.Backend;
 
 namespace Selmetra.Calibration.Metcal.ViewModels
 {
@@ -764,7 +761,7 @@ namespace Selmetra.Calibration.Metcal.ViewModels
         public void RemovePreviousHistoryTest(object selectedTest)
         {
             // Add the modified event to the event queue so the view model can do the work with the update
-            runner.TriggerEvent(new EventRunHistory(RunHistoryEventMode.DELETE));
+            runner.TriggerEvent(new EventRunHistory(RunHistoryEventMode.RemoveFromRunHistory));
         }
 
         public void RemoveAsset(Asset selectedAsset)
