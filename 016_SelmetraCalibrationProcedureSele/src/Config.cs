@@ -92,18 +92,19 @@ namespace Selmetra.Calibration.ProcedureSelector
         /// </summary>
         public bool Init()
         {
-            procedureDirectory = Zaltevik.Configuration.MetcalConfigurationManager
+            procedureDirectory = Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager
                 .Instance
                 .ProcedureDirectory;
-            pictureDirectory = Zaltevik.Configuration.MetcalConfigurationManager
+            pictureDirectory = Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager
                 .Instance
                 .PictureDirectory;
-            userDataDirectory = Zaltevik.Configuration.MetcalConfigurationManager
+            userDataDirectory = Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager
                 .Instance
                 .UserDataDirectory;
-            userProgramDirectory = Zaltevik.Configuration.MetcalConfigurationManager
+            userProgramDirectory = Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager
                 .Instance
                 .UserProgramDirectory;
+            metcalIniFileSpec = Selmetra.Calibration.Metcal.MetcalPath.MetcalIni;
 
             return true;
         }
@@ -140,8 +141,8 @@ namespace Selmetra.Calibration.ProcedureSelector
 
         internal bool SaveNewProcDir()
         {
-            Zaltevik.Configuration.MetcalConfigurationManager.Instance.ProcedureDirectory = ProcedureDirectory;
-            return Zaltevik.Configuration.MetcalConfigurationManager.Instance.SaveSettings();
+            Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager.Instance.ProcedureDirectory = ProcedureDirectory;
+            return Selmetra.Calibration.Metcal.Configuration.MetcalConfigurationManager.Instance.SaveSettings();
         }
 
         internal bool BackupProcedureDirectoryFile()

@@ -14,7 +14,7 @@ namespace Selmetra.Calibration.ProcedureSelector
     {
         public enum SelectorConfiguration
         {
-            Run, Open, Delete
+            Run, Open, Delete, ProcedureOnly, OnlyMissingPxes
         }
 
         private enum HiddenState
@@ -50,6 +50,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             try
             {
                 InitializeComponent();
+                Config.Instance.Init();
                 Procedures.Instance.Status += new Procedures.StatusEvent(Instance_Status);
                 Procedures.Instance.Progress += new Procedures.ProgressEvent(Instance_Progress);
                 Procedures.Instance.LoadingProcedures += new Procedures.LoadingProceduresEvent(Instance_LoadingProcedures);

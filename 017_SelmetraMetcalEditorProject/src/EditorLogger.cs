@@ -4,7 +4,8 @@ namespace Selmetra.Metcal.Editor.Project
 {
     public enum LogVerbosity
     {
-        Detailed, Normal, Minimum
+        Detailed, Normal, Minimum,
+        Verbose, Debug, Fine, Light, Diagnostic
     }
 
     public static class VerbosityExtensions

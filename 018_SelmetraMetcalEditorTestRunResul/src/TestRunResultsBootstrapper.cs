@@ -56,7 +56,7 @@ public class TestRunResultsBootstrapper : BootstrapperBase
     {
         // An empty key falls back to the type's contract name, so IoC.Get<IWindowManager>()
         // resolves the WindowManager exported in Configure.
-        string contract = string.IsNullOrEmpty(key) ? serviceType.GetContractName() : key;
+        string contract = string.IsNullOrEmpty(key) ? AttributedModelServices.GetContractName(serviceType) : key;
 
         try
         {
@@ -126,7 +126,7 @@ public class TestRunResultsBootstrapper : BootstrapperBase
         {
             // Sent through the runner rather than to the view model, so every subscriber to
             // EventUpdateTestPoint sees the clear.
-            var eventPointUpdate = new EventUpdateTestPoint(TestPointMode.Clear, null);
+            var eventPointUpdate = new EventUpdateTestPoint(TestPointMode.ResetGrid, null);
             _runner.TriggerEvent(eventPointUpdate);
         }
     }

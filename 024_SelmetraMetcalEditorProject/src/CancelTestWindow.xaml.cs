@@ -14,7 +14,7 @@ namespace Selmetra.Metcal.Editor.Project
 	/// </summary>
 	public partial class CancelWindow : Window
 	{
-		public CancelWindow(ProgressWinInfo progWinInfo, string windowTitle)
+		public CancelWindow(ProgressWinInfo progWinInfo, string windowTitle = null)
 		{
 			InitializeComponent();
 			if (!string.IsNullOrEmpty(windowTitle))

@@ -1,7 +1,6 @@
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Encryption;
 using Selmetra.Calibration.Metcal.Helpers;
-using LibFscWizard;
 using Zaltevik;
 using Metcal.i18n;
 using SharpHook.Native;

@@ -2,7 +2,6 @@ using EnvDTE;
 using Selmetra.Calibration.Encryption;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Metcal.Editor.Project.Helpers;
-using Selmetra.Metcal.GUI.Common.Utilities;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;

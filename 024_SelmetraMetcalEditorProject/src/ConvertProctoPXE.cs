@@ -8,13 +8,8 @@ using System.Threading;
 using System.ComponentModel;
 using System.Collections.Generic;
 using EnvDTE80;
-using MetcalConfigurationManager;
 using Selmetra.Calibration.ProcedureSelector;
-using Selmetra.Metcal.Engine;
 using Selmetra.Calibration.Metcal;
-using Selmetra.Metcal.Interfaces;
-using Selmetra.Metcal.Editor.Core;
-using Selmetra.Metcal.Editor.VSPackage;
 
 namespace Selmetra.Metcal.Editor.Project
 {

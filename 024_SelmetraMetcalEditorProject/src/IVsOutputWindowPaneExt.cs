@@ -98,7 +98,7 @@ namespace Selmetra.Metcal.Editor.Project
         {
             // Turns the 0-based task line back into the 1-based line NavigateToLine takes. Tasks
             // from Error and Warning have an empty Document.
-            Task errorTask = sender as Task;
+            TaskListItem errorTask = sender as TaskListItem;
 
             string fileName = errorTask.Document;
 

@@ -1,6 +1,5 @@
 using EnvDTE;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Metcal;
 using System;
 using System.ComponentModel;
 using System.Drawing;

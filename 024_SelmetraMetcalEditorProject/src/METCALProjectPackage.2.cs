@@ -3,7 +3,6 @@ using EnvDTE;
 using Selmetra.Calibration.Metcal.Events;
 using Zaltevik;
 using Metcal.i18n;
-using Metcal.Services;
 using Microsoft.VisualStudio.CommandBars;
 using Microsoft.VisualStudio.Editor;
 using Microsoft.VisualStudio.Shell;
@@ -11,6 +10,7 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using System;
 using System.Diagnostics;
+using Process = System.Diagnostics.Process;
 using System.IO;
 using vsConstants = Microsoft.VisualStudio.VSConstants;
 

@@ -9,14 +9,8 @@ using System.Windows.Forms;
 using Caliburn.Micro;
 using Zaltevik;
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.Metcal.Common.Logging;
 using Selmetra.Calibration.Metcal.Events;
-using Selmetra.Metcal.Editor;
 using Selmetra.Metcal.Editor.Project.UI;
-using Selmetra.Metcal.Editor.Project.DialogPages;
-using Selmetra.Metcal.Editor.Project.UI.Controls;
-using McProject.EditorProject.SelmetraUtil;
-using Microsoft.Build.Tasks;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Project;
 using Microsoft.VisualStudio.Shell;
@@ -28,9 +22,7 @@ using Microsoft.VisualStudio.Text.Formatting;
 using EnvDTE;
 using EnvDTE80;
 using Microsoft.VisualStudio.Project.Automation;
-using METCALOptions;
 using System.ComponentModel.Design;
-using Selmetra.Metcal.Editor.Project.Views;
 
 namespace Selmetra.Metcal.Editor.Project
 {

@@ -13,7 +13,6 @@ using EnvDTE;
 using EnvDTE80;
 using Window = System.Windows.Window;
 using MessageBox = System.Windows.MessageBox;
-using ItemOperation = EnvDTE.vsAddItemOperation;
 using Process = System.Diagnostics.Process;
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Events;
@@ -640,7 +639,7 @@ namespace Selmetra.Metcal.Editor.Project
                     ClearMetcalOutput();
                     global::Zaltevik.ProcExt.ReadFile(mcProc, docPath);
                     // The license check flag is reset before each compile.
-                    Zaltevik.ResetLicenseCheckFlag();
+                    Metcal.ResetLicenseCheckFlag();
                     EditorLogger.Log("Compiling procedure...", LogVerbosity.Normal);
                     // The document name is used when a document is open; otherwise the file name
                     // taken from the path.
@@ -747,7 +746,7 @@ namespace Selmetra.Metcal.Editor.Project
             var dialogResult = proceduredirwind.ShowDialog();
             if (dialogResult.HasValue && dialogResult.Value)
             {
-                ArrayList procDirs = proceduredirwind.SelectedProcDirs;
+                List<string> procDirs = proceduredirwind.SelectedProcDirs;
                 string destDir = proceduredirwind.OutputDir;
                 string destDirPXE = proceduredirwind.OutputDirPXE; // pxe encrypted output dir
                 try

@@ -103,14 +103,14 @@ namespace Selmetra.Metcal.Editor.Project
         {
             EditorLogger.Log("DisableMenusDuringDebug");
 
-            this.EnableMenuItem("Menu Bar|File", !disable, checkItemState: false);
-            this.EnableMenuItem("Menu Bar|Project", !disable, checkItemState: false);
-            this.EnableMenuItem("Menu Bar|Build", !disable, checkItemState: false);
-            this.EnableMenuItem("Menu Bar|Tools", !disable, checkItemState: false);
+            this.EnableMenuItem("Menu Bar|File", !disable, visible: false);
+            this.EnableMenuItem("Menu Bar|Project", !disable, visible: false);
+            this.EnableMenuItem("Menu Bar|Build", !disable, visible: false);
+            this.EnableMenuItem("Menu Bar|Tools", !disable, visible: false);
 
-            this.EnableMenuItem("Solution|Add", !disable, checkItemState: true);
-            this.EnableMenuItem("Solution|Build Solution", !disable, checkItemState: true);
-            this.EnableMenuItem("Solution|Batch Build...", !disable, checkItemState: true);
+            this.EnableMenuItem("Solution|Add", !disable, visible: true);
+            this.EnableMenuItem("Solution|Build Solution", !disable, visible: true);
+            this.EnableMenuItem("Solution|Batch Build...", !disable, visible: true);
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace Selmetra.Metcal.Editor.Project
             if (MessageBox.Show("Stop Debugging?", Application.ProductName, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
-                this.TerminateTestRun(waitForStop: false);
+                this.TerminateTestRun(forceToCleanup: false);
             }
 
             return false;

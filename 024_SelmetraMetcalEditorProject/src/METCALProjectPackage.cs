@@ -5,10 +5,10 @@ using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.Exceptions;
 using Selmetra.Calibration.Metcal.Helpers;
+using Selmetra.Calibration.Metcal.DrawLib;
 using Selmetra.Calibration.Metcal.ViewModels;
 using Selmetra.Metcal.Editor.Project.Helpers;
 using Selmetra.Metcal.Editor.Project.UI;
-using METCAL.Editor;
 using Zaltevik;
 using MetCalConfigurationLib;
 using Microsoft.Build.Evaluation;
@@ -192,7 +192,7 @@ namespace Selmetra.Metcal.Editor.Project
                 isTestRun = value;
                 // The flag is mirrored into the runtime command layer so that both sides agree on
                 // test run mode.
-                global::Metcal.Cmd.TestRunMode = value;
+                global::Zaltevik.Cmd.TestRunMode = value;
             }
         }
 
@@ -391,7 +391,7 @@ namespace Selmetra.Metcal.Editor.Project
             EditorLogger.SetLogName("editor");
             EditorLogger.SetLogDirectory(MetcalPath.LogFilesPath());
 
-            EditorLogger.Verbosity = Config.LoggingLevel;
+            EditorLogger.Verbosity = Config.LoggingLevel.ToLogMessageVerbosity().ToLogVerbosity();
             EditorLogger.MaximumDays = Config.LoggingAge;	// Zero means it will be set to default value
             EditorLogger.LogFileSizeLimitBytes = Config.LogFileSizeLimitBytes;
             EditorLogger.Enabled = true;

@@ -5,15 +5,15 @@ using System.Text;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Project;
+using VsMenus = Microsoft.VisualStudio.Project.VsMenus;
 using Caliburn.Micro;    // used for Framework events
 using Microsoft.VisualStudio.Shell.Interop;
 using Selmetra.Calibration.Metcal.Events;
 using EnvDTE80;
 using EnvDTE;
 using System.Windows;
-using METCALTokenList;
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.Metcal.McRegistry;
+using static Selmetra.Calibration.Metcal.McRegistry;
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Configuration.Enums;
 using System.Reflection;

@@ -94,21 +94,21 @@ namespace Selmetra.Metcal.Editor.Project {
                 }
             }
             else {
-                return VSConstants.OLECMDERR_E_UNKNOWNGROUP;
+                return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP;
             }
             return base.QueryStatusOnNode(cmdGroup, cmd, pCmdText, ref result);
         }
 
         protected override bool CanDeleteItem(__VSDELETEITEMOPERATION deleteOperation) {
             // Only delete-from-storage is allowed; remove-from-project is always refused.
-            return deleteOperation == __VSDELETEITEMOPERATION.DELETEITEMOPERATION_DeleteFromStorage && ProjectMgr.CanProjectDeleteItems;
+            return deleteOperation == __VSDELETEITEMOPERATION.DELITEMOP_DeleteFromStorage && ProjectMgr.CanProjectDeleteItems;
         }
 
         public override Guid ItemTypeGuid => VSConstants.GUID_ItemType_VirtualFolder;
 
         public override string Caption => caption;
 
-        internal bool Matches(McFileNode node) {
+        internal bool Matches(FileNode node) {
             // Matching is by file name only, so files with the same name in different directories
             // all match.
             return includes.Contains(node.FileName);

@@ -22,6 +22,7 @@ namespace Selmetra.Metcal.Editor.Project
     using Microsoft.VisualStudio.Editor;
     using Microsoft.VisualStudio.OLE.Interop;
     using Microsoft.VisualStudio.Project;
+    using VsMenus = Microsoft.VisualStudio.Project.VsMenus;
     using Microsoft.VisualStudio.Shell.Interop;
     using Microsoft.VisualStudio.Text.Editor;
     using Microsoft.VisualStudio.Shell;
@@ -819,7 +820,7 @@ namespace Selmetra.Metcal.Editor.Project
 				pxeWriter.AddEntry(mkDocFileFP);
 				using (var stream = new System.IO.FileStream(mkDocFileFP, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
 				{
-					srcZipWriter.AddEntry(GetRelativePath(mkDocFileFP), stream.MakeRelative());
+					srcZipWriter.AddEntry(GetRelativePath(mkDocFileFP), McProj.MakeRelative(stream));
 				}
 
 				// config.dat

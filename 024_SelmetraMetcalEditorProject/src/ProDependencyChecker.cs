@@ -7,7 +7,6 @@ using Microsoft.Build.Evaluation;
 using System.Reflection;
 using System.ComponentModel;
 using System.Windows.Forms;
-using MetcalProcDataObjects;
 using Selmetra.Calibration.ProcedureSelector;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Configuration;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selmetra.Calibration.ProcedureSelector;
-using Selmetra.Metcal.Editor.VSPackage;
 
 namespace Selmetra.Metcal.Editor.Project
 {

@@ -223,7 +223,7 @@ namespace Selmetra.Metcal.Editor.Project
 
                // A pxe-only project has no zip to copy; copying one would throw when the source
                // file does not exist.
-               if (zipFile != null && project.PublishType != Selmetra.Calibration.Metcal.PublishType.pxe)
+               if (zipFile != null && project.PublishType != PublishType.pxe)
                {
                   File.Copy(Path.ChangeExtension(sourcePath, ".zip"), zipFile.FullName, true);
                }
@@ -239,7 +239,7 @@ namespace Selmetra.Metcal.Editor.Project
             try
             {
                // don't create a manifest file if this is a pxe only publish
-               if (project.PublishType != Selmetra.Calibration.Metcal.PublishType.pxe)
+               if (project.PublishType != PublishType.pxe)
                {
                   // Write manifest xml file
                   WriteManifest(project, manifest, pxeFile, zipFile);
@@ -256,7 +256,7 @@ namespace Selmetra.Metcal.Editor.Project
             pane.WriteLine(string.Format("Published: {0}", pxeFile));
 
             // don't write the other objects if this is a pxe only publish
-            if (project.PublishType != Selmetra.Calibration.Metcal.PublishType.pxe)
+            if (project.PublishType != PublishType.pxe)
             {
                pane.WriteLine(string.Format("Published: {0}", zipFile));
                pane.WriteLine("Published: " + manifest.FullName);

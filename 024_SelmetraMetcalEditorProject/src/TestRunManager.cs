@@ -35,7 +35,7 @@ namespace Selmetra.Metcal.Editor.Project
         private bool isShiftPressed;
         private bool isControlPressed;
         private bool isAltPressed;
-        private global::Metcal.TestRun currentTestRun;
+        private global::Zaltevik.TestRun currentTestRun;
         private string procUnderTest;
         private string initialProc;                     // the proc that was first loaded in the TestRun
         private string fileUnderTest;                   // this might be a temporary file in the case where no project is involved
@@ -191,18 +191,18 @@ namespace Selmetra.Metcal.Editor.Project
 
             // The dialog owner handle lets the runtime parent its windows to the main window.
             Package.UIShell.GetDialogOwnerHwnd(out mainWindowHandle);
-            global::Metcal.RunTimeWindow.Set(mainWindowHandle);
+            global::Zaltevik.RunTimeWindow.Set(mainWindowHandle);
 
             string traceFile = string.Empty;
 
             try
             {
-                McRegistry.McByteLoader = new global::Metcal.McByteLoader();
+                McRegistry.McByteLoader = new global::Zaltevik.McByteLoader();
                 // This handler is paired with the removal in QuitTestRun, which clears
                 // McByteLoader when the run stops.
                 TestRunStopped += TestRunManager_TestRunStopped_McByteLoader;
 
-                global::Metcal.Proc proc = null;
+                global::Zaltevik.Proc proc = null;
 
                 if (project != null)
                 {
@@ -210,18 +210,18 @@ namespace Selmetra.Metcal.Editor.Project
 
                     // Load configuration and traces
                     Pxe pxe = new Pxe(project.PathPxe);
-                    global::Metcal.McEditor.LibSetDefinition(pxe);
+                    global::Zaltevik.McEditor.LibSetDefinition(pxe);
                     // McRegistry reads from the PXE file only while IsTestRun is false, so the
                     // flag is turned off just for the loader construction and then put back.
                     bool swTr = Package.IsTestRun;
                     Package.IsTestRun = false; // Just because McRegistry class always read from PXE file
-                    McRegistry.PxeByteLoader = new global::Metcal.PxeByteLoader(pxe);
+                    McRegistry.PxeByteLoader = new global::Zaltevik.PxeByteLoader(pxe);
                     Package.IsTestRun = swTr;
 
                     TestRunStopped += TestRunManager_TestRunStopped_PxeByteLoader;
 
                     // Load procedure trace
-                    Dictionary<string, global::Metcal.Proc> map = project.GetCompiledMapFullPath();
+                    Dictionary<string, global::Zaltevik.Proc> map = project.GetCompiledMapFullPath();
                     // The map is keyed by full path, so file must be a full path for the project
                     // lookup to hit; on a miss the code falls through to compiling the file
                     // directly.
@@ -236,8 +236,8 @@ namespace Selmetra.Metcal.Editor.Project
                     // File is not found in the project, so read and compile it
                     traceFile = file;
 
-                    proc = new global::Metcal.Proc();
-                    global::Metcal.ProcExt.ReadFile(proc, file);
+                    proc = new global::Zaltevik.Proc();
+                    global::Zaltevik.ProcExt.ReadFile(proc, file);
                     if (!Package.DoFullCompile(proc, file, project))
                     {
                         // A failed full compile returns with no run started; IsTestRunRunning
@@ -400,7 +400,7 @@ namespace Selmetra.Metcal.Editor.Project
             if (dispose1 != null)
                 dispose1.Dispose();
             McRegistry.PxeByteLoader = null;
-            global::Metcal.McEditor.LibClearDefinition();
+            global::Zaltevik.McEditor.LibClearDefinition();
         }
 
         private void TestRunManager_TestRunStopped_McByteLoader(object sender, EventArgs e)
@@ -618,7 +618,7 @@ namespace Selmetra.Metcal.Editor.Project
         /// </summary>
         private void OnProcChanged(object proc)
         {
-            UpdateProcUnderTest(proc as global::Metcal.Proc);
+            UpdateProcUnderTest(proc as global::Zaltevik.Proc);
         }
         #endregion
 
@@ -684,7 +684,7 @@ namespace Selmetra.Metcal.Editor.Project
         /// </summary>
         private void AddToProcMap(McProjectNode mcProject)
         {
-            Dictionary<string, global::Metcal.Proc> map = mcProject.GetCompiledMapFullPath();
+            Dictionary<string, global::Zaltevik.Proc> map = mcProject.GetCompiledMapFullPath();
 
             // The map of full filenames to procs.
 
@@ -706,7 +706,7 @@ namespace Selmetra.Metcal.Editor.Project
         /// other proc is written to a temp .mc file under the user data folder, and that file is
         /// deleted when StartTestRun's finally block runs.
         /// </summary>
-        private void UpdateProcUnderTest(global::Metcal.Proc proc)
+        private void UpdateProcUnderTest(global::Zaltevik.Proc proc)
         {
             string strName = proc.Names[0];
 

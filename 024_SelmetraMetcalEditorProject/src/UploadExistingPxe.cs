@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
-using Selmetra.Calibration.Metcal.McRegistry;
+using static Selmetra.Calibration.Metcal.McRegistry;
 
 namespace Selmetra.Metcal.Editor.Project
 {

@@ -29,6 +29,12 @@ namespace Selmetra.Metcal.Editor.Project.Intellisense
     /// </summary>
     class CommandFilter : IOleCommandTarget
     {
+        /// <summary>
+        /// The alternate Return (a line break without compiling). The served SDK's VSStd2K set has
+        /// no RETURN_ALTERNATE; its open-line command (Ctrl+Shift+Enter) is the key it answers.
+        /// </summary>
+        private const VSConstants.VSStd2KCmdID ReturnAlternate = VSConstants.VSStd2KCmdID.OPENLINEBELOW;
+
         private IWpfTextView TextView { get; set; }
         private Microsoft.VisualStudio.Language.Intellisense.ICompletionBroker Broker { get; set; }
         internal IOleCommandTarget Next { get; set; }
@@ -134,7 +140,7 @@ namespace Selmetra.Metcal.Editor.Project.Intellisense
                         // Otherwise the list is dismissed and Enter falls through as a normal key.
                         handled = Complete(false);
                         break;
-                    case VSConstants.VSStd2KCmdID.RETURN_ALTERNATE:
+                    case ReturnAlternate:
                         // Inserts a line break without compiling, and only when no completion list
                         // is open. On a separator line the key is swallowed.
                         if (currentSession == null)

@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.Text;
+using Selmetra.Metcal.Editor.PackageUtilities;
+using Selmetra.Metcal.Editor.Project;
+using Selmetra.Metcal.Editor.Project.Classification;
+using Xunit;
+
+namespace BackEnd.Tests.Editor
+{
+    public class EditorTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "editor-tests-" + Guid.NewGuid().ToString("N"));
+
+        private const string Procedure =
+            "#----------------------------------------------------------------\r\n" +
+            "#  Fluke calibration procedure\r\n" +
+            "INSTRUMENT:            Fluke 87V: (1Y) VER IEEE\r\n" +
+            "INSTRUMENT:            Fluke 87V Sub\r\n" +
+            "DATE:                  2024-05-01\r\n" +
+            "AUTHOR:                J. Tester\r\n" +
+            "REVISION:              $Revision: 12 $\r\n" +
+            "ADJUSTMENT THRESHOLD:  70%\r\n" +
+            "NUMBER OF TESTS:       2\r\n" +
+            "NUMBER OF LINES:       6\r\n" +
+            "CONFIGURATION:         Fluke 5522A\r\n" +
+            "STANDARD:              Fluke 732B\r\n" +
+            "#@ run time 10 min\r\n" +
+            "#  tested using\r\n" +
+            "#  Model: 87V\r\n" +
+            "#  Serial: 12345\r\n" +
+            "\r\n" +
+            "#  Step    FSC    RANGE NOMINAL        TOLERANCE     MOD1        MOD2  3  4 CON\r\n" +
+            "  1.001  DISP   Connect the meter\r\n" +
+            "  1.002  PIC    connect.bmp\r\n" +
+            "  1.003  CALL   Fluke 87V Sub Check\r\n" +
+            "  1.004  DOS    -n setup.exe [s1]\r\n";
+
+        public EditorTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void McFileInfo_ParsesHeaderTestsetsInstrumentsAndCalls()
+        {
+            var path = Path.Combine(dir, "meter.mc");
+            File.WriteAllText(path, Procedure);
+
+            var info = new McFileInfo(path, new Dictionary<string, string> { { "Fluke", "Fluke Corporation" } });
+
+            Assert.Equal(new[] { "Fluke 87V: (1Y) VER IEEE", "Fluke 87V Sub" }, info.InstrumentLines.ToArray());
+            Assert.Equal("1Y", info.Interval);
+            Assert.Equal("Verification", info.ProcedureType);
+            Assert.Equal("IEEE", info.RemoteInterface);
+            Assert.Equal("12", info.Revision);
+            Assert.Equal("J. Tester", info.Author);
+            Assert.Equal(new[] { "Fluke 5522A" }, info.AutomatedReferences.ToArray());
+            Assert.Equal(new[] { "Fluke 732B" }, info.ManualReferences.ToArray());
+            var uut = Assert.Single(info.UutInfo);
+            Assert.Equal("Fluke Corporation", uut.Manufacturer);
+            Assert.Equal("87V", uut.Model);
+            Assert.Equal("87V", info.TestedWithModel);
+            Assert.Equal("12345", info.TestedWithSerialNum);
+            Assert.Equal(new[] { "Fluke 87V Sub Check" }, info.SubCalls.ToArray());
+            Assert.Equal(new[] { "connect.bmp" }, info.PicCalls.ToArray());
+            Assert.Equal(new[] { "setup.exe" }, info.DosCalls.ToArray());
+
+            // A file whose third line is not an INSTRUMENT line is not parsed.
+            File.WriteAllText(path, "   INSTRUMENT: X\r\nfoo\r\nbar\r\n");
+            Assert.Empty(new McFileInfo(path).InstrumentLines);
+        }
+
+        [Fact]
+        public void Tagger_TurnsProcedureTextIntoTokens()
+        {
+            var snapshot = new TextSnapshot("   INSTRUMENT: Fluke 87V\r\n# a comment\r\n  1.001  DISP  Hello\r\n#=====\r\n");
+            var tagger = new METCALTokenTagger(snapshot.TextBuffer);
+
+            var tags = snapshot.Lines.SelectMany(l => tagger.GetTags(new NormalizedSnapshotSpanCollection(l.Extent))).ToList();
+
+            var header = tags[0];
+            Assert.Equal(METCALTokenType.headerBlue, header.Tag.Type);
+            Assert.Equal(snapshot.Lines[0].Extent.Span, header.Span.Span);
+            Assert.Equal(METCALTokenType.comment, tags[1].Tag.Type);
+            var disp = tags.Single(t => t.Tag.Name == "disp");
+            Assert.Equal(METCALTokenType.fscDISP, disp.Tag.Type);
+            Assert.Equal("DISP", disp.Span.GetText());
+            Assert.Equal(METCALTokenType.comment, tags.Last().Tag.Type);
+        }
+
+        [Fact]
+        public void Consolidator_GathersIdenticalProjectFilesIntoCommon()
+        {
+            var pane = Host();
+            var files = new[] { "p1", "p2", "p3" }.Select(p => Path.Combine(dir, p, "common.mc")).ToList();
+            files.ForEach(f => Directory.CreateDirectory(Path.GetDirectoryName(f)));
+            File.WriteAllText(files[0], "INSTRUMENT: Common\r\n");
+            File.WriteAllText(files[1], "INSTRUMENT: Common\r\n");
+            File.WriteAllText(files[2], "INSTRUMENT: Common, changed\r\n");
+            var unique = Path.Combine(dir, "p1", "unique.mc");
+            File.WriteAllText(unique, "INSTRUMENT: Unique\r\n");
+            var common = Path.Combine(dir, "Common");
+            var log = Path.Combine(dir, "consolidate.log");
+
+            Dictionary<string, string> moved;
+            using (var output = new OutputHelper(log))
+            {
+                typeof(Consolidator).GetField("output", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, output);
+                moved = Consolidator.ExtractCommonFiles(files.Concat(new[] { unique, files[0] }).ToList(), common);
+            }
+
+            // The two identical copies now point at one shared file; the changed copy and the unique file stay.
+            var shared = Path.Combine(common, "common.mc");
+            Assert.Equal(new[] { files[0], files[1] }, moved.Keys.OrderBy(k => k).ToArray());
+            Assert.All(moved.Values, v => Assert.Equal(shared, v));
+            Assert.Equal("INSTRUMENT: Common\r\n", File.ReadAllText(shared));
+            Assert.False(File.Exists(files[0]) || File.Exists(files[1]));
+            Assert.True(File.Exists(files[2]) && File.Exists(unique));
+            Assert.Contains("Number of Duplicate files found:1", File.ReadAllText(log));
+            Assert.Contains("Copying Duplicate files to " + common, pane.Text.ToString());
+            Assert.Equal(Path.Combine("..", "Common", "common.mc"), Consolidator.MakeRelative(shared, Path.Combine(dir, "p2", "p2.mcproj")));
+        }
+
+        /// <summary>
+        /// The package as the editor's classes reach it (METCALProjectPackage.Instance) without the
+        /// Visual Studio host, which does not run here: only its MET/CAL output pane is there.
+        /// </summary>
+        private static Pane Host()
+        {
+            METCALProjectPackage package;
+            try
+            {
+                package = METCALProjectPackage.Instance;
+            }
+            catch (NullReferenceException)
+            {
+                package = (METCALProjectPackage)FormatterServices.GetUninitializedObject(typeof(METCALProjectPackage));
+                GC.SuppressFinalize(package);
+                METCALProjectPackage.Instance = package;
+            }
+
+            var pane = new Pane();
+            typeof(METCALProjectPackage).GetField("outputPaneMetcal", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(package, pane);
+            return pane;
+        }
+
+        private sealed class Pane : IVsOutputWindowPane
+        {
+            public StringBuilder Text { get; } = new StringBuilder();
+            public int OutputString(string pszOutputString) { Text.Append(pszOutputString); return 0; }
+            public int Activate() => 0;
+            public int Hide() => 0;
+            public int Clear() { Text.Clear(); return 0; }
+            public int FlushToTaskList() => 0;
+            public int OutputTaskItemString(string pszOutputString, VSTASKPRIORITY nPriority, VSTASKCATEGORY nCategory, string pszSubcategory, int nBitmap, string pszFilename, uint nLineNum, string pszTaskItemText) => OutputString(pszOutputString);
+            public int OutputTaskItemStringEx(string pszOutputString, VSTASKPRIORITY nPriority, VSTASKCATEGORY nCategory, string pszSubcategory, int nBitmap, string pszFilename, uint nLineNum, string pszTaskItemText, string pszLookupKwd) => OutputString(pszOutputString);
+            public int GetName(ref string pbstrPaneName) { pbstrPaneName = "MET/CAL"; return 0; }
+            public int SetName(string pszPaneName) => 0;
+            public int OutputStringThreadSafe(string pszOutputString) => OutputString(pszOutputString);
+        }
+
+        /// <summary>A minimal text buffer snapshot over a string, lines split at CR LF.</summary>
+        private sealed class TextSnapshot : ITextSnapshot
+        {
+            private readonly string text;
+
+            public TextSnapshot(string text)
+            {
+                this.text = text;
+                var lines = new List<Line>();
+                int start = 0;
+                for (int i = 0; ; i++)
+                {
+                    int end = text.IndexOf("\r\n", start, StringComparison.Ordinal);
+                    if (end < 0)
+                    {
+                        lines.Add(new Line(this, i, start, text.Length, 0));
+                        break;
+                    }
+
+                    lines.Add(new Line(this, i, start, end, 2));
+                    start = end + 2;
+                }
+
+                Lines = lines;
+                TextBuffer = new Buffer(this);
+            }
+
+            public IList<Line> Lines { get; }
+
+            public ITextBuffer TextBuffer { get; }
+            public Microsoft.VisualStudio.Utilities.IContentType ContentType => null;
+            public ITextVersion Version => null;
+            public int Length => text.Length;
+            public int LineCount => Lines.Count;
+            public char this[int position] => text[position];
+            IEnumerable<ITextSnapshotLine> ITextSnapshot.Lines => Lines;
+            public string GetText(Span span) => text.Substring(span.Start, span.Length);
+            public string GetText(int startIndex, int length) => text.Substring(startIndex, length);
+            public string GetText() => text;
+            public char[] ToCharArray(int startIndex, int length) => text.ToCharArray(startIndex, length);
+            public void CopyTo(int sourceIndex, char[] destination, int destinationIndex, int count) => text.CopyTo(sourceIndex, destination, destinationIndex, count);
+            public ITrackingPoint CreateTrackingPoint(int position, PointTrackingMode trackingMode) => throw new NotSupportedException();
+            public ITrackingPoint CreateTrackingPoint(int position, PointTrackingMode trackingMode, TrackingFidelityMode trackingFidelity) => throw new NotSupportedException();
+            public ITrackingSpan CreateTrackingSpan(Span span, SpanTrackingMode trackingMode) => throw new NotSupportedException();
+            public ITrackingSpan CreateTrackingSpan(Span span, SpanTrackingMode trackingMode, TrackingFidelityMode trackingFidelity) => throw new NotSupportedException();
+            public ITrackingSpan CreateTrackingSpan(int start, int length, SpanTrackingMode trackingMode) => throw new NotSupportedException();
+            public ITrackingSpan CreateTrackingSpan(int start, int length, SpanTrackingMode trackingMode, TrackingFidelityMode trackingFidelity) => throw new NotSupportedException();
+            public ITextSnapshotLine GetLineFromLineNumber(int lineNumber) => Lines[lineNumber];
+            public ITextSnapshotLine GetLineFromPosition(int position) => Lines.Last(l => l.Start.Position <= position);
+            public int GetLineNumberFromPosition(int position) => GetLineFromPosition(position).LineNumber;
+            public void Write(TextWriter writer, Span span) => writer.Write(GetText(span));
+            public void Write(TextWriter writer) => writer.Write(text);
+
+            internal sealed class Line : ITextSnapshotLine
+            {
+                private readonly int start;
+                private readonly int end;
+
+                public Line(TextSnapshot snapshot, int number, int start, int end, int breakLength)
+                {
+                    TextSnapshot = snapshot;
+                    LineNumber = number;
+                    this.start = start;
+                    this.end = end;
+                    LineBreakLength = breakLength;
+                }
+
+                private TextSnapshot TextSnapshot { get; }
+                public ITextSnapshot Snapshot => TextSnapshot;
+                public SnapshotSpan Extent => new SnapshotSpan(Snapshot, start, end - start);
+                public SnapshotSpan ExtentIncludingLineBreak => new SnapshotSpan(Snapshot, start, end - start + LineBreakLength);
+                public int LineNumber { get; }
+                public SnapshotPoint Start => new SnapshotPoint(Snapshot, start);
+                public int Length => end - start;
+                public int LengthIncludingLineBreak => Length + LineBreakLength;
+                public SnapshotPoint End => new SnapshotPoint(Snapshot, end);
+                public SnapshotPoint EndIncludingLineBreak => new SnapshotPoint(Snapshot, end + LineBreakLength);
+                public int LineBreakLength { get; }
+                public string GetText() => Snapshot.GetText(start, Length);
+                public string GetTextIncludingLineBreak() => Snapshot.GetText(start, LengthIncludingLineBreak);
+                public string GetLineBreakText() => Snapshot.GetText(end, LineBreakLength);
+            }
+
+            private sealed class Buffer : ITextBuffer
+            {
+                public Buffer(ITextSnapshot snapshot) => CurrentSnapshot = snapshot;
+                public ITextSnapshot CurrentSnapshot { get; }
+                public Microsoft.VisualStudio.Utilities.IContentType ContentType => null;
+                public Microsoft.VisualStudio.Utilities.PropertyCollection Properties { get; } = new Microsoft.VisualStudio.Utilities.PropertyCollection();
+                public bool EditInProgress => false;
+                public event EventHandler<SnapshotSpanEventArgs> ReadOnlyRegionsChanged { add { } remove { } }
+                public event EventHandler<TextContentChangedEventArgs> Changed { add { } remove { } }
+                public event EventHandler<TextContentChangedEventArgs> ChangedLowPriority { add { } remove { } }
+                public event EventHandler<TextContentChangedEventArgs> ChangedHighPriority { add { } remove { } }
+                public event EventHandler<TextContentChangingEventArgs> Changing { add { } remove { } }
+                public event EventHandler PostChanged { add { } remove { } }
+                public event EventHandler<ContentTypeChangedEventArgs> ContentTypeChanged { add { } remove { } }
+                public void ChangeContentType(Microsoft.VisualStudio.Utilities.IContentType newContentType, object editTag) => throw new NotSupportedException();
+                public bool CheckEditAccess() => false;
+                public ITextEdit CreateEdit(EditOptions options, int? reiteratedVersionNumber, object editTag) => throw new NotSupportedException();
+                public ITextEdit CreateEdit() => throw new NotSupportedException();
+                public IReadOnlyRegionEdit CreateReadOnlyRegionEdit() => throw new NotSupportedException();
+                public ITextSnapshot Delete(Span deleteSpan) => throw new NotSupportedException();
+                public NormalizedSpanCollection GetReadOnlyExtents(Span span) => throw new NotSupportedException();
+                public ITextSnapshot Insert(int position, string text) => throw new NotSupportedException();
+                public bool IsReadOnly(int position) => true;
+                public bool IsReadOnly(int position, bool isEdit) => true;
+                public bool IsReadOnly(Span span) => true;
+                public bool IsReadOnly(Span span, bool isEdit) => true;
+                public ITextSnapshot Replace(Span replaceSpan, string replaceWith) => throw new NotSupportedException();
+                public void TakeThreadOwnership() { }
+            }
+        }
+    }
+}
