@@ -8,7 +8,7 @@ using System.Text;
 namespace Zaltevik
 {
     /// <summary>
-    /// A MET/CAL procedure in memory: its source lines, the instrument names and revision of its
+    /// A Metcal procedure in memory: its source lines, the instrument names and revision of its
     /// header. Stands in for the engine's native procedure object; ptr is the handle the engine's
     /// functions take.
     /// </summary>

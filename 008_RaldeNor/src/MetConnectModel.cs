@@ -4,7 +4,7 @@ namespace RaldeNor
     using System.Collections.ObjectModel;
     using System.Data.Services.Common;
 
-    // The entity and result classes of the MetConnect.svc data service (the MET/CONNECT
+    // The entity and result classes of the MetConnect.svc data service (the MetConnect
     // database), with the members that the clients use. Flag columns (l*) hold -1/0.
 
     [DataServiceKey("nAssetUID")]

@@ -3,7 +3,7 @@ namespace RaldeNor
     using System;
     using System.Data.Services.Client;
 
-    /// <summary>The data service context of the MetConnect.svc OData endpoint (the MET/CONNECT database).</summary>
+    /// <summary>The data service context of the MetConnect.svc OData endpoint (the MetConnect database).</summary>
     public partial class metconnectEntities : DataServiceContext
     {
         public metconnectEntities(Uri serviceRoot) : base(serviceRoot)

@@ -24,7 +24,7 @@ namespace Selmetra.Metcal.Editor.Project
 
     /// <summary>
     /// The custom-tool runner of procedure and miscellaneous files; its presence selects the
-    /// MET/CAL property objects for the file nodes.
+    /// Metcal property objects for the file nodes.
     /// </summary>
     internal class MetcalSingleFileGenerator : SingleFileGenerator
     {

@@ -3,7 +3,7 @@ using Metcal.Storage;
 
 namespace MetConnect.Storage
 {
-    /// <summary>A MET/CONNECT asset as the runtime sees it, over its database row.</summary>
+    /// <summary>A MetConnect asset as the runtime sees it, over its database row.</summary>
     public class ConAsset : IAsset
     {
         public RaldeNor.Asset MtcAsset { get; set; }

@@ -4,7 +4,7 @@ using Metcal.Storage;
 
 namespace MetConnect.Storage
 {
-    /// <summary>One calibration run of a MET/CONNECT asset: the runtime's data and the database rows made for it.</summary>
+    /// <summary>One calibration run of a MetConnect asset: the runtime's data and the database rows made for it.</summary>
     public class ConCalibration : ICalibration
     {
         public ConCalibration(ConAsset asset)

@@ -2,7 +2,7 @@ using System;
 
 namespace MetConnect.Storage
 {
-    /// <summary>The application a MET/CONNECT session was opened for; recorded with its licence.</summary>
+    /// <summary>The application a MetConnect session was opened for; recorded with its licence.</summary>
     public enum MetcalApplication
     {
         Runtime,

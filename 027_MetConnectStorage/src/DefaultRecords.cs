@@ -3,7 +3,7 @@ using System;
 namespace MetConnect.Storage
 {
     /// <summary>
-    /// The uids of the default records every MET/CONNECT database holds (the default facility,
+    /// The uids of the default records every MetConnect database holds (the default facility,
     /// user and asset type); records made by the runtime are stamped with them.
     /// </summary>
     public static class DefaultRecords

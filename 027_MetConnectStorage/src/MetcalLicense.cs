@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 namespace MetConnect.Storage
 {
     /// <summary>
-    /// A licence record of the MET/CONNECT database. It is kept encrypted with the database's key
+    /// A licence record of the MetConnect database. It is kept encrypted with the database's key
     /// pair and is bound to the database (its identifier) and to the software serial number.
     /// </summary>
     public class MetcalLicense : IComparable<MetcalLicense>

@@ -2,7 +2,7 @@ using Metcal.Storage;
 
 namespace MetConnect.Storage
 {
-    /// <summary>Converts a MET/CONNECT asset row to the runtime's asset.</summary>
+    /// <summary>Converts a MetConnect asset row to the runtime's asset.</summary>
     public static class ToConAsset
     {
         /// <summary>The runtime asset over the row; null for a null row.</summary>

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace MetConnect.Storage
 {
-    /// <summary>Copies what the runtime recorded for a calibration into its MET/CONNECT work order rows.</summary>
+    /// <summary>Copies what the runtime recorded for a calibration into its MetConnect work order rows.</summary>
     public static class ToConCalibration
     {
         /// <summary>The work order takes the procedure that was run.</summary>

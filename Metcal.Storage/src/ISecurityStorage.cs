@@ -6,7 +6,7 @@ namespace Metcal.Storage
 {
     /// <summary>
     /// A storage that also keeps the users, security groups, permissions and licences of the
-    /// database (the MET/CONNECT back end). Zaltevik.RunTime forwards the runtime's user and
+    /// database (the MetConnect back end). Zaltevik.RunTime forwards the runtime's user and
     /// licence dialogs to it.
     /// </summary>
     public interface ISecurityStorage

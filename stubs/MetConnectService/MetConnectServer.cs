@@ -1,4 +1,4 @@
-// Stand-in for the MET/CONNECT service: the MetConnect.svc data service over the MET/CONNECT
+// Stand-in for the MetConnect service: the MetConnect.svc data service over the MetConnect
 // database (the entity sets of RaldeNor.metconnectEntities, kept in memory) and the api/ routes
 // (security, info, mobile check-out/in, test data) that ConMetcalStorage calls, on loopback.
 // Licensing stays closed: the database identity that licences are bound to is refused.
@@ -29,7 +29,7 @@ namespace MetConnectService
             });
         }
 
-        /// <summary>The API version the service reports (MET/CAL's MetConnectVersion setting must equal it).</summary>
+        /// <summary>The API version the service reports (Metcal's MetConnectVersion setting must equal it).</summary>
         public int ServiceVersion { get; set; } = 1;
 
         /// <summary>The software serial number of this service's installation (its Servers record's reference number).</summary>

@@ -1,4 +1,4 @@
-// Starts the MET/CONNECT service stand-in: MetConnectService.exe [baseUrl], e.g. http://127.0.0.1:8085/
+// Starts the MetConnect service stand-in: MetConnectService.exe [baseUrl], e.g. http://127.0.0.1:8085/
 // (a loopback address; the default comes from the MetConnectBaseUrl app setting or that value).
 using System;
 using System.Configuration;
@@ -13,7 +13,7 @@ namespace MetConnectService
             using (var server = new MetConnectServer(baseUrl))
             {
                 server.Start();
-                Console.WriteLine("MET/CONNECT stand-in at " + server.BaseUrl + " (data service " + server.ServiceUrl + ") - press Enter to stop.");
+                Console.WriteLine("MetConnect stand-in at " + server.BaseUrl + " (data service " + server.ServiceUrl + ") - press Enter to stop.");
                 Console.ReadLine();
             }
         }

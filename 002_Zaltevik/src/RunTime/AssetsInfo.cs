@@ -30,7 +30,7 @@ namespace Zaltevik
 
         /// <summary>
         /// Stores an asset's recall interval in the database; false when the back end keeps no
-        /// intervals (only MET/CONNECT does) or the save fails.
+        /// intervals (only MetConnect does) or the save fails.
         /// </summary>
         public static bool SaveAssetIntervalInfo(AssetIntervalInfo assetIntervalInfo)
         {

@@ -45,10 +45,10 @@ namespace Zaltevik
                 MobileSettings.MaxWarningDatabaseSizeGB = config.MobileMaxWarningDatabaseSizeGB;
         }
 
-        /// <summary>The mobile side of the storage (MET/CONNECT), or null.</summary>
+        /// <summary>The mobile side of the storage (MetConnect), or null.</summary>
         public static Metcal.Storage.IMobileStorage MobileStorage => McRegistry.MetcalStorage as Metcal.Storage.IMobileStorage;
 
-        /// <summary>This workstation works on a checked-out mobile copy of the database (as the MET/CONNECT storage found at logon).</summary>
+        /// <summary>This workstation works on a checked-out mobile copy of the database (as the MetConnect storage found at logon).</summary>
         public static bool IsMobileWorkstation =>
             McRegistry.MetcalStorage?.GetType().GetProperty("IsMobileWorkstation")?.GetValue(McRegistry.MetcalStorage) as bool? ?? false;
     }

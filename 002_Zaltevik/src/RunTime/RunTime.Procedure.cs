@@ -302,7 +302,7 @@ namespace Zaltevik
 
         public void ShowAboutDialog(IntPtr parentHwnd)
         {
-            System.Windows.Forms.MessageBox.Show("MET/CAL Runtime " + VersionUtilites.MetcalVersionFormattedFull, "MET/CAL");
+            System.Windows.Forms.MessageBox.Show("Metcal Runtime " + VersionUtilites.MetcalVersionFormattedFull, "Metcal");
         }
 
         /// <summary>No help file is installed with this build; the request is logged.</summary>

@@ -7,7 +7,7 @@ using Selmetra.Calibration.Metcal.Helpers;
 namespace Zaltevik
 {
     /// <summary>
-    /// Users, security groups, permissions and licences: kept by the MET/CONNECT storage
+    /// Users, security groups, permissions and licences: kept by the MetConnect storage
     /// (ISecurityStorage). Without it there are none: lists are empty, changes fail and no
     /// licence is in force.
     /// </summary>

@@ -69,16 +69,16 @@ namespace Zaltevik
 
         #region Back end and session (static, shared with the editor)
 
-        /// <summary>The MET/CONNECT back end is used when metcal.ini names its server.</summary>
+        /// <summary>The MetConnect back end is used when metcal.ini names its server.</summary>
         public static bool UseMetConnect => !string.IsNullOrWhiteSpace(Mcm.MetConnectServerUrl);
 
-        /// <summary>Otherwise the database is VellaVan (MET/TEAM) at metcal.ini's VellaVan server.</summary>
+        /// <summary>Otherwise the database is VellaVan at metcal.ini's VellaVan server.</summary>
         public static bool UseVellaVan => !UseMetConnect;
 
         /// <summary>The storage of the session, or null while there is none.</summary>
         private static IMetcalStorage Storage => McRegistry.MetcalStorage;
 
-        /// <summary>The user, group and licence side of the storage (MET/CONNECT only).</summary>
+        /// <summary>The user, group and licence side of the storage (MetConnect only).</summary>
         private static ISecurityStorage Security => McRegistry.MetcalStorage as ISecurityStorage;
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Zaltevik
             try
             {
                 string dest = MetcalPath.MetcalIni;
-                // MET/CONNECT's download also takes "notes only" (false: the files themselves).
+                // MetConnect's download also takes "notes only" (false: the files themselves).
                 object result = UseMetConnect
                     ? InvokeBackEnd("DownloadConfigFile", dest, computerName, friendlyName, false)
                     : InvokeBackEnd("DownloadConfigFile", dest, computerName, friendlyName);

@@ -33,7 +33,7 @@ namespace Selmetra.Calibration.Metcal.Enums
         [Description("Remove UUT")] ASSET_REMOVE_UUT,
         [Description("Recall Previous Test")] ASSET_HISTORY_RECALL,
         [Description("Remove Previous Test")] PREVIOUS_TEST_REMOVE,
-        [Description("Select Previous Asset (MET/CONNECT)")] ASSET_PREVIOUS_SELECT_METCONNECT,
+        [Description("Select Previous Asset (MetConnect)")] ASSET_PREVIOUS_SELECT_METCONNECT,
         [Description("Select PXE Procedure")] PROCEDURE_SELECT_PXE,
         [Description("Select VELLAVAN Procedure")] PROCEDURE_SELECT_VELLAVAN_PROC,
         [Description("Imitate Workstation")] IMITATE_WORKSTATION,

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Selmetra.Calibration.Metcal
 {
-    /// <summary>A user of the MET/CAL database as the user and security group dialogs edit it.</summary>
+    /// <summary>A user of the Metcal database as the user and security group dialogs edit it.</summary>
     public class UserAccount
     {
         /// <summary>The longest first, last or user name the database keeps.</summary>

@@ -20,17 +20,17 @@ namespace BackEnd.Tests.Editor
 
         private const string Procedure =
             "#----------------------------------------------------------------\r\n" +
-            "#  Fluke calibration procedure\r\n" +
-            "INSTRUMENT:            Fluke 87V: (1Y) VER IEEE\r\n" +
-            "INSTRUMENT:            Fluke 87V Sub\r\n" +
+            "#  Selmetra calibration procedure\r\n" +
+            "INSTRUMENT:            Selmetra 87V: (1Y) VER IEEE\r\n" +
+            "INSTRUMENT:            Selmetra 87V Sub\r\n" +
             "DATE:                  2024-05-01\r\n" +
             "AUTHOR:                J. Tester\r\n" +
             "REVISION:              $Revision: 12 $\r\n" +
             "ADJUSTMENT THRESHOLD:  70%\r\n" +
             "NUMBER OF TESTS:       2\r\n" +
             "NUMBER OF LINES:       6\r\n" +
-            "CONFIGURATION:         Fluke 5522A\r\n" +
-            "STANDARD:              Fluke 732B\r\n" +
+            "CONFIGURATION:         Selmetra 5522A\r\n" +
+            "STANDARD:              Selmetra 732B\r\n" +
             "#@ run time 10 min\r\n" +
             "#  tested using\r\n" +
             "#  Model: 87V\r\n" +
@@ -39,7 +39,7 @@ namespace BackEnd.Tests.Editor
             "#  Step    FSC    RANGE NOMINAL        TOLERANCE     MOD1        MOD2  3  4 CON\r\n" +
             "  1.001  DISP   Connect the meter\r\n" +
             "  1.002  PIC    connect.bmp\r\n" +
-            "  1.003  CALL   Fluke 87V Sub Check\r\n" +
+            "  1.003  CALL   Selmetra 87V Sub Check\r\n" +
             "  1.004  DOS    -n setup.exe [s1]\r\n";
 
         public EditorTests()
@@ -58,22 +58,22 @@ namespace BackEnd.Tests.Editor
             var path = Path.Combine(dir, "meter.mc");
             File.WriteAllText(path, Procedure);
 
-            var info = new McFileInfo(path, new Dictionary<string, string> { { "Fluke", "Fluke Corporation" } });
+            var info = new McFileInfo(path, new Dictionary<string, string> { { "Selmetra", "Selmetra Corporation" } });
 
-            Assert.Equal(new[] { "Fluke 87V: (1Y) VER IEEE", "Fluke 87V Sub" }, info.InstrumentLines.ToArray());
+            Assert.Equal(new[] { "Selmetra 87V: (1Y) VER IEEE", "Selmetra 87V Sub" }, info.InstrumentLines.ToArray());
             Assert.Equal("1Y", info.Interval);
             Assert.Equal("Verification", info.ProcedureType);
             Assert.Equal("IEEE", info.RemoteInterface);
             Assert.Equal("12", info.Revision);
             Assert.Equal("J. Tester", info.Author);
-            Assert.Equal(new[] { "Fluke 5522A" }, info.AutomatedReferences.ToArray());
-            Assert.Equal(new[] { "Fluke 732B" }, info.ManualReferences.ToArray());
+            Assert.Equal(new[] { "Selmetra 5522A" }, info.AutomatedReferences.ToArray());
+            Assert.Equal(new[] { "Selmetra 732B" }, info.ManualReferences.ToArray());
             var uut = Assert.Single(info.UutInfo);
-            Assert.Equal("Fluke Corporation", uut.Manufacturer);
+            Assert.Equal("Selmetra Corporation", uut.Manufacturer);
             Assert.Equal("87V", uut.Model);
             Assert.Equal("87V", info.TestedWithModel);
             Assert.Equal("12345", info.TestedWithSerialNum);
-            Assert.Equal(new[] { "Fluke 87V Sub Check" }, info.SubCalls.ToArray());
+            Assert.Equal(new[] { "Selmetra 87V Sub Check" }, info.SubCalls.ToArray());
             Assert.Equal(new[] { "connect.bmp" }, info.PicCalls.ToArray());
             Assert.Equal(new[] { "setup.exe" }, info.DosCalls.ToArray());
 
@@ -85,7 +85,7 @@ namespace BackEnd.Tests.Editor
         [Fact]
         public void Tagger_TurnsProcedureTextIntoTokens()
         {
-            var snapshot = new TextSnapshot("   INSTRUMENT: Fluke 87V\r\n# a comment\r\n  1.001  DISP  Hello\r\n#=====\r\n");
+            var snapshot = new TextSnapshot("   INSTRUMENT: Selmetra 87V\r\n# a comment\r\n  1.001  DISP  Hello\r\n#=====\r\n");
             var tagger = new METCALTokenTagger(snapshot.TextBuffer);
 
             var tags = snapshot.Lines.SelectMany(l => tagger.GetTags(new NormalizedSnapshotSpanCollection(l.Extent))).ToList();
@@ -135,7 +135,7 @@ namespace BackEnd.Tests.Editor
 
         /// <summary>
         /// The package as the editor's classes reach it (METCALProjectPackage.Instance) without the
-        /// Visual Studio host, which does not run here: only its MET/CAL output pane is there.
+        /// Visual Studio host, which does not run here: only its Metcal output pane is there.
         /// </summary>
         private static Pane Host()
         {

@@ -11,7 +11,7 @@ using Fips = Selmetra.Calibration.Encryption.FIPS.Encryption;
 
 namespace BackEnd.Tests.MetConnect
 {
-    /// <summary>ConMetcalStorage, created as the runtime creates it, against the MET/CONNECT stand-in on loopback.</summary>
+    /// <summary>ConMetcalStorage, created as the runtime creates it, against the MetConnect stand-in on loopback.</summary>
     public class MetConnectStorageTests : IDisposable
     {
         private static readonly Guid AdminUid = new Guid("915F9722-3175-4E4D-A571-4A478E8E5172");

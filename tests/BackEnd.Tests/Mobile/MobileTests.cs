@@ -22,7 +22,7 @@ namespace BackEnd.Tests.Mobile
 {
     /// <summary>
     /// Part 005: the check-out and check-in steps, registered on its ProcessManager as MetConnectMobile
-    /// registers them, against ConMetcalStorage and two MET/CONNECT stand-ins on loopback: the server and
+    /// registers them, against ConMetcalStorage and two MetConnect stand-ins on loopback: the server and
     /// the mobile workstation's own (local) service. metcal.ini and its backup live where the program keeps
     /// them (MetcalPath); the test puts back what was there.
     /// </summary>
