@@ -69,8 +69,7 @@ namespace BackEnd.Tests.Vellavan
             var type = System.Type.GetType("Vellavan.Storage.MtsMetcalStorage, Vellavan.Storage", true);
             Storage = (IMetcalStorage)Activator.CreateInstance(type, Server.BaseUrl, "en", 100, false);
 
-            // Signing in happens once per storage (Mono's System.Web later swaps the app's configuration out,
-            // so the version setting a sign-in needs can't be read a second time in this process).
+            // Signing in happens once per storage.
             WrongPasswordSignIn = Storage.SignIn(Credentials("wrong"), Facility.ToString());
             TokenAfterWrongPassword = Storage.AccessToken;
             SignedIn = Storage.SignIn(Credentials(Password), Facility.ToString());
