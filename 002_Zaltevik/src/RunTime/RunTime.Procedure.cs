@@ -1,3 +1,5 @@
+// Plain stand-in for the native procedure interpreter (StartProcedureExecution): it opens the .pxe, walks its
+// .mc files, drives no instruments and records the run in run history; the rest of this file is the runtime's own.
 using System;
 using System.IO;
 using System.Linq;
