@@ -4,12 +4,12 @@ using Selmetra.Calibration.Metcal;
 namespace Zaltevik
 {
     /// <summary>
-    /// The engine's compiler as the procedure editor uses it: a whole procedure or the buffer
+    /// Plain stand-in for the native engine's compiler, as the procedure editor uses it: a whole procedure or the buffer
     /// around one line is compiled, and errors go to McRegistry.ErrorTracker.
     /// </summary>
     public class METCAL : IDisposable
     {
-        /// <summary>True once the compiler has checked this build's licence; a new build resets it.</summary>
+        /// <summary>True once the engine has checked this build's licence; a new build resets it. This stand-in checks none, so it stays false.</summary>
         public bool LicenseChecked { get; private set; }
 
         public void ResetLicenseCheckFlag() => LicenseChecked = false;
@@ -22,7 +22,6 @@ namespace Zaltevik
                 return false;
             }
 
-            LicenseChecked = true;
             if (proc.Compile(false))
             {
                 return true;
