@@ -102,8 +102,9 @@ namespace Selmetra.Calibration.ProcedureSelector
                 }
                 
                 // The file is written in ANSI, while GetProcDirLines reads it as UTF-8 first and
-                // falls back per line.
-                File.WriteAllText(Config.Instance.ProcedureDirectoryFile, strBldDir.ToString(), System.Text.Encoding.Default);
+                // falls back per line. Written as bare bytes: a preamble (where the default
+                // encoding has one) would break the first record and the 75-byte record length.
+                File.WriteAllBytes(Config.Instance.ProcedureDirectoryFile, System.Text.Encoding.Default.GetBytes(strBldDir.ToString()));
                 return true;
             }
             catch (Exception e)
