@@ -1,3 +1,4 @@
+// Plain stand-in for the engine's native half (the procedure engine is not part of the build): see README.
 using System;
 using System.Collections.Generic;
 using System.IO;
