@@ -3,14 +3,20 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using System.Text;
+using Metcal.Storage;
+using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Text;
 using Selmetra.Metcal.Editor.PackageUtilities;
 using Selmetra.Metcal.Editor.Project;
 using Selmetra.Metcal.Editor.Project.Classification;
+using Selmetra.Calibration.Metcal;
 using Xunit;
+using Zaltevik;
 
 namespace BackEnd.Tests.Editor
 {
@@ -133,9 +139,93 @@ namespace BackEnd.Tests.Editor
             Assert.Equal(Path.Combine("..", "Common", "common.mc"), Consolidator.MakeRelative(shared, Path.Combine(dir, "p2", "p2.mcproj")));
         }
 
+        [Fact]
+        public void BuildDependencyChecker_ReportsDuplicateProceduresAndCallsWithoutTarget()
+        {
+            var pane = Host();
+            var project = (McProjectNode)FormatterServices.GetUninitializedObject(typeof(McProjectNode));
+            GC.SuppressFinalize(project);
+            var procs = new Dictionary<string, Proc>
+            {
+                ["main.mc"] = Compiled("INSTRUMENT: Meter\r\n  1.001  CALL   sub one\r\n  1.002  CALL   Missing Sub\r\n"),
+                ["sub.mc"] = Compiled("INSTRUMENT: Sub One\r\nINSTRUMENT: Sub Two\r\n  1.001  DISP   Hello\r\n"),
+                ["copy.mc"] = Compiled("INSTRUMENT: meter\r\n  1.001  CALL   Sub Two\r\n"),
+            };
+            typeof(McProjectNode).GetProperty("CompiledMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, procs);
+
+            try
+            {
+                Assert.False(new BuildDependencyChecker(project, pane).Check());
+            }
+            finally
+            {
+                procs.Values.ToList().ForEach(p => p.Dispose());
+            }
+
+            // Names match without case; the first failed check stops the later ones (no main-procedure check).
+            var text = pane.Text.ToString();
+            Assert.Contains("ERROR: found duplicate procedures for: meter", text);
+            Assert.Contains("ERROR: checking: main.mc, cannot find: Missing Sub", text);
+            Assert.DoesNotContain("sub one", text);
+            Assert.DoesNotContain("Sub Two", text);
+            Assert.DoesNotContain("main\"", text);
+            Assert.Equal(2, METCALProjectPackage.Instance.ErrorList.Tasks.Count);
+        }
+
+        [Fact]
+        public void ConvertProctoPXE_UploadsOnlyMappingsKnownToTheDatabaseAndFlagsConflicts()
+        {
+            // ResolveMappingConflicts itself can't be compiled here (its conflict dialog needs the WPF DataGrid):
+            // its two filters run in the order it calls them.
+            var filter = typeof(ConvertProctoPXE).GetMethod("FilterMappingsToFoundInVellaVan", BindingFlags.NonPublic | BindingFlags.Static);
+            var duplicates = typeof(ConvertProctoPXE).GetMethod("FilterMappingsToDuplicates", BindingFlags.NonPublic | BindingFlags.Static);
+            var mappings = new[] { "Selmetra 87V", "Selmetra 45", "Selmetra 99", "Selmetra 87V" }
+                .Select(l => new ImportPXEMapping { InstrumentLine = l, PXEPath = Path.Combine(dir, l + ".pxe"), PXEVersion = "1" }).ToList();
+            var saved = McRegistry.MetcalStorage;
+            try
+            {
+                McRegistry.MetcalStorage = (IMetcalStorage)new ProceduresToUpdate("Selmetra 87V", "Selmetra 99", "Other").GetTransparentProxy();
+                var found = (List<ImportPXEMapping>)filter.Invoke(null, new object[] { mappings });
+                Assert.Equal(new[] { "Selmetra 87V", "Selmetra 99", "Selmetra 87V" }, found.Select(m => m.InstrumentLine).ToArray());
+
+                // Both copies of an instrument line are conflicts for the user to resolve.
+                var conflicts = (List<ImportPXEMapping>)duplicates.Invoke(null, new object[] { found });
+                Assert.Equal(new[] { mappings[0], mappings[3] }, conflicts.ToArray());
+
+                // Without a database to look in, nothing is uploaded.
+                McRegistry.MetcalStorage = null;
+                Assert.Empty((List<ImportPXEMapping>)filter.Invoke(null, new object[] { mappings }));
+            }
+            finally
+            {
+                McRegistry.MetcalStorage = saved;
+            }
+        }
+
+        private static Proc Compiled(string text)
+        {
+            var proc = new Proc();
+            proc.ReadString(text);
+            return proc;
+        }
+
+        /// <summary>A storage that answers only GetProceduresToUpdate with the given instrument lines.</summary>
+        private sealed class ProceduresToUpdate : RealProxy
+        {
+            private readonly List<string> lines;
+
+            public ProceduresToUpdate(params string[] lines) : base(typeof(IMetcalStorage)) => this.lines = lines.ToList();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                return new ReturnMessage(call.MethodName == "GetProceduresToUpdate" ? lines : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
         /// <summary>
         /// The package as the editor's classes reach it (METCALProjectPackage.Instance) without the
-        /// Visual Studio host, which does not run here: only its Metcal output pane is there.
+        /// Visual Studio host, which does not run here: only its Metcal output pane and an error list without a task window are there.
         /// </summary>
         private static Pane Host()
         {
@@ -152,8 +242,25 @@ namespace BackEnd.Tests.Editor
             }
 
             var pane = new Pane();
+            typeof(METCALProjectPackage).GetField("errorList", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(package, new ErrorListProvider(new TaskList()));
             typeof(METCALProjectPackage).GetField("outputPaneMetcal", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(package, pane);
             return pane;
+        }
+
+        /// <summary>Serves an IVsTaskList that accepts every call (the Error List window is not there).</summary>
+        private sealed class TaskList : RealProxy, IServiceProvider
+        {
+            public TaskList() : base(typeof(IVsTaskList)) { }
+
+            public object GetService(Type serviceType) => serviceType == typeof(SVsTaskList) ? GetTransparentProxy() : null;
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var args = call.Args.Select(a => a ?? (object)0u).ToArray();
+                return new ReturnMessage(0, args, args.Length, call.LogicalCallContext, call);
+            }
         }
 
         private sealed class Pane : IVsOutputWindowPane
