@@ -9,7 +9,7 @@ namespace Vellavan.Storage
     /// A calibration run kept on the asset-management server: the work order (call sheet) it belongs to with
     /// its extension record, the result records made for the run, and what the runtime hands in.
     /// </summary>
-    public class MtsCalibration : ICalibration
+    public class MtsCalibration : Calibration
     {
         public MtsCalibration(MtsAsset asset)
         {
@@ -31,28 +31,5 @@ namespace Vellavan.Storage
         /// <summary>The tag map files of the procedure splitter attached to the work order.</summary>
         public IList<File> ProcedureSplitterTagMapFiles { get; set; }
 
-        public DateTime? StartDateTime { get; set; }
-
-        public DateTime? StopDateTime { get; set; }
-
-        public string ProcedureUsed { get; set; }
-
-        public string ProcPath { get; set; }
-
-        public string Rev { get; set; }
-
-        public string RevDate { get; set; }
-
-        public string TPDUid { get; set; }
-
-        public string ProcedureSplitterTagMap { get; set; }
-
-        public IList<IAsset> Standards { get; set; } = new List<IAsset>();
-
-        public IList<Result> Results { get; set; } = new List<Result>();
-
-        public IList<ResultsRaw> ResultsRaw { get; set; } = new List<ResultsRaw>();
-
-        public IList<CalResults> CalResults { get; set; } = new List<CalResults>();
     }
 }

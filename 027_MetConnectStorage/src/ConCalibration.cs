@@ -5,7 +5,7 @@ using Metcal.Storage;
 namespace MetConnect.Storage
 {
     /// <summary>One calibration run of a MetConnect asset: the runtime's data and the database rows made for it.</summary>
-    public class ConCalibration : ICalibration
+    public class ConCalibration : Calibration
     {
         public ConCalibration(ConAsset asset)
         {
@@ -21,17 +21,5 @@ namespace MetConnect.Storage
         /// <summary>The result sections of the work order, with their extension rows.</summary>
         public IList<RaldeNor.CallSheetResult> CallSheetResults { get; set; } = new List<RaldeNor.CallSheetResult>();
         public IList<RaldeNor.CallSheetResultEx> CallSheetResultExes { get; set; } = new List<RaldeNor.CallSheetResultEx>();
-        public DateTime? StartDateTime { get; set; }
-        public DateTime? StopDateTime { get; set; }
-        public string ProcedureUsed { get; set; }
-        public string ProcPath { get; set; }
-        public string Rev { get; set; }
-        public string RevDate { get; set; }
-        public string TPDUid { get; set; }
-        public string ProcedureSplitterTagMap { get; set; }
-        public IList<IAsset> Standards { get; set; } = new List<IAsset>();
-        public IList<Result> Results { get; set; } = new List<Result>();
-        public IList<ResultsRaw> ResultsRaw { get; set; } = new List<ResultsRaw>();
-        public IList<CalResults> CalResults { get; set; } = new List<CalResults>();
     }
 }
