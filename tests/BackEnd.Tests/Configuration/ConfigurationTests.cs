@@ -17,6 +17,7 @@ namespace BackEnd.Tests.Configuration
     /// The runtime configuration (metcal.ini through MetcalConfigurationManager) and the configured
     /// instruments (InstrumentConfigurationManager, DeviceHelper, the legacy line conversion).
     /// </summary>
+    [Collection("Runtime session")]
     public class ConfigurationTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "config-" + Guid.NewGuid().ToString("N"));

@@ -13,6 +13,7 @@ using Xunit;
 
 namespace BackEnd.Tests.Helpers
 {
+    [Collection("Runtime session")]
     public class HelpersTests
     {
         private static string NewTempDir()

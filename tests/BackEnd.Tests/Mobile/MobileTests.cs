@@ -26,6 +26,7 @@ namespace BackEnd.Tests.Mobile
     /// the mobile workstation's own (local) service. metcal.ini and its backup live where the program keeps
     /// them (MetcalPath); the test puts back what was there.
     /// </summary>
+    [Collection("Runtime session")]
     public class MobileTests : IDisposable
     {
         private static readonly Guid Admin = new Guid("915F9722-3175-4E4D-A571-4A478E8E5172");

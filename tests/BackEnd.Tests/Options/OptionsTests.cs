@@ -29,6 +29,7 @@ namespace BackEnd.Tests.Options
     /// the dialog's view model, the configuration manager the pages write, the page mapping and the
     /// instrument set-up layer the instrument pages call, and the run time calls of the workstation page.
     /// </summary>
+    [Collection("Runtime session")]
     public class OptionsTests : IDisposable, IHandle<EventCloseOptionsDialog>
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "options-" + Guid.NewGuid().ToString("N"));

@@ -15,6 +15,7 @@ namespace BackEnd.Tests.Procedures
     /// A procedure directory made in a temp folder: compiled procedures in the three binary formats,
     /// one plain-text procedure and proc.dir, with metcal.ini pointing at it.
     /// </summary>
+    [Collection("Runtime session")]
     public class ProcedureSelectorTests : IDisposable
     {
         // Adjustment threshold stored as raw IEEE 754 bytes (bytes that survive text decoding).

@@ -7,7 +7,10 @@ using System.Reflection;
 using System.Text;
 using Metcal.Storage;
 using Selmetra.Calibration.DataTransfer;
+using Caliburn.Micro;
+using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Configuration;
+using Selmetra.Calibration.Metcal.Helpers;
 using Vellavan.Client;
 using VellavanServer;
 using Xunit;
@@ -57,6 +60,7 @@ namespace BackEnd.Tests.Vellavan
             s.Add("AssetServices", service);
             var wo = CallSheet.CreateCallSheet(false, false, false, WorkOrder, WorkOrder, Asset, Type, Facility, 0, 0, -1, 0, 0, 0, Facility, User, now, Facility, User, now, now);
             wo.cCallSheetNumber = "WO-1";
+            wo.lClosed = 0;
             s.Add("CallSheets", wo);
             s.Add("Category", new Category { nCategoryUID = Guid.NewGuid(), cType = "Labor", cDescription = "MET/CAL", lActive = -1 });
             var prompt = new PromptDto("PRE", "PRE_PROMPT", null);
@@ -95,6 +99,7 @@ namespace BackEnd.Tests.Vellavan
         }
     }
 
+    [Collection("Runtime session")]
     public class VellavanStorageTests : IClassFixture<VellavanFixture>
     {
         private readonly VellavanFixture _f;
@@ -139,6 +144,29 @@ namespace BackEnd.Tests.Vellavan
             Assert.Equal(_f.Procedure.ToString(), uids.Item1);
             Assert.Equal(_f.ProcFile.ToString(), uids.Item2);
         }
+
+        /// <summary>The start from a work-order system (-n asset -w work order) as the bootstrapper calls it.</summary>
+        [Fact]
+        public void WorkOrderStart_SelectsTheCommandLinesAssetAndItsOpenWorkOrder()
+        {
+            McRegistry.MetcalStorage = _f.Storage;
+            try
+            {
+                var engine = new Zaltevik.RunTime(new CommandRunner(new EventAggregator()));
+                Zaltevik.Cmd.Parse(new[] { "-n", "A-100", "-w", "WO-1" });
+                Assert.Equal(1, engine.SelectAssetViaWorkOrder());
+                Assert.Equal("WO-1", CommonTools.WorkOrderNumber);
+
+                Zaltevik.Cmd.Parse(new[] { "-n", "NO-SUCH", "-w", "WO-1" });
+                Assert.Equal(0, engine.SelectAssetViaWorkOrder());
+            }
+            finally
+            {
+                McRegistry.MetcalStorage = null;
+                Zaltevik.Cmd.Clear();
+            }
+        }
+
         [Fact]
         public void SaveCalibration_WritesResultsPointsReadingsAndStandards_AndReadsThemBack()
         {

@@ -1,0 +1,92 @@
+// Stands in (test run under Mono only) for the WPF item controls, shapes and event arguments that the
+// runtime's views and view models (parts 011, 037) hold, so that their types load; nothing is drawn.
+namespace System.Windows.Controls
+{
+    public class ItemsControl : Control { }
+
+    public class ListView : Primitives.Selector { }
+
+    public class TreeView : ItemsControl { }
+
+    public class TabControl : Primitives.Selector { }
+
+    public class TabItem : ContentControl { }
+
+    public class DataGrid : Primitives.Selector { }
+
+    public class ColumnDefinition : FrameworkContentElement { }
+
+    public class Image : FrameworkElement { }
+
+    public class Separator : Control { }
+
+    public class ProgressBar : Primitives.RangeBase { }
+
+    public class Slider : Primitives.RangeBase { }
+
+    public class SelectionChangedEventArgs : RoutedEventArgs { }
+
+    public class ScrollChangedEventArgs : RoutedEventArgs { }
+
+    public class TextChangedEventArgs : RoutedEventArgs { }
+
+    public enum DataGridSelectionMode { Single = 0, Extended = 1 }
+
+    public class DataGridColumn : DependencyObject { }
+
+    public class DataGridTextColumn : DataGridColumn { }
+
+    public class DataGridTemplateColumn : DataGridColumn { }
+
+    public class ContextMenu : ItemsControl { }
+
+    public class DataGridRowEventArgs : EventArgs { }
+
+    public class DataGridCellEditEndingEventArgs : EventArgs { }
+
+    public class DataGridAutoGeneratingColumnEventArgs : EventArgs { }
+}
+
+namespace System.Windows.Controls.Primitives
+{
+    public class Selector : ItemsControl { }
+
+    public class RangeBase : Control { }
+
+    public class DragCompletedEventArgs : RoutedEventArgs { }
+}
+
+namespace System.Windows
+{
+    public class FrameworkContentElement : DependencyObject { }
+}
+
+namespace System.Windows.Shapes
+{
+    public class Shape : FrameworkElement { }
+
+    public sealed class Path : Shape { }
+}
+
+namespace System.Windows.Interop
+{
+    public class HwndHost : FrameworkElement { }
+}
+
+namespace System.Windows.Data
+{
+    public interface IValueConverter
+    {
+        object Convert(object value, Type targetType, object parameter, Globalization.CultureInfo culture);
+
+        object ConvertBack(object value, Type targetType, object parameter, Globalization.CultureInfo culture);
+    }
+}
+
+namespace System.Windows.Markup
+{
+    public interface IStyleConnector
+    {
+        void Connect(int connectionId, object target);
+    }
+}
