@@ -158,7 +158,7 @@ namespace MetConnect.Storage
                 return;
             }
 
-            if (!_validPrefixes.Contains(unit.Substring(0, 1)))
+            if (_validPrefixes.Contains(unit.Substring(0, 1)))
             {
                 prefix = unit.Substring(0, 1);
                 baseUnit = unit.Substring(1);

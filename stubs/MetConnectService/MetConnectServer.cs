@@ -1,5 +1,6 @@
 // Stand-in for the MetConnect service: the MetConnect.svc data service over the MetConnect
-// database (the entity sets of RaldeNor.metconnectEntities, kept in memory) and the api/ routes
+// database (the entity sets of RaldeNor.metconnectEntities, kept in memory, and the result functions the
+// results tab reads) and the api/ routes
 // (security, info, mobile check-out/in, test data) that ConMetcalStorage calls, on loopback.
 // Licensing stays closed: the database identity that licences are bound to is refused.
 using System;
@@ -75,6 +76,15 @@ namespace MetConnectService
                     result = $"{valid.ToString().ToLowerInvariant()}|{force.ToString().ToLowerInvariant()}";
                     return true;
                 }
+                case "GetWorkOrderSummary":
+                    result = WorkOrderSummary((string)ParseLiteral(query["assetNumber"]), (string)ParseLiteral(query["workOrderNumber"]));
+                    return true;
+                case "udf_GetMETCAL_Results_FullData":
+                    result = ResultFullData((Guid)ParseLiteral(query["callSheetResultUID"]));
+                    return true;
+                case "udf_GetPointReadings":
+                    result = PointReadings((Guid)ParseLiteral(query["pointUID"]));
+                    return true;
                 default:
                     result = null;
                     return false;
@@ -243,6 +253,88 @@ namespace MetConnectService
                 .Select(l => SecurityFields.TryGetValue((Guid)l["nUCIDataUID"], out var field) ? field : null)
                 .Where(f => f != null).Distinct()
                 .Select(f => new GetSecuritySettingsForUser_Result { cField = f }).ToList();
+        }
+
+        /// <summary>
+        /// The result sections of the asset's (by barcode) work orders of that number, one row each,
+        /// with the run they were saved in (the group id in the section's extension row, cField050)
+        /// and their ordinal in the procedure (cField049). Sections without a group id are left out.
+        /// </summary>
+        private List<GetWorkOrderSummary_Result> WorkOrderSummary(string assetNumber, string workOrderNumber)
+        {
+            var asset = Store.Query<Asset>("Assets").FirstOrDefault(a => a.cBarcode == assetNumber && a.lDeleted == 0);
+            var callSheets = Store.Query<CallSheet>("CallSheets")
+                .Where(c => asset != null && c.nAssetUID == asset.nAssetUID && c.cCallSheetNumber == workOrderNumber && c.lDeleted == 0)
+                .ToDictionary(c => c.nCallSheetUID);
+            var exes = Store.Query<CallSheetResultEx>("CallSheetResultExes").Where(x => x.lDeleted == 0).ToList();
+            var procedures = Store.Query<Procedure>("Procedures");
+            return Store.Query<CallSheetResult>("CallSheetResults")
+                .Where(r => r.lDeleted == 0 && r.nCallSheetUID.HasValue && callSheets.ContainsKey(r.nCallSheetUID.Value))
+                .Select(r => new { Result = r, Ex = exes.FirstOrDefault(x => x.nCallSheetResultUID == r.nCallSheetResultUID), CallSheet = callSheets[r.nCallSheetUID.Value] })
+                .Where(r => !string.IsNullOrWhiteSpace(r.Ex?.cField050))
+                .Select(r => new GetWorkOrderSummary_Result
+                {
+                    cAssetNumber = asset.cBarcode, nAssetUID = asset.nAssetUID,
+                    cWorkOrderNumber = r.CallSheet.cCallSheetNumber, nWorkOrderUID = r.CallSheet.nCallSheetUID,
+                    cProcedureName = procedures.FirstOrDefault(p => p.nProcedureUID == (r.Result.nProcedureUID ?? r.CallSheet.nProcedureUID))?.cProcedureName,
+                    cProcedureSectionOrdinal = r.Ex.cField049, cResultGroupId = r.Ex.cField050, lLaunchedFromCalStudio = r.Ex.lField005,
+                    cWorkOrderResultPassFail = r.Result.cStatus, cWorkOrderResultSection = r.Result.cDescription,
+                    nWorkOrderResultUID = r.Result.nCallSheetResultUID, tWorkOrderResultDateTime = r.Result.tStartTime
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The points of a result section with what a point holds (values as "value unit" text) and
+        /// the numbered columns of its extension rows (Field001.. numeric, cField001.. text, lField001.. flags).
+        /// </summary>
+        private List<udf_GetMETCAL_Results_FullData_Result> ResultFullData(Guid callSheetResultUid)
+        {
+            var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
+            string Text(double? value, Guid? unit) => value == null ? null
+                : (value.Value.ToString(CultureInfo.InvariantCulture) + " " + (unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : string.Empty)).Trim();
+            JObject Extension(string set, Guid point) => Store.Rows(set).FirstOrDefault(r => (Guid?)r["nPointUID"] == point && (int?)r["lDeleted"] == 0);
+
+            var rows = new List<udf_GetMETCAL_Results_FullData_Result>();
+            foreach (var p in Store.Query<Point>("Points").Where(p => p.nCallSheetResultUID == callSheetResultUid && p.lDeleted == 0))
+            {
+                var row = new udf_GetMETCAL_Results_FullData_Result
+                {
+                    nPointUID = p.nPointUID, nPointOrdinal = p.nPointOrdinal, tPointDateTime = p.tPointDateTime, cPointLabel = p.cPointLabel,
+                    cPointStatusFlags = p.cPointStatusFlags, cPointPassFailStatus = p.cPointPassFailStatus, cFunctionSelectCode = p.cFunctionSelectCode,
+                    cPointDescription = p.cPointDescription, cRemarks = p.cRemarks, cOverrideRemarks = p.cOverrideRemarks, cDesignation = p.cDesignation,
+                    cTagId = p.cTagId, nSetTime = p.nSetTime, cCondition = p.cCondition, nClaim = (double?)p.nClaim,
+                    lAccredited = p.lAccredited, lPrinted = p.lPrinted, lUUTIsFixed = p.lUUTIsFixed, lOverride = p.lOverride, lHeader = p.lHeader,
+                    UUT = Text(p.nUUT, p.nUUTUnitUID), Reference = Text(p.nReference, p.nReferenceUnitUID),
+                    CardinalPoint = Text(p.nCardinalPoint, p.nCardinalPointUnitUID), Correction = Text(p.nCorrection, p.nCorrectionUnitUID),
+                    UUTRange = Text(p.nUUTRange, p.nUUTRangeUnitUID), SystemAccuracy = Text(p.nSystemAccuracy, p.nSystemAccuracyUnitUID)
+                };
+                JObject numeric = Extension("PointExNumerics", p.nPointUID), text = Extension("PointExStrings", p.nPointUID), logical = Extension("PointExLogicals", p.nPointUID);
+                foreach (var column in typeof(udf_GetMETCAL_Results_FullData_Result).GetProperties())
+                {
+                    if (column.Name.StartsWith("Field"))
+                        column.SetValue(row, Text((double?)numeric?["n" + column.Name], (Guid?)numeric?["n" + column.Name + "UnitUID"]));
+                    else if (column.Name.StartsWith("cField"))
+                        column.SetValue(row, (string)text?[column.Name]);
+                    else if (column.Name.StartsWith("lField"))
+                        column.SetValue(row, (int?)logical?[column.Name]);
+                }
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        /// <summary>The readings of a point: the reading with its unit as Measurement text, and its image address if it has one.</summary>
+        private List<udf_GetPointReadings_Result> PointReadings(Guid pointUid)
+        {
+            var images = Store.Query<PointReadingImageUrls>("PointReadingImageUrls").Where(i => i.lDeleted == 0).ToList();
+            return Store.Query<PointReading>("PointReadings").Where(r => r.nPointUID == pointUid && r.lDeleted == 0)
+                .Select(r => new udf_GetPointReadings_Result
+                {
+                    Measurement = r.nReading == null ? null : (r.nReading.Value.ToString(CultureInfo.InvariantCulture) + " " + r.cReadingUnit).Trim(),
+                    cImageUrl = images.FirstOrDefault(i => i.nPointReadingUID == r.nPointReadingUID)?.cImageUrl,
+                    cReadingLabel = r.cReadingLabel, cReadingUnit = r.cReadingUnit, nPointReadingUID = r.nPointReadingUID,
+                    nReadingOrdinal = r.nReadingOrdinal, tReadingDateTime = r.tReadingDateTime
+                }).ToList();
         }
 
         /// <summary>Each point of the test data, with its detail records, goes into the point tables.</summary>

@@ -121,7 +121,45 @@ namespace BackEnd.Tests.MetConnect
             Assert.Single(_server.Store.Query<Point>("Points"));
             Assert.Equal("Pass", _server.Store.Query<CallSheetResult>("CallSheetResults").Single().cStatus);
         }
-    
+
+        [Fact]
+        public void ResultsTab_ReadsTheRunsSummaryPointsAndReadings_AndSavesAnEditedReading()
+        {
+            Assert.True(Connect("admin", "secret", out string error), error);
+            var calibration = (ConCalibration)_storage.NewCalibration(_storage.GetAsset("A-100"), "WO-1", null);
+            calibration.ProcedureUsed = "8846A Verify";
+            calibration.StartDateTime = DateTime.UtcNow.AddMinutes(-5);
+            calibration.StopDateTime = DateTime.UtcNow;
+            var result = new Result { RowNum = 1, TestStartTime = calibration.StartDateTime.Value, TestDesc = "DCV 10 V", TestStatus = "Pass", Fsc = "ACC" };
+            result.UutInd.Number = "10.0002"; result.UutInd.Unit = "V";
+            var raw = new ResultsRaw { RowNum = 1, ReadingTime = calibration.StartDateTime, Label = "first" };
+            raw.Reading.Number = "10.0001"; raw.Reading.UnitPrefix = "m"; raw.Reading.Unit = "V";
+            _storage.SaveResults(calibration, new List<Result> { result });
+            _storage.SaveResultsRaw(calibration, new List<ResultsRaw> { raw });
+            _storage.SaveCalibration(calibration, 1);
+
+            // The run on the work order, with its one section.
+            var run = Assert.Single(_storage.GetWorkOrderSummary("A-100", "WO-1"));
+            Assert.Equal("8846A Verify", run.ProcedureName);
+            var section = Assert.Single(run.ResultSummaries);
+            Assert.Equal("MET/CAL Results", section.WorkOrderResultSection);
+            Assert.Equal("Pass", section.WorkOrderResultPassFail);
+
+            // The section's point, and the point's reading.
+            var point = Assert.Single(_storage.GetWorkOrderFullResults(section.WorkOrderResultUID));
+            Assert.Equal("DCV 10 V", point.PointDescription);
+            Assert.Equal(("10.0002", "V"), (point.DUT, point.DUTUnit));
+            var reading = Assert.Single(_storage.GetWorkOrderResultPointReading(point.PointUID.Value));
+            Assert.Equal(("10.0001", "mV", "first"), (reading.Reading, reading.ReadingUnit, reading.ReadingLabel));
+
+            // An edited reading is saved and read back, its unit split into prefix and base unit as when it was saved.
+            var unit = _server.Store.Query<PointReading>("PointReadings").Single().nReadingUnitUID;
+            reading.ReadingLabel = "edited";
+            Assert.True(_storage.UpdateWorkOrderResultPointReadings(new List<Selmetra.Calibration.Metcal.WorkOrderResultPointReading> { reading }));
+            Assert.Equal("edited", Assert.Single(_storage.GetWorkOrderResultPointReading(point.PointUID.Value)).ReadingLabel);
+            Assert.Equal(unit, _server.Store.Query<PointReading>("PointReadings").Single().nReadingUnitUID);
+        }
+
         [Fact]
         public void MobileCallsOfCheckOutAndCheckIn()
         {
