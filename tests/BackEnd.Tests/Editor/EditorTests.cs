@@ -20,6 +20,7 @@ using Zaltevik;
 
 namespace BackEnd.Tests.Editor
 {
+    [Collection("Runtime session")]
     public class EditorTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "editor-tests-" + Guid.NewGuid().ToString("N"));
@@ -184,7 +185,7 @@ namespace BackEnd.Tests.Editor
             var saved = McRegistry.MetcalStorage;
             try
             {
-                McRegistry.MetcalStorage = (IMetcalStorage)new ProceduresToUpdate("Selmetra 87V", "Selmetra 99", "Other").GetTransparentProxy();
+                McRegistry.MetcalStorage = (IMetcalStorage)new StorageAnswer("GetProceduresToUpdate", new List<string> { "Selmetra 87V", "Selmetra 99", "Other" }).GetTransparentProxy();
                 var found = (List<ImportPXEMapping>)filter.Invoke(null, new object[] { mappings });
                 Assert.Equal(new[] { "Selmetra 87V", "Selmetra 99", "Selmetra 87V" }, found.Select(m => m.InstrumentLine).ToArray());
 
@@ -202,6 +203,33 @@ namespace BackEnd.Tests.Editor
             }
         }
 
+        [Fact]
+        public void NewProcedure_FromTheTemplate_NamesTheSignedInUserAsAuthor()
+        {
+            // As the File, New procedure command does: the package's template copied out, then the author put in.
+            var path = Path.Combine(dir, "Procedure1.mc");
+            using (var template = typeof(METCALProjectPackage).Assembly.GetManifestResourceStream("Selmetra.Metcal.Editor.Project.Resources.Procedure.mc"))
+            using (var file = File.OpenWrite(path))
+            {
+                template.CopyTo(file);
+            }
+            Host();
+            var saved = McRegistry.MetcalStorage;
+            try
+            {
+                McRegistry.MetcalStorage = (IMetcalStorage)new StorageAnswer("get_UserFullName", "Ada Admin").GetTransparentProxy();
+                METCALProjectPackage.Instance.InsertAuthorIntoProcedure(path);
+            }
+            finally
+            {
+                McRegistry.MetcalStorage = saved;
+            }
+
+            var info = new McFileInfo(path);
+            Assert.True(info.IsMetcalProcedure());
+            Assert.Equal("Ada Admin", info.Author);
+        }
+
         private static Proc Compiled(string text)
         {
             var proc = new Proc();
@@ -209,17 +237,22 @@ namespace BackEnd.Tests.Editor
             return proc;
         }
 
-        /// <summary>A storage that answers only GetProceduresToUpdate with the given instrument lines.</summary>
-        private sealed class ProceduresToUpdate : RealProxy
+        /// <summary>A storage that answers one call (by its method name) with the given value, and every other call with null.</summary>
+        private sealed class StorageAnswer : RealProxy
         {
-            private readonly List<string> lines;
+            private readonly string method;
+            private readonly object value;
 
-            public ProceduresToUpdate(params string[] lines) : base(typeof(IMetcalStorage)) => this.lines = lines.ToList();
+            public StorageAnswer(string method, object value) : base(typeof(IMetcalStorage))
+            {
+                this.method = method;
+                this.value = value;
+            }
 
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(call.MethodName == "GetProceduresToUpdate" ? lines : null, null, 0, call.LogicalCallContext, call);
+                return new ReturnMessage(call.MethodName == method ? value : null, null, 0, call.LogicalCallContext, call);
             }
         }
 
