@@ -775,16 +775,12 @@ namespace MetConnect.Storage
 						AssetNumber = asset.MtcAsset.cBarcode
 					};
 
-					// if there's a current interval and unit
-					if (mtcAsset != null && !String.IsNullOrWhiteSpace(mtcAsset.cInterval))
+					// if there's a current interval and unit, default them; each is prefilled when it is set
+					if (mtcAsset != null && !String.IsNullOrWhiteSpace(mtcAsset.cIntervalUOM))
 					{
-						// default them, no need for a null check since if one isn't set then the other isn't
 						dialog.IntervalUnit = mtcAsset.cIntervalUOM;
 					}
-					// The guard checks the unit while the value is copied, and the block above
-					// checks the value while the unit is copied. Each field is therefore only
-					// prefilled when the other one is present.
-					if (mtcAsset != null && !String.IsNullOrWhiteSpace(mtcAsset.cIntervalUOM))
+					if (mtcAsset != null && !String.IsNullOrWhiteSpace(mtcAsset.cInterval))
 					{
 						dialog.IntervalValue = mtcAsset.cInterval;
 					}
