@@ -3,8 +3,9 @@ namespace Selmetra.Calibration.Metcal.Instruments.Enums
     /// <summary>
     /// The instrument models the program knows. Values are stored in the configuration, so they are
     /// fixed (for example 11 = 5725A, 289-291 = 52120A and its coils, 299/300 = 96040A heads), and
-    /// DeviceHelper tests some families as numeric runs (700 series modules, 8480 sensors), which
-    /// are kept together. Spellings that other parts use for the same model are aliases at the end.
+    /// DeviceHelper tests some families as numeric runs (700 series modules, 8480 sensors, and the
+    /// E4418 screen the E4418A-E4419B meters), which are kept together. Spellings that other parts
+    /// use for the same model are aliases at the end.
     /// </summary>
     public enum DeviceCode
     {
@@ -13,8 +14,6 @@ namespace Selmetra.Calibration.Metcal.Instruments.Enums
         AgilentE4413A = 2,
         AgilentE4416A = 3,
         AgilentE4417A = 4,
-        AgilentE4418B = 5,
-        AgilentE4419B = 6,
         AgilentE9300A = 7,
         AgilentE9300A_H24 = 8,
         AgilentE9300A_H25 = 9,
@@ -307,8 +306,6 @@ namespace Selmetra.Calibration.Metcal.Instruments.Enums
         HewlettPackard33120A = 294,
         HewlettPackard34401A = 295,
         HewlettPackard34420A = 296,
-        HewlettPackardE4418A = 297,
-        HewlettPackardE4419A = 298,
         HewlettPackardEPM_441A = 301,
         HewlettPackardEPM_442A = 302,
         HewlettPackardQ8486A = 303,
@@ -436,7 +433,6 @@ namespace Selmetra.Calibration.Metcal.Instruments.Enums
         // Models only the instrument screens name.
         A7332 = 424,
         A7334 = 425,
-        Agilent_E4418A = 426,
         AuxiliaryScope5500B = 427,
         AuxiliaryScope5520A = 428,
         DATRON_PR1281 = 429,
@@ -508,10 +504,17 @@ namespace Selmetra.Calibration.Metcal.Instruments.Enums
         TriggerCable = 495,
         Trigger_Cable = 496,
 
+        // The E4418/E4419 power meters, one run from E4418A to E4419B (the E4418 screen tests them as a range).
+        HewlettPackardE4418A = 497,
+        AgilentE4418B = 498,
+        HewlettPackardE4419A = 499,
+        AgilentE4419B = 500,
+
         // Other spellings of the same models.
         None = Undefined,
         Agilent_11667A = Agilent11667A,
         Agilent_11667B = Agilent11667B,
+        Agilent_E4418A = HewlettPackardE4418A,
         Agilent_E4419B = AgilentE4419B,
         Anritsu_MA2540A = AnritsuMA2540A,
         Selmetra5205a = Selmetra5205A,
