@@ -290,8 +290,7 @@ namespace MetConnectService
         private List<udf_GetMETCAL_Results_FullData_Result> ResultFullData(Guid callSheetResultUid)
         {
             var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
-            string Text(double? value, Guid? unit) => value == null ? null
-                : (value.Value.ToString(CultureInfo.InvariantCulture) + " " + (unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : string.Empty)).Trim();
+            string Text(double? value, Guid? unit) => Measurement(value, unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : null);
             JObject Extension(string set, Guid point) => Store.Rows(set).FirstOrDefault(r => (Guid?)r["nPointUID"] == point && (int?)r["lDeleted"] == 0);
 
             var rows = new List<udf_GetMETCAL_Results_FullData_Result>();
@@ -330,12 +329,16 @@ namespace MetConnectService
             return Store.Query<PointReading>("PointReadings").Where(r => r.nPointUID == pointUid && r.lDeleted == 0)
                 .Select(r => new udf_GetPointReadings_Result
                 {
-                    Measurement = r.nReading == null ? null : (r.nReading.Value.ToString(CultureInfo.InvariantCulture) + " " + r.cReadingUnit).Trim(),
+                    Measurement = Measurement(r.nReading, r.cReadingUnit),
                     cImageUrl = images.FirstOrDefault(i => i.nPointReadingUID == r.nPointReadingUID)?.cImageUrl,
                     cReadingLabel = r.cReadingLabel, cReadingUnit = r.cReadingUnit, nPointReadingUID = r.nPointReadingUID,
                     nReadingOrdinal = r.nReadingOrdinal, tReadingDateTime = r.tReadingDateTime
                 }).ToList();
         }
+
+        /// <summary>A value as the result functions give it: "value unit" (invariant), the value alone without a unit, null without a value.</summary>
+        private static string Measurement(double? value, string unit) =>
+            value == null ? null : (value.Value.ToString(CultureInfo.InvariantCulture) + " " + unit).Trim();
 
         /// <summary>Each point of the test data, with its detail records, goes into the point tables.</summary>
         private void SaveTestData(JObject testData)

@@ -86,10 +86,7 @@ namespace System.Windows.Input
     public class MouseButtonEventArgs : MouseEventArgs
     {
     }
-}
 
-namespace System.Windows.Input
-{
     public sealed class ExecutedRoutedEventArgs : RoutedEventArgs
     {
     }
