@@ -287,6 +287,7 @@ namespace Selmetra.Calibration.Logger
                     Directory.CreateDirectory(path);
                 }
                 _logDirectory = path;
+                _currentFileSpec = string.Empty;
             }
             catch (Exception ex)
             {
@@ -303,6 +304,7 @@ namespace Selmetra.Calibration.Logger
         public void SetLogName(string name)
         {
             _logName = name;
+            _currentFileSpec = string.Empty;
         }
 
         /// <summary>
@@ -313,6 +315,7 @@ namespace Selmetra.Calibration.Logger
         public void SetLogId(string id)
         {
             _logId = id;
+            _currentFileSpec = string.Empty;
         }
 
         /// <summary>

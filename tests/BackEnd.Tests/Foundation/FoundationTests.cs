@@ -19,7 +19,7 @@ namespace BackEnd.Tests.Foundation
         }
 
         [Fact]
-        public void Logger_WritesLinesAtOrAboveItsVerbosity()
+        public void Logger_WritesLinesAtOrAboveItsVerbosity_AndMovesToAChangedDirectory()
         {
             var dir = NewTempDir();
             var logger = new Logger { Verbosity = LogMessageVerbosity.Normal };
@@ -31,7 +31,14 @@ namespace BackEnd.Tests.Foundation
             logger.Log("normal line");
             logger.Log(new InvalidOperationException("broken", new Exception("inner cause")), false);
             logger.Flush();
+
+            // A changed directory starts a new file there.
+            var moved = NewTempDir();
+            logger.SetLogDirectory(moved);
+            logger.Log("moved line");
+            logger.Flush();
             logger.Enabled = false;
+            Assert.Contains("moved line", File.ReadAllText(Directory.GetFiles(moved, "run_*.log").Single()));
 
             var file = Directory.GetFiles(dir, "run_*.log").Single();
             var text = File.ReadAllText(file);

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Caliburn.Micro;
 using Selmetra.Calibration.Metcal;
@@ -40,12 +41,16 @@ namespace BackEnd.Tests.Runtime
         [Fact]
         public void Start_LogsBanner_LoadsSettings_AndResolvesOnlyComposedExports()
         {
+            var logs = MetcalPath.LogFilesPath();
+            var before = Directory.GetFiles(logs, "metcal_*.log").ToDictionary(f => f, f => new FileInfo(f).Length);
             // A failed start ends in a message box that nobody closes here: the start runs beside the test.
             var startup = new Thread(() => new MCRBootstrapper()) { IsBackground = true };
             startup.Start();
             Assert.True(startup.Join(TimeSpan.FromMinutes(2)), "the start stopped at its error message");
             MCLogger.Flush();
-            var log = File.ReadAllText(Directory.GetFiles(MetcalPath.LogFilesPath(), "metcal_*.log").OrderBy(File.GetLastWriteTimeUtc).Last());
+            // The log this start made: what its logs gained past their length before it.
+            var log = string.Concat(Directory.GetFiles(logs, "metcal_*.log").Select(f =>
+                Encoding.UTF8.GetString(File.ReadAllBytes(f).Skip(before.TryGetValue(f, out var n) ? (int)n : 0).ToArray())));
             var banner = log.LastIndexOf("Runtime Startup", StringComparison.Ordinal);
             Assert.True(banner >= 0);
             Assert.Contains("Loading default communication settings", log.Substring(banner));
