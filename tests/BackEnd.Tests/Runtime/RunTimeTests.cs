@@ -16,6 +16,33 @@ using Zaltevik;
 
 namespace BackEnd.Tests.Runtime
 {
+    /// <summary>
+    /// The engine starts only with a metcal.ini: for the tests of this collection one without a back end is made
+    /// when the machine has none, and the metcal.ini found is put back after them.
+    /// </summary>
+    [CollectionDefinition("Runtime session")]
+    public class RuntimeSession : ICollectionFixture<MetcalIniFound>
+    {
+    }
+
+    public sealed class MetcalIniFound : IDisposable
+    {
+        private readonly string _saved;
+
+        public MetcalIniFound()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(MetcalPath.MetcalIni));
+            _saved = File.Exists(MetcalPath.MetcalIni) ? File.ReadAllText(MetcalPath.MetcalIni) : null;
+            if (_saved == null) File.WriteAllText(MetcalPath.MetcalIni, "[RunTime]\r\nmode=real\r\n");
+        }
+
+        public void Dispose()
+        {
+            if (_saved != null) File.WriteAllText(MetcalPath.MetcalIni, _saved);
+            else File.Delete(MetcalPath.MetcalIni);
+        }
+    }
+
     [Collection("Runtime session")]
     public class RunTimeTests
     {
@@ -24,16 +51,6 @@ namespace BackEnd.Tests.Runtime
             var dir = Path.Combine(Path.GetTempPath(), "backend-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
-        }
-
-        /// <summary>The engine starts only with a metcal.ini; one without a back end is made when the machine has none.</summary>
-        private static void EnsureMetcalIni()
-        {
-            if (!File.Exists(MetcalPath.MetcalIni))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(MetcalPath.MetcalIni));
-                File.WriteAllText(MetcalPath.MetcalIni, "[RunTime]\r\nmode=real\r\n");
-            }
         }
 
         private static string MakePxe(string dir)
@@ -52,7 +69,6 @@ namespace BackEnd.Tests.Runtime
         [Fact]
         public void RunOfSelectedPxe_WithoutDatabaseSession_GoesIntoTheRunHistoryFile()
         {
-            EnsureMetcalIni();
             var dir = NewTempDir();
             var historyFile = Path.Combine(dir, "RunHistory.xml");
             RunHistoryReader.Instance.FileName = historyFile;
@@ -117,7 +133,6 @@ namespace BackEnd.Tests.Runtime
         [Fact]
         public void WithoutLicenceDatabase_NoLicenceIsInForce_AndUsersCannotBeChanged()
         {
-            EnsureMetcalIni();
             var engine = new RunTime(new CommandRunner(new EventAggregator()));
             Assert.Null(McRegistry.MetcalStorage);
             Assert.False(RunTime.IsLicenseStillValid());

@@ -40,11 +40,6 @@ namespace BackEnd.Tests.Runtime
             _server.Store.Add("SecurityGroupMembers", ConExtensions.ToSecurityGroupMember(_techs, _techUid));
             _server.Start();
 
-            if (!File.Exists(MetcalPath.MetcalIni))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(MetcalPath.MetcalIni));
-                File.WriteAllText(MetcalPath.MetcalIni, "[RunTime]\r\nmode=real\r\n");
-            }
             _savedUrl = MetcalConfigurationManager.Instance.MetConnectServerUrl;
             MetcalConfigurationManager.Instance.MetConnectServerUrl = _server.BaseUrl;
         }
