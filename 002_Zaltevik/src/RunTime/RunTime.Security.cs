@@ -82,17 +82,17 @@ namespace Zaltevik
             }
         }
 
-        /// <summary>When the licences end: DateTime.MaxValue never, DateTime.MinValue unknown (no licence database or an error).</summary>
+        /// <summary>When the licences end: DateTime.MinValue never (no expiry date), DateTime.MaxValue unknown (no licence database, no licence or an error).</summary>
         public static DateTime GetLicenseExpirationDate()
         {
-            return Security?.GetLicenseExpirationDate() ?? DateTime.MinValue;
+            return Security?.GetLicenseExpirationDate() ?? DateTime.MaxValue;
         }
 
-        /// <summary>The licence has ended; an unknown end date counts as ended.</summary>
+        /// <summary>The licence has ended; an unknown end date counts as ended, a licence without one never ends.</summary>
         public static bool IsLicenseExpired()
         {
             DateTime expiration = GetLicenseExpirationDate();
-            return expiration != DateTime.MaxValue && expiration < DateTime.Now;
+            return expiration == DateTime.MaxValue || (expiration != DateTime.MinValue && expiration < DateTime.Now);
         }
     }
 }

@@ -137,7 +137,7 @@ namespace BackEnd.Tests.Runtime
             Assert.Null(McRegistry.MetcalStorage);
             Assert.False(RunTime.IsLicenseStillValid());
             Assert.True(RunTime.IsLicenseExpired());
-            Assert.Equal(DateTime.MinValue, RunTime.GetLicenseExpirationDate());
+            Assert.Equal(DateTime.MaxValue, RunTime.GetLicenseExpirationDate());
             Assert.Empty(engine.GetAllUserAccounts(true, false));
             Assert.False(engine.AddUpdateUserAccount(new UserAccount { ID = Guid.NewGuid(), UserName = "u" }, true));
             Assert.False(engine.ApplyLicenses("any text"));

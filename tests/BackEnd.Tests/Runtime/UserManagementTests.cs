@@ -102,5 +102,16 @@ namespace BackEnd.Tests.Runtime
             Assert.Null(McRegistry.MetcalStorage);
             Assert.False(CommonTools.IsMetConnectAdminAccount());
         }
+
+        [Fact]
+        public void WithNoReadableLicence_ThePlayGateCountsTheLicenceAsExpired()
+        {
+            var engine = new RunTime(new CommandRunner(new EventAggregator()));
+            Assert.True(engine.DbOn(LogOnArgs("admin", "secret")));
+
+            // No licence is installed, so its expiry date cannot be read.
+            Assert.Equal(DateTime.MaxValue, RunTime.GetLicenseExpirationDate());
+            Assert.True(RunTime.IsLicenseExpired());
+        }
     }
 }
