@@ -59,9 +59,16 @@ namespace Zaltevik
             return true;
         }
 
-        /// <summary>Lets the user pick an asset in the database's asset search; 1 when one was picked.</summary>
+        /// <summary>
+        /// Selects the asset the command line names (-n), as SetAsset does; without one, lets the user pick an
+        /// asset in the database's asset search. 1 when one was selected.
+        /// </summary>
         public int SelectAsset(IntPtr parentHwnd)
         {
+            if (!string.IsNullOrWhiteSpace(Cmd.Asset))
+            {
+                return SetAsset(Cmd.Asset) ? Selected : Success;
+            }
             var found = Storage?.SelectAsset();
             if (found == null)
             {

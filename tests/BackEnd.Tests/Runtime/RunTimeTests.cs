@@ -206,5 +206,22 @@ namespace BackEnd.Tests.Runtime
                 config.ResetPermissions();
             }
         }
+
+        /// <summary>The local start (-p pxe -n asset): the setup's asset selection takes the command line's asset.</summary>
+        [Fact]
+        public void LocalStart_SelectsTheAssetTheCommandLineNames()
+        {
+            var engine = new RunTime(new CommandRunner(new EventAggregator()));
+            Cmd.Parse(new[] { "-p", "Local.pxe", "-n", "UUT-9" });
+            try
+            {
+                Assert.Equal(RunTime.Selected, engine.SelectAsset(IntPtr.Zero));
+                Assert.Equal("UUT-9", engine.SelectedAsset.Number);
+            }
+            finally
+            {
+                Cmd.Clear();
+            }
+        }
     }
 }
