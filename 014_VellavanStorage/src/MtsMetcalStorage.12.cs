@@ -285,7 +285,12 @@ namespace Vellavan.Storage
                 // that use Windows authentication.
                 var request = WebRequest.Create(new Uri(_vellavanUri, "metcal/SignOut?access_token=" + AccessToken));
                 request.UseDefaultCredentials = true;
-                var response = (HttpWebResponse)request.GetResponse();
+                // Closed at once: an open response holds one of the two connections to the server.
+                HttpStatusCode status;
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    status = response.StatusCode;
+                }
 
                 // These fields are cleared only after the server responds. If the request throws,
                 // they keep their values.
@@ -295,7 +300,7 @@ namespace Vellavan.Storage
                 SessionId = null;
 
                 // A non-OK status still clears the local session but reports false.
-                return response.StatusCode == HttpStatusCode.OK;
+                return status == HttpStatusCode.OK;
             }
             catch (WebException wex)
             {

@@ -171,8 +171,10 @@ namespace Zaltevik
                 return false;
             }
             var storage = Storage;
-            // Sign-in first: it checks the service and, for VellaVan, is the logon itself.
-            if (!storage.SignIn(null, null))
+            // Sign-in first: it checks the service and, for VellaVan, is the logon itself, with the
+            // credentials the command line hands over ("auth=<credentials>"; the storage strips the prefix).
+            var auth = Regex.Match(commandLineArgs ?? string.Empty, @"auth=\S+");
+            if (!storage.SignIn(auth.Success ? auth.Value : null, null))
             {
                 MCLogger.Log("RunTime.DbOn() sign-in failed", LogVerbosity.Brief);
                 DbDisconnect();

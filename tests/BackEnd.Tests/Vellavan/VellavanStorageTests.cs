@@ -74,13 +74,9 @@ namespace BackEnd.Tests.Vellavan
             Storage = (IMetcalStorage)Activator.CreateInstance(type, Server.BaseUrl, "en", 100, false);
 
             // Signing in happens once per storage.
-            WrongPasswordSignIn = Storage.SignIn(Credentials("wrong"), Facility.ToString());
-            TokenAfterWrongPassword = Storage.AccessToken;
             SignedIn = Storage.SignIn(Credentials(Password), Facility.ToString());
         }
 
-        public bool WrongPasswordSignIn { get; }
-        public string TokenAfterWrongPassword { get; }
         public bool SignedIn { get; }
 
         public VellavanStandIn Server { get; }
@@ -110,10 +106,8 @@ namespace BackEnd.Tests.Vellavan
         }
 
         [Fact]
-        public void SignIn_RefusesAWrongPassword_ThenSignsIn_AndCachesActiveUnitsAndFormats()
+        public void SignIn_CachesActiveUnitsAndFormats()
         {
-            Assert.False(_f.WrongPasswordSignIn);
-            Assert.Null(_f.TokenAfterWrongPassword);
             Assert.True(_f.SignedIn);
             Assert.False(string.IsNullOrEmpty(_f.Storage.AccessToken));
             Assert.Equal(_f.User.ToString(), _f.Storage.UserId);
@@ -143,6 +137,29 @@ namespace BackEnd.Tests.Vellavan
                 .Invoke(_f.Storage, new object[] { _f.Tpd.ToString() });
             Assert.Equal(_f.Procedure.ToString(), uids.Item1);
             Assert.Equal(_f.ProcFile.ToString(), uids.Item2);
+        }
+
+        /// <summary>The program's logon (DbOn) with the credentials its command line hands over ("auth=").</summary>
+        [Fact]
+        public void DbOn_SignsInWithTheCommandLinesCredentials_AndRefusesAWrongPassword()
+        {
+            var mcm = MetcalConfigurationManager.Instance;
+            var saved = (mcm.MetConnectServerUrl, mcm.VellaVanServerUrl);
+            mcm.MetConnectServerUrl = string.Empty;
+            mcm.VellaVanServerUrl = _f.Server.BaseUrl;
+            var engine = new Zaltevik.RunTime(new CommandRunner(new EventAggregator()));
+            try
+            {
+                Assert.False(engine.DbOn("-n A-100 auth=" + _f.Credentials("wrong")));
+                Assert.Null(McRegistry.MetcalStorage);
+                Assert.True(engine.DbOn("-n A-100 auth=" + _f.Credentials(VellavanFixture.Password)));
+                Assert.Equal("terry", engine.GetCurrentUserName());
+            }
+            finally
+            {
+                engine.DbOff();
+                (mcm.MetConnectServerUrl, mcm.VellaVanServerUrl) = saved;
+            }
         }
 
         /// <summary>The start from a work-order system (-n asset -w work order) as the bootstrapper calls it.</summary>
