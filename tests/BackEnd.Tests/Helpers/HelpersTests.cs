@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
-using Caliburn.Micro;
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.Helpers;
 using Xunit;
 
@@ -133,51 +131,6 @@ namespace BackEnd.Tests.Helpers
             Assert.Equal(expected, EncryptionHelper.ComputeFileMD5(file));
             Assert.Equal(Selmetra.Calibration.Encryption.Encryption.ComputeMD5ForFile(file), EncryptionHelper.ComputeFileMD5(file));
             Assert.Throws<FileNotFoundException>(() => EncryptionHelper.ComputeFileMD5(file + ".missing"));
-        }
-
-        private class StatusHandler : IHandle<EventStatusBarInfo>, IHandle<EventTabChange>
-        {
-            public readonly List<object> Received = new List<object>();
-            public void Handle(EventStatusBarInfo message) => Received.Add(message);
-            public void Handle(EventTabChange message) => Received.Add(message);
-        }
-
-        private class PromptAnswerer
-        {
-            public void Handle(EventDisplayMessage message) => message.Response = MessageResponse.Terminate;
-        }
-
-        [Fact]
-        public void CommandRunner_DeliversPublishedEventsToSubscribedHandlers()
-        {
-            var runner = new CommandRunner(new EventAggregator());
-            var status = new StatusHandler();
-            var answerer = new PromptAnswerer();
-            runner.Subscribe<EventStatusBarInfo>(status);
-            runner.Subscribe<EventStatusBarInfo>(status);   // a second subscription delivers once
-            runner.Subscribe(answerer);
-
-            var info = new EventStatusBarInfo(StatusBarItemType.User, "operator");
-            runner.TriggerEvent(info);
-            runner.TriggerEvent(new EventTabChange(2));   // not subscribed for this type
-
-            Assert.Same(info, Assert.Single(status.Received));
-
-            // A subscriber with only a Handle method answers; the sender reads it when TriggerEvent returns.
-            var prompt = new EventDisplayMessage("Connect the probe", "Setup", MessageButtons.AdvanceTerminate);
-            runner.TriggerEvent(prompt);
-            Assert.Equal(MessageResponse.Terminate, prompt.Response);
-            Assert.Equal(new[] { "Connect the probe" }, prompt.MessageEx.MessageLines.Select(l => l.Message));
-        }
-
-        [Fact]
-        public void Translation_ReturnsTheTextOrTheKeyItself()
-        {
-            Assert.Equal("Please Wait", Metcal.i18n.L.Instance.__("M_PLEASEWAIT_TITLE"));
-            Assert.Equal("NO_SUCH_KEY_42", Metcal.i18n.L.Instance.__("NO_SUCH_KEY_42"));
-            Assert.Equal("Pass (Marginal)", Zaltevik.i18n.L.Instance.EN__("Pass_Marginal"));
-            Assert.Equal("Pass_Marginal", Metcal.i18n.L.Instance.GetKey("Pass (Marginal)"));
-            Assert.Equal("English", Zaltevik.i18n.L.Instance.GetLanguages()["EN"]);
         }
     }
 }

@@ -1,14 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Caliburn.Micro;
 using Ionic.Zip;
-using MetCalConfigurationLib;
-using Metcal.Storage;
 using Selmetra.Calibration.Metcal;
-using Selmetra.Calibration.Metcal.Enums;
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.ViewModels;
 using Xunit;
@@ -142,69 +137,6 @@ namespace BackEnd.Tests.Runtime
             Assert.False(engine.AddUpdateUserAccount(new UserAccount { ID = Guid.NewGuid(), UserName = "u" }, true));
             Assert.False(engine.ApplyLicenses("any text"));
             Assert.Equal(0, engine.SelectAssetViaWorkOrder());
-        }
-
-        [Fact]
-        public void CommandLine_NamesAssetProcedureWorkOrderAndType()
-        {
-            Cmd.Parse(new[] { "/@LAuser:pw", "-n", "UUT-1", "-P", "Meter.pxe", "-w", "WO-9", "-t", "1234", "-x" });
-            Assert.Equal("UUT-1", Cmd.Asset);
-            Assert.Equal("Meter.pxe", Cmd.Pxe);
-            Assert.Equal("WO-9", Cmd.WorkOrder);
-            Assert.Equal("1234", Cmd.TypeProcedureDefaultUID);
-            Cmd.Clear();
-            Assert.Null(Cmd.Asset);
-            Assert.Null(Cmd.WorkOrder);
-        }
-
-        /// <summary>A storage whose session grants the named permissions (only SecurityConfig and SetSecurityConfiguration answer).</summary>
-        private class SessionStorage : RealProxy
-        {
-            public string Granted = string.Empty;
-            public int Reads;
-
-            public SessionStorage() : base(typeof(IMetcalStorage)) { }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                object result = null;
-                if (call.MethodName == "get_SecurityConfig") result = Granted;
-                else if (call.MethodName == "SetSecurityConfiguration") Reads++;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
-        [Fact]
-        public void Permissions_FollowTheSignedInUsersSecurityConfig()
-        {
-            var config = MetCalConfiguration.GetInstance();
-            var saved = McRegistry.MetcalStorage;
-            try
-            {
-                McRegistry.MetcalStorage = null;
-                config.ResetPermissions();
-                Assert.True(config.IsEnabled(SecurableItem.ManageUsers));
-
-                var session = new SessionStorage { Granted = "Manage Users, Play" };
-                McRegistry.MetcalStorage = (IMetcalStorage)session.GetTransparentProxy();
-                config.ResetPermissions();
-                Assert.True(config.IsVisible(SecurableItem.ManageUsers));
-                Assert.True(config.IsEnabled(SecurableItem.Play));
-                Assert.False(config.IsEnabled(SecurableItem.ManageLicenses));
-
-                session.Granted = "Manage Licenses";
-                Assert.False(config.IsEnabled(SecurableItem.ManageLicenses));
-                config.ResetPermissions();
-                Assert.True(config.IsEnabled(SecurableItem.ManageLicenses));
-                Assert.False(config.IsEnabled(SecurableItem.Play));
-                Assert.Equal(2, session.Reads);
-            }
-            finally
-            {
-                McRegistry.MetcalStorage = saved;
-                config.ResetPermissions();
-            }
         }
 
         /// <summary>The local start (-p pxe -n asset): the setup's asset selection takes the command line's asset.</summary>

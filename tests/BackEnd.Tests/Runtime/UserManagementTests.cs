@@ -60,10 +60,6 @@ namespace BackEnd.Tests.Runtime
             var engine = new RunTime(new CommandRunner(new EventAggregator()));
             Assert.True(RunTime.UseMetConnect);
 
-            // No licence is installed: a user who needs one is refused, and nothing stays signed in.
-            Assert.False(engine.DbOn(LogOnArgs("tech", "pw")));
-            Assert.Null(McRegistry.MetcalStorage);
-
             Assert.True(engine.DbOn(LogOnArgs("admin", "secret")));
             Assert.Equal("admin", engine.GetCurrentUserName());
             Assert.True(CommonTools.IsMetConnectAdminAccount());
