@@ -215,11 +215,12 @@ namespace Zaltevik
         #region Run
 
         /// <summary>
-        /// Runs the selected procedure on the selected asset and adds the run to the run history.
+        /// Runs the selected procedure on the selected asset, between the prompts metcal.ini names,
+        /// and adds the run to the run history.
         /// This stands in for the native procedure interpreter: it opens the package and goes
         /// through its compiled procedures, and drives no instruments.
-        /// Returns ScriptFinished, ScriptAborted (Terminate), ScriptInvalid (nothing selected or
-        /// already running) or BadFileFormat.
+        /// Returns ScriptFinished, ScriptAborted (Terminate, or the pre-test prompt cancelled),
+        /// ScriptInvalid (nothing selected or already running) or BadFileFormat.
         /// </summary>
         public int StartProcedureExecution(IntPtr hwnd)
         {
@@ -234,17 +235,27 @@ namespace Zaltevik
             _runner?.TriggerEvent(new EventUpdateButtonStates());
             try
             {
-                using (var pxe = new Pxe(_procedure))
+                // The pre-test prompt comes before the procedure; a cancelled one stops the run there.
+                if (!AskPrompt(Mcm.PreTestPrompt, true))
                 {
-                    foreach (var mc in pxe.FilesMc)
+                    result = ScriptAborted;
+                }
+                else
+                {
+                    using (var pxe = new Pxe(_procedure))
                     {
-                        if (_terminate)
+                        foreach (var mc in pxe.FilesMc)
                         {
-                            result = ScriptAborted;
-                            break;
+                            if (_terminate)
+                            {
+                                result = ScriptAborted;
+                                break;
+                            }
+                            MCLogger.Log($"  running {mc} ({pxe.ReadMc(mc).Length} bytes)", LogVerbosity.Detail);
                         }
-                        MCLogger.Log($"  running {mc} ({pxe.ReadMc(mc).Length} bytes)", LogVerbosity.Detail);
                     }
+                    // After the procedure: the pass prompt when it ran to its end, the fail prompt when it was aborted.
+                    AskPrompt(result == ScriptFinished ? Mcm.PassPrompt : Mcm.FailPrompt, false);
                 }
             }
             catch (Exception ex)
@@ -269,6 +280,30 @@ namespace Zaltevik
             }
             _runner?.TriggerEvent(new EventUpdateButtonStates());
             return result;
+        }
+
+        /// <summary>
+        /// Asks the operator the prompt of the file metcal.ini names through the storage, which reads
+        /// the answers back; false only when the operator cancels it. Nothing is asked without a
+        /// database asset or a file. The stand-in makes no calibration record, so none is passed.
+        /// </summary>
+        private bool AskPrompt(string promptFile, bool isPrePrompt)
+        {
+            var asset = (_selectedAsset as Asset)?.StorageAsset;
+            if (Storage == null || asset == null || string.IsNullOrWhiteSpace(promptFile))
+            {
+                return true;
+            }
+            _runner?.TriggerEvent(new EventShowingPromptFile(true));
+            try
+            {
+                Storage.Prompt(null, asset, promptFile, string.Empty, isPrePrompt, true, out bool wasCancelled);
+                return !wasCancelled;
+            }
+            finally
+            {
+                _runner?.TriggerEvent(new EventShowingPromptFile(false));
+            }
         }
 
         /// <summary>Ends the step the run waits in.</summary>

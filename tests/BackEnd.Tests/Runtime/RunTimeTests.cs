@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
@@ -6,8 +7,10 @@ using System.Runtime.Remoting.Proxies;
 using Caliburn.Micro;
 using Ionic.Zip;
 using MetCalConfigurationLib;
+using MetConnect.Storage;
 using Metcal.Storage;
 using Selmetra.Calibration.Metcal;
+using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Enums;
 using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.ViewModels;
@@ -142,21 +145,71 @@ namespace BackEnd.Tests.Runtime
             Assert.Null(Cmd.WorkOrder);
         }
 
-        /// <summary>A storage whose session grants the named permissions (only SecurityConfig and SetSecurityConfiguration answer).</summary>
+        /// <summary>
+        /// A storage whose session grants the named permissions, has every asset and notes each prompt
+        /// it is asked ("file pre|post"), the operator cancelling the file named in Cancel (only
+        /// SecurityConfig, SetSecurityConfiguration, GetAsset and Prompt answer).
+        /// </summary>
         private class SessionStorage : RealProxy
         {
             public string Granted = string.Empty;
             public int Reads;
+            public string Cancel;
+            public readonly List<string> Prompts = new List<string>();
 
             public SessionStorage() : base(typeof(IMetcalStorage)) { }
 
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
+                var args = call.Args;
                 object result = null;
                 if (call.MethodName == "get_SecurityConfig") result = Granted;
                 else if (call.MethodName == "SetSecurityConfiguration") Reads++;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+                else if (call.MethodName == "GetAsset") result = new ConAsset { Number = (string)args[0] };
+                else if (call.MethodName == "Prompt")
+                {
+                    Prompts.Add($"{args[2]} {((bool)args[4] ? "pre" : "post")} {((IAsset)args[1]).Number}");
+                    args[6] = Equals(args[2], Cancel);
+                }
+                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void Run_AsksThePromptsMetcalIniNames_AndACancelledPreTestPromptStopsIt()
+        {
+            EnsureMetcalIni();
+            var dir = NewTempDir();
+            RunHistoryWriter.Instance.FileName = RunHistoryReader.Instance.FileName = Path.Combine(dir, "RunHistory.xml");
+            var runner = new CommandRunner(new EventAggregator());
+            runner.Subscribe<EventRunHistory>(new RunHistoryViewModel(null));
+            var mcm = MetcalConfigurationManager.Instance;
+            var saved = (McRegistry.MetcalStorage, mcm.PreTestPrompt, mcm.PassPrompt, mcm.FailPrompt);
+            var session = new SessionStorage();
+            try
+            {
+                McRegistry.MetcalStorage = (IMetcalStorage)session.GetTransparentProxy();
+                mcm.PreTestPrompt = "pre.json";
+                mcm.PassPrompt = "pass.json";
+                mcm.FailPrompt = "fail.json";
+                var engine = new RunTime(runner);
+                Assert.True(engine.SetAsset("UUT-7"));
+                Assert.True(engine.SetSelectedProcedureExecutable(MakePxe(dir), null));
+
+                session.Cancel = "pre.json";
+                Assert.Equal(RunTime.ScriptAborted, engine.StartProcedureExecution(IntPtr.Zero));
+                Assert.Equal(new[] { "pre.json pre UUT-7" }, session.Prompts);
+                Assert.False(File.Exists(RunHistoryWriter.Instance.FileName));
+
+                session.Cancel = null;
+                Assert.Equal(RunTime.ScriptFinished, engine.StartProcedureExecution(IntPtr.Zero));
+                Assert.Equal(new[] { "pre.json pre UUT-7", "pre.json pre UUT-7", "pass.json post UUT-7" }, session.Prompts);
+                Assert.True(RunHistoryReader.Instance.ReadRunHistoryFile(true));
+            }
+            finally
+            {
+                (McRegistry.MetcalStorage, mcm.PreTestPrompt, mcm.PassPrompt, mcm.FailPrompt) = saved;
             }
         }
 
