@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Selmetra.Calibration.Metcal.Prompts;
@@ -12,7 +13,7 @@ namespace Zaltevik.Prompts
     {
         /// <summary>
         /// Opens the prompt designer on the prompt file; when the user saves, the fields that have a
-        /// label are written back to the file.
+        /// label are written back to the file, with the kinds the designer does not show.
         /// </summary>
         public static void ShowDesigner(string promptFilePath)
         {
@@ -24,9 +25,23 @@ namespace Zaltevik.Prompts
             };
             if (designer.ShowDialog() == true)
             {
-                prompt.Fields = designer.Fields.Where(f => !string.IsNullOrWhiteSpace(f.Label)).ToList();
+                prompt.Fields = WithDesignerRows(prompt.Fields, designer.Fields);
                 prompt.Serialize();
             }
+        }
+
+        /// <summary>
+        /// The fields of a prompt after the designer: its rows stand, in order, in the places of the
+        /// text and combo fields it showed, the rows after them (new fields) come last, and a row
+        /// without a label is dropped. The fields it did not show keep their places.
+        /// </summary>
+        public static List<IField> WithDesignerRows(IEnumerable<IField> fields, IEnumerable<IField> rows)
+        {
+            bool Shown(IField f) => f is TextField || f is ComboField;
+            var designed = new Queue<IField>(rows);
+            var result = fields.Select(f => Shown(f) ? designed.Dequeue() : f).ToList();
+            result.AddRange(designed);
+            return result.Where(f => !Shown(f) || !string.IsNullOrWhiteSpace(f.Label)).ToList();
         }
     }
 }

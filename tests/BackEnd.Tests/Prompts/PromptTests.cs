@@ -134,6 +134,19 @@ namespace BackEnd.Tests.Prompts
         }
 
         [Fact]
+        public void Designer_KeepsTheFieldsItDoesNotShow_InTheirPlaces()
+        {
+            var fields = BuildPrompt().Fields;
+            // The designer's rows stand for the text field (label cleared: removed) and the combo
+            // (turned into a text field); then a new row and the empty padding rows.
+            var rows = new List<IField> { new TextField(fields[0]) { Label = " " }, new TextField(fields[8]), new TextField { Label = "Station" }, new TextField(), new TextField() };
+            var saved = Zaltevik.Prompts.RuntimePrompts.WithDesignerRows(fields, rows);
+            Assert.Equal(new[] { "Notes", "Serial", "Phone", "Sealed", "Due", "Temp", "Humidity", "Site", "Station" }, saved.Select(f => f.Label));
+            Assert.Same(fields[1], saved[0]);
+            Assert.Same(rows[1], saved[7]);
+        }
+
+        [Fact]
         public void Prompt_Deserialize_ReadsOldTypeNames_AndRefusesForeignTypes()
         {
             var old = "{\"Fields\":[{\"$type\":\"Metcal.Prompts.TextField, Metcal.Prompts\",\"Label\":\"Operator\",\"Value\":\"J. Smith\"}],\"PromptType\":\"PrePrompt\"}";
