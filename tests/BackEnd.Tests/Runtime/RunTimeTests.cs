@@ -147,7 +147,7 @@ namespace BackEnd.Tests.Runtime
 
         /// <summary>
         /// A storage whose session grants the named permissions, has every asset and notes each prompt
-        /// it is asked ("file pre|post"), the operator cancelling the file named in Cancel (only
+        /// it is asked ("file pre|post asset"), the operator cancelling the file named in Cancel (only
         /// SecurityConfig, SetSecurityConfiguration, GetAsset and Prompt answer).
         /// </summary>
         private class SessionStorage : RealProxy
