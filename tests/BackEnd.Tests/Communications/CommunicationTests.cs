@@ -99,6 +99,19 @@ namespace BackEnd.Tests.Communications
         }
 
         [Fact]
+        public void Gpib_ReadWithNothingToSend_ReportsReadTimeout()
+        {
+            Gpib.Add(0, 5, 0, Idn);
+            var port = Open(InterfaceType.GPIB, "GPIB0:5");
+            Assert.True(port.Open(), port.LastErrorMessage);
+
+            // The port rereads for its 30 s read timeout before it reports one.
+            Assert.Equal(3, port.Receive(out _, false));
+            Assert.Equal(21u, port.LastErrorCode);
+            Assert.StartsWith("Read timeout", port.LastErrorMessage);
+        }
+
+        [Fact]
         public void Visa_OpensQueriesAndReportsUnknownResource()
         {
             const string usb = "USB0::0x1234::0x5678::SN1::INSTR";
