@@ -43,9 +43,10 @@ namespace Metcal.DeviceCommTestWrapper
                 switch (addr.dev_interface)
                 {
                     case Gpib:
-                        if (manager.GpibBoardCount == 0)
+                        // Listener searches refuse a board until it has been configured.
+                        if (!manager.GpibConfigureAllBoards())
                         {
-                            manager.GpibEnumerateBoards();
+                            return false;
                         }
                         return manager.GpibFindListener(addr.boardNum, addr.primaryAddress, addr.secondaryAddress == 0 ? -1 : addr.secondaryAddress);
                     case Serial:

@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using Metcal.DeviceCommTestWrapper;
 using Newtonsoft.Json;
 using Selmetra.Calibration.Communications;
 using Selmetra.Calibration.Communications.Helpers;
@@ -109,6 +110,18 @@ namespace BackEnd.Tests.Communications
             Assert.Equal(3, port.Receive(out _, false));
             Assert.Equal(21u, port.LastErrorCode);
             Assert.StartsWith("Read timeout", port.LastErrorMessage);
+        }
+
+        [Fact]
+        public void DeviceCheck_FindsGpibInstrumentAtItsAddressOnly()
+        {
+            Gpib.Add(0, 5, 0, Idn);
+            Manager.GpibEnumerateBoards(true); // the boards as the program finds them: not yet configured
+
+            // The options page's "Check" button for a GPIB device.
+            var check = new DeviceCommTestWrapper();
+            Assert.True(check.TestDeviceCommunication(new ManagedAddr { dev_interface = (short)InterfaceType.GPIB, primaryAddress = 5 }));
+            Assert.False(check.TestDeviceCommunication(new ManagedAddr { dev_interface = (short)InterfaceType.GPIB, primaryAddress = 7 }));
         }
 
         [Fact]
