@@ -374,6 +374,10 @@ namespace Selmetra.Communications
             catch (GpibException gex)
             {
                 LogHelper.CommLogger?.Log(gex);
+                // On failure, arr still holds whatever the caller passed in, so the logged text is
+                // not data from this read.
+                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr ?? new byte[0]) + "')", LogMessageVerbosity.Normal);
+
                 errCode = Convert.ToInt32(gex.ErrorCode);
                 errMsg = gex.Message;
                 // EABO counts as a timeout here, the same as in PollMav.
@@ -382,6 +386,8 @@ namespace Selmetra.Communications
             catch (Exception ex)
             {
                 LogHelper.CommLogger?.Log(ex);
+                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr ?? new byte[0]) + "')", LogMessageVerbosity.Normal);
+
                 rtn = (int)TestResult.ErrorCommunicatingWithInstrument;
                 errMsg = ex.Message;
                 errCode = Convert.ToInt32(new GpibStatus().ThreadError);

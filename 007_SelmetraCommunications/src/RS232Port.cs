@@ -428,7 +428,7 @@ namespace Selmetra.Communications
             catch (TimeoutException ex)
             {
                 LogHelper.CommLogger?.Log(ex);
-                LogHelper.CommLogger?.Log($"(Received: '{Encoding.UTF8.GetString(arr)}')", LogMessageVerbosity.Normal);
+                LogHelper.CommLogger?.Log($"(Received: '{Encoding.UTF8.GetString(arr ?? new byte[0])}')", LogMessageVerbosity.Normal);
 
                 result = 21;
                 errCode = 1;
@@ -438,7 +438,7 @@ namespace Selmetra.Communications
             catch (Exception ex)
             {
                 LogHelper.CommLogger?.Log(ex);
-                LogHelper.CommLogger?.Log($"(Received: '{Encoding.UTF8.GetString(arr)}')", LogMessageVerbosity.Normal);
+                LogHelper.CommLogger?.Log($"(Received: '{Encoding.UTF8.GetString(arr ?? new byte[0])}')", LogMessageVerbosity.Normal);
 
                 result = 2;
                 errCode = -1;
