@@ -376,7 +376,7 @@ namespace Selmetra.Communications
                 LogHelper.CommLogger?.Log(gex);
                 // On failure, arr still holds whatever the caller passed in, so the logged text is
                 // not data from this read.
-                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr) + "')", LogMessageVerbosity.Normal);
+                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr ?? new byte[0]) + "')", LogMessageVerbosity.Normal);
 
                 errCode = Convert.ToInt32(gex.ErrorCode);
                 errMsg = gex.Message;
@@ -386,7 +386,7 @@ namespace Selmetra.Communications
             catch (Exception ex)
             {
                 LogHelper.CommLogger?.Log(ex);
-                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr) + "')", LogMessageVerbosity.Normal);
+                LogHelper.CommLogger?.Log("(Received: '" + Encoding.UTF8.GetString(arr ?? new byte[0]) + "')", LogMessageVerbosity.Normal);
 
                 rtn = (int)TestResult.ErrorCommunicatingWithInstrument;
                 errMsg = ex.Message;

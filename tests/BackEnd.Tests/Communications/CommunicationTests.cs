@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using Metcal.DeviceCommTestWrapper;
 using Newtonsoft.Json;
 using Selmetra.Calibration.Communications;
 using Selmetra.Calibration.Communications.Helpers;
@@ -96,6 +97,31 @@ namespace BackEnd.Tests.Communications
 
             var bad = Assert.Throws<Exception>(() => Open(InterfaceType.GPIB, "0:45"));
             Assert.Equal("Invalid address format: 0:45", bad.Message);
+        }
+
+        [Fact]
+        public void Gpib_ReadWithNothingToSend_ReportsReadTimeout()
+        {
+            Gpib.Add(0, 5, 0, Idn);
+            var port = Open(InterfaceType.GPIB, "GPIB0:5");
+            Assert.True(port.Open(), port.LastErrorMessage);
+
+            // The port rereads for its 30 s read timeout before it reports one.
+            Assert.Equal(3, port.Receive(out _, false));
+            Assert.Equal(21u, port.LastErrorCode);
+            Assert.StartsWith("Read timeout", port.LastErrorMessage);
+        }
+
+        [Fact]
+        public void DeviceCheck_FindsGpibInstrumentAtItsAddressOnly()
+        {
+            Gpib.Add(0, 5, 0, Idn);
+            Manager.GpibEnumerateBoards(true); // the boards as the program finds them: not yet configured
+
+            // The options page's "Check" button for a GPIB device.
+            var check = new DeviceCommTestWrapper();
+            Assert.True(check.TestDeviceCommunication(new ManagedAddr { dev_interface = (short)InterfaceType.GPIB, primaryAddress = 5 }));
+            Assert.False(check.TestDeviceCommunication(new ManagedAddr { dev_interface = (short)InterfaceType.GPIB, primaryAddress = 7 }));
         }
 
         [Fact]
