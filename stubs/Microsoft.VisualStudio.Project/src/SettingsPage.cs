@@ -17,8 +17,8 @@ namespace Microsoft.VisualStudio.Project
         [System.ComponentModel.Browsable(false)]
         public ProjectNode ProjectMgr { get; private set; }
 
-        [System.ComponentModel.Browsable(false)]
-        public bool IsDirty
+        /// <summary>Protected, as in MPFProj: a page's public writable properties are its project properties only (and Name).</summary>
+        protected bool IsDirty
         {
             get => isDirty;
             set => isDirty = value;
