@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -48,6 +49,18 @@ namespace BackEnd.Tests.Editor
             "  1.002  PIC    connect.bmp\r\n" +
             "  1.003  CALL   Selmetra 87V Sub Check\r\n" +
             "  1.004  DOS    -n setup.exe [s1]\r\n";
+
+        static EditorTests()
+        {
+            // Under Mono, Microsoft.Build evaluates a project only once MSBUILD_EXE_PATH names Mono's own xbuild
+            // (beside the runtime's lib folder); it is set here for the test host alone, because the dotnet CLI's
+            // own MSBuild reads the same variable.
+            if (Type.GetType("Mono.Runtime") != null && Environment.GetEnvironmentVariable("MSBUILD_EXE_PATH") == null)
+            {
+                Environment.SetEnvironmentVariable("MSBUILD_EXE_PATH", Path.GetFullPath(Path.Combine(
+                    Path.GetDirectoryName(typeof(object).Assembly.Location), "..", "xbuild", "14.0", "bin", "xbuild.exe")));
+            }
+        }
 
         public EditorTests()
         {
@@ -173,6 +186,78 @@ namespace BackEnd.Tests.Editor
             Assert.Equal(2, METCALProjectPackage.Instance.ErrorList.Tasks.Count);
         }
 
+        [Theory]
+        [InlineData("True", "connect.bmp", null)]
+        [InlineData("False", "connect.bmp", "ERROR: There are no procedures marked as \"main\" in the project.")]
+        [InlineData("True", "other.bmp", "ERROR: picture not found in project: connect.bmp")]
+        public void BuildDependencyChecker_ChecksTheMainProcedureAndPicturesOfAProjectFile(string main, string picture, string error)
+        {
+            var pane = Host();
+            File.WriteAllBytes(Path.Combine(dir, picture), new byte[] { 0x42, 0x4D });
+            using (var project = LoadProject(
+                "<Compile Include=\"Main.mc\"><MainProcedure>" + main + "</MainProcedure></Compile><Compile Include=\"Sub.mc\" /><Content Include=\"" + picture + "\" />",
+                string.Empty,
+                ("Main.mc", "#---\r\n#  Selmetra calibration procedure\r\nINSTRUMENT:            Selmetra 87V\r\n  1.001  PIC    connect.bmp\r\n  1.002  CALL   Selmetra 87V Sub\r\n"),
+                ("Sub.mc", "INSTRUMENT: Selmetra 87V Sub\r\n  1.001  DISP   Hello\r\n")))
+            {
+                // As the build's full compile does, every Compile item of the project is read into the compiled map.
+                foreach (var item in project.BuildProject.GetItems("Compile"))
+                {
+                    var proc = new Proc();
+                    proc.ReadFile(Path.Combine(dir, item.EvaluatedInclude));
+                    project.CompiledMap.Add(item.EvaluatedInclude, proc);
+                }
+
+                Assert.Equal(error == null, new BuildDependencyChecker(project, pane).Check());
+
+                var text = pane.Text.ToString();
+                if (error == null)
+                {
+                    Assert.Contains("Main procedure file: Main.mc", text);
+                    Assert.Equal("Selmetra 87V", project.GetProjectProperty("InstrumentLine1"));
+                    Assert.DoesNotContain("ERROR", text);
+                }
+                else
+                {
+                    Assert.Contains(error, text);
+                }
+            }
+        }
+
+        [Fact]
+        public void BuildProcedureMap_WritesTheMapOfTheSectionedProcedureTags()
+        {
+            var pane = Host();
+            var map = Path.Combine(dir, "proceduremap.mpf");
+            File.WriteAllText(map, "stale");
+            var services = (IServiceContainer)METCALProjectPackage.Instance;
+            using (var project = LoadProject(
+                "<Compile Include=\"Main.mc\"><MainProcedure>True</MainProcedure></Compile><Compile Include=\"Meter.mc\"><SectionedProcedure>True</SectionedProcedure></Compile>",
+                "<PublishFileType>pxe</PublishFileType>",
+                ("Main.mc", "INSTRUMENT: Selmetra 87V\r\n  1.001  DISP   Hello\r\n"),
+                ("Meter.mc", "INSTRUMENT: Selmetra 87V Meter\r\n#  Tag.Name = Warmup\r\n#  Tag.Start = WARM_S\r\n#  Tag.End = WARM_E\r\n" +
+                    "  1.001  LABEL        WARM_S\r\n  1.002  LABEL        WARM_E\r\n")))
+            {
+                // The host's active project is this one; the compile is the editor's own.
+                services.AddService(typeof(EnvDTE.DTE), new Answer("get_ActiveSolutionProjects", new object[] { project.GetAutomationObject() }, typeof(EnvDTE80.DTE2)).GetTransparentProxy());
+                typeof(METCALProjectPackage).GetProperty("Metcal", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(METCALProjectPackage.Instance, new METCAL());
+                try
+                {
+                    Assert.True(Publisher.BuildProcedureMap(project, pane));
+                }
+                finally
+                {
+                    services.RemoveService(typeof(EnvDTE.DTE));
+                }
+            }
+
+            Assert.Contains("Procedure map validated.", pane.Text.ToString());
+            var written = new Zaltevik.ProcedureSplitter.TagMap();
+            written.LoadXml(File.ReadAllText(map));
+            Assert.Equal("Meter", written.Name);
+            Assert.Equal("Meter.pxe", written["Warmup"].ProcedureName);
+        }
+
         [Fact]
         public void ConvertProctoPXE_UploadsOnlyMappingsKnownToTheDatabaseAndFlagsConflicts()
         {
@@ -185,7 +270,7 @@ namespace BackEnd.Tests.Editor
             var saved = McRegistry.MetcalStorage;
             try
             {
-                McRegistry.MetcalStorage = (IMetcalStorage)new StorageAnswer("GetProceduresToUpdate", new List<string> { "Selmetra 87V", "Selmetra 99", "Other" }).GetTransparentProxy();
+                McRegistry.MetcalStorage = (IMetcalStorage)new Answer("GetProceduresToUpdate", new List<string> { "Selmetra 87V", "Selmetra 99", "Other" }).GetTransparentProxy();
                 var found = (List<ImportPXEMapping>)filter.Invoke(null, new object[] { mappings });
                 Assert.Equal(new[] { "Selmetra 87V", "Selmetra 99", "Selmetra 87V" }, found.Select(m => m.InstrumentLine).ToArray());
 
@@ -217,7 +302,7 @@ namespace BackEnd.Tests.Editor
             var saved = McRegistry.MetcalStorage;
             try
             {
-                McRegistry.MetcalStorage = (IMetcalStorage)new StorageAnswer("get_UserFullName", "Ada Admin").GetTransparentProxy();
+                McRegistry.MetcalStorage = (IMetcalStorage)new Answer("get_UserFullName", "Ada Admin").GetTransparentProxy();
                 METCALProjectPackage.Instance.InsertAuthorIntoProcedure(path);
             }
             finally
@@ -230,6 +315,22 @@ namespace BackEnd.Tests.Editor
             Assert.Equal("Ada Admin", info.Author);
         }
 
+        /// <summary>Writes a procedure project file with its files into the test folder and loads it as the project factory does.</summary>
+        private McProjectNode LoadProject(string items, string properties, params (string Name, string Text)[] files)
+        {
+            foreach (var file in files)
+            {
+                File.WriteAllText(Path.Combine(dir, file.Name), file.Text);
+            }
+
+            var path = Path.Combine(dir, "Meter.mcproj");
+            File.WriteAllText(path, "<Project ToolsVersion=\"4.0\" xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">\r\n" +
+                "  <PropertyGroup><Name>Meter</Name>" + properties + "</PropertyGroup>\r\n  <ItemGroup>" + items + "</ItemGroup>\r\n</Project>\r\n");
+            var project = new McProjectNode();
+            project.Load(path);
+            return project;
+        }
+
         private static Proc Compiled(string text)
         {
             var proc = new Proc();
@@ -237,13 +338,13 @@ namespace BackEnd.Tests.Editor
             return proc;
         }
 
-        /// <summary>A storage that answers one call (by its method name) with the given value, and every other call with null.</summary>
-        private sealed class StorageAnswer : RealProxy
+        /// <summary>A storage (or another interface) that answers one call (by its method name) with the given value, and every other call with null.</summary>
+        private sealed class Answer : RealProxy
         {
             private readonly string method;
             private readonly object value;
 
-            public StorageAnswer(string method, object value) : base(typeof(IMetcalStorage))
+            public Answer(string method, object value, Type type = null) : base(type ?? typeof(IMetcalStorage))
             {
                 this.method = method;
                 this.value = value;
@@ -272,26 +373,37 @@ namespace BackEnd.Tests.Editor
                 package = (METCALProjectPackage)FormatterServices.GetUninitializedObject(typeof(METCALProjectPackage));
                 GC.SuppressFinalize(package);
                 METCALProjectPackage.Instance = package;
+                // The package's services: a menu command service with no commands (the command table is the host's) and a status bar.
+                foreach (var lockField in new[] { "_servicesLock", "_providerLock" })
+                {
+                    typeof(Package).GetField(lockField, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(package, new object());
+                }
+
+                var servicesField = typeof(Package).GetField("_services", BindingFlags.NonPublic | BindingFlags.Instance);
+                servicesField.SetValue(package, Activator.CreateInstance(servicesField.FieldType, true));
+                ((IServiceContainer)package).AddService(typeof(IMenuCommandService), new OleMenuCommandService(new ServiceContainer()));
+                ((IServiceContainer)package).AddService(typeof(IVsStatusbar), new Accepting(typeof(IVsStatusbar)).GetTransparentProxy());
             }
 
             var pane = new Pane();
             typeof(METCALProjectPackage).GetField("errorList", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(package, new ErrorListProvider(new TaskList()));
+                .SetValue(package, new ErrorListProvider(new Accepting(typeof(IVsTaskList))));
             typeof(METCALProjectPackage).GetField("outputPaneMetcal", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(package, pane);
             return pane;
         }
 
-        /// <summary>Serves an IVsTaskList that accepts every call (the Error List window is not there).</summary>
-        private sealed class TaskList : RealProxy, IServiceProvider
+        /// <summary>Serves a host interface (IVsTaskList, IVsStatusbar) that accepts every call (the Error List window and the status bar are not there).</summary>
+        private sealed class Accepting : RealProxy, IServiceProvider
         {
-            public TaskList() : base(typeof(IVsTaskList)) { }
+            public Accepting(Type type) : base(type) { }
 
             public object GetService(Type serviceType) => serviceType == typeof(SVsTaskList) ? GetTransparentProxy() : null;
 
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
-                var args = call.Args.Select(a => a ?? (object)0u).ToArray();
+                var types = call.MethodBase.GetParameters().Select(p => p.ParameterType.GetElementType() ?? p.ParameterType).ToArray();
+                var args = call.Args.Select((a, i) => a ?? (types[i].IsValueType ? Activator.CreateInstance(types[i]) : null)).ToArray();
                 return new ReturnMessage(0, args, args.Length, call.LogicalCallContext, call);
             }
         }
