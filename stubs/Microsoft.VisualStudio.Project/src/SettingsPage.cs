@@ -17,7 +17,7 @@ namespace Microsoft.VisualStudio.Project
         [System.ComponentModel.Browsable(false)]
         public ProjectNode ProjectMgr { get; private set; }
 
-        /// <summary>Protected, as in MPFProj: a page's public writable properties are its project properties only (and Name).</summary>
+        /// <summary>Set by the pages themselves; protected, since a page's public writable properties are taken for its project properties.</summary>
         protected bool IsDirty
         {
             get => isDirty;
