@@ -17,8 +17,8 @@ namespace Microsoft.VisualStudio.Project
         [System.ComponentModel.Browsable(false)]
         public ProjectNode ProjectMgr { get; private set; }
 
-        [System.ComponentModel.Browsable(false)]
-        public bool IsDirty
+        /// <summary>Set by the pages themselves; protected, since a page's public writable properties are taken for its project properties.</summary>
+        protected bool IsDirty
         {
             get => isDirty;
             set => isDirty = value;
