@@ -4,7 +4,9 @@
 //  - metcal/*: the pages the embedded browser shows. A page ends by navigating to metcal://... (sign-in result,
 //    picked uid, saved prompt values), as the real pages do once the user has acted; this stand-in acts at once
 //    (sign-in with the credentials given in the URL, the pick queued with QueuePick, the prompt values given);
-//  - Remote/*: the plain endpoints (version, ping, prompts, standards, bulk point data, due dates, ...).
+//  - Remote/*: the plain endpoints (version, ping, prompts, standards, bulk point data, due dates, ...); those the
+//    storage posts to without a session (files, configuration files, procedure files, clean-up, control
+//    security) are in VellavanStandIn.Remote.cs.
 // A licence can't be re-allocated here: metcal/ReallocateLicense always refuses.
 using System;
 using System.Collections.Concurrent;
@@ -21,7 +23,7 @@ using Vellavan.Client;
 
 namespace VellavanServer
 {
-    public sealed class VellavanStandIn : StandInServer
+    public sealed partial class VellavanStandIn : StandInServer
     {
         private sealed class Account
         {
@@ -99,6 +101,10 @@ namespace VellavanServer
 
         protected override bool HandleRoute(HttpListenerContext ctx, string path, string method, NameValueCollection query, string body)
         {
+            if (HandlePosted(ctx, path.ToLowerInvariant(), query, body))
+            {
+                return true;
+            }
             var token = ctx.Request.Headers["AccessToken"] ?? query["access_token"];
             switch (path.ToLowerInvariant())
             {
@@ -117,10 +123,6 @@ namespace VellavanServer
                 case "metcal/signout":
                     _sessions.TryRemove(token ?? string.Empty, out _);
                     WriteText(ctx, "OK");
-                    return true;
-                case "remote/getcontrolsecurity":
-                    // The controls the user may not use (JSON); none are restricted here.
-                    WriteText(ctx, "[]");
                     return true;
                 case "metcal/reallocatelicense":
                     WriteText(ctx, "FALSE");
