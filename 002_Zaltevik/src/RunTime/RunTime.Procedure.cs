@@ -93,6 +93,9 @@ namespace Zaltevik
             if (!string.IsNullOrWhiteSpace(Cmd.TypeProcedureDefaultUID))
             {
                 string procedure = storage.GetProcedureForType(Cmd.TypeProcedureDefaultUID);
+                // The uid picked is a type procedure default; the back end turns it into the procedure (its
+                // .pxe downloaded to a temporary file, or the procedure's name).
+                procedure = storage.GetType().GetMethod("GetProcedureNameByTpdUid", new[] { typeof(string) })?.Invoke(storage, new object[] { procedure }) as string;
                 if (!UpdateProcedureInfo(procedure, Cmd.TypeProcedureDefaultUID, true))
                 {
                     return Success;

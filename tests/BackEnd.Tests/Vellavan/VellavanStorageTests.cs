@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -14,6 +15,7 @@ using Selmetra.Calibration.Metcal.Helpers;
 using Vellavan.Client;
 using VellavanServer;
 using Xunit;
+using File = Vellavan.Client.File;
 
 namespace BackEnd.Tests.Vellavan
 {
@@ -30,6 +32,7 @@ namespace BackEnd.Tests.Vellavan
             Volt = Guid.NewGuid(), Calibration = Guid.NewGuid();
         public readonly Guid[] FormatsByScale = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
         public readonly DateTime NextDue = DateTime.UtcNow.Date.AddMonths(3);
+        public readonly byte[] Pxe = PxeFile();
 
         public VellavanFixture()
         {
@@ -48,7 +51,7 @@ namespace BackEnd.Tests.Vellavan
                 s.Add("Formats", new Format { nFormatUID = FormatsByScale[i], nScale = i, cFormatUI = "0." + new string('0', i), lActive = -1 });
             s.Add("Formats", new Format { nFormatUID = Guid.NewGuid(), nScale = 2, cFormatUI = "#.00", lActive = -1 });
             s.Add("ServiceTypes", new ServiceType { nServiceTypeUID = Calibration, cServiceType = "Calibration", lActive = -1 });
-            s.Add("Files", new File { nFileUID = ProcFile, cFileName = "8846A.pxe", cFileType = "PXE", lActive = -1 });
+            s.Add("Files", new File { nFileUID = ProcFile, cFileName = "8846A.pxe", cFileType = "PXE", iFile = Pxe, lActive = -1 });
             s.Add("Procedures", new Procedure { nProcedureUID = Procedure, cProcedureName = "8846A Verify", cRevision = "1", nAttTemplateUID = ProcFile, lActive = -1, tAddTime = now });
             s.Add("TypeProcedureDefaults", new TypeProcedureDefault { nTypeProcedureDefaultUID = Tpd, nTypeUID = Type, nProcedureUID = Procedure, cMaintenanceType = "Calibration", lActive = -1 });
             s.Add("Assets", new Asset { nAssetUID = Asset, nTypeUID = Type, cBarcode = "A-100", cSerialNumber = "SN-7", cModelNumber = "8846A", cDescription = "DMM", lActive = -1 });
@@ -88,6 +91,18 @@ namespace BackEnd.Tests.Vellavan
         public Guid PromptUid { get; }
 
         public string Credentials(string password) => VellavanStandIn.Credentials("terry", password);
+
+        /// <summary>A procedure package (.pxe, a zip) with one compiled procedure.</summary>
+        private static byte[] PxeFile()
+        {
+            using (var zip = new Ionic.Zip.ZipFile())
+            using (var stream = new MemoryStream())
+            {
+                zip.AddEntry("8846A.mc", new byte[] { 1, 2, 3 });
+                zip.Save(stream);
+                return stream.ToArray();
+            }
+        }
 
         public object Private(string name) =>
             Storage.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Storage);
@@ -145,26 +160,82 @@ namespace BackEnd.Tests.Vellavan
             Assert.Equal(_f.ProcFile.ToString(), uids.Item2);
         }
 
-        /// <summary>The start from a work-order system (-n asset -w work order) as the bootstrapper calls it.</summary>
-        [Fact]
-        public void WorkOrderStart_SelectsTheCommandLinesAssetAndItsOpenWorkOrder()
+        /// <summary>
+        /// Runs the job with the storage as the session's and a valid metcal.ini of the asset-management back end
+        /// (its folders a new temporary one), then puts back the metcal.ini that was there.
+        /// </summary>
+        private void InSession(Action job)
         {
+            string dir = Path.Combine(Path.GetTempPath(), "vellavan-" + Guid.NewGuid().ToString("N")), ini = MetcalPath.MetcalIni;
+            string saved = System.IO.File.Exists(ini) ? System.IO.File.ReadAllText(ini) : null;
+            Directory.CreateDirectory(dir);
+            System.IO.File.WriteAllText(Path.Combine(dir, "instr.cfg"), string.Empty);
+            Directory.CreateDirectory(Path.GetDirectoryName(ini));
+            System.IO.File.WriteAllText(ini, string.Join("\r\n", "[startup]", "shareddir=" + dir, "accdir=" + dir, "correctdir=" + dir, "helpdir=" + dir,
+                "workdir=" + dir, "procdir=" + dir, "config=" + Path.Combine(dir, "instr.cfg"), "varfile=" + Path.Combine(dir, "var.dat"), "port=none",
+                "fail_prompt=", "pass_prompt=", "prompt=", "ptitle_l=L", "ptitle_r=R", "storage=vellavan", "systype=1", "oot_lim=100", "pass100=0",
+                "tur_lim=-1", "WrkstationID=Bench1", ""));
+            Assert.True(MetcalConfigurationManager.Instance.LoadSettings(ini), MetcalConfigurationManager.Instance.MessageQueue);
             McRegistry.MetcalStorage = _f.Storage;
             try
+            {
+                job();
+            }
+            finally
+            {
+                McRegistry.MetcalStorage = null;
+                Zaltevik.Cmd.Clear();
+                if (saved != null) System.IO.File.WriteAllText(ini, saved);
+                else System.IO.File.Delete(ini);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The start from a work-order system (-n asset -w work order) as the bootstrapper calls it; with the
+        /// asset type's procedure (-t), the procedure picked for it is downloaded from the server and selected.
+        /// </summary>
+        [Fact]
+        public void WorkOrderStart_SelectsTheCommandLinesAssetAndItsOpenWorkOrder_AndDownloadsTheTypesProcedure()
+        {
+            InSession(() =>
             {
                 var engine = new Zaltevik.RunTime(new CommandRunner(new EventAggregator()));
                 Zaltevik.Cmd.Parse(new[] { "-n", "A-100", "-w", "WO-1" });
                 Assert.Equal(1, engine.SelectAssetViaWorkOrder());
                 Assert.Equal("WO-1", CommonTools.WorkOrderNumber);
 
+                Zaltevik.Cmd.Parse(new[] { "-n", "A-100", "-w", "WO-1", "-t", _f.Tpd.ToString() });
+                _f.Server.QueuePick("metcal/FindProcedure", _f.Tpd.ToString());
+                Assert.Equal(1, engine.SelectAssetViaWorkOrder());
+                Assert.Equal("8846A.pxe", Path.GetFileName(engine.SelectedProcedureName));
+                Assert.Equal(_f.Pxe, System.IO.File.ReadAllBytes(engine.SelectedProcedureName));
+
                 Zaltevik.Cmd.Parse(new[] { "-n", "NO-SUCH", "-w", "WO-1" });
                 Assert.Equal(0, engine.SelectAssetViaWorkOrder());
-            }
-            finally
+            });
+        }
+
+        /// <summary>The workstation's metcal.ini on the server: stored (a second time over the first), listed, read back and deleted.</summary>
+        [Fact]
+        public void WorkstationConfigFiles_AreStoredListedReadBackAndDeleted()
+        {
+            InSession(() =>
             {
-                McRegistry.MetcalStorage = null;
-                Zaltevik.Cmd.Clear();
-            }
+                string text = System.IO.File.ReadAllText(MetcalPath.MetcalIni);
+                Assert.Equal(Zaltevik.RunTime.Stored, Zaltevik.RunTime.PersistConfigFiles("PC-1", "Bench 1", "first"));
+                Assert.Equal(Zaltevik.RunTime.Stored, Zaltevik.RunTime.PersistConfigFiles("PC-1", "Bench 1", "again"));
+                var item = Assert.Single(Zaltevik.RunTime.GetWorkstationConfigfilesList()).Value;
+                Assert.Equal(("PC-1", "Bench 1"), (item.ComputerName, item.WorkstationName));
+
+                System.IO.File.WriteAllText(MetcalPath.MetcalIni, "changed");
+                Assert.Equal(Zaltevik.RunTime.Stored, Zaltevik.RunTime.RetrieveConfigFiles("PC-1", "Bench 1", false));
+                Assert.Equal(text, System.IO.File.ReadAllText(MetcalPath.MetcalIni));
+
+                Assert.Equal(Zaltevik.RunTime.Success, Zaltevik.RunTime.DeleteConfigurationFiles("PC-1", "Bench 1"));
+                Assert.Empty(Zaltevik.RunTime.GetWorkstationConfigfilesList());
+                Assert.Equal(Zaltevik.RunTime.Failure, Zaltevik.RunTime.RetrieveConfigFiles("PC-1", "Bench 1", false));
+            });
         }
 
         [Fact]
