@@ -1,6 +1,6 @@
 // Stand-in for the MetConnect service: the MetConnect.svc data service over the MetConnect
-// database (the entity sets of RaldeNor.metconnectEntities, kept in memory, and the result functions the
-// results tab reads) and the api/ routes
+// database (the entity sets of RaldeNor.metconnectEntities, kept in memory, the result functions the
+// results tab reads, and the results view vw_METCONNECT_RESULTS the export reads) and the api/ routes
 // (security, info, mobile check-out/in, test data) that ConMetcalStorage calls, on loopback.
 // Licensing stays closed: the database identity that licences are bound to is refused.
 using System;
@@ -291,7 +291,6 @@ namespace MetConnectService
         {
             var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
             string Text(double? value, Guid? unit) => Measurement(value, unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : null);
-            JObject Extension(string set, Guid point) => Store.Rows(set).FirstOrDefault(r => (Guid?)r["nPointUID"] == point && (int?)r["lDeleted"] == 0);
 
             var rows = new List<udf_GetMETCAL_Results_FullData_Result>();
             foreach (var p in Store.Query<Point>("Points").Where(p => p.nCallSheetResultUID == callSheetResultUid && p.lDeleted == 0))
@@ -307,7 +306,7 @@ namespace MetConnectService
                     CardinalPoint = Text(p.nCardinalPoint, p.nCardinalPointUnitUID), Correction = Text(p.nCorrection, p.nCorrectionUnitUID),
                     UUTRange = Text(p.nUUTRange, p.nUUTRangeUnitUID), SystemAccuracy = Text(p.nSystemAccuracy, p.nSystemAccuracyUnitUID)
                 };
-                JObject numeric = Extension("PointExNumerics", p.nPointUID), text = Extension("PointExStrings", p.nPointUID), logical = Extension("PointExLogicals", p.nPointUID);
+                JObject numeric = PointRow("PointExNumerics", p.nPointUID), text = PointRow("PointExStrings", p.nPointUID), logical = PointRow("PointExLogicals", p.nPointUID);
                 foreach (var column in typeof(udf_GetMETCAL_Results_FullData_Result).GetProperties())
                 {
                     if (column.Name.StartsWith("Field"))
@@ -316,6 +315,59 @@ namespace MetConnectService
                         column.SetValue(row, (string)text?[column.Name]);
                     else if (column.Name.StartsWith("lField"))
                         column.SetValue(row, (int?)logical?[column.Name]);
+                }
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        /// <summary>The point's record in one of the sets of point details (tolerance, uncertainty, extension columns); null if none.</summary>
+        private JObject PointRow(string set, Guid point) => Store.Rows(set).FirstOrDefault(r => (Guid?)r["nPointUID"] == point && (int?)r["lDeleted"] == 0);
+
+        protected override List<JObject> SetRows(string set) => set == "vw_METCONNECT_RESULTS" ? ResultsView() : base.SetRows(set);
+
+        /// <summary>The value columns of vw_METCONNECT_RESULTS (each with its "...Unit" column): the point set and column each is read from.</summary>
+        private static readonly string[][] ResultsViewValues =
+        {
+            new[] { "CardinalPoint", "Points", "nCardinalPoint" }, new[] { "Reference", "Points", "nReference" }, new[] { "Dut", "Points", "nUUT" },
+            new[] { "Error", "PointTolerances", "nError" }, new[] { "LowerLimit", "PointUncertainties", "nLowerLimit" },
+            new[] { "UpperLimit", "PointUncertainties", "nUpperLimit" }, new[] { "GuardbandLowerLimit", "PointUncertainties", "nGuardBandLower" },
+            new[] { "GuardbandUpperLimit", "PointUncertainties", "nGuardBandUpper" }, new[] { "ExpandedUncertainty", "PointUncertainties", "nUncertaintyExpanded" },
+            new[] { "FixedQuantity", "PointExNumerics", "nField010" }, new[] { "DutResolution", "PointExNumerics", "nField028" },
+            new[] { "VariableQuantity", "PointExNumerics", "nField029" }
+        };
+
+        /// <summary>
+        /// The view vw_METCONNECT_RESULTS: one row per point of the results of work orders that are not deleted,
+        /// with the point's texts, its values as invariant text and their units' symbols, the TUR and test step
+        /// of its text columns, and the procedure section ordinal and run (group id) of its result's extension row.
+        /// </summary>
+        private List<JObject> ResultsView()
+        {
+            var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
+            var workOrders = new HashSet<Guid>(Store.Query<CallSheet>("CallSheets").Where(c => c.lDeleted == 0).Select(c => c.nCallSheetUID));
+            var results = new HashSet<Guid>(Store.Query<CallSheetResult>("CallSheetResults")
+                .Where(r => r.lDeleted == 0 && r.nCallSheetUID.HasValue && workOrders.Contains(r.nCallSheetUID.Value)).Select(r => r.nCallSheetResultUID));
+            var exes = Store.Query<CallSheetResultEx>("CallSheetResultExes").Where(x => x.lDeleted == 0).ToList();
+            var rows = new List<JObject>();
+            foreach (var p in Store.Rows("Points").Where(p => (int?)p["lDeleted"] == 0 && results.Contains((Guid)p["nCallSheetResultUID"])))
+            {
+                Guid uid = (Guid)p["nPointUID"], result = (Guid)p["nCallSheetResultUID"];
+                var ex = exes.FirstOrDefault(x => x.nCallSheetResultUID == result);
+                var text = PointRow("PointExStrings", uid);
+                var row = new JObject
+                {
+                    ["PointKey"] = uid.ToString(), ["ResultKey"] = result, ["Ordinal"] = (string)p["nPointOrdinal"],
+                    ["Description"] = p["cPointDescription"], ["FSC"] = p["cFunctionSelectCode"], ["Remarks"] = p["cRemarks"],
+                    ["Condition"] = (string)p["cCondition"] ?? string.Empty, ["PointPassFail"] = (string)p["cPointPassFailStatus"] ?? string.Empty,
+                    ["TestStep"] = text?["cField009"], ["TUR"] = text?["cField011"], ["ProcedureTagOrdinal"] = ex?.cField049, ["ProcedureRunId"] = ex?.cField050
+                };
+                foreach (var value in ResultsViewValues)
+                {
+                    var source = value[1] == "Points" ? p : PointRow(value[1], uid);
+                    var unit = (Guid?)source?[value[2] + "UnitUID"];
+                    row[value[0]] = ((double?)source?[value[2]])?.ToString(CultureInfo.InvariantCulture);
+                    row[value[0] + "Unit"] = unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : null;
                 }
                 rows.Add(row);
             }

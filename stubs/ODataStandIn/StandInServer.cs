@@ -1,8 +1,9 @@
 // Base of the loopback stand-ins for the data services (MetConnect.svc, DrateNix.svc): an HTTP
 // listener that serves the entity sets of an EntityStore in the JSON form that the
-// Microsoft.Data.Services.Client stand-in speaks, plus the service operations and plain REST
-// routes that a derived stand-in adds.
+// Microsoft.Data.Services.Client stand-in speaks, plus the service operations, plain REST
+// routes and computed views that a derived stand-in adds.
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
@@ -127,7 +128,7 @@ namespace ODataStandIn
             switch (method)
             {
                 case "GET" when key == null:
-                    WriteJson(ctx, 200, new JObject { ["value"] = new JArray(Store.Rows(set).Select(r => Store.Expand(set, r, expands))) });
+                    WriteJson(ctx, 200, new JObject { ["value"] = new JArray(SetRows(set).Select(r => Store.Expand(set, r, expands))) });
                     return;
                 case "GET":
                 {
@@ -162,6 +163,9 @@ namespace ODataStandIn
                     return;
             }
         }
+
+        /// <summary>The rows a read of the whole set answers with: those stored, or what a stand-in computes for a view.</summary>
+        protected virtual List<JObject> SetRows(string set) => Store.Rows(set);
 
         /// <summary>Lets a stand-in fill what its service sets on an inserted entity (defaults, audit columns).</summary>
         protected virtual void OnInserting(string set, JObject row)
