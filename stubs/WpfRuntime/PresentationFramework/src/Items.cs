@@ -1,8 +1,13 @@
 // Stands in (test run under Mono only) for the WPF item controls, shapes and event arguments that the
-// runtime's views and view models (parts 011, 037) hold, so that their types load; nothing is drawn.
+// runtime's views and view models (parts 011, 037) hold, so that their types load, with the members the
+// message box and the export settings dialog set (items source, selected item, image source, click); nothing
+// is drawn or clicked.
 namespace System.Windows.Controls
 {
-    public class ItemsControl : Control { }
+    public class ItemsControl : Control
+    {
+        public Collections.IEnumerable ItemsSource { get; set; }
+    }
 
     public class ListView : Primitives.Selector { }
 
@@ -16,7 +21,10 @@ namespace System.Windows.Controls
 
     public class ColumnDefinition : FrameworkContentElement { }
 
-    public class Image : FrameworkElement { }
+    public class Image : FrameworkElement
+    {
+        public Media.ImageSource Source { get; set; }
+    }
 
     public class Separator : Control { }
 
@@ -49,7 +57,15 @@ namespace System.Windows.Controls
 
 namespace System.Windows.Controls.Primitives
 {
-    public class Selector : ItemsControl { }
+    public class Selector : ItemsControl
+    {
+        public object SelectedItem { get; set; }
+    }
+
+    public class ButtonBase : ContentControl
+    {
+        public event RoutedEventHandler Click;
+    }
 
     public class RangeBase : Control { }
 

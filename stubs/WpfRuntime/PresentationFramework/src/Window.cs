@@ -1,6 +1,7 @@
 // Stands in (test run under Mono only) for WPF's System.Windows.Window and the elements and controls the
-// tested code touches; nothing is drawn. Show/ShowDialog make the window "loaded" (Loaded is raised);
-// ShowDialog returns once the window is closed, from any thread.
+// tested code touches; nothing is drawn or laid out. Show/ShowDialog make the window "loaded" (Loaded is
+// raised, after the class handlers of FrameworkElement.LoadedEvent); ShowDialog returns once the window is
+// closed, from any thread.
 using System.ComponentModel;
 using System.Threading;
 
@@ -14,17 +15,54 @@ namespace System.Windows
 
     public enum MessageBoxResult { None = 0, OK = 1, Cancel = 2, Yes = 6, No = 7 }
 
+    public enum HorizontalAlignment { Left = 0, Center = 1, Right = 2, Stretch = 3 }
+
+    public enum VerticalAlignment { Top = 0, Center = 1, Bottom = 2, Stretch = 3 }
+
+    public struct Thickness
+    {
+        public Thickness(double uniformLength) : this(uniformLength, uniformLength, uniformLength, uniformLength) { }
+
+        public Thickness(double left, double top, double right, double bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
+        public double Left { get; set; }
+
+        public double Top { get; set; }
+
+        public double Right { get; set; }
+
+        public double Bottom { get; set; }
+    }
+
     public class FrameworkElement : UIElement
     {
         public double Width { get; set; }
 
         public double Height { get; set; }
 
+        public double MinWidth { get; set; }
+
+        public double MaxWidth { get; set; } = double.PositiveInfinity;
+
+        public Thickness Margin { get; set; }
+
+        public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Stretch;
+
+        public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Stretch;
+
         public Markup.XmlLanguage Language { get; set; }
 
         public object Tag { get; set; }
 
         public object DataContext { get; set; }
+
+        public static readonly RoutedEvent LoadedEvent = new RoutedEvent();
 
         public bool IsLoaded { get; private set; }
 
@@ -34,7 +72,9 @@ namespace System.Windows
         {
             if (IsLoaded) return;
             IsLoaded = true;
-            Loaded?.Invoke(this, new RoutedEventArgs());
+            var args = new RoutedEventArgs(LoadedEvent);
+            RaiseEvent(args);
+            Loaded?.Invoke(this, args);
         }
     }
 
@@ -43,6 +83,10 @@ namespace System.Windows
         private readonly ManualResetEventSlim _closed = new ManualResetEventSlim(false);
 
         public string Title { get; set; }
+
+        public bool ShowInTaskbar { get; set; } = true;
+
+        public double Top { get; set; } = double.NaN;
 
         public Window Owner { get; set; }
 
@@ -125,13 +169,15 @@ namespace System.Windows.Controls
         public string Text { get; set; } = string.Empty;
     }
 
-    public class Button : ContentControl
+    public class Button : Primitives.ButtonBase
     {
+        public bool IsDefault { get; set; }
+
+        public bool IsCancel { get; set; }
     }
 
-    public class ComboBox : Control
+    public class ComboBox : Primitives.Selector
     {
-        public object SelectedItem { get; set; }
     }
 
     public class ComboBoxItem : ContentControl
