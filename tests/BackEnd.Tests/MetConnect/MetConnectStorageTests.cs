@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Controls;
+using MetConnect.Export.Views;
 using MetConnect.Storage;
 using MetConnectService;
 using Metcal.Storage;
 using ODataStandIn;
 using RaldeNor;
 using Xunit;
+using Clipboard = System.Windows.Clipboard;
+using File = System.IO.File;
 using Fips = Selmetra.Calibration.Encryption.FIPS.Encryption;
 
 namespace BackEnd.Tests.MetConnect
@@ -158,6 +163,67 @@ namespace BackEnd.Tests.MetConnect
             Assert.True(_storage.UpdateWorkOrderResultPointReadings(new List<Selmetra.Calibration.Metcal.WorkOrderResultPointReading> { reading }));
             Assert.Equal("edited", Assert.Single(_storage.GetWorkOrderResultPointReading(point.PointUID.Value)).ReadingLabel);
             Assert.Equal(unit, _server.Store.Query<PointReading>("PointReadings").Single().nReadingUnitUID);
+        }
+
+        /// <summary>
+        /// A saved calibration exported as the results tab does it, in the formats the user chose in the export
+        /// settings dialog: a text file (header, one line per point) and a PDF, named in the closing message, whose
+        /// folder goes to the clipboard.
+        /// </summary>
+        [Fact]
+        public void ExportOfASavedCalibration_WritesTheFormatsTheSettingsAllow()
+        {
+            Assert.True(Connect("admin", "secret", out string error), error);
+            var calibration = (ConCalibration)_storage.NewCalibration(_storage.GetAsset("A-100"), "WO-1", null);
+            calibration.StartDateTime = DateTime.UtcNow.AddMinutes(-5);
+            calibration.StopDateTime = DateTime.UtcNow;
+            var results = new List<Result>();
+            foreach (var (row, volts) in new[] { (1, "1.0001"), (2, "10.0002") })
+            {
+                var result = new Result { RowNum = row, TestStartTime = calibration.StartDateTime.Value, TestDesc = "DCV " + row, TestStatus = "Pass", Fsc = "ACC", Condition = "" };
+                result.UutInd.Number = volts; result.UutInd.Unit = "V";
+                results.Add(result);
+            }
+            _storage.SaveResults(calibration, results);
+            _storage.SaveCalibration(calibration, 1);
+            var run = Assert.Single(_storage.GetWorkOrderSummary("A-100", "WO-1"));
+
+            // The user chooses text and PDF in the export settings, which are stored.
+            IExportStorage export = _storage;
+            _server.Store.Add("SystemDefaults", new SystemDefault { nSystemDefaultUID = Guid.NewGuid(), cProperty = "Export Settings", mNotes = "{}", lActive = -1 });
+            Assert.False(export.CanExport(run.ResultGroupKey.ToString()));
+            var dialog = new ExportSettingsDialog(null, ExportHelper.DeserializeExportSettings(export.ReadExportSettingsJson()));
+            ((StackPanel)dialog.Content).Children.OfType<ComboBox>().Single().SelectedItem = ExportOption.BOTH;
+            Assert.True(export.WriteExportSettingsJson(ExportHelper.SerializeExportSettings(dialog.GetSettings())));
+            Assert.True(export.CanExport(run.ResultGroupKey.ToString()));
+
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                var (_, messages) = MessageBoxes.Answered(() =>
+                {
+                    export.ExportSavedResults(run.WorkOrderNumber, run.AssetKey, run.ResultGroupKey.ToString(), dir, true);
+                    return true;
+                });
+                var summary = Assert.Single(messages);
+                var files = Directory.GetFiles(Path.Combine(dir, "Results"));
+                string text = files.Single(f => f.EndsWith(".csv")), pdf = files.Single(f => f.EndsWith(".pdf"));
+                var lines = File.ReadAllLines(text);
+                Assert.Equal(4, lines.Length);
+                Assert.StartsWith("ResultKey|PointKey|Ordinal|Description|", lines[1]);
+                Assert.Equal(new[] { "DCV 1", "DCV 2" }, lines.Skip(2).Select(l => l.Split('|')[3]));
+                Assert.Equal(new[] { "1.0001", "10.0002" }, lines.Skip(2).Select(l => l.Split('|')[10]));
+                var bytes = File.ReadAllText(pdf);
+                Assert.StartsWith("%PDF", bytes);
+                Assert.EndsWith("%%EOF", bytes.TrimEnd());
+                Assert.Contains(text, summary);
+                Assert.Contains(pdf, summary);
+                Assert.Equal(Path.Combine(dir, "Results"), Clipboard.GetText());
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]

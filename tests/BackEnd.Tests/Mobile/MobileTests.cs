@@ -21,10 +21,10 @@ using L = Metcal.i18n.L;
 namespace BackEnd.Tests.Mobile
 {
     /// <summary>
-    /// Part 005: the check-out and check-in steps, registered on its ProcessManager as MetConnectMobile
-    /// registers them, against ConMetcalStorage and two MetConnect stand-ins on loopback: the server and
-    /// the mobile workstation's own (local) service. metcal.ini and its backup live where the program keeps
-    /// them (MetcalPath); the test puts back what was there.
+    /// Part 005: the check-out and check-in (MetConnectMobile, whose steps run on its ProcessManager), against
+    /// ConMetcalStorage and two MetConnect stand-ins on loopback: the server and the mobile workstation's own
+    /// (local) service; the message each ends with is answered. metcal.ini and its backup live where the
+    /// program keeps them (MetcalPath); the test puts back what was there.
     /// </summary>
     [Collection("Runtime session")]
     public class MobileTests : IDisposable
@@ -117,33 +117,19 @@ namespace BackEnd.Tests.Mobile
             return _db = db;
         }
 
-        /// <summary>Runs the steps on a ProcessManager; returns what OnFinish reports.</summary>
-        private static (Step Step, ActionResultToken Result) Run(Direction direction, IMobileStorage db, params Step[] steps)
-        {
-            var process = new ProcessManager(direction);
-            foreach (var step in steps)
-                process.RegisterAction(step);
-            (Step, ActionResultToken) finish = (null, null);
-            process.OnFinish = (step, result) => finish = ((Step)step, (ActionResultToken)result);
-            process.Start(db);
-            return finish;
-        }
-
-        private static (Step Step, ActionResultToken Result) CheckOut(IMobileStorage db) =>
-            Run(Direction.CheckOut, db, new VerifyEnvironmentForCheckOut(), new DownloadUpdatedRecordsForCheckOut(),
-                new UpdateLocalSystemForCheckOut(), new CopySharedFilesForCheckOut(), new CleanUpForCheckOut());
-
         [Fact]
         public void CheckOut_StopsAtTheFirstFailingStep_WithItsMessage()
         {
             SeedServer();
             MobileSettings.MetcalSharedFolder = Path.Combine(_dir, "missing");
 
-            var (step, result) = CheckOut(Logon(_server, "admin", "secret"));
+            var db = Logon(_server, "admin", "secret");
+            var (done, messages) = MessageBoxes.Answered(() => MetConnectMobile.CheckOut(db));
 
-            Assert.IsType<VerifyEnvironmentForCheckOut>(step);
-            Assert.False(result.Success);
-            Assert.Equal(L.Instance.__("MOBILE_ERROR_METCAL_SHARED_DIR_NOT_FOUND"), result.Message);
+            Assert.False(done);
+            // The message names the failed step, then gives its message.
+            Assert.Equal(string.Format(L.Instance.__("MOBILE_CHECK_OUT_FAILED"), new VerifyEnvironmentForCheckOut().Name) + Environment.NewLine
+                + L.Instance.__("MOBILE_ERROR_METCAL_SHARED_DIR_NOT_FOUND"), Assert.Single(messages));
             // No later step ran: nothing reached the workstation's service.
             Assert.Empty(_local.Store.Rows("Assets"));
             Assert.Empty(_local.Store.Rows("PackageHistory"));
@@ -154,8 +140,8 @@ namespace BackEnd.Tests.Mobile
         {
             SeedServer();
 
-            var (step, result) = CheckOut(Logon(_server, "admin", "secret"));
-            Assert.True(step is CleanUpForCheckOut, step.Name + ": " + result.Message);
+            var db = Logon(_server, "admin", "secret");
+            var (done, messages) = MessageBoxes.Answered(() => MetConnectMobile.CheckOut(db));
 
             // The records came down in batches of two; the three assets share one update time, so the batch grew.
             Assert.Equal(3, _local.Store.Rows("Assets").Count);
@@ -170,9 +156,10 @@ namespace BackEnd.Tests.Mobile
             Assert.Equal("Bench1_Mobile", config.WorkstationId);
             // ... but an admin session holds no licence to reserve for offline use, so the last step fails
             // and every step is rolled back: the copy, the package record and metcal.ini's changes are gone.
-            Assert.IsType<CleanUpForCheckOut>(step);
-            Assert.False(result.Success);
-            Assert.EndsWith(L.Instance.__("MOBILE_ERROR_FAILED_RESERVE_LICENSE"), result.Message);
+            Assert.False(done);
+            var message = Assert.Single(messages);
+            Assert.StartsWith(string.Format(L.Instance.__("MOBILE_CHECK_OUT_FAILED"), new CleanUpForCheckOut().Name), message);
+            Assert.EndsWith(L.Instance.__("MOBILE_ERROR_FAILED_RESERVE_LICENSE"), message);
             Assert.False(Directory.Exists(config.SharedDirectory));
             Assert.Empty(_local.Store.Rows("PackageHistory"));
             Assert.Equal(_iniText, File.ReadAllText(MetcalPath.MetcalIni));
@@ -211,11 +198,11 @@ namespace BackEnd.Tests.Mobile
             Assert.True(MetcalConfigurationManager.Instance.SaveSettings());
 
             // No log-on: none of the check-in's calls needs a session (and an admin may not log on to a mobile workstation).
-            var (step, result) = Run(Direction.CheckIn, _db = new ConMetcalStorage(_local.BaseUrl), new VerifyEnvironmentForCheckIn(),
-                new UploadUpdatedRecordsForCheckIn(), new DeleteSharedFilesForCheckIn(), new CleanUpForCheckIn());
+            var db = _db = new ConMetcalStorage(_local.BaseUrl);
+            var (done, messages) = MessageBoxes.Answered(() => MetConnectMobile.CheckIn(db));
 
-            Assert.True(result.Success, result.Message);
-            Assert.IsType<CleanUpForCheckIn>(step);
+            Assert.True(done, string.Join(Environment.NewLine, messages));
+            Assert.Equal(new[] { "MOBILE_CHECK_IN_COMPLETE" }, messages);
             var uploaded = _server.Store.Query<Asset>("Assets");
             Assert.Equal(3, uploaded.Count);
             Assert.All(uploaded, a => Assert.Equal("100-R", a.cSerialNumber));
