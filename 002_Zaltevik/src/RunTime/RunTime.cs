@@ -95,11 +95,15 @@ namespace Zaltevik
             return (IMetcalStorage)Activator.CreateInstance(type, url, browserLanguage, 100, CommonTools.IsEditor());
         }
 
-        /// <summary>Calls a member that only some back ends have (by name); null when the back end lacks it.</summary>
+        /// <summary>
+        /// Calls a member that only some back ends have (by name, the overload the arguments fit); null when the
+        /// back end lacks it.
+        /// </summary>
         internal static object InvokeBackEnd(string method, params object[] args)
         {
             var storage = Storage;
-            var info = storage?.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+            var info = storage?.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length
+                && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(fits => fits));
             return info?.Invoke(storage, args);
         }
 
