@@ -26,6 +26,8 @@ namespace System.Data.Services.Client
         private readonly Dictionary<object, EntityDescriptor> _tracked = new Dictionary<object, EntityDescriptor>(new ReferenceComparer());
         private readonly Dictionary<string, object> _identities = new Dictionary<string, object>();
         private readonly List<EntityDescriptor> _changeOrder = new List<EntityDescriptor>();
+        // Links whose foreign key is set again when their source is sent: a target added in the same save has its key only then.
+        private readonly List<(object Source, Action Apply)> _links = new List<(object Source, Action Apply)>();
         private readonly object _sync = new object();
         private Dictionary<Type, string> _setNames;
 
@@ -227,7 +229,8 @@ namespace System.Data.Services.Client
 
         /// <summary>
         /// Links source to target through the navigation property: the source's foreign key (the
-        /// property named like the target's key) takes the target's key, which the service stores.
+        /// property named like the target's key) takes the target's key, which the service stores;
+        /// it is taken again when the source is sent, after a target added before it was stored.
         /// </summary>
         public void SetLink(object source, string sourceProperty, object target)
         {
@@ -247,9 +250,14 @@ namespace System.Data.Services.Client
                     fk = source.GetType().GetProperty("n" + sourceProperty + "UID");
                 if (fk != null && fk.CanWrite)
                 {
-                    object keyValue = target == null ? null : targetType.GetProperty(fkName).GetValue(target);
-                    if (keyValue != null || !fk.PropertyType.IsValueType || Nullable.GetUnderlyingType(fk.PropertyType) != null)
-                        fk.SetValue(source, keyValue);
+                    Action apply = () =>
+                    {
+                        object keyValue = target == null ? null : targetType.GetProperty(fkName).GetValue(target);
+                        if (keyValue != null || !fk.PropertyType.IsValueType || Nullable.GetUnderlyingType(fk.PropertyType) != null)
+                            fk.SetValue(source, keyValue);
+                    };
+                    apply();
+                    _links.Add((source, apply));
                 }
                 if (d.State == EntityStates.Unchanged)
                 {
@@ -309,6 +317,12 @@ namespace System.Data.Services.Client
         private OperationResponse SaveOne(EntityDescriptor d)
         {
             var entity = d.Entity;
+            lock (_sync)
+            {
+                foreach (var link in _links.Where(l => ReferenceEquals(l.Source, entity) && d.State != EntityStates.Deleted).ToList())
+                    link.Apply();
+                _links.RemoveAll(l => ReferenceEquals(l.Source, entity));
+            }
             if (d.State == EntityStates.Added || d.State == EntityStates.Modified)
                 WritingEntity?.Invoke(this, new ReadingWritingEntityEventArgs(entity, BaseUri));
             switch (d.State)

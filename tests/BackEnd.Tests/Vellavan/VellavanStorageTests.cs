@@ -287,6 +287,9 @@ namespace BackEnd.Tests.Vellavan
             Assert.Equal(10.001, _f.Server.Store.Query<PointReading>("PointReadings").Single(r => r.nPointUID == point.nPointUID).nReading);
             Assert.Contains(Tuple.Create(_f.WorkOrder, _f.Standard), _f.Server.StandardLinks);
             Assert.Equal(_f.Procedure, _f.Server.Store.Query<CallSheet>("CallSheets").Single(c => c.nCallSheetUID == _f.WorkOrder).nProcedureUID);
+            // The results' extension rows, added in the same save as their results, are linked to them as stored.
+            var results = _f.Server.Store.Query<CallSheetResult>("CallSheetResults").Select(r => r.nCallSheetResultUID).ToList();
+            Assert.All(_f.Server.Store.Query<CallSheetResultEx>("CallSheetResultEx"), x => Assert.Contains(x.nCallSheetResultUID, results));
         }
 
         [Fact]
