@@ -319,8 +319,9 @@ namespace System.Data.Services.Client
             var entity = d.Entity;
             lock (_sync)
             {
-                foreach (var link in _links.Where(l => ReferenceEquals(l.Source, entity) && d.State != EntityStates.Deleted).ToList())
-                    link.Apply();
+                if (d.State != EntityStates.Deleted)
+                    foreach (var link in _links.Where(l => ReferenceEquals(l.Source, entity)))
+                        link.Apply();
                 _links.RemoveAll(l => ReferenceEquals(l.Source, entity));
             }
             if (d.State == EntityStates.Added || d.State == EntityStates.Modified)
@@ -364,6 +365,7 @@ namespace System.Data.Services.Client
         {
             _tracked.Remove(d.Entity);
             _changeOrder.RemoveAll(x => x == d);
+            _links.RemoveAll(l => ReferenceEquals(l.Source, d.Entity));
             var key = IdentityKey(d.EntitySetName, d.Entity);
             if (_identities.TryGetValue(key, out var e) && ReferenceEquals(e, d.Entity)) _identities.Remove(key);
             d.State = EntityStates.Detached;
