@@ -105,8 +105,19 @@ namespace System.Data.Services.Client
 
         public OperationResponse EndExecute(IAsyncResult asyncResult) => AsyncHelper.End<OperationResponse>(asyncResult);
 
-        internal (List<T>, Uri) FetchSet<T>(string setName, IEnumerable<KeyValuePair<string, string>> options, IEnumerable<string> expands) =>
-            Fetch<T>(BuildUri(setName, options, expands), setName);
+        /// <summary>
+        /// Set while a composed query reads its sets: each entity read stays out of the context, and the
+        /// map keeps how to merge it, so that only the entities of the query's result are merged.
+        /// </summary>
+        [ThreadStatic] private static Dictionary<object, Func<object>> _unmerged;
+
+        internal (List<T>, Uri) FetchSet<T>(string setName, IEnumerable<KeyValuePair<string, string>> options, IEnumerable<string> expands,
+            Dictionary<object, Func<object>> unmerged = null)
+        {
+            _unmerged = unmerged;
+            try { return Fetch<T>(BuildUri(setName, options, expands), setName); }
+            finally { _unmerged = null; }
+        }
 
         private (List<T>, Uri) Fetch<T>(Uri uri, string setName)
         {
@@ -466,6 +477,13 @@ namespace System.Data.Services.Client
             // Entities read from a function ("Entity/Function") belong to the set of their type.
             if (setName == null || setName.Contains("/") || SetNameOf(type) != null && !IsSetName(setName))
                 setName = SetNameOf(type);
+            if (_unmerged != null)
+            {
+                var read = Activator.CreateInstance(type);
+                Populate(read, jo);
+                _unmerged[read] = () => MaterializeEntity(jo, type, setName);
+                return read;
+            }
             if (MergeOption == MergeOption.NoTracking || setName == null)
             {
                 var fresh = Activator.CreateInstance(type);
@@ -668,7 +686,7 @@ namespace System.Data.Services.Client
             }
         }
 
-        private sealed class ReferenceComparer : IEqualityComparer<object>
+        internal sealed class ReferenceComparer : IEqualityComparer<object>
         {
             public new bool Equals(object x, object y) => ReferenceEquals(x, y);
             public int GetHashCode(object obj) => RuntimeHelpers.GetHashCode(obj);

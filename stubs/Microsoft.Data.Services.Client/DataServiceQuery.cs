@@ -1,6 +1,7 @@
 // Stands in for Microsoft.Data.Services.Client (WCF Data Services 5.x client): the LINQ query over
 // an entity set. The set (with its query options and $expand) is fetched from the service and the
-// LINQ operators are then run on the fetched entities.
+// LINQ operators are then run on the fetched entities; only the entities of the result are merged
+// into the context, so tracked entities that the query leaves out keep their pending changes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -161,14 +162,20 @@ namespace System.Data.Services.Client
 
         public TResult Execute<TResult>(Expression expression) => Evaluate<TResult>(expression, null, null);
 
-        /// <summary>Fetches every root set of the expression and runs the expression on the fetched entities.</summary>
+        /// <summary>
+        /// Fetches every root set of the expression, runs the expression on the fetched entities and
+        /// merges the entities of the result into the context.
+        /// </summary>
         internal TResult Evaluate<TResult>(Expression expression, List<KeyValuePair<string, string>> extraOptions, List<string> extraExpands)
         {
-            var rewritten = new RootReplacer(_context, extraOptions, extraExpands).Visit(expression);
+            var replacer = new RootReplacer(_context, extraOptions, extraExpands);
+            var rewritten = replacer.Visit(expression);
             IQueryProvider linq = new EnumerableQuery<object>(new object[0]);
-            if (typeof(IQueryable).IsAssignableFrom(rewritten.Type))
-                return (TResult)(object)linq.CreateQuery(rewritten);
-            return (TResult)linq.Execute(rewritten);
+            if (!typeof(IQueryable).IsAssignableFrom(rewritten.Type))
+                return (TResult)replacer.Merge(linq.Execute(rewritten));
+            var merged = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(GetElementType(rewritten.Type)));
+            foreach (var item in linq.CreateQuery(rewritten)) merged.Add(replacer.Merge(item));
+            return (TResult)(object)merged.AsQueryable();
         }
 
         internal static IEnumerable<DataServiceQuery> FindRoots(Expression expression)
@@ -205,6 +212,7 @@ namespace System.Data.Services.Client
             private readonly DataServiceContext _context;
             private readonly List<KeyValuePair<string, string>> _extraOptions;
             private readonly List<string> _extraExpands;
+            private readonly Dictionary<object, Func<object>> _unmerged = new Dictionary<object, Func<object>>(new DataServiceContext.ReferenceComparer());
             private Expression _whole;
 
             public RootReplacer(DataServiceContext context, List<KeyValuePair<string, string>> extraOptions, List<string> extraExpands)
@@ -213,6 +221,9 @@ namespace System.Data.Services.Client
                 _extraOptions = extraOptions;
                 _extraExpands = extraExpands;
             }
+
+            /// <summary>The context's entity for one that a set read, merged now (it is in the result).</summary>
+            public object Merge(object item) => item != null && _unmerged.TryGetValue(item, out var merge) ? merge() : item;
 
             public override Expression Visit(Expression node)
             {
@@ -235,7 +246,7 @@ namespace System.Data.Services.Client
                 var expands = new List<string>(root.Expands);
                 if (_extraExpands != null) expands.AddRange(_extraExpands);
                 expands.AddRange(NavigationFinder.Find(_whole, typeof(T)));
-                var (items, _) = _context.FetchSet<T>(root.SetName, options, expands.Distinct().ToList());
+                var (items, _) = _context.FetchSet<T>(root.SetName, options, expands.Distinct().ToList(), _unmerged);
                 return Expression.Constant(items.AsQueryable(), typeof(IQueryable<T>));
             }
         }

@@ -65,6 +65,16 @@ namespace BackEnd.Tests.MetConnect
             return _storage.SignIn(null, null) && _storage.Connect(user, Encrypted(password), "WS1", false, IntPtr.Zero, out error);
         }
 
+        /// <summary>A calibration of the asset on work order WO-1, run for five minutes with the 8846A procedure.</summary>
+        private ConCalibration NewCalibrationRun(IAsset asset)
+        {
+            var calibration = (ConCalibration)_storage.NewCalibration(asset, "WO-1", null);
+            calibration.ProcedureUsed = "8846A Verify";
+            calibration.StartDateTime = DateTime.UtcNow.AddMinutes(-5);
+            calibration.StopDateTime = DateTime.UtcNow;
+            return calibration;
+        }
+
         [Fact]
         public void LogsOnUsersAndReadsPermissions()
         {
@@ -110,10 +120,7 @@ namespace BackEnd.Tests.MetConnect
             Assert.True(Connect("admin", "secret", out string error), error);
             IAsset asset = _storage.GetAsset("A-100");
 
-            var calibration = (ConCalibration)_storage.NewCalibration(asset, "WO-1", null);
-            calibration.ProcedureUsed = "8846A Verify";
-            calibration.StartDateTime = DateTime.UtcNow.AddMinutes(-5);
-            calibration.StopDateTime = DateTime.UtcNow;
+            var calibration = NewCalibrationRun(asset);
             var result = new Result { RowNum = 1, TestStartTime = calibration.StartDateTime.Value, TestDesc = "DCV 10 V", TestStatus = "Pass", Fsc = "ACC" };
             result.UutInd.Number = "10.0002"; result.UutInd.Unit = "V";
             result.SysActual.Number = "10.0000"; result.SysActual.Unit = "V";
@@ -131,10 +138,7 @@ namespace BackEnd.Tests.MetConnect
         public void ResultsTab_ReadsTheRunsSummaryPointsAndReadings_AndSavesAnEditedReading()
         {
             Assert.True(Connect("admin", "secret", out string error), error);
-            var calibration = (ConCalibration)_storage.NewCalibration(_storage.GetAsset("A-100"), "WO-1", null);
-            calibration.ProcedureUsed = "8846A Verify";
-            calibration.StartDateTime = DateTime.UtcNow.AddMinutes(-5);
-            calibration.StopDateTime = DateTime.UtcNow;
+            var calibration = NewCalibrationRun(_storage.GetAsset("A-100"));
             var result = new Result { RowNum = 1, TestStartTime = calibration.StartDateTime.Value, TestDesc = "DCV 10 V", TestStatus = "Pass", Fsc = "ACC" };
             result.UutInd.Number = "10.0002"; result.UutInd.Unit = "V";
             var raw = new ResultsRaw { RowNum = 1, ReadingTime = calibration.StartDateTime, Label = "first" };
@@ -163,6 +167,33 @@ namespace BackEnd.Tests.MetConnect
             Assert.True(_storage.UpdateWorkOrderResultPointReadings(new List<Selmetra.Calibration.Metcal.WorkOrderResultPointReading> { reading }));
             Assert.Equal("edited", Assert.Single(_storage.GetWorkOrderResultPointReading(point.PointUID.Value)).ReadingLabel);
             Assert.Equal(unit, _server.Store.Query<PointReading>("PointReadings").Single().nReadingUnitUID);
+        }
+
+        /// <summary>
+        /// The results tab's Apply sends every edited point in one call; each point is looked up on the same
+        /// context, so a later lookup must not overwrite the pending edit of an earlier one.
+        /// </summary>
+        [Fact]
+        public void ResultsTab_SavesEditsOfSeveralPointsInOneCall()
+        {
+            Assert.True(Connect("admin", "secret", out string error), error);
+            var calibration = NewCalibrationRun(_storage.GetAsset("A-100"));
+            _storage.SaveResults(calibration, Enumerable.Range(1, 2).Select(row => new Result
+                { RowNum = row, TestStartTime = calibration.StartDateTime.Value, TestDesc = "DCV " + row, TestStatus = "Pass" }).ToList());
+            _storage.SaveCalibration(calibration, 1);
+
+            var section = _storage.GetWorkOrderSummary("A-100", "WO-1").Single().ResultSummaries.Single();
+            var points = _storage.GetWorkOrderFullResults(section.WorkOrderResultUID);
+            Assert.Equal(2, points.Count);
+            foreach (var point in points)
+            {
+                point.Remarks = "checked " + point.PointDescription;
+                point.IsPointsDirty = true;
+            }
+
+            Assert.True(_storage.UpdateWorkOrderFullResults(points));
+            Assert.Equal(new[] { "checked DCV 1", "checked DCV 2" },
+                _server.Store.Query<Point>("Points").Select(p => p.cRemarks).OrderBy(r => r));
         }
 
         /// <summary>
