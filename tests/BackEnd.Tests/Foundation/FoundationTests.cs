@@ -6,18 +6,12 @@ using Selmetra.Calibration.Configuration;
 using Selmetra.Calibration.Encryption;
 using Selmetra.Calibration.Logger;
 using Xunit;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Foundation
 {
     public class FoundationTests
     {
-        private static string NewTempDir()
-        {
-            var dir = Path.Combine(Path.GetTempPath(), "backend-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         [Fact]
         public void Logger_WritesLinesAtOrAboveItsVerbosity_AndMovesToAChangedDirectory()
         {

@@ -10,6 +10,7 @@ using Selmetra.Calibration.Metcal.Fsc;
 using Selmetra.Calibration.Metcal.Fsc.Wizard;
 using Xunit;
 using Component = Selmetra.Calibration.Metcal.Fsc.Wizard.Component;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Fsc
 {
@@ -48,13 +49,6 @@ namespace BackEnd.Tests.Fsc
 
     public class FscTests
     {
-        private static string NewTempDir()
-        {
-            var dir = Path.Combine(Path.GetTempPath(), "backend-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         private static int Run(string line, out object value)
         {
             string name = null;

@@ -8,19 +8,13 @@ using System.Threading;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
 using Xunit;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Helpers
 {
     [Collection("Runtime session")]
     public class HelpersTests
     {
-        private static string NewTempDir()
-        {
-            var dir = Path.Combine(Path.GetTempPath(), "backend-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         [Fact]
         public void MCLogger_WritesToItsFileAndHonoursVerbosityAndEnabled()
         {

@@ -12,7 +12,7 @@ using RaldeNor;
 using Xunit;
 using Clipboard = System.Windows.Clipboard;
 using File = System.IO.File;
-using Fips = Selmetra.Calibration.Encryption.FIPS.Encryption;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.MetConnect
 {
@@ -54,9 +54,6 @@ namespace BackEnd.Tests.MetConnect
             _storage.Dispose();
             _server.Dispose();
         }
-
-        private static string Encrypted(string password) =>
-            Fips.Encrypt(password, "PASSWORD_KEY_PLACEHOLDER", "SALT_PLACEHOLDER", "IV_PLACEHOLDER");
 
         /// <summary>Signs in to the service (version and database checks, unit cache) and logs the user on.</summary>
         private bool Connect(string user, string password, out string error)

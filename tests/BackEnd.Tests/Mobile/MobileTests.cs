@@ -15,8 +15,8 @@ using Zaltevik.Mobile;
 using Zaltevik.Mobile.Helpers;
 using Zaltevik.Mobile.Steps;
 using File = System.IO.File;
-using Fips = Selmetra.Calibration.Encryption.FIPS.Encryption;
 using L = Metcal.i18n.L;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Mobile
 {
@@ -111,7 +111,7 @@ namespace BackEnd.Tests.Mobile
         private ConMetcalStorage Logon(MetConnectServer service, string user, string password)
         {
             var db = new ConMetcalStorage(service.BaseUrl);
-            var encrypted = Fips.Encrypt(password, "PASSWORD_KEY_PLACEHOLDER", "SALT_PLACEHOLDER", "IV_PLACEHOLDER");
+            var encrypted = Encrypted(password);
             Assert.True(db.SignIn(null, null));
             Assert.True(db.Connect(user, encrypted, Environment.MachineName, false, IntPtr.Zero, out string error), error);
             return _db = db;

@@ -14,6 +14,7 @@ using Selmetra.Calibration.Metcal.Events;
 using Selmetra.Calibration.Metcal.ViewModels;
 using Xunit;
 using Zaltevik;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Runtime
 {
@@ -47,13 +48,6 @@ namespace BackEnd.Tests.Runtime
     [Collection("Runtime session")]
     public class RunTimeTests
     {
-        private static string NewTempDir()
-        {
-            var dir = Path.Combine(Path.GetTempPath(), "backend-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         private static string MakePxe(string dir)
         {
             var path = Path.Combine(dir, "Meter.pxe");

@@ -10,7 +10,7 @@ using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Helpers;
 using Xunit;
 using Zaltevik;
-using Fips = Selmetra.Calibration.Encryption.FIPS.Encryption;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Runtime
 {
@@ -52,7 +52,7 @@ namespace BackEnd.Tests.Runtime
         }
 
         private static string LogOnArgs(string user, string password) =>
-            "/@LA" + user + ":" + Fips.Encrypt(password, "PASSWORD_KEY_PLACEHOLDER", "SALT_PLACEHOLDER", "IV_PLACEHOLDER");
+            "/@LA" + user + ":" + Encrypted(password);
 
         [Fact]
         public void LogOn_ManageUsersGroupsAndPermissions_LogOff()
