@@ -289,8 +289,8 @@ namespace MetConnectService
         /// </summary>
         private List<udf_GetMETCAL_Results_FullData_Result> ResultFullData(Guid callSheetResultUid)
         {
-            var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
-            string Text(double? value, Guid? unit) => Measurement(value, unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : null);
+            var symbolOf = UnitSymbols();
+            string Text(double? value, Guid? unit) => Measurement(value, symbolOf(unit));
 
             var rows = new List<udf_GetMETCAL_Results_FullData_Result>();
             foreach (var p in Store.Query<Point>("Points").Where(p => p.nCallSheetResultUID == callSheetResultUid && p.lDeleted == 0))
@@ -321,6 +321,13 @@ namespace MetConnectService
             return rows;
         }
 
+        /// <summary>The symbol of a unit by its uid (the Units set read once); null without a unit or for an unknown one.</summary>
+        private Func<Guid?, string> UnitSymbols()
+        {
+            var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
+            return unit => unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : null;
+        }
+
         /// <summary>The point's record in one of the sets of point details (tolerance, uncertainty, extension columns); null if none.</summary>
         private JObject PointRow(string set, Guid point) => Store.Rows(set).FirstOrDefault(r => (Guid?)r["nPointUID"] == point && (int?)r["lDeleted"] == 0);
 
@@ -344,7 +351,7 @@ namespace MetConnectService
         /// </summary>
         private List<JObject> ResultsView()
         {
-            var units = Store.Query<Unit>("Units").ToDictionary(u => u.nUnitUID, u => u.cUnitSymbol);
+            var symbolOf = UnitSymbols();
             var workOrders = new HashSet<Guid>(Store.Query<CallSheet>("CallSheets").Where(c => c.lDeleted == 0).Select(c => c.nCallSheetUID));
             var results = new HashSet<Guid>(Store.Query<CallSheetResult>("CallSheetResults")
                 .Where(r => r.lDeleted == 0 && r.nCallSheetUID.HasValue && workOrders.Contains(r.nCallSheetUID.Value)).Select(r => r.nCallSheetResultUID));
@@ -365,9 +372,8 @@ namespace MetConnectService
                 foreach (var value in ResultsViewValues)
                 {
                     var source = value[1] == "Points" ? p : PointRow(value[1], uid);
-                    var unit = (Guid?)source?[value[2] + "UnitUID"];
                     row[value[0]] = ((double?)source?[value[2]])?.ToString(CultureInfo.InvariantCulture);
-                    row[value[0] + "Unit"] = unit != null && units.TryGetValue(unit.Value, out var symbol) ? symbol : null;
+                    row[value[0] + "Unit"] = symbolOf((Guid?)source?[value[2] + "UnitUID"]);
                 }
                 rows.Add(row);
             }
