@@ -382,6 +382,8 @@ namespace MetCalInstrumentLibrary.GeneralControls
                 _availableDropDownOptions[i] = new ObservableCollection<string>(_dropDownData);
                 _selectedDropDownOptions[i] = _noneText;
             }
+
+            NotifyPropertyChanged(string.Empty);
         }
 
         private void UpdateDropDown(int idx)
@@ -594,6 +596,8 @@ namespace MetCalInstrumentLibrary.GeneralControls
         {
             SetComboBoxDropDownData();
             removePowerSensor.IsEnabled = false;
+            addPowerSensor.IsEnabled = true;
+            _rowsShown = 2;
 
             // Grid rows 2 to 8 are item rows 2 to 8, so the label row and the first item row
             // always stay visible.
