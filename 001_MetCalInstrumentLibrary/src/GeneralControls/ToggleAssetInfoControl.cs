@@ -54,6 +54,7 @@ namespace MetCalInstrumentLibrary.GeneralControls
         private void RegisterIsCheckedChangeNotification()
         {
             var descriptor = DependencyPropertyDescriptor.FromProperty(IsCheckedProperty, typeof(ToggleAssetInfoControl));
+            descriptor.RemoveValueChanged(this, Option_Checked);
             descriptor.AddValueChanged(this, Option_Checked);
         }
 
@@ -71,6 +72,8 @@ namespace MetCalInstrumentLibrary.GeneralControls
             // Column1Width.
             Column1Width = new GridLength(140);
             RegisterIsCheckedChangeNotification();
+            Loaded += (s, e) => RegisterIsCheckedChangeNotification();
+            Unloaded += (s, e) => DependencyPropertyDescriptor.FromProperty(IsCheckedProperty, typeof(ToggleAssetInfoControl)).RemoveValueChanged(this, Option_Checked);
         }
 
         public void Option_Checked(object sender, EventArgs e)
