@@ -90,6 +90,12 @@ namespace MetCalInstrumentLibrary.Helpers
                     address += 1;
                     if (address > 30)
                     {
+                        // A start below 1 has already covered 1 to 30, so the cycle ends here.
+                        if (startAddress < 1)
+                        {
+                            break;
+                        }
+
                         address = 1;
                     }
 
