@@ -540,12 +540,12 @@ namespace MetCalInstrumentLibrary.Instruments
                 if (IsEditing)
                 {
                     // Editing restores the settings captured at setup; if the device had none
-                    // then, the restore copy was never made and this throws.
-                    SelectedDevice.InterfaceSettings = _initialCommSettings.ToInterfaceSettings();
+                    // then, it is returned to having none.
+                    SelectedDevice.InterfaceSettings = _initialCommSettings?.ToInterfaceSettings();
 
                     Zaltevik.Instruments.CancelConfigurationDialogForIcm(SelectedDevice, SecondaryDevice);
 
-                    if ( SecondaryDevice != null)
+                    if ( SecondaryDevice != null && SelectedDevice.InterfaceSettings != null)
                     {
                         // Restoring replaced the settings object, so the secondary device's
                         // settings are linked back onto it.
