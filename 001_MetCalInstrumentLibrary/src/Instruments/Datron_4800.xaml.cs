@@ -71,9 +71,17 @@ namespace MetCalInstrumentLibrary.Instruments
                 _option20IsChecked = value;
                 NotifyPropertyChanged("Option20IsChecked");
 
-                // if Opt 20 is off, turn off this other option
+                // if Opt 20 is off, turn off option 70, and options 30/40/50 when Opt 10 is also off
                 if (!value)
+                {
                     Option70IsChecked = false;
+                    if (!Option10IsChecked)
+                    {
+                        Option30IsChecked = false;
+                        Option40IsChecked = false;
+                        Option50IsChecked = false;
+                    }
+                }
 
                 UpdateEnabledProperties();
             }
