@@ -71,7 +71,17 @@ namespace MetCalInstrumentLibrary.Instruments
             }
         }
 
-        public bool Option5725AIsChecked { get; set; }
+        private bool _option5725AIsChecked;
+
+        public bool Option5725AIsChecked
+        {
+            get { return _option5725AIsChecked; }
+            set
+            {
+                _option5725AIsChecked = value;
+                NotifyPropertyChanged("Option5725AIsChecked");
+            }
+        }
 
         /// <summary>
         /// Indicates if the check box for channel 1 is checked.
