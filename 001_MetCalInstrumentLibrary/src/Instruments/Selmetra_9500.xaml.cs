@@ -397,6 +397,7 @@ namespace MetCalInstrumentLibrary.Instruments
             SaveSelectedModelOption();
 
             // Active Heads (Options)
+            SelectedDevice.AuxiliaryDevices.Clear();
             SaveActiveHeadInfo(1, this.SelectedActiveHeadChannel1, this.option1Asset.AssetNumber.Trim());
             SaveActiveHeadInfo(2, this.SelectedActiveHeadChannel2, this.option2Asset.AssetNumber.Trim());
             SaveActiveHeadInfo(3, this.SelectedActiveHeadChannel3, this.option3Asset.AssetNumber.Trim());
