@@ -207,6 +207,7 @@ namespace MetCalInstrumentLibrary.Instruments
 
             //Reset the attributes
             SelectedDevice.AttributeFlags = DeviceAttribute.None;
+            SelectedDevice.AuxiliaryDevices.Clear();
             // Must run after AttributeFlags is reset above, so that the model flag is always the
             // only attribute set.
             SaveSelectedModelOption();
@@ -254,8 +255,8 @@ namespace MetCalInstrumentLibrary.Instruments
                         Name = DeviceHelper.DeviceName(activeHeadCode),
                         ChannelOrGroup = $"{ch}"
                     };
-                    // Each call appends to the list. Repeated saves on the same SelectedDevice add
-                    // further entries for the same channel, because nothing here clears the list.
+                    // Each call appends to the list. Save clears the list before the channels are
+                    // saved, so each channel has at most one entry.
                     SelectedDevice.AuxiliaryDevices.Add(newAuxDev);
                 }
             }
