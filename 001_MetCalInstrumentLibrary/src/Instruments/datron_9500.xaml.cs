@@ -493,6 +493,7 @@ namespace MetCalInstrumentLibrary.Instruments
 
             // Each call adds a new auxiliary device; heads 2 to 5 are skipped unless the Channel 5
             // option is checked.
+            SelectedDevice.AuxiliaryDevices.Clear();
             SaveActiveHeadInfo(1, SelectedActiveHeadChannel1, option1Asset.AssetNumber.Trim());
             SaveActiveHeadInfo(2, SelectedActiveHeadChannel2, option2Asset.AssetNumber.Trim());
             SaveActiveHeadInfo(3, SelectedActiveHeadChannel3, option3Asset.AssetNumber.Trim());
