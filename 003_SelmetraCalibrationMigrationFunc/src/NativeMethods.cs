@@ -11,7 +11,7 @@ namespace Selmetra.Calibration.MigrationFunctions
         /// <summary>
         /// The system default locale is used, not the user locale.
         /// </summary>
-        internal const uint LOCALE_SYSTEM_DEFAULT = 0x400;
+        internal const uint LOCALE_SYSTEM_DEFAULT = 0x800;
         internal const uint LOCALE_SDECIMAL = 0xE;
 
         /// <summary>
