@@ -435,9 +435,8 @@ namespace Selmetra.Calibration.MigrationFunctions
                 {
                     // Convert E+000 to blank and then try to convert to double.
                     string tempNum = number.Replace("e+000", "").Replace("E+000", "");
-                    // This parse and the one further down use the current thread culture, not
-                    // cultureInfo, so the result depends on the thread culture whenever the two
-                    // differ.
+                    // This parse uses the current thread culture, not cultureInfo, so the result
+                    // depends on the thread culture whenever the two differ.
                     if (double.TryParse(tempNum, out val))
                     {
                         // Return the number string without the zero exponent.
@@ -470,7 +469,7 @@ namespace Selmetra.Calibration.MigrationFunctions
                 return VellaVan.InvalidNumberString;
             }
 
-            if (double.TryParse(number, out val))
+            if (double.TryParse(number, NumberStyles.Float | NumberStyles.AllowThousands, cultureInfo, out val))
             {
                 // The text is returned unchanged, not reformatted in cultureInfo.
                 return number.ToString(cultureInfo);
