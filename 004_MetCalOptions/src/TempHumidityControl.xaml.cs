@@ -122,6 +122,7 @@ namespace MetCalOptions
             {
                 
                 _rhtDataFile = null;
+                _isDataFileValid = false;
                 // Reading the property throws the value away on purpose. With the cached file
                 // cleared, the getter reloads the data file and refills the serial number list.
                 _ = IsDataFileValid;
