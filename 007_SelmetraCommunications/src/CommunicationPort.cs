@@ -686,14 +686,27 @@ namespace Selmetra.Communications
 
 			/// <summary>
 			/// The immediate flag is not used: the callback always runs synchronously on the
-			/// calling thread. An exception it throws is not caught here.
+			/// calling thread. An exception it throws is caught only when CatchCallbackExceptions is set.
 			/// </summary>
 			private void RunSub(CommunicationPort.IOCallback dsub, IOQuery q, bool immediate)
 			{
 				if (dsub == null)
 					return;
 
-				dsub.Invoke(q);
+				if (!Parent.CatchCallbackExceptions)
+				{
+					dsub.Invoke(q);
+					return;
+				}
+
+				try
+				{
+					dsub.Invoke(q);
+				}
+				catch (Exception ex)
+				{
+					Helpers.LogHelper.CommLogger?.Log(ex, true);
+				}
 			}
 		}
 
@@ -1256,22 +1269,27 @@ namespace Selmetra.Communications
 			// Set currentBlockingTask
 			Interlocked.Exchange(ref _currentBlockingTask, itask);
 
-			// Clear parent's exposed error values
-			LastErrorCode = 0;
-			LastErrorMessage = string.Empty;
+			try
+			{
+				// Clear parent's exposed error values
+				LastErrorCode = 0;
+				LastErrorMessage = string.Empty;
 
-			// Execute IOTask
-			itask.TaskProc();
+				// Execute IOTask
+				itask.TaskProc();
+			}
+			finally
+			{
+				// Reset currentBlockingTask to allow another call
+				itask.Blocking = false;
 
-			// Reset currentBlockingTask to allow another call
-			itask.Blocking = false;
+				// Update error values
+				LastErrorCode = (uint)itask.Query.ErrorCode;
+				LastErrorMessage = itask.Query.ErrorMessage;
 
-			// Update error values
-			LastErrorCode = (uint)itask.Query.ErrorCode;
-			LastErrorMessage = itask.Query.ErrorMessage;
-
-			// Mark blocking call complete
-			Interlocked.Exchange(ref _currentBlockingTask, null);
+				// Mark blocking call complete
+				Interlocked.Exchange(ref _currentBlockingTask, null);
+			}
 
 
 			return q.Status;
@@ -1434,22 +1452,27 @@ namespace Selmetra.Communications
 			// Set currentBlockingTask
 			Interlocked.Exchange(ref _currentBlockingTask, itask);
 
-			// Clear parent's exposed error values
-			LastErrorCode = 0;
-			LastErrorMessage = string.Empty;
+			try
+			{
+				// Clear parent's exposed error values
+				LastErrorCode = 0;
+				LastErrorMessage = string.Empty;
 
-			// Execute IOTask
-			itask.TaskProc();
+				// Execute IOTask
+				itask.TaskProc();
+			}
+			finally
+			{
+				// Reset currentBlockingTask to allow another call
+				itask.Blocking = false;
 
-			// Reset currentBlockingTask to allow another call
-			itask.Blocking = false;
+				// Update error values
+				LastErrorCode = (uint)itask.Query.ErrorCode;
+				LastErrorMessage = itask.Query.ErrorMessage;
 
-			// Update error values
-			LastErrorCode = (uint)itask.Query.ErrorCode;
-			LastErrorMessage = itask.Query.ErrorMessage;
-
-			// Mark blocking call complete
-			Interlocked.Exchange(ref _currentBlockingTask, null);
+				// Mark blocking call complete
+				Interlocked.Exchange(ref _currentBlockingTask, null);
+			}
 			return q.Status;
 		}
 
@@ -1500,22 +1523,27 @@ namespace Selmetra.Communications
 			// Set currentBlockingTask
 			Interlocked.Exchange(ref _currentBlockingTask, itask);
 
-			// Clear parent's exposed error values
-			LastErrorCode = 0;
-			LastErrorMessage = string.Empty;
+			try
+			{
+				// Clear parent's exposed error values
+				LastErrorCode = 0;
+				LastErrorMessage = string.Empty;
 
-			// Execute IOTask
-			itask.TaskProc();
+				// Execute IOTask
+				itask.TaskProc();
+			}
+			finally
+			{
+				// Reset currentBlockingTask to allow another call
+				itask.Blocking = false;
 
-			// Reset currentBlockingTask to allow another call
-			itask.Blocking = false;
+				// Update error values
+				LastErrorCode = (uint)itask.Query.ErrorCode;
+				LastErrorMessage = itask.Query.ErrorMessage;
 
-			// Update error values
-			LastErrorCode = (uint)itask.Query.ErrorCode;
-			LastErrorMessage = itask.Query.ErrorMessage;
-
-			// Mark blocking call complete
-			Interlocked.Exchange(ref _currentBlockingTask, null);
+				// Mark blocking call complete
+				Interlocked.Exchange(ref _currentBlockingTask, null);
+			}
 			return q.Status;
 		}
 
