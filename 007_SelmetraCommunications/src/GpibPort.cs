@@ -89,8 +89,9 @@ namespace Selmetra.Communications
                     //lets turn it on
                     lock (_lockList)
                     {
-                        // Each board gets one NI notify callback. It is registered only when the
-                        // first port on this board number enables notification. The count is taken
+                        // Each board gets one NI notify callback. It is registered when the first
+                        // port on this board number enables notification, and moves to the next
+                        // port if that one leaves. The count is taken
                         // before this port is added, so the order of these two steps matters.
                         if (NotifyCount(this.gpibBoard) == 0)
                         {
@@ -109,10 +110,16 @@ namespace Selmetra.Communications
                     //lets turn it off
                     lock (_lockList)
                     {
+                        bool owner = _notifyList.First(x => x.gpibBoard == this.gpibBoard) == this;
                         _notifyList.Remove(this);
                         if (NotifyCount(this.gpibBoard) == 0)
                         {
                             this._board.Notify(0, CbNotify, null);
+                        }
+                        else if (owner)
+                        {
+                            this._board.Notify(0, CbNotify, null);
+                            _notifyList.First(x => x.gpibBoard == this.gpibBoard)._board.Notify(_notifyMask, CbNotify, null);
                         }
                     }
                     this._enableNotify = false;
@@ -131,9 +138,10 @@ namespace Selmetra.Communications
             // during the loop.
             lock (_lockList)
             {
+                GpibPort source = _notifyList.FirstOrDefault(x => sender.Equals(x.NIBoard));
                 foreach (GpibPort gp in _notifyList)
                 {
-                    if (sender.Equals(gp.NIBoard))
+                    if (source != null && gp.gpibBoard == source.gpibBoard)
                     {
                         gp.WakeUp();
                     }
@@ -262,7 +270,7 @@ namespace Selmetra.Communications
                     mode = tmpMode;
                 }
                 LogHelper.CommLogger?.Log($"DataTerminationMode: {mode}");
-                this._board.Write(new Address(this.gpibAddress, this.gpibSecondaryAddress), cmd, mode);
+                this._board.Write(new Address(this.gpibAddress, this.gpibSecondaryAddress), cmd.Take(count).ToArray(), mode);
             }
             catch (GpibException gex)
             {
@@ -363,7 +371,7 @@ namespace Selmetra.Communications
                 }
                 else
                 {
-                    arr = this._board.ReadByteArray(new Address(this.gpibAddress, this.gpibSecondaryAddress), terminationByte);
+                    arr = this._board.ReadByteArray(new Address(this.gpibAddress, this.gpibSecondaryAddress), this._board.DefaultBufferSize, terminationByte);
                 }
                 GpibStatus gpibStatus = new GpibStatus();
                 // EOI is taken from the thread status left by the read just above, so no other NI
@@ -794,7 +802,7 @@ namespace Selmetra.Communications
         }
 
         /// <summary>
-        /// Ports are counted by board number, while CbNotify matches ports by board object. Callers
+        /// Ports are counted by board number, the same way CbNotify matches them. Callers
         /// must hold _lockList.
         /// </summary>
         private static int NotifyCount(int boardNumber)
