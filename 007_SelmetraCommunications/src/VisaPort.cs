@@ -698,7 +698,7 @@ namespace Selmetra.Communications
                GetAttribute(VI_ATTR_ASRL_DTR_STATE, out retVal);
             }
 
-            return true;
+            return rvalue;
          }
          catch (Exception ex)
          {
