@@ -61,8 +61,12 @@ namespace RaldeNor
                         // Properties marked with ExpandToParameters are flattened. Their own
                         // properties become top-level pairs instead of one nested value, and this
                         // repeats recursively for nested marked properties.
-                        List<(string, object)> expanded = property.GetValue(obj).ToODataParametersList(false);
-                        result.AddRange(expanded);
+                        object expandedValue = property.GetValue(obj);
+                        if (expandedValue != null)
+                        {
+                            List<(string, object)> expanded = expandedValue.ToODataParametersList(false);
+                            result.AddRange(expanded);
+                        }
                     }
                     else
                     {
