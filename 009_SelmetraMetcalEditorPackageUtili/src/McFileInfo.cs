@@ -402,7 +402,8 @@ namespace Selmetra.Metcal.Editor.PackageUtilities
 				else if(IsStepLine(tline))
 				{
 					// Get the command string (2nd element from a split list of this line).
-					string commandString = tline.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[1];
+					string[] stepTokens = tline.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					string commandString = stepTokens.Length > 1 ? stepTokens[1] : string.Empty;
 					// Contains, not equality, so any command whose name includes "CALL", "PIC" or
 					// "DOS" is routed here, checked in that order.
 					if(commandString.Contains("CALL"))
