@@ -199,7 +199,7 @@ namespace Zaltevik.Prompts
 				// Set for the duration of the check because ValidateDefaultValueCellValue reads
 				// the combo from CurrentCombo; cleared on both paths.
 				CurrentCombo = comboField;
-                if (!ValidateDefaultValueCellValue($"{f.DefaultValue}"))
+                if (!string.IsNullOrWhiteSpace($"{f.DefaultValue}") && !ValidateDefaultValueCellValue($"{f.DefaultValue}"))
 				{
 					CurrentCombo = null;
 					return false;
@@ -332,17 +332,18 @@ namespace Zaltevik.Prompts
                 {
                     var row = e.Row.GetIndex();
                     var field = Fields[row];
+                    var selectedType = (e.EditingElement as ComboBox)?.SelectedValue;
 
                     // When the chosen type differs from the field's class, the row is replaced
                     // with a new field of the other class built from the old one, keeping the same
                     // position.
-                    if ((!(field is Selmetra.Calibration.Metcal.Prompts.TextField)) && (field.DataType.GetDescription() != e.EditingElement.GetType()?.Name))
+                    if ((!(field is Selmetra.Calibration.Metcal.Prompts.TextField)) && Equals(selectedType, Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.Text))
                     {
                         var newField = new Selmetra.Calibration.Metcal.Prompts.TextField(field);
                         Fields.RemoveAt(row);
                         Fields.Insert(row, newField);
                     }
-                    else if ((!(field is Selmetra.Calibration.Metcal.Prompts.ComboField)) && (field.DataType.GetDescription() != e.EditingElement.GetType()?.Name))
+                    else if ((!(field is Selmetra.Calibration.Metcal.Prompts.ComboField)) && Equals(selectedType, Selmetra.Calibration.Metcal.Prompts.DataTypeEnum.Combo))
                     {
                         var newField = new Selmetra.Calibration.Metcal.Prompts.ComboField(field);
                         Fields.RemoveAt(row);
