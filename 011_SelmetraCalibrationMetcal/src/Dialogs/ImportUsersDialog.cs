@@ -112,8 +112,8 @@ namespace Selmetra.Calibration.Metcal.Dialogs
 				// Sets _importing before the import so Window_Closing refuses to close while it
 				// runs.
 				SetupDialog(true);
-					// A null ImportFileName throws here; the catch only logs it, and the dialog
-					// then closes with no message.
+					// A null ImportFileName throws here; the catch logs and reports it, and the
+					// dialog stays open.
 					bool result = reader.ImportUsers(ImportFileName.Trim(), out int importedUsersCount);
 					
 					if (reader.WasCancelled)
@@ -136,6 +136,9 @@ namespace Selmetra.Calibration.Metcal.Dialogs
 			{
 				MCLogger.Log("Import users exception " + ex.Message,
 					LogVerbosity.Critical);
+				MCMessageBox.ShowDialog(string.Format("{0} {1} {2}",
+					L.Instance.__("USERS_IMPORTED_ISSUES"), Environment.NewLine, ex.Message));
+				closeDialog = false;
 			}
 			// Runs after the catch as well, so the dialog is enabled again and can close however
 			// the import ended.
