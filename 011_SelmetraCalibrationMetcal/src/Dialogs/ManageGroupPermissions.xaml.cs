@@ -125,14 +125,14 @@ namespace Selmetra.Calibration.Metcal.Dialogs
         }
 
         /// <summary>
-        /// Acts on the selected row, so a click in a row that isn't selected changes the selected
-        /// item.
+        /// Acts on the row whose checkbox raised the event.
         /// </summary>
         private void IsActive_Checked(object sender, RoutedEventArgs e)
         {
-            if (SecurityPermissions != null && SecurityPermissions.SelectedItem != null)
+            var permissionItem = (sender as FrameworkElement)?.DataContext as SecurityPermissionItem;
+            if (SecurityPermissions != null && permissionItem != null)
             {
-                ((SecurityPermissionItem)SecurityPermissions.SelectedItem).IsActive = true;
+                permissionItem.IsActive = true;
                 if (SecurityPermissions.Items.Cast<SecurityPermissionItem>().All(x => x.IsActive))
                 {
                     SelectAllIsChecked = true;
@@ -145,9 +145,10 @@ namespace Selmetra.Calibration.Metcal.Dialogs
         /// </summary>
         private void IsActive_UnChecked(object sender, RoutedEventArgs e)
         {
-            if (SecurityPermissions != null && SecurityPermissions.SelectedItem != null)
+            var permissionItem = (sender as FrameworkElement)?.DataContext as SecurityPermissionItem;
+            if (SecurityPermissions != null && permissionItem != null)
             {
-                ((SecurityPermissionItem)SecurityPermissions.SelectedItem).IsActive = false;
+                permissionItem.IsActive = false;
                 if (SecurityPermissions.Items.Cast<SecurityPermissionItem>().Any(x => !x.IsActive))
                 {
                     SelectAllIsChecked = false;
