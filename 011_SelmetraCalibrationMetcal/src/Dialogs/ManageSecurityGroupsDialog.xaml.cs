@@ -92,11 +92,12 @@ namespace Selmetra.Calibration.Metcal.Dialogs
             set
             {
                 _selectedSecurityGroup = value;
-                // The Edit and Delete buttons bind to these computed properties, so they have to
+                // The Edit, Delete and Permissions buttons bind to these computed properties, so they have to
                 // be re-raised whenever the selection changes.
                 NotifyPropertyChanged("SelectedSecurityGroupItem");
                 NotifyPropertyChanged("CanEditSecurityGroup");
                 NotifyPropertyChanged("CanDeleteSecurityGroup");
+                NotifyPropertyChanged("CanSetPermissions");
             }
         }
         /// <summary>
