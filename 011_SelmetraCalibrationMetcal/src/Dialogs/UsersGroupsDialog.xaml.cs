@@ -111,7 +111,7 @@ namespace Selmetra.Calibration.Metcal.Dialogs
 
         /// <summary>
         /// The checkbox binding is OneWay, so the item is updated here by hand. The row is taken
-        /// from the grid selection, not from the sender. SecurityGroups can be null while
+        /// from the sender's data context, not from the grid selection. SecurityGroups can be null while
         /// InitializeComponent builds the template.
         /// </summary>
         private void IsActive_Checked(object sender, RoutedEventArgs e)
@@ -121,8 +121,8 @@ namespace Selmetra.Calibration.Metcal.Dialogs
                 return;  
             }
 
-            // The item being changed is the selected item
-            var item = SecurityGroups.SelectedItem as SecurityUserGroupItem;
+            // The item being changed is the one bound to the clicked checkbox
+            var item = (sender as FrameworkElement)?.DataContext as SecurityUserGroupItem;
             if (item == null)
             {
                 return;
@@ -138,8 +138,8 @@ namespace Selmetra.Calibration.Metcal.Dialogs
                 return;  
             }
 
-            // The item being changed is the selected item
-            var item = SecurityGroups.SelectedItem as SecurityUserGroupItem;
+            // The item being changed is the one bound to the clicked checkbox
+            var item = (sender as FrameworkElement)?.DataContext as SecurityUserGroupItem;
             if (item == null)
             {
                 return;
