@@ -558,17 +558,17 @@ namespace Selmetra.Calibration.Metcal.ViewModels
             double calculatedWidth;
             double custom1Width = 0;
             double custom2Width = 0;
-            if (ShowCustom1Button)
+            if (ShowCustom1Button || (_messageInfo.HiddenButtons & MessageButtons.Custom1) == MessageButtons.Custom1)
             {
                 custom1Width = CalculateButtonWidth(CustomButton1Text);
             }
-            if (ShowCustom2Button)
+            if (ShowCustom2Button || (_messageInfo.HiddenButtons & MessageButtons.Custom2) == MessageButtons.Custom2)
             {
                 custom2Width = CalculateButtonWidth(CustomButton2Text);
             }
 
-            // Both custom buttons share one width, the wider of the two. Buttons that are not
-            // shown count as 0.
+            // Both custom buttons share one width, the wider of the two. Buttons that are neither
+            // shown nor hidden count as 0.
             calculatedWidth = custom1Width >= custom2Width ? custom1Width : custom2Width;
             // Clamped to [100, 500]. Example: a measured 62 becomes 100 and 730 becomes 500; with
             // no custom buttons the result is always 100.
@@ -647,6 +647,7 @@ namespace Selmetra.Calibration.Metcal.ViewModels
                 if ((Response == MessageResponse.Ok) || (Response == MessageResponse.Yes) || (Response == MessageResponse.YesToAll))
                 {
                     RequiredStarVisibility = Visibility.Visible;
+                    Response = MessageResponse.Unknown;
                     return;
                 }
             }
