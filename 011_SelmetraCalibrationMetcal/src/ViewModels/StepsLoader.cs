@@ -65,7 +65,7 @@ namespace Selmetra.Calibration.Metcal.ViewModels
 
 							// A new test number closes the previous test; prevTestNum starts at 0
 							// so the first test line never flushes a null test.
-							if (prevTestNum != testNum)
+							if ((prevTestNum != testNum) || (td == null))
 							{
 								prevStepNum = -1;
 								if ((prevTestNum != 0) && ValidTestData(td))
@@ -86,8 +86,8 @@ namespace Selmetra.Calibration.Metcal.ViewModels
 							{
 								MCLogger.Log(string.Format("Non-test line - testnum: {0} stepNum: {1} line: {2}"
 									, testNum, stepnum, lines[ctr]), LogVerbosity.Debug);
-								// td is non-null here: reaching this branch needs a prior test
-								// line, which created it.
+								// td is non-null here: the branch above creates it whenever it
+								// is null.
 								if (td.TestNumber <= 0)
 								{
 									td.TestNumber = testNum;
