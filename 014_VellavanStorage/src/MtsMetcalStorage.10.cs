@@ -69,8 +69,8 @@ namespace Vellavan.Storage
                         }
 
                         sb.Append("&sectionsMap=");
-                        // The serialized map is appended to the query string without URL encoding.
-                        sb.Append(ProcedureSectionStandardMapper.Instance.GetMappingTransferObject().Serialize());
+                        // The serialized map is URL encoded before it is appended to the query string.
+                        sb.Append(Uri.EscapeDataString(ProcedureSectionStandardMapper.Instance.GetMappingTransferObject().Serialize()));
 
                         var uri = new Uri(_vellavanUri, string.Format("/Remote/AddStandards{0}", sb));
                         StorageLogger.Log(string.Format("URI: {0}", uri), LogVerbosity.Debug);
