@@ -647,9 +647,9 @@ namespace Vellavan.Storage
                                                 MBButtonOption.ButtonOptionEnable,
                                                 MBButtonOption.ButtonOptionDefault);
 
-      // The result is Retry only when the returned value equals the combined Retry|Cancel flags;
+      // The result is Retry only when the returned value is the Retry button;
       // any other value is treated as Cancel.
-      return userResponse == (MBButton.Retry | MBButton.Cancel) ? MessageBoxResult.OK : MessageBoxResult.Cancel;
+      return userResponse == MBButton.Retry ? MessageBoxResult.OK : MessageBoxResult.Cancel;
     }
 
     /// <summary>
@@ -714,8 +714,8 @@ namespace Vellavan.Storage
           awaitingUserInput = false;
         }
         StorageLogger.Log(string.Format("RestoreConnection - SignedIn: {0}  AwaitingUserInput: {1}", signedIn, awaitingUserInput), LogVerbosity.Debug);
-        // The flag also stops a second sign-in while one is already running; it is reset only when
-        // SignIn succeeds.
+        // The flag also stops a second sign-in while one is already running; it is reset once
+        // SignIn returns or throws.
         if (!signedIn && !awaitingUserInput)
         {
           StorageLogger.Log("RestoreConnection - User session is invalid - Attempting to reconnect...", LogVerbosity.Debug);
@@ -725,13 +725,18 @@ namespace Vellavan.Storage
           AccessToken = null;
           SessionId = null;
 
-          //reconnect
-          if (!SignIn(AuthCredentials, ActiveFacility))
+          try
           {
-            throw new OperationCanceledException("Could not connect to database, user canceled operation.");
+            //reconnect
+            if (!SignIn(AuthCredentials, ActiveFacility))
+            {
+              throw new OperationCanceledException("Could not connect to database, user canceled operation.");
+            }
           }
-
-          awaitingUserInput = false;
+          finally
+          {
+            awaitingUserInput = false;
+          }
         }
         StorageLogger.Log("RestoreConnection - complete", LogVerbosity.Debug);
 
