@@ -242,6 +242,7 @@ namespace Vellavan.Storage
                 catch (Exception ex)
                 {
                     LogException(ex, "Prompting for SignIn");
+                    return false;
                 }
                 finally
                 {
