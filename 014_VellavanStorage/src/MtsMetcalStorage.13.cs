@@ -41,14 +41,13 @@ namespace Vellavan.Storage
 								   && file.lActive != 0
 								   select file).ToList();
 
-				// The left join to the TagMap files never filters anything out: DefaultIfEmpty
-				// keeps every active call sheet file, so this returns the first active,
-				// non-deleted one whether or not it matches a TagMap file named procedureName, or
-				// null when the work order has none.
+				// The join to the TagMap files keeps only call sheet files that match a TagMap
+				// file named procedureName, so this returns the first active, non-deleted match,
+				// or null when the work order has none.
 				return (from csf in collection1
 						join ftm in collection2
 						on csf.nFileUID equals ftm.nFileUID into FilesWithTagMap
-						from a in FilesWithTagMap.DefaultIfEmpty()
+						from a in FilesWithTagMap
 						select csf).FirstOrDefault();
 			}
 			catch (Exception ex)
