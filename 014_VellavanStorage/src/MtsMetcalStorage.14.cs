@@ -153,7 +153,7 @@ namespace Vellavan.Storage
 
                 //See if we have a value for this variable, and, if so, update it
                 string varVal;
-                if (varList.ContainsKey(field.Variable) && varList.TryGetValue(field.Variable, out varVal))
+                if (field.Variable != null && varList.ContainsKey(field.Variable) && varList.TryGetValue(field.Variable, out varVal))
                 {
                     // Known variable values are written into the prompt so the form opens already
                     // filled in.
