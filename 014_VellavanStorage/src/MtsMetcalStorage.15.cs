@@ -210,9 +210,9 @@ namespace Vellavan.Storage
                 /// Find the most up-to-date record, updated date is top priority, decaf prior will be older, and add date will be oldest
                 var currProcedure = procedures
                     .OrderByDescending(x => x.tRevisionDate ?? DateTime.MinValue)
-                    .OrderByDescending(x => x.tProcedureDate ?? DateTime.MinValue)
-                    .OrderByDescending(x => x.tUpdateTime)
-                    .OrderByDescending(x => x.tAddTime)
+                    .ThenByDescending(x => x.tProcedureDate ?? DateTime.MinValue)
+                    .ThenByDescending(x => x.tUpdateTime)
+                    .ThenByDescending(x => x.tAddTime)
                     .FirstOrDefault();
 
                 if (currProcedure == null)
