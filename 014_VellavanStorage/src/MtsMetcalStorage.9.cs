@@ -476,7 +476,7 @@ namespace Vellavan.Storage
 				var userUid = GuidHelper.KnownGuids.GuidUsersAdmin;
 				Guid.TryParse(UserId, out userUid);
 				var facilityUid = GuidHelper.KnownGuids.GuidFacilitiesDefault;
-				Guid.TryParse(ActiveFacility, out facilityUid);
+				if (!Guid.TryParse(ActiveFacility, out facilityUid)) facilityUid = GuidHelper.KnownGuids.GuidFacilitiesDefault;
 				calibration.CallSheet.nUpdateUserUID = userUid;
 				calibration.CallSheet.nUpdateFacilityUID = facilityUid;
 
