@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Vellavan.Client;
 using Metcal.Storage;
 using System.Collections.Generic;
@@ -405,10 +406,10 @@ namespace Vellavan.Storage
         PointExNumeric.nField029FormatUID = vellavanStorage.GetFormatUID(result.Varq.Number);
 
         // Tur is also stored as text in cField011. It is only stored as a number here if it
-        // parses, using the current culture. If it does not parse, nField030 and its unit and
-        // format keep whatever values they already held.
+        // parses, using the invariant culture. If it does not parse, nField030 and its unit and
+        // format are left unset.
         double tur;
-        if(Double.TryParse(result.Tur, out tur))
+        if(Double.TryParse(result.Tur, NumberStyles.Float, CultureInfo.InvariantCulture, out tur))
         {
           PointExNumeric.nField030 = tur;
           // The value is a plain ratio and carries no unit of its own, so the blank unit is used
