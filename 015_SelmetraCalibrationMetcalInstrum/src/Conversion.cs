@@ -178,6 +178,11 @@ namespace Selmetra.Calibration.Metcal.Instruments
         {
             MCLogger.Log("Conversion.SetGroupNumber");
 
+            if (_startIndex == InstrumentConstants.NOT_FOUND)
+            {
+                return;
+            }
+
             // Brackets mark a channel or group. Example: "DMM [2]" gives ChannelOrGroup "2".
             int start = _line.IndexOf('[', _startIndex);
             if (start == InstrumentConstants.NOT_FOUND)
@@ -421,24 +426,28 @@ namespace Selmetra.Calibration.Metcal.Instruments
                 return;
             }
 
-            // This skips the separating comma. The name then starts one character further on, so a
-            // single space after the comma is dropped.
+            // This skips the separating comma. The name starts right after the comma.
+            int nameStart = _startIndex + 1;
             if (_line[_startIndex] == ',')
             {
                 // move past the comma
                 _startIndex++;
             }
 
-            // A name ends at the next '(', '{', '[' or ','. If none follows, _auxDevice becomes
-            // null and the loop stops, so a trailing name with no delimiter after it is not added.
-            int end = _line.IndexOfAny(new char[] { '(', '{', '[', ',' }, _startIndex + 1);
+            // A name ends at the next '(', '{', '[' or ','. If none follows, a name after a comma
+            // runs to the end of the line; other trailing text (such as an alias) is no name.
+            int end = _line.IndexOfAny(new char[] { '(', '{', '[', ',' }, nameStart);
             if (end == InstrumentConstants.NOT_FOUND)
             {
-                _auxDevice = null;
-                return;
+                if (_startIndex != nameStart)
+                {
+                    _auxDevice = null;
+                    return;
+                }
+                end = _line.Length;
             }
 
-            string name = _line.Substring(_startIndex + 1, end - (_startIndex + 1)).Trim();
+            string name = _line.Substring(nameStart, end - nameStart).Trim();
 
             _auxDevice = new AuxDevice()
             {
