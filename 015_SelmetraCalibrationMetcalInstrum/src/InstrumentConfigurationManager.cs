@@ -1490,7 +1490,10 @@ namespace Selmetra.Calibration.Metcal.Instruments
                         _workstationDevices = devices.Devices;
                     }
 
-                    SetFrequencyReferenceAccuracyLookupMode(devices.FrequencyReferenceAccuracyLookupMode, false);
+                    if (!isTemporary)
+                    {
+                        SetFrequencyReferenceAccuracyLookupMode(devices.FrequencyReferenceAccuracyLookupMode, false);
+                    }
 
                     result = true;
                 }
@@ -1514,7 +1517,7 @@ namespace Selmetra.Calibration.Metcal.Instruments
             
 
             serializedString = string.Empty;
-            List<Device> devices = UsingTemporaryConfiguration ? _temporaryDevices : _workstationDevices;
+            List<Device> devices = _workstationDevices;
 
             try
             {
