@@ -53,6 +53,12 @@ namespace Selmetra.Calibration.ProcedureSelector
 
             foreach( string line in cacheStringArray )
             {
+                // Lines with fewer than 17 tab-separated fields are incomplete and are skipped.
+                if ( line.Split( '\t' ).Length < 17 )
+                {
+                    continue;
+                }
+
                 CachedProcedure cp = new CachedProcedure( line, validateOnLoad );
                 
                 // Entries that duplicate a path already loaded, or that are stale, are dropped.
