@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace Selmetra.Calibration.ProcedureSelector
 {
     /// <summary>
@@ -16,15 +18,15 @@ namespace Selmetra.Calibration.ProcedureSelector
             // The flag removals only run when a dash is present at all.
             if (fscStatementLine.Contains("-"))
             {
-                // Each Replace removes every occurrence of the two-character sequence anywhere in
-                // the line, not only where it stands as a switch.
-                fscStatementLine = fscStatementLine.Replace("-n", string.Empty);
-                fscStatementLine = fscStatementLine.Replace("-a", string.Empty);
-                fscStatementLine = fscStatementLine.Replace("-x", string.Empty);
-                fscStatementLine = fscStatementLine.Replace("-i", string.Empty);
-                fscStatementLine = fscStatementLine.Replace("-b", string.Empty);
-                fscStatementLine = fscStatementLine.Replace("-w", string.Empty);
-                fscStatementLine = fscStatementLine.Replace("-u", string.Empty);
+                // Each Replace removes the two-character sequence only where it stands as a switch,
+                // at the start of the line or after whitespace.
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-n", string.Empty);
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-a", string.Empty);
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-x", string.Empty);
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-i", string.Empty);
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-b", string.Empty);
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-w", string.Empty);
+                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-u", string.Empty);
             }
 
             // Removes the markers [s1] through [s20]; higher numbers are left in place. Trim after
