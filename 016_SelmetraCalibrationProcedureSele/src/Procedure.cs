@@ -1143,8 +1143,8 @@ namespace Selmetra.Calibration.ProcedureSelector
 
         #region sort methods
         /// <summary>
-        /// Comparison delegates for grid column sorting; each Desc variant swaps the arguments. A
-        /// null property value on the first argument throws.
+        /// Comparison delegates for grid column sorting; each Desc variant swaps the arguments. Except
+        /// for the version comparisons, a null property value on the first argument throws.
         /// </summary>
         public static int CompareProceduresTitle(Procedure p1, Procedure p2)
         {
@@ -1196,11 +1196,11 @@ namespace Selmetra.Calibration.ProcedureSelector
         }
         public static int CompareProceduresProcVer(Procedure p1, Procedure p2)
         {
-            return p1.ProcVer.CompareTo(p2.ProcVer);
+            return string.Compare(p1.ProcVer, p2.ProcVer);
         }
         public static int CompareProceduresProcVerDesc(Procedure p1, Procedure p2)
         {
-            return p2.ProcVer.CompareTo(p1.ProcVer);
+            return string.Compare(p2.ProcVer, p1.ProcVer);
         }
         public static int CompareProceduresFileName(Procedure p1, Procedure p2)
         {
