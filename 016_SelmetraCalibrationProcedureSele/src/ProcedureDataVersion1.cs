@@ -30,7 +30,7 @@ namespace Selmetra.Calibration.ProcedureSelector
 
         internal override ProcedureData MemberwiseCopy()
         {
-            var copy = new ProcedureDataVersion1();
+            var copy = (ProcedureDataVersion1)this.MemberwiseClone();
             // The byte array is shared with the original, not cloned. Changes made through either
             // object are visible through both.
             copy.fileBytes = this.fileBytes;
