@@ -30,7 +30,7 @@ namespace Selmetra.Calibration.ProcedureSelector
 
         internal override ProcedureData MemberwiseCopy()
         {
-            var copy = new ProcedureDataVersion2();
+            var copy = (ProcedureDataVersion2)this.MemberwiseClone();
             // The byte array is shared with the original, as in version 1.
             copy.fileBytes = this.fileBytes;
             return copy;
