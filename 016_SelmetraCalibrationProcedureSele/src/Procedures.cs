@@ -95,11 +95,10 @@ namespace Selmetra.Calibration.ProcedureSelector
                     for (int itemIndex = 0; itemIndex < procsInList; itemIndex++)
                     {
                         var cload = procedure.MemberwiseCopy();
-                        // The handlers are attached to the source procedure once for each title,
-                        // so they end up subscribed several times.
-                        procedure.Added += new Procedure.ItemAddedEvent(p_Added);
-                        procedure.DirtyUpdated += new Procedure.DirtyUpdatedEvent(p_DirtyUpdated);
-                        procedure.Status += new Procedure.StatusEvent(p_Status);
+                        // The handlers are attached to each clone.
+                        cload.Added += new Procedure.ItemAddedEvent(p_Added);
+                        cload.DirtyUpdated += new Procedure.DirtyUpdatedEvent(p_DirtyUpdated);
+                        cload.Status += new Procedure.StatusEvent(p_Status);
                         cload.Title = procedureList[itemIndex];
                         // The flags mark each clone's position: the start of a group, a member, or
                         // a standalone item.
@@ -246,6 +245,7 @@ namespace Selmetra.Calibration.ProcedureSelector
 
                     procedure.Index = itemIndex;
                     procedure.Status += new Procedure.StatusEvent(p_Status);
+                    procedure.Added += new Procedure.ItemAddedEvent(p_Added);
                      if (procedure.IsGroupStart || procedure.IsStandaloneItem)
                     {
                         procedure.ParentIndex = -1;
@@ -286,6 +286,7 @@ namespace Selmetra.Calibration.ProcedureSelector
                             string title = procedure.Title;
                         
                             procedure = proc.MemberwiseCopy();
+                            procedure.Added += new Procedure.ItemAddedEvent(p_Added);
                             
                             procedure.Index = index;
                             procedure.Flags = flags;
