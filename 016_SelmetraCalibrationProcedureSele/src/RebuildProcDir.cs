@@ -18,9 +18,17 @@ namespace Selmetra.Calibration.ProcedureSelector
 
         internal static bool BuildProcDirFromFiles()
         {
-            var di = new DirectoryInfo(Config.Instance.ProcedureDirectory);
+            FileInfo[] fileInfos;
+            try
+            {
+                var di = new DirectoryInfo(Config.Instance.ProcedureDirectory);
 
-            var fileInfos = di.GetFiles("*.pro");
+                fileInfos = di.GetFiles("*.pro");
+            }
+            catch
+            {
+                return false;
+            }
 
             if (fileInfos.Length == 0)
             {
