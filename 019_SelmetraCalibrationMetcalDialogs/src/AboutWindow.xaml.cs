@@ -71,13 +71,14 @@ namespace Selmetra.Calibration.Metcal.Dialogs
 			{
 				_activeFacility = value;
 				NotifyPropertyChanged();
+				NotifyPropertyChanged(nameof(HasActiveFacility));
 			}
 		}
 
 		/// <summary>
 		/// Drives the facility row's visibility: null, empty or whitespace hides it.
-		/// ActiveFacility's setter notifies only its own name, so this value is read when the
-		/// binding first evaluates.
+		/// ActiveFacility's setter also notifies this name, so the binding re-reads it on each
+		/// change.
 		/// </summary>
 		public Visibility HasActiveFacility
 		{
