@@ -429,7 +429,7 @@ namespace Selmetra.Calibration.Metcal.Dialogs
       return true;
     }
     /// <summary>
-    /// No empty or duplicate check is made here, unlike Add. A duplicate name later breaks sorting.
+    /// No empty or duplicate check is made here, unlike Add.
     /// </summary>
     public bool AddList(IList<string> names)
     {
@@ -726,9 +726,9 @@ namespace Selmetra.Calibration.Metcal.Dialogs
         {
           if(string.IsNullOrEmpty(item.Variable) == false)
           {
-            // Every item that has a variable is exported as "1" or "0". Dictionary.Add throws if
-            // two items share the same variable name.
-            _variables.Add(item.Variable, item.Selected ? "1" : "0");
+            // Every item that has a variable is exported as "1" or "0". If two items share the
+            // same variable name, the later item's value is kept.
+            _variables[item.Variable] = item.Selected ? "1" : "0";
           }
         }
       }
@@ -827,18 +827,13 @@ namespace Selmetra.Calibration.Metcal.Dialogs
       if (IsOptionSet(LBOption.Sort))
       {
         MCLogger.Log("SortListBoxItems", LogVerbosity.Min);
-        // SortedList keys must be unique, so two items with the same Name make Add throw. Add
-        // blocks only case-insensitive duplicates, and AddList does no check at all. Keys use the
-        // default string comparer, so the order is culture-sensitive.
-        SortedList<string, LBItem> tmp = new SortedList<string, LBItem>();
-        foreach (var item in _listBoxItems)
-        {
-          tmp.Add(item.Name, item);
-        }
+        // Items are ordered by Name with the default string comparer, so the order is
+        // culture-sensitive. Items with the same Name keep their current relative order.
+        List<LBItem> tmp = _listBoxItems.OrderBy(i => i.Name, Comparer<string>.Default).ToList();
         _listBoxItems.Clear();
-        foreach (var pair in tmp)
+        foreach (var item in tmp)
         {
-          _listBoxItems.Add(pair.Value);
+          _listBoxItems.Add(item);
         }
         NotifyPropertyChanged("ListBoxItems");
       }
