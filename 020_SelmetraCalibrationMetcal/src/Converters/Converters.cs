@@ -27,8 +27,10 @@ namespace Selmetra.Calibration.Metcal.Converters
                 // The id has the form "<bound property>_<row index>", and is prefixed with "<grid
                 // name>_" when the grid is found. For example, a cell in column "Value" on row 3
                 // of grid "Points" gives "Points_Value_3". If no row ancestor is found yet,
-                // GetIndex throws on null.
-                automationId = $"{GetBoundPropertyName(cell)}_{GetDataGridRowFromCell(cell).GetIndex()}";
+                // the id stays "unknown".
+                DataGridRow row = GetDataGridRowFromCell(cell);
+                if (row == null) return automationId;
+                automationId = $"{GetBoundPropertyName(cell)}_{row.GetIndex()}";
 
                 DataGrid dataGrid = GetDataGridFromCell(cell);
                 if (dataGrid != null)
