@@ -187,9 +187,9 @@ namespace Selmetra.Calibration.Metcal.Dialogs
         {
             get
             {
-                // AssetNumber has no default, so this throws if Save is pressed before anything is
-                // typed into the asset box.
-                if (AssetNumber.Trim().Length == 0)
+                // AssetNumber has no default, so it is treated as empty if Save is pressed before
+                // anything is typed into the asset box.
+                if ((AssetNumber ?? string.Empty).Trim().Length == 0)
                 {
                     AssetNumberMissing.Visibility = Visibility.Visible;
                 }
