@@ -284,18 +284,20 @@ namespace Selmetra.Calibration.Metcal.Helpers
                 double log10Number = Math.Log10(increment);
                 double floorNumber = Math.Floor(log10Number);
                 decimal integerPart = Math.Truncate((decimal)value);
-                // Counts the digits left of the decimal point. For value 15.8, the integer part is
-                // 15, so there are 2 digits.
-                int integerDigits = integerPart == 0 ?
-                        // if the integer part is zero, there are no significant digits
-                        0 :
-                        // get the number of integer digits
-                        string.Format("{0}", Math.Abs(integerPart)).Length;
+                // Counts the digits left of the decimal point, or the zeros after it as a negative
+                // count. For value 15.8 there are 2 digits; for 0.0123 there are -1.
+                int integerDigits = (int)Math.Floor(Math.Log10(Math.Abs(value))) + 1;
                 // For increment 0.05 and value 1.145: 2 + 1 = 3 significant digits. For increment
                 // 5 and value 15.8: 2 - 0 = 2.
                 int significantDigits = floorNumber < 0 ?
                         Math.Abs((int)floorNumber) + integerDigits :
                         integerDigits - (int)floorNumber;
+
+                // A value below a tenth of the increment's power of ten rounds to zero.
+                if (significantDigits < 0)
+                {
+                    value = 0;
+                }
 
 
                 // Only increments that are not exact powers of ten, such as 0.05 or 5, snap to a
@@ -546,11 +548,10 @@ namespace Selmetra.Calibration.Metcal.Helpers
 
                     // the rounding renormalized to a higher value than one, drop the least significant digit
                     // (i.e. 9.995 rounding to 2 significant digits renormalizes to 1.00)
-                    if (roundedValue >= 1)
+                    if (roundedValue >= 1 && decimalPlaces > 0)
                     {
                         // Rounding up to 1 adds a digit in front, so one fewer decimal place keeps
-                        // the significant-digit count. This can go to -1 after the earlier clamp
-                        // to 0.
+                        // the significant-digit count. It is not lowered below 0.
                         decimalPlaces--;
                     }
 
