@@ -59,7 +59,10 @@ namespace Zaltevik.ProcedureSplitter
 
                 // This marks the first root so the tree selects it on open, which shows its
                 // properties.
-                _tags[0].IsInitiallySelected = true;
+                if (_tags.Count > 0)
+                {
+                    _tags[0].IsInitiallySelected = true;
+                }
             }
 
             if (mains != null)
@@ -288,6 +291,7 @@ namespace Zaltevik.ProcedureSplitter
             if (!HasTagMap)
             {
                 EnableOkButton = true;
+                return;
             }
             bool selected = false;
             foreach (KeyValuePair<string, TagViewModel> tag in _tagDictionary)
