@@ -2414,24 +2414,24 @@ namespace Selmetra.Calibration.Metcal.Fsc
             {
                 case ERegType.REG_M:
                     regIdx = GetMcRegIdx(srcName);
-                    destName = string.Format("M[{0}]", regIdx);
+                    destName = string.Format("[M{0}]", regIdx);
                     break;
                 case ERegType.REG_L:
                     regIdx = GetMcRegIdx(srcName);
-                    destName = string.Format("L[{0}]", regIdx);
+                    destName = string.Format("[L{0}]", regIdx);
                     break;
                 case ERegType.REG_S:
                     regIdx = GetMcRegIdx(srcName);
-                    destName = string.Format("S[{0}]", regIdx);
+                    destName = string.Format("[S{0}]", regIdx);
                     break;
                 case ERegType.REG_MEM:
-                    destName = "MEM";
+                    destName = "[MEM]";
                     break;
                 case ERegType.REG_MEM1:
-                    destName = "MEM1";
+                    destName = "[MEM1]";
                     break;
                 case ERegType.REG_MEM2:
-                    destName = "MEM2";
+                    destName = "[MEM2]";
                     break;
                 default:
                     destName = null;
