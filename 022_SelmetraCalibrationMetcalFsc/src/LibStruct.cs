@@ -50,15 +50,14 @@ namespace Selmetra.Calibration.Metcal.Fsc
             obj = structDef.obj;
         }
         /// <summary>
-        /// Builds an array as numbered, empty members; the counter is a short, so a size above
-        /// 32767 wraps it and the loop never ends.
+        /// Builds an array as numbered, empty members.
         /// </summary>
         public LibStruct(string objName, int size)
         {
             name = objName;
             type = Type.GetType ("System.Array");
             members = new List<NodeMember>(size);
-            for (short i = 0; i < size; i++)
+            for (int i = 0; i < size; i++)
             {
                 NodeMember memberObj = new NodeMember();
                 memberObj.Position = i;
