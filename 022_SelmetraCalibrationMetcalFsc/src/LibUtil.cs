@@ -136,11 +136,11 @@ namespace Selmetra.Calibration.Metcal.Fsc
             IntPtr dataPtr = Marshal.AllocHGlobal(size * objs.Length);
             for (int i = 0; i < objs.Length; ++i)
             {
-                IntPtr ptr = new IntPtr(dataPtr.ToInt32() + size * i);
+                IntPtr ptr = new IntPtr(dataPtr.ToInt64() + size * i);
                 object o = (objs[i] as LibStruct).obj;
                 if (LibDataType.Instance.CopyStructObjValue(ref t, o))
                 {
-                    Marshal.StructureToPtr(t, ptr, true);
+                    Marshal.StructureToPtr(t, ptr, false);
                 }
             }
             return dataPtr;
@@ -159,7 +159,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
                 {
                     // commonStruct is reused, and each element is copied out before the next read
                     // overwrites it.
-                    Marshal.PtrToStructure(new IntPtr(dataPtr.ToInt32() + size * i), commonStruct);
+                    Marshal.PtrToStructure(new IntPtr(dataPtr.ToInt64() + size * i), commonStruct);
                     LibDataType.Instance.CopyStructObjValue(ref (structArray[i] as LibStruct).obj, commonStruct);
                 }
                 ret = true;
@@ -759,7 +759,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
                 }
                 else
                 {
-                    param = Convert.ChangeType(param, type);
+                    param = Convert.ChangeType(param, type.IsByRef ? type.GetElementType() : type);
                 }
 
                 // Any converted value whose text still contains '"' is unquoted and becomes a
