@@ -237,6 +237,12 @@ namespace Selmetra.Metcal.Editor.Project
             {
               // else build every project according to input directory
               mcprojFiles = GetMcprojFiles( inputDir );
+              if (mcprojFiles == null)
+              {
+                sr.WriteLine("ERROR: Input directory {0} does not exist", inputDir);
+                innerProgress_Value += 1;
+                mcprojFiles = new List<string>();
+              }
             }
             //==========================================================================
             // Building Loop
