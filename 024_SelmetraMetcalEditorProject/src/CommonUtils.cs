@@ -80,7 +80,7 @@ namespace Selmetra.Metcal.Editor.Project
       {
         // Returns true when the user cancels or anything throws, which tells the caller to stop.
         // Once the user agrees, everything in the folder is deleted for good.
-        if (Directory.GetFileSystemEntries( directoryPath ).GetLength( 0 ) > 0)
+        if (Directory.Exists( directoryPath ) && Directory.GetFileSystemEntries( directoryPath ).GetLength( 0 ) > 0)
         {
           if (
             System.Windows.Forms.MessageBox.Show(
