@@ -192,17 +192,13 @@ namespace Selmetra.Metcal.Editor.Project
                                 output.WriteLine("Updating projects with new common path for its items...");
                                 foreach (var replacement in fileReplacements)
                                 {
-                                    if (cancelBuild)
-                                        break;
                                     foreach (ProjectItemProperties itemProps in outdict[replacement.Key])
                                     {
-                                        if (cancelBuild)
-                                            break;
                                         string newPath = MakeRelative(replacement.Value, Path.GetFullPath(itemProps.ProjectName));
                                         // This is a plain text replace over the whole project
-                                        // file. Every occurrence of the old relative path string
-                                        // is replaced, not only the attribute that holds it.
-                                        String txt = File.ReadAllText(itemProps.ProjectName).Replace(itemProps.RelativePath, newPath);
+                                        // file. Every quoted occurrence of the old relative path
+                                        // string is replaced.
+                                        String txt = File.ReadAllText(itemProps.ProjectName).Replace("\"" + itemProps.RelativePath + "\"", "\"" + newPath + "\"");
                                         File.WriteAllText(itemProps.ProjectName, txt);
                                         output.WriteLine("Updated project:" + System.IO.Path.GetFileName(itemProps.ProjectName).ToString() + " items to new path " + newPath.ToString());
                                     }
