@@ -60,6 +60,7 @@ namespace Selmetra.Metcal.Editor.Project
                     // The progress window runs its own modal dialog on a separate STA thread so it
                     // can repaint while conversion blocks this thread. Its Dispatcher must be used
                     // for any change to it.
+                    ManualResetEvent cancelWindowReady = new ManualResetEvent(false);
                     Thread cancelWindowThread = new Thread(() =>
                     {
                         ProgressWinInfo pInfo = new ProgressWinInfo();
@@ -69,15 +70,17 @@ namespace Selmetra.Metcal.Editor.Project
                         pInfo.Progress2_Text = "Overall Progress...";
                         pInfo.Progress2_MAXValue = procDirListNames.Count;
                         // This is assigned on the window thread while the loop reads it on this
-                        // thread. It may still be null on the first iterations until the thread
-                        // has run.
+                        // thread. The loop waits for the ready signal before it reads it.
                         cancelWindow = new CancelWindow(pInfo, "");
                         cancelWindow.Topmost = true;
+                        cancelWindowReady.Set();
                         cancelWindow.ShowDialog();
                     });
                     cancelWindowThread.SetApartmentState(ApartmentState.STA);
                     cancelWindowThread.IsBackground = true;
                     cancelWindowThread.Start();
+                    cancelWindowReady.WaitOne();
+                    cancelWindowReady.Close();
 
 
 
