@@ -54,9 +54,9 @@ namespace Selmetra.Metcal.Editor.Project
 
         public override int GetHashCode()
         {
-            // The MD5 is usually still null when LINQ grouping asks for the hash code, so in
-            // practice the hash depends on the name alone. Equals then separates files by content.
-            return $"{_name}{md5}".GetHashCode();
+            // The hash depends on the name alone, since the MD5 is filled in later by Equals.
+            // Equals then separates files by content.
+            return $"{_name}".GetHashCode();
         }
         #endregion
 
@@ -73,7 +73,7 @@ namespace Selmetra.Metcal.Editor.Project
             }
             catch
             {
-
+                md5 = Guid.NewGuid().ToString();
             }
             return md5;
         }
