@@ -522,6 +522,7 @@ namespace Selmetra.Metcal.Editor.Project
                 if (Directory.Exists(currentProcDir))
                 {
                     MetcalConfigurationManager.Instance.ProcedureDirectory = currentProcDir;
+                    MetcalConfigurationManager.Instance.SaveSettings();
                     EditorLogger.Log("Uploading configuration files to server...", LogVerbosity.Light);
                     CommonUtils.UploadConfigFilesToDB();
                     EditorLogger.Log("Reloading procedure selector...", LogVerbosity.Light);
