@@ -344,8 +344,11 @@ namespace Selmetra.Metcal.Editor.Project
             EditorLogger.Log("GetSharedLibFscDataTypeMapFilePath");
             EditorLogger.Log("Path: " + MetcalConfigurationManager.Instance.SharedDirectory, LogVerbosity.Debug);
 
-            // Unlike the definition path, the trailing ":" fix is not applied here.
-            return Path.Combine(MetcalConfigurationManager.Instance.SharedDirectory,
+            // Like the definition path, a bare mapped drive must end with ":\".
+            string directory = MetcalConfigurationManager.Instance.SharedDirectory;
+            if (directory.Trim().EndsWith(":"))
+                directory += "\\";
+            return Path.Combine(directory,
                 "datatypemap.xml");
         }
 
@@ -895,16 +898,15 @@ namespace Selmetra.Metcal.Editor.Project
 
                 // The existing copy is deleted first because File.Copy without overwrite throws if
                 // the destination exists.
-                if (File.Exists(destFile))
+                if (File.Exists(destFile) && File.Exists(destInfo.FullName))
                 {
                     // delete existing file to overwrite it
                     EditorLogger.Log("Deleting existing file...", LogVerbosity.Debug);
 
                     File.Delete(destFile);
                 }
-                // When the source is missing, the old copy has already been deleted, yet the
-                // destination path is still returned. AddFileToMcProjectNode then skips it,
-                // because it checks that the file exists.
+                // When the source is missing, the old copy is kept and the destination path is
+                // still returned. AddFileToMcProjectNode skips it if no file exists there.
                 if (File.Exists(destInfo.FullName))
                 {
                     EditorLogger.Log("Copying file...", LogVerbosity.Debug);
@@ -1051,8 +1053,8 @@ namespace Selmetra.Metcal.Editor.Project
             Guid editorGuid = VSConstants.GUID_TextEditorFactory;
             IVsWindowFrame windowFrame;
 
-            // DoOpen forces the given editor factory instead of the default one for the file type.
-            uint editorFlags = (uint)__VSSPECIFICEDITORFLAGS.VSSPECIFICEDITOR_DoOpen;
+            // UseEditor forces the given editor factory instead of the default one for the file type.
+            uint editorFlags = (uint)(__VSSPECIFICEDITORFLAGS.VSSPECIFICEDITOR_DoOpen | __VSSPECIFICEDITORFLAGS.VSSPECIFICEDITOR_UseEditor);
             ErrorHandler.ThrowOnFailure(project.OpenItemWithSpecific(file.ItemID, editorFlags,
                 ref editorGuid, documentFileNamePath, ref editorView, IntPtr.Zero, out windowFrame));
 
