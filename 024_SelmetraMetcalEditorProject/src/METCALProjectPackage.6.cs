@@ -759,9 +759,10 @@ namespace Selmetra.Metcal.Editor.Project
                     ConvertProctoPXE.ConvertproctoPXE(procDirs, true, true, destDir,destDirPXE);
                     ConvertProctoPXE.Cleanup();
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    EditorLogger.Log(ex, "ConvertProcPXE", true);
+                    ShowMessageBox("Unable to convert procedures: " + ex.Message);
                 }
                 finally
                 {
