@@ -527,7 +527,7 @@ namespace Selmetra.Metcal.Editor.Project
 
             // Only saving the main procedure refreshes the instrument lines. The project file is
             // then marked dirty so the changed properties are saved as well.
-            if ((this.ActiveDocument.ProjectItem.Object as McFileNode).IsMain)
+            if ((this.ActiveDocument.ProjectItem.Object as McFileNode)?.IsMain == true)
             {
                 this.UpdateInstrumentLineDetails(this);
 
