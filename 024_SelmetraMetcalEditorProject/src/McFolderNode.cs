@@ -15,7 +15,7 @@ namespace Selmetra.Metcal.Editor.Project {
     /// no directory of its own.
     /// </summary>
     public class McFolderNode : HierarchyNode {
-        readonly string caption;
+        string caption;
         readonly HashSet<string> includes;
 
         public McFolderNode(ProjectNode root, ProjectElement element, string caption, string include) : base(root, element) {
@@ -47,8 +47,9 @@ namespace Selmetra.Metcal.Editor.Project {
                 if (child != this && string.Compare(child.Caption, label, StringComparison.OrdinalIgnoreCase) == 0)
                     return VSConstants.S_FALSE; // Name already exist.
             try {
-                // Only the property browser and caption are refreshed; no directory is moved on
-                // disk, and the caption field stays readonly.
+                // The caption field takes the new name, then the property browser and caption are
+                // refreshed; no directory is moved on disk.
+                caption = label;
                 ErrorHandler.ThrowOnFailure((ProjectMgr.GetService(typeof(SVsUIShell)) as IVsUIShell).RefreshPropertyBrowser(0));
                 OnPropertyChanged(this, (int)__VSHPROPID.VSHPROPID_Caption, 0);
             }
