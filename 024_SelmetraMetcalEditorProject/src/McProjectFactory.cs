@@ -88,15 +88,17 @@ namespace Selmetra.Metcal.Editor.Project {
 
         void DisposeChildren(HierarchyNode p)
         {
-            // This walks the whole ItemIdMap and also recurses into children, so a node can be
-            // disposed more than once.
-            foreach (HierarchyNode n in p.ProjectMgr.ItemIdMap)
+            // This walks the child nodes and recurses into their children, so each node in the
+            // tree is disposed once.
+            for (HierarchyNode n = p.FirstChild; n != null; )
             {
+                HierarchyNode next = n.NextSibling;
                 if (n.FirstChild != null)
                 {
                     this.DisposeChildren(n);
                 }
                 n.Dispose();
+                n = next;
             }
             p.ProjectMgr.ItemIdMap.Clear();
         }
