@@ -285,6 +285,9 @@ namespace Selmetra.Metcal.Editor.Project
 			{
 				err = ECompilingErr.MapInitErr;
 				output.Error("Procedure section map failed to build.");
+				METCALProjectPackage.Instance.BuildOutputPane = null;
+				uiThreadCallback(MSBuildResult.Failed, target);
+				return;
 			}
 
 			try
@@ -1146,7 +1149,7 @@ namespace Selmetra.Metcal.Editor.Project
 				result[0] = VSADDRESULT.ADDRESULT_Failure;
 
 				// Check if the file to be added is same as the existing and return with Cancel.
-				HierarchyNode child = this.FindChild(originalFile);
+				HierarchyNode child = this.FindChild(fileToBeAdded);
 				if (child != null)
 				{
 					if (NativeMethods.IsSamePath(originalFile, fileToBeAdded))
@@ -1389,9 +1392,9 @@ namespace Selmetra.Metcal.Editor.Project
 			get
 			{
 				var excludes = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-				// Only top-level children are walked; excluded items nested inside folders are not
-				// collected here, so they are still packed into the pxe.
-				foreach (var node in this.Children)
+				// All descendants are walked, so excluded items nested inside folders are collected
+				// as well.
+				foreach (var node in Descendants(this))
 				{
 					if (node.IsExcluded())
 					{
@@ -1404,6 +1407,18 @@ namespace Selmetra.Metcal.Editor.Project
 				}
 
 				return excludes;
+			}
+		}
+
+		private static IEnumerable<HierarchyNode> Descendants(HierarchyNode parent)
+		{
+			for (var node = parent.FirstChild; node != null; node = node.NextSibling)
+			{
+				yield return node;
+				foreach (var descendant in Descendants(node))
+				{
+					yield return descendant;
+				}
 			}
 		}
 
