@@ -110,9 +110,9 @@ namespace Selmetra.Metcal.Editor.Project
                     currentOpenAs.Close();
                 }
             }
-            if (File.Exists(fullFileName) == true)
+            if (File.Exists(savedProcFileName) == true)
             {
-                File.Delete(fullFileName); // remove mc file
+                File.Delete(savedProcFileName); // remove mc file
             }
             global::Zaltevik.ProcExt.ProToMc(pathPro, savedProcFileName); // creat mc file
             METCALProjectPackage.SetFileType(savedProcFileName);
