@@ -24,9 +24,15 @@ namespace Selmetra.Metcal.Editor.Project
             foreach (ProjectItem item in project.BuildProject.Items
                                 .Where(i => i.ItemType == "Compile"))
             {
-                // Each Compile item is read from disk relative to the project directory, so a
-                // missing file throws here.
-                foreach (var line in File.ReadAllLines(Path.Combine(item.Project.DirectoryPath, item.EvaluatedInclude))
+                // Each Compile item is read from disk relative to the project directory; a
+                // missing file is reported as a warning and skipped.
+                var path = Path.Combine(item.Project.DirectoryPath, item.EvaluatedInclude);
+                if (!File.Exists(path))
+                {
+                    output.Warning("File not found: " + path);
+                    continue;
+                }
+                foreach (var line in File.ReadAllLines(path)
                                          .Where(l => l.ToLower().Contains("instrument:")))
                 {
                     // Matching ignores case and is by substring. A line holding only "instrument:"
