@@ -239,9 +239,9 @@ namespace Selmetra.Metcal.Editor.Project
             // Nothing in this method ever sets the flag to true, so callers currently always see
             // false.
             excludeFromPackage = false;
-            char[] invalid = Path.GetInvalidFileNameChars();
+            char[] invalid = Path.GetInvalidPathChars();
             string temp = pic;
-            // A name with characters that are invalid in file names is rejected before
+            // A name with characters that are invalid in paths is rejected before
             // Path.Combine, which could otherwise throw on some of them. Note that the backslash
             // is not in this set on Windows, so full paths still pass.
             if (invalid.Where(c => temp.Contains(c)).Count() > 0)
@@ -280,7 +280,7 @@ namespace Selmetra.Metcal.Editor.Project
         private bool FindAValidProg(ref string prog, out bool excludeFromPackage, string tempPath = "")
         {
             excludeFromPackage = false;
-            char[] invalid = Path.GetInvalidFileNameChars();
+            char[] invalid = Path.GetInvalidPathChars();
             string temp = prog;
             if (invalid.Where(c => temp.Contains(c)).Count() > 0)
                 return false;
