@@ -308,12 +308,13 @@ namespace Selmetra.Metcal.Editor.Project
                             for (int j = 0; j < instrumentLines.Count; j++)
                             {
                                 // A cancel inside the line loop stops only this group's remaining
-                                // lines. The outer check then stops the rest. autoBuild stays on
-                                // here, but the pxe path only builds while the window is not
-                                // cancelled.
+                                // lines. The outer check then stops the rest. autoBuild is
+                                // turned off here as well, so no build runs over the cancelled
+                                // output.
                                 if (cancelBuild || ucCancelWindow.IsWindowCancelled)
                                 {
                                     consolHTMLs = false;
+                                    autoBuild = false;
                                     output.WriteLine("Error: User canceled project creation process.");
                                     completedMsg = "Project creation canceled. Please refer to the log file in the output folder:" + "\n" + outputDirProjects;
                                     messageBoxIcon = MessageBoxIcon.Exclamation;
@@ -407,7 +408,7 @@ namespace Selmetra.Metcal.Editor.Project
                                     metcalProject = (McProjectNode)proj.Object; //added outside the project loop as otherwise it fails           
                                                
                                     // Add the .pro to the project   
-                                    if (!AddToProj(metcalProject, Path.GetDirectoryName(projectFile), p, p.FullFileName, localRefsDefault, tempPath, instrumentLineFound))
+                                    if (!AddToProj(metcalProject, Path.GetDirectoryName(projectFile), l.First(x => x.SelectedInstrumentLine == instrumentLine), p.FullFileName, localRefsDefault, tempPath, instrumentLineFound))
                                     {
                                         //Using this store the name of the failed file for error message if the length is more an longer path name exception is thrown
                                         failedPath = proj.FileName;
