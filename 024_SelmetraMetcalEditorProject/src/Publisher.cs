@@ -432,19 +432,17 @@ namespace Selmetra.Metcal.Editor.Project
 
                if (excludeFromPackage)
                {
-                  // To Handle Reference to original project named procedures, which may possibly be referenced anywhere in tree, search on filename
+                  // To Handle Reference to original project named procedures, which may possibly be referenced anywhere in tree, search on full path
                   string projectFileName = System.IO.Path.GetFileName(projectItem.EvaluatedInclude);
                   string projectReference = String.Empty;
 
-                  // Only the top-level children of the project are checked, and the match is a
-                  // substring of the URL, so the first node whose URL contains the file name wins.
-                  for (HierarchyNode node = project.FirstChild; node != null; node = node.NextSibling)
+                  // The whole tree, folders included, is searched for the node whose path is the
+                  // item's full path.
+                  string itemFullPath = Path.GetFullPath(Path.Combine(projectItem.Project.DirectoryPath, projectItem.EvaluatedInclude));
+                  HierarchyNode node = project.FindChild(itemFullPath);
+                  if (node != null)
                   {
-                     if (node.Url.Contains(projectFileName))
-                     {
-                        projectReference = node.Url;
-                        break;
-                     }
+                     projectReference = node.Url;
                   }
 
                   // An excluded procedure with no matching node is skipped with no message.
@@ -770,9 +768,9 @@ namespace Selmetra.Metcal.Editor.Project
                      // the project is not updated at the destination.
                      if (!File.Exists(destPath))
                      {
-                        // The source path is the project folder plus the bare file name, so items
-                        // kept in subfolders are looked up at the wrong path.
-                        File.Copy(Path.Combine(projectItem.Project.DirectoryPath, contentFileName), destPath);
+                        // The source path is the project folder plus the item's relative path, so
+                        // items kept in subfolders are found.
+                        File.Copy(Path.Combine(projectItem.Project.DirectoryPath, projectItem.EvaluatedInclude), destPath);
                         pane.WriteLine("File copied: " + destPath);
                      }
                      else
@@ -794,7 +792,7 @@ namespace Selmetra.Metcal.Editor.Project
                      string destPath = Path.Combine(MetcalConfigurationManager.Instance.ProcedureDirectory, contentFileName);
                      if (!File.Exists(destPath))
                      {
-                        File.Copy(Path.Combine(projectItem.Project.DirectoryPath, contentFileName), destPath);
+                        File.Copy(Path.Combine(projectItem.Project.DirectoryPath, projectItem.EvaluatedInclude), destPath);
                         pane.WriteLine("File copied: " + destPath);
                      }
                      else
