@@ -285,11 +285,12 @@ namespace Selmetra.Metcal.Editor.Project
                 if (restart)
                 {
                     // Restart and Go both return 1 on a successful start; any other value quits
-                    // the run at once, but the code below still runs.
+                    // the run at once and returns.
                     int nStart = currentTestRun.Restart();
                     if (nStart != 1)
                     {
                         QuitTestRun();
+                        return;
                     }
 
                     // On restart the registers are cleared and seeded with INSTRUMENT and
@@ -322,6 +323,7 @@ namespace Selmetra.Metcal.Editor.Project
                     if (nStart != 1)
                     {
                         QuitTestRun();
+                        return;
                     }
                 }
 
