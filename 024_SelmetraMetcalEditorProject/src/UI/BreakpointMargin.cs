@@ -121,9 +121,9 @@ namespace Selmetra.Metcal.Editor.Project.UI
             this.textView = textView;
             this.textBuffer = textBuffer;
 
-            // The tagger subscribes to a shared manager and never unsubscribes, so the manager
-            // keeps every tagger alive.
+            // The tagger subscribes to a shared manager and unsubscribes when the view closes.
             METCALProjectPackage.Instance.TestRunManager.BreakpointsChanged += new BreakpointsChangedEvent(BreakpointsChanged);
+            this.textView.Closed += TextViewClosed;
         }
 
         #endregion Constructor
@@ -179,6 +179,12 @@ namespace Selmetra.Metcal.Editor.Project.UI
                 TagsChanged(this, new SnapshotSpanEventArgs(new SnapshotSpan(textBuffer.CurrentSnapshot, 0,
                     textBuffer.CurrentSnapshot.Length)));
             }
+        }
+
+        private void TextViewClosed(object sender, EventArgs e)
+        {
+            textView.Closed -= TextViewClosed;
+            METCALProjectPackage.Instance.TestRunManager.BreakpointsChanged -= new BreakpointsChangedEvent(BreakpointsChanged);
         }
 
         #endregion Public Methods
