@@ -67,9 +67,9 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             // ParameterType.ToString() ends in "&" for a by-reference parameter, so it is stripped
             // to leave the bare type name, for example "System.Int32&" becomes "System.Int32".
             DataTypeName = DataType.ToString().Replace("&", string.Empty);
-            // Only out parameters set ByRef; a plain ref parameter has a by-reference
-            // ParameterType but IsOut false, so it is recorded with ByRef false.
-            ByRef = argument.IsOut;
+            // Both out and plain ref parameters have a by-reference ParameterType, so both
+            // are recorded with ByRef true.
+            ByRef = argument.ParameterType.IsByRef || argument.IsOut;
             IsOptional = argument.IsOptional;
             Position = argument.Position;
             IsEnum = argument.ParameterType.IsEnum;
