@@ -194,8 +194,11 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
                 if (cboPropertyMethodName.Items.Count <= 0)
                 {
                     cboPropertyMethodName.ForeColor = Color.Red;
-                    radMethod.Checked = true;
                     radProperty.Enabled = false;
+                    if (radMethod.Enabled)
+                    {
+                        radMethod.Checked = true;
+                    }
                 }
                 else
                 {
@@ -209,8 +212,11 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
                 if (cboPropertyMethodName.Items.Count <= 0)
                 {
                     cboPropertyMethodName.ForeColor = Color.Red;
-                    radProperty.Checked = true;
                     radMethod.Enabled = false;
+                    if (radProperty.Enabled)
+                    {
+                        radProperty.Checked = true;
+                    }
                 }
                 else
                 {
