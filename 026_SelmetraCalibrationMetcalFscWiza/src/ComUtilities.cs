@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Win32;
@@ -633,10 +634,9 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
 															 promptToSelect, checkProps, checkMeths, promptForArgs,
 															 comInfo.Name, showSkipButton);
 
-								// This return happens after the first reference that could be
-								// created directly. The remaining references in this list are not
-								// visited by this call.
-								return;
+								// After a reference that could be created directly is written,
+								// the loop moves on to the remaining references in this list.
+								continue;
 							}
 							else {
 								bool found = false;
@@ -730,7 +730,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
 								}
 							}
 						}
-						else {
+						else if (Component.IsDefined(xmlDefinitionFile, ComponentType.COM, reference.Name) == false) {
 							// The referenced component is not defined.
 							OnWriteComponentFailed(new Component { Name = reference.Name }, null);
 						}
@@ -822,7 +822,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
 				}
 				else if (argument.Contains('.')) {
 					// Try to convert the string to a double.
-					arrayList.Add(Convert.ChangeType(argument, typeof (double)));
+					arrayList.Add(Convert.ChangeType(argument, typeof (double), CultureInfo.InvariantCulture));
 				}
 				else {
 					// Try to convert the string to an int.
