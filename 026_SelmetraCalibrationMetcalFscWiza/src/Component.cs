@@ -476,11 +476,14 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 
             // Once we've written all the data to the new file, overwrite the original
             // one with it.
-            File.Delete(xmlFile);
-            File.Copy(tempXmlFilePath2, xmlFile);
+            if (File.Exists(tempXmlFilePath2))
+            {
+                File.Delete(xmlFile);
+                File.Copy(tempXmlFilePath2, xmlFile);
 
-            // Delete the temporary file.
-            File.Delete(tempXmlFilePath2);
+                // Delete the temporary file.
+                File.Delete(tempXmlFilePath2);
+            }
 
             return true;
         }
