@@ -770,6 +770,11 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 
         private void PopulateComponent()
         {
+            if (_component == null)
+            {
+                return;
+            }
+
             // Only a brand-new component may be renamed. Existing definitions keep their name,
             // which they are looked up by.
             if (!_component.Name.Equals(_newComponent, System.StringComparison.CurrentCultureIgnoreCase))
