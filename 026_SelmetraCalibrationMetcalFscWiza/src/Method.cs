@@ -166,9 +166,9 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
     /// <param name="argumentModifiers"></param>
     public void GetArgumentTypeArray( out Type[] argumentTypes, out ParameterModifier[] argumentModifiers )
     {
-      // A ParameterModifier must be constructed with a count greater than zero, so calling this
-      // with no arguments throws before reaching the else branch.
-      ParameterModifier paramMod = new ParameterModifier(this.Arguments.Count);         // defines the type of each argument
+      // A ParameterModifier must be constructed with a count greater than zero, so at least one
+      // slot is allocated even when there are no arguments.
+      ParameterModifier paramMod = new ParameterModifier(Math.Max(this.Arguments.Count, 1));         // defines the type of each argument
       if (this.Arguments.Count > 0)
       {
         List<Type> types = new List<Type>();
