@@ -770,8 +770,8 @@ namespace MetConnect.Storage
 
 
       // The posts run in a fixed order. One try block covers all of them, so the first post that
-      // throws skips every later table, while tables already posted stay saved. This catch does
-      // not log, so the failing table is not recorded.
+      // throws skips every later table, while tables already posted stay saved. This catch logs
+      // the exception, so the failure is recorded.
       try
       {
         // An empty batch sends no request at all.
@@ -850,10 +850,11 @@ namespace MetConnect.Storage
           StorageLogger.Log("UpdateWorkOrderFullResults - Points update: " + detailSW.ElapsedMilliseconds.ToString() + "ms", LogVerbosity.Verbose);
         }
       }
-      catch
+      catch (Exception ex)
       {
-        // The failure is reported through the return value only. The exception is dropped.
+        // The failure is reported through the return value and the exception is logged.
         ok = false;
+        LogException(ex, "UpdateWorkOrderFullResults - batch update (later tables not posted)");
       }
 
       // The total is measured from the start of the method and includes the time spent in UI event
