@@ -242,6 +242,7 @@ namespace MetConnect.Storage
 
                     if (!SignIn(AuthCredentials, string.Empty))
                     {
+                        awaitingUserInput = false;
                         throw new OperationCanceledException("Could not connect to database, user canceled operation.");
                     }
                     awaitingUserInput = false;
