@@ -728,11 +728,10 @@ namespace MetConnect.Storage
 				var mtcAsset = GetLatestCalibration(asset.MtcAsset.nAssetUID);
 
 				// quit if we're not showing the dialog and we don't have the needed info
-				if ((!showDialog) && (mtcAsset == null))
+				if (!showDialog)
 				{
-					// Without the dialog and with no existing service record, both an interval and
-					// a unit must be supplied. Otherwise there is nothing to create the record
-					// from.
+					// Without the dialog, both an interval and a unit must be supplied. Otherwise
+					// there is nothing to create or update the record from.
 					if (String.IsNullOrWhiteSpace(newInterval) ||
 						String.IsNullOrWhiteSpace(newUnit))
 					{
@@ -758,8 +757,7 @@ namespace MetConnect.Storage
 
 					// update it
 					mtcAsset.cInterval = newInterval;
-					// A blank newInterval or newUnit overwrites an existing record as supplied,
-					// because the earlier check only applies when no record exists.
+					// Blank values never reach here, because the earlier check returns first.
 					mtcAsset.cIntervalUOM = newUnit;
 
 					didChange = true;
