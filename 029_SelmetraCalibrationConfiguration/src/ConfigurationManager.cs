@@ -324,6 +324,7 @@ namespace Selmetra.Calibration.Configuration
                         if (!WriteSetting(section, key, value))
                         {
                             this._messageQueue.AppendLine($"Writing the setting for key '{key}' value '{value}' failed");
+                            success = false;
                         }
                     }
                 }
@@ -345,6 +346,7 @@ namespace Selmetra.Calibration.Configuration
                         if (!WriteSetting(section, key, null, true))
                         {
                             this._messageQueue.AppendLine($"Removing the setting for key '{key}' failed");
+                            success = false;
                         }
                     }
                 }
@@ -357,9 +359,8 @@ namespace Selmetra.Calibration.Configuration
             }
             finally
             {
-                // The baseline is only replaced when no exception occurred. Individual write
-                // failures only add a message, so they still count as saved here and will not be
-                // retried by the next save.
+                // The baseline is only replaced when no exception occurred. A failed setting write
+                // marks the save as failed, so the baseline is kept and the next save retries it.
                 if (success)
                 {
                     _originalSettings = new Dictionary<string, string>(_settings, StringComparer.CurrentCultureIgnoreCase);
@@ -481,10 +482,9 @@ namespace Selmetra.Calibration.Configuration
             // before being passed to the Unicode API.
             var s = Encoding.Default.GetString(Encoding.UTF8.GetBytes(section));
             var k = Encoding.Default.GetString(Encoding.UTF8.GetBytes(key));
-            // Without deleteKeyIfEmpty, a null value reaches Encoding.UTF8.GetBytes, which throws
-            // ArgumentNullException.
-            var v = deleteKeyIfEmpty && string.IsNullOrWhiteSpace(value) ? null : Encoding.Default.GetString(Encoding.UTF8.GetBytes(value));
-            return (WritePrivateProfileString(s, k, v, _iniFileName) != 0);
+            // Without deleteKeyIfEmpty, a null value is written as an empty string.
+            var v = deleteKeyIfEmpty && string.IsNullOrWhiteSpace(value) ? null : Encoding.Default.GetString(Encoding.UTF8.GetBytes(value ?? string.Empty));
+            return (WritePrivateProfileString(s, k, v, Path.GetFullPath(_iniFileName)) != 0);
         }
 
         #endregion
