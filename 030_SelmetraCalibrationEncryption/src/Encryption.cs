@@ -238,7 +238,12 @@ namespace Selmetra.Calibration.Encryption
 				{
 				
 					var plainTextBytes = new Byte[cipherTextBytes.Length];
-					var decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+					var decryptedByteCount = 0;
+					int read;
+					while ((read = cryptoStream.Read(plainTextBytes, decryptedByteCount, plainTextBytes.Length - decryptedByteCount)) > 0)
+					{
+						decryptedByteCount += read;
+					}
 					var bytes = new Byte[decryptedByteCount];
 					Array.Copy(plainTextBytes, bytes, bytes.Length);
 					
