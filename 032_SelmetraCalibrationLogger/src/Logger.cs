@@ -165,7 +165,9 @@ namespace Selmetra.Calibration.Logger
                 }
                 else
                 {
+                    _timer?.Dispose();
                     _timer = null;
+                    _maxAgeTimer?.Dispose();
                     _maxAgeTimer = null;
                 }
             }
