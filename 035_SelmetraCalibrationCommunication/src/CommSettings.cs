@@ -222,6 +222,7 @@ namespace Selmetra.Calibration.Communications
                         this.PrimaryAddress = gpibSettings.PrimaryAddress;
                         this.SecondaryAddress = gpibSettings.SecondaryAddress;
                         this.HasSecondaryAddress = gpibSettings.HasSecondaryAddress;
+                        this.Is4882Compliant = gpibSettings.Is4882Compliant;
                     }
                     break;
                 case InterfaceType.Serial:
