@@ -307,7 +307,7 @@ namespace Selmetra.Calibration.Communications
                     var commInterface = new CommunicationBase();
 
                     // Set the communication interface type based on the ID pattern match
-                    if (id.IndexOf("COM", StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    if (id.IndexOf("COM", StringComparison.CurrentCultureIgnoreCase) >= 0 && !id.Contains("::"))
                     {
                         commInterface.Settings = new SerialSettings(id);
                     }
