@@ -919,8 +919,10 @@ namespace Selmetra.Calibration.Communications.UserInterface
                                 // rows from the settings object; without it the new board would be
                                 // lost. The rebuilt address row has null Options, and
                                 // UpdateGpibAddresses then fills them for the new board.
+                                var previousItems = _gridItems;
                                 SaveGpibSettings();
                                 ConfigureSettings();
+                                RestoreAdvancedValues(previousItems);
                                 UpdateGpibAddresses();
                             }
                             break;
@@ -930,10 +932,12 @@ namespace Selmetra.Calibration.Communications.UserInterface
                                 CommEnumHelper.GetPortName(setting.Value.GetValueFromDescription<MetcalSerialPort>()))
                             {
                                 // selected a different serial port so update the settings
+                                var previousSerialItems = _gridItems;
                                 SaveSerialSettings();
                                 // The grid is rebuilt so the line parameter rows appear or
                                 // disappear to match the new port.
                                 ConfigureSettings();
+                                RestoreAdvancedValues(previousSerialItems);
 
                             }
                             break;
@@ -942,10 +946,12 @@ namespace Selmetra.Calibration.Communications.UserInterface
                             if (_settings is VisaSettings visaSettings && visaSettings.ResourceId != setting.Value)
                             {
                                 // selected a different resource id so update the fields
+                                var previousVisaItems = _gridItems;
                                 SaveVisaSettings();
                                 // The grid is rebuilt and the resource validation runs again for
                                 // the new resource.
                                 ConfigureSettings();
+                                RestoreAdvancedValues(previousVisaItems);
                             }
                             break;
                     }
@@ -995,6 +1001,24 @@ namespace Selmetra.Calibration.Communications.UserInterface
             {
                 ErrorMessage = validationError;
                 EnableTestButton = false;
+            }
+        }
+
+        /// <summary>
+        /// Copies the typed advanced and timeout values from the previous rows into the rebuilt
+        /// rows, so a rebuild does not discard them.
+        /// </summary>
+        private void RestoreAdvancedValues(List<Setting> previousItems)
+        {
+            foreach (var key in new[] { _ieee4882CompliantKey, _commandTerminatorKey, _responseTerminatorKey, _timeoutKey })
+            {
+                var previous = previousItems?.FirstOrDefault(i => i.Key.Equals(key));
+                var current = _gridItems?.FirstOrDefault(i => i.Key.Equals(key));
+
+                if (previous != null && current != null)
+                {
+                    current.Value = previous.Value;
+                }
             }
         }
 
