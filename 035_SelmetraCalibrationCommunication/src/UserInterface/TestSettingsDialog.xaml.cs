@@ -296,14 +296,14 @@ namespace Selmetra.Calibration.Communications.UserInterface
 		}
 
 		/// <summary>
-		/// Dictionary.Add throws when the key already exists, so a second call on the same
-		/// interface raises an exception, which the caller shows as an error.
+		/// The indexer overwrites an existing key, so calling this again on the same
+		/// interface leaves the setting in place.
 		/// </summary>
 		private void ConfigureInterfaceSettings()
 		{
 			if (_commInterface.IsGpib)
 			{
-				((Dictionary<string, object>)_commInterface.Parameters).Add("DataTerminationMode", "SetEnd");
+				((Dictionary<string, object>)_commInterface.Parameters)["DataTerminationMode"] = "SetEnd";
 			}
 		}
 	}
