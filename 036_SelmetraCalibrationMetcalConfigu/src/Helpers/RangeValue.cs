@@ -40,7 +40,7 @@ namespace Selmetra.Calibration.Metcal.Configuration.Helpers
         {
             // The number is always written with at least one decimal and a dot, whatever the
             // culture, for example "2.5GHz" or "100.0kHz".
-            return $"{Number:0.0}{Units}".ReplaceDecimalSeparatorWithDot();
+            return $"{Number:0.0################}{Units}".ReplaceDecimalSeparatorWithDot();
         }
     }
 }
