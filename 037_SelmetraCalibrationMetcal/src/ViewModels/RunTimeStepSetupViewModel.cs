@@ -413,16 +413,20 @@ namespace Selmetra.Calibration.Metcal.ViewModels
                 _lstSelectProcedureItems.Add(item);
             }
 
-            // With no items, SetCurrentProcedureItem would find nothing to select, so only the
-            // visibility bindings are refreshed.
+            // With no items, SetCurrentProcedureItem would find nothing to select, so the
+            // selection is cleared and the bindings are refreshed here.
             if (_lstSelectProcedureItems.Any())
             {
                 SetCurrentProcedureItem();
             }
             else
             {
-                NotifyOfPropertyChange(() => IsSelectProcedureDropDownButtonVisible);
+                _selectedProcedureItem = null;
+                IsSelectProcedureDropDownButtonVisible = false;
+                CanBtnSelectProcedureDropDown = false;
                 NotifyOfPropertyChange(() => IsSelectProcedureDropDownComboVisible);
+                NotifyOfPropertyChange(() => SelectedProcedureItemText);
+                NotifyOfPropertyChange(() => SelectProcedureToolTip);
             }
         }
 
@@ -599,6 +603,10 @@ namespace Selmetra.Calibration.Metcal.ViewModels
 
             // Runs PerformSelectingProcedure with the combo's own item and index, which then
             // become the saved selection mode.
+            if (cb.SelectedItem == null)
+            {
+                return;
+            }
             _selectedProcedureItem = (ComboBoxItem)cb.SelectedItem;
             _procedureSelectionIndex = cb.SelectedIndex;
 
