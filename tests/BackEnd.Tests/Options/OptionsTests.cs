@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using MetCalInstrumentLibrary.Helpers;
 using MetCalInstrumentLibrary.Instruments;
@@ -278,6 +280,15 @@ namespace BackEnd.Tests.Options
                 McRegistry.MetcalStorage = savedStorage;
                 if (before == null) File.Delete(metcalIni); else { File.WriteAllText(metcalIni, before); mcm.LoadSettings(metcalIni); }
             }
+        }
+
+        [Fact]
+        public void SG5030EmulationAddress_FromAddressZeroWithNoneFree_Ends()
+        {
+            // A start at address 0 (what a null address converts to); only the main device's address is in the list.
+            var search = Task.Run(() => GeneralHelper.GetSG5030EmulationAddress("00", "05", new ObservableCollection<string> { "05" }));
+            Assert.True(search.Wait(10000));
+            Assert.Equal("30", search.Result);
         }
     }
 }
