@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Threading;
 using Selmetra.Calibration.MigrationFunctions;
 using Xunit;
 
@@ -34,6 +35,21 @@ namespace BackEnd.Tests.Vellavan
             Assert.Equal(VellaVan.InvalidNumberString, VellaVan.ValidateNumberString("1.2.3", CultureInfo.InvariantCulture));
             Assert.Equal("5.12346E+000", VellaVan.GetFormattedValueBySignificantDigits(5.1234581, 6, CultureInfo.InvariantCulture));
             Assert.Equal(string.Empty, VellaVan.GetFormattedValueBySignificantDigits(null, 6, CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void NumberText_IsValidatedInTheRequestedCulture_NotTheThreadCulture()
+        {
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                Assert.Equal("12.5", VellaVan.ValidateNumberString("12.5", CultureInfo.InvariantCulture));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
         }
     }
 }
