@@ -113,6 +113,17 @@ namespace BackEnd.Tests.Communications
         }
 
         [Fact]
+        public void Gpib_SendsOnlyTheCountedBytesOfABuffer()
+        {
+            Gpib.Add(0, 5, 0, Idn);
+            var port = Open(InterfaceType.GPIB, "GPIB0:5");
+            Assert.True(port.Open(), port.LastErrorMessage);
+
+            Assert.Equal(0, port.Send(Encoding.ASCII.GetBytes("*RST\nXXXXXX"), 5, false));
+            Assert.Equal(new[] { "*RST\n" }, Gpib.Received(0, 5));
+        }
+
+        [Fact]
         public void DeviceCheck_FindsGpibInstrumentAtItsAddressOnly()
         {
             Gpib.Add(0, 5, 0, Idn);
