@@ -103,6 +103,17 @@ namespace BackEnd.Tests.Editor
         }
 
         [Fact]
+        public void McFileInfo_LoadsAFileWithAStepNumberAlone()
+        {
+            var path = Path.Combine(dir, "meter.mc");
+            File.WriteAllText(path, Procedure + "  1.005\r\n");
+
+            var info = new McFileInfo(path);
+
+            Assert.Equal(new[] { "Selmetra 87V Sub Check" }, info.SubCalls.ToArray());
+        }
+
+        [Fact]
         public void Tagger_TurnsProcedureTextIntoTokens()
         {
             var snapshot = new TextSnapshot("   INSTRUMENT: Selmetra 87V\r\n# a comment\r\n  1.001  DISP  Hello\r\n#=====\r\n");
