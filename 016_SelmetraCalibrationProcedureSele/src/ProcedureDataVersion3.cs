@@ -127,7 +127,7 @@ namespace Selmetra.Calibration.ProcedureSelector
         /// </summary>
         internal override ProcedureData MemberwiseCopy()
         {
-            var copy = new ProcedureDataVersion3();
+            var copy = (ProcedureDataVersion3)this.MemberwiseClone();
             // Unlike versions 1 and 2, the bytes are cloned, so this copy is independent of the
             // original.
             copy.fileBytes = (byte[])this.fileBytes.Clone();
