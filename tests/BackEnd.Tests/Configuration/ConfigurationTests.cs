@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.Metcal.Configuration.Enums;
 using Selmetra.Calibration.Metcal.Configuration.Exceptions;
@@ -129,6 +130,17 @@ namespace BackEnd.Tests.Configuration
             Assert.Equal(2, icm.GetConfiguredDeviceCount());
             Assert.Equal("12 Months", icm.FindDeviceByAssetNumber("A-200").Interval.ToString());
             Assert.Equal("05", ((GpibSettings)icm.FindDeviceByInterfaceAddress("0:05").InterfaceSettings).GetName().Split(':')[1]);
+        }
+
+        [Fact]
+        public void InstrumentConfiguration_ConvertsEachAuxiliaryDeviceOfALegacyLine()
+        {
+            var legacy = Path.Combine(_dir, "instrument.cfg");
+            File.WriteAllText(legacy, "05:Agilent 53131A,Sensor A,Sensor B");
+            var icm = InstrumentConfigurationManager.Instance;
+
+            Assert.True(icm.LoadConfiguration(legacy));
+            Assert.Equal(new[] { "Sensor A", "Sensor B" }, icm.GetConfiguredDevice(DeviceCode.Agilent53131A).AuxiliaryDevices.Select(a => a.Name));
         }
 
         [Fact]

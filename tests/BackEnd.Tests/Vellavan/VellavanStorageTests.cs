@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -290,6 +291,23 @@ namespace BackEnd.Tests.Vellavan
             // The results' extension rows, added in the same save as their results, are linked to them as stored.
             var results = _f.Server.Store.Query<CallSheetResult>("CallSheetResults").Select(r => r.nCallSheetResultUID).ToList();
             Assert.All(_f.Server.Store.Query<CallSheetResultEx>("CallSheetResultEx"), x => Assert.Contains(x.nCallSheetResultUID, results));
+        }
+
+        [Fact]
+        public void ResultToPoint_StoresTheTurAsWritten_WhateverTheCulture()
+        {
+            var saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var point = new global::Vellavan.Storage.ResultToPoint();
+                point.TransformResult(new CallSheet(), new Result { RowNum = 1, Fsc = "VSET", Tur = "4.5" }, (global::Vellavan.Storage.MtsMetcalStorage)_f.Storage);
+                Assert.Equal(4.5, point.PointExNumeric.nField030);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
+            }
         }
 
         [Fact]
