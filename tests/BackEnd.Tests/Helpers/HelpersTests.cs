@@ -99,6 +99,14 @@ namespace BackEnd.Tests.Helpers
         }
 
         [Fact]
+        public void FloatingPointCalculator_RoundsSmallFractionsAndCarriesToAWholeNumber()
+        {
+            Assert.Equal(0.012, FloatingPointCalculator.RoundToIncrement(0.0123, 0.001));
+            Assert.Equal(0, FloatingPointCalculator.RoundToIncrement(0.07, 1));
+            Assert.Equal("10", FloatingPointCalculator.RoundToSignificantDigits(CultureInfo.InvariantCulture, 9.96, 1));
+        }
+
+        [Fact]
         public void DateTimeHelper_FormatsAndParsesVariableDatDates()
         {
             var when = new DateTime(2024, 1, 31, 14, 5, 9);
