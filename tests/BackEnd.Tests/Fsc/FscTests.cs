@@ -155,6 +155,50 @@ namespace BackEnd.Tests.Fsc
             }
         }
 
+        /// <summary>An M register written as "M[n]" among a function's arguments passes the register's value.</summary>
+        [Fact]
+        public void LibFsc_PassesAnMRegisterArgumentByItsValue()
+        {
+            var dir = NewTempDir();
+            string defFile = Path.Combine(dir, "libraryfsc.xml"), mapFile = Path.Combine(dir, "datatypemap.xml");
+            var libc = new Component { Name = "libc.so.6", CompType = ComponentType.DLL };
+            var abs = new Method { Name = "abs", ReturnDataTypeName = "int" };
+            abs.Arguments.Add(new Argument { Name = "x", DataTypeName = "int" });
+            libc.Methods.Add(abs);
+            Assert.True(libc.WriteComponent(defFile));
+            Assert.True(new DataType { Source = "int", Target = "System.Int32" }.WriteDataType(mapFile));
+
+            string libcDir = new[] { "/lib", "/lib64", "/usr/lib" }.SelectMany(d => new[] { d }.Concat(Directory.Exists(d) ? Directory.GetDirectories(d) : new string[0]))
+                .First(d => File.Exists(Path.Combine(d, "libc.so.6")));
+            string oldPath = Environment.GetEnvironmentVariable("Path");
+            var reg = new FakeMcReg();
+            var nv = new FakeMcNv();
+            var fsc = LibFsc.Instance;
+            fsc.LibDestroy();
+            try
+            {
+                Environment.SetEnvironmentVariable("Path", libcDir);
+                Assert.True(fsc.LibGetMcUtilObj(new FakeMcUtil { Folder = dir }));
+                Assert.True(fsc.LibGetMcRegObj(reg));
+                Assert.True(fsc.LibGetMcNvObj(nv));
+                using (var libStream = File.OpenRead(defFile))
+                using (var mapStream = File.OpenRead(mapFile))
+                {
+                    fsc.LibGetDefStream(libStream, mapStream);
+                    Assert.Equal(1, Run("DLL lib = \"libc.so.6\";"));
+                    reg.M[3] = -4;
+                    Assert.Equal(0, Run("r = lib.abs(M[3]);"));
+                    Assert.Equal("4", nv.Vars["r"]);
+                }
+            }
+            finally
+            {
+                fsc.LibDestroy();
+                fsc.LibGetDefStream(null, null);
+                Environment.SetEnvironmentVariable("Path", oldPath);
+            }
+        }
+
         /// <summary>
         /// A COM component with a property, a method and an enumeration and a struct go into one
         /// definition file and come back the same; rewriting a member replaces the entry; the data
