@@ -459,7 +459,7 @@ namespace Selmetra.Metcal.Editor.Project
             if (dups.Count > 0)
             {
                 var vmw = new ConflictResolutionPxeUIDialog(dups);
-                cancelWindow.Dispatcher.Invoke(() => cancelWindow.WindowState = System.Windows.WindowState.Minimized);
+                cancelWindow?.Dispatcher.Invoke(() => cancelWindow.WindowState = System.Windows.WindowState.Minimized);
                 bool? result = vmw.ShowDialog();
                 if (!result.HasValue)
                 {
