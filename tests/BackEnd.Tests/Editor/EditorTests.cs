@@ -326,6 +326,43 @@ namespace BackEnd.Tests.Editor
             Assert.Equal("Ada Admin", info.Author);
         }
 
+        [Fact]
+        public void OpenProcedureChecker_WarnsOfAProjectFileMissingOnDiskAndChecksTheOthers()
+        {
+            var pane = Host();
+            var procedure = Activator.CreateInstance(typeof(Selmetra.Calibration.ProcedureSelector.Procedure), true);
+            typeof(Selmetra.Calibration.ProcedureSelector.Procedure).GetProperty("PipedInstrumentLines", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(procedure, "Selmetra 87V | Selmetra 87V Sub");
+            var proxy = new Selmetra.Calibration.ProcedureSelector.ProcedureProxy("Selmetra 87V", (Selmetra.Calibration.ProcedureSelector.Procedure)procedure);
+            // Gone.mc is listed in the project but was deleted from disk.
+            using (var project = LoadProject("<Compile Include=\"Gone.mc\" /><Compile Include=\"Main.mc\" />", string.Empty,
+                ("Main.mc", "INSTRUMENT:            Selmetra 87V\r\n  1.001  DISP   Hello\r\n")))
+            {
+                OpenProcedureChecker.Run(METCALProjectPackage.Instance, project, pane, proxy);
+            }
+
+            var text = pane.Text.ToString();
+            Assert.Contains("Gone.mc", text);
+            Assert.Contains("Instrument line: selmetra 87v already part of current project", text);
+            Assert.Contains("Check complete.", text);
+        }
+
+        [Fact]
+        public void ProjectFactory_Cleanup_DisposesEveryProjectAndItsFiles()
+        {
+            Host();
+            var project = LoadProject("<Compile Include=\"Main.mc\" />", string.Empty, ("Main.mc", "INSTRUMENT: Selmetra 87V\r\n"));
+            var file = project.FirstChild;
+            var factory = new McProjectFactory(METCALProjectPackage.Instance);
+            factory.Projects.Add(project);
+
+            factory.Cleanup();
+
+            Assert.NotNull(file);
+            Assert.True(file.IsDisposed && project.IsDisposed);
+            Assert.Empty(factory.Projects);
+        }
+
         /// <summary>Writes a procedure project file with its files into the test folder and loads it as the project factory does.</summary>
         private McProjectNode LoadProject(string items, string properties, params (string Name, string Text)[] files)
         {
