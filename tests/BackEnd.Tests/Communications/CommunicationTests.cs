@@ -154,6 +154,17 @@ namespace BackEnd.Tests.Communications
         }
 
         [Fact]
+        public void Manager_GivesVisaSettingsForResourceWithComInHostName()
+        {
+            const string id = "TCPIP0::meter.example.com::inst0::INSTR";
+            try
+            {
+                Assert.IsType<VisaSettings>(Manager.GetCommunicationsInterface(id).Settings);
+            }
+            finally { Manager.RemoveCommunicationsInterface(id); }
+        }
+
+        [Fact]
         public void Manager_ListsBoardsListenersAndVisaResources()
         {
             Gpib.BoardCount = 2;

@@ -101,6 +101,29 @@ namespace BackEnd.Tests.Configuration
         }
 
         [Fact]
+        public void UserConfiguredInstruments_SaveWritesNullValueAsEmpty()
+        {
+            var file = Path.Combine(_dir, "user_instruments.ini");
+            File.WriteAllLines(file, new[] { "[My Meter]", "model=M1" });
+            var manager = UserConfiguredInstrumentsManager.Instance;
+
+            Assert.True(manager.LoadSettings(file));
+            Assert.True(manager.AddOrUpdateSetting("My Meter", "asset", null));
+            Assert.True(manager.SaveSettings());
+            Assert.False(manager.IsDirty);
+
+            Assert.True(manager.LoadSettings(file));
+            Assert.True(manager.TryGetValue("My Meter", "asset", out var asset));
+            Assert.Equal(string.Empty, asset);
+        }
+
+        [Fact]
+        public void FrequencyRange_KeepsAllTypedDecimals()
+        {
+            Assert.Equal("2.25GHz-4.125GHz", new FrequencyRange(PowerSensors.AgilentN5532A_550, "2.25GHz-4.125GHz").ToString());
+        }
+
+        [Fact]
         public void InstrumentConfiguration_ConvertsLegacyFileAndSavesChanges()
         {
             // The older line format: address (or COM port, or ':' for manual), name, (attributes), {asset}.
