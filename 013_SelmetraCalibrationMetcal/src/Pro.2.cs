@@ -8,26 +8,26 @@ namespace Selmetra.Calibration.Metcal
     public static partial class Pro
     {
         /// <summary>
-        /// Yields (start offset, length) for nh records laid end to end from firstFscByte. Each
-        /// length is read from the stream as the sequence advances, so the stream position at
-        /// enumeration time matters for V2. nh of zero or less yields nothing.
+        /// Yields (start offset, length) for recordCount records laid end to end from firstFscByte.
+        /// Each length is read from the stream as the sequence advances, so the stream position at
+        /// enumeration time matters for V3. recordCount of zero or less yields nothing.
         /// </summary>
-        static private IEnumerable<Tuple<long, long>> getFscSegments(BinaryReader br, int nh, long firstFscByte, Versions v)
+        static private IEnumerable<Tuple<long, long>> getFscSegments(BinaryReader br, int recordCount, long firstFscByte, Versions v)
         {
             FSharpRef<long> position = new FSharpRef<long>(firstFscByte);
 
-            IEnumerable<int> lines = Microsoft.FSharp.Core.Operators.OperatorIntrinsics.RangeInt32(0, 1, nh - 1);
+            IEnumerable<int> lines = Microsoft.FSharp.Core.Operators.OperatorIntrinsics.RangeInt32(0, 1, recordCount - 1);
 
             using (IEnumerator<int> lineEnumerator = lines.GetEnumerator())
             {
                 while (lineEnumerator.MoveNext())
                 {
-                    long num = readFscLength(br, v);
-                    long item = position.contents;
+                    long length = readFscLength(br, v);
+                    long start = position.contents;
                     // Create tuple of beginning of packet & bytes length.
-                    Tuple<long, long> segment = new Tuple<long, long>(item, num);
+                    Tuple<long, long> segment = new Tuple<long, long>(start, length);
 
-                    position.contents += num;
+                    position.contents += length;
 
                     yield return segment;
                 }
@@ -45,8 +45,8 @@ namespace Selmetra.Calibration.Metcal
             long length = segment.Item2;
 
             s.Position = start;
-            uint code = ed(br, v, null);
-            uint type = ed(br, v, null);
+            uint code = readHeaderField(br, v);
+            uint type = readHeaderField(br, v);
 
             s.Position = start + fscHeaderLength;
             int count = (int)(length - fscHeaderLength);

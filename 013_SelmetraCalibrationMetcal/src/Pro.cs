@@ -29,10 +29,10 @@ namespace Selmetra.Calibration.Metcal
                 throw new Exception(msg);
             }
 
-            const int pos = 12;
+            const int versionOffset = 12;
             // Offset 12 is the last byte of the version field, so only that byte decides the
             // version.
-            s.Position = pos; // Seek last byte of pro version.
+            s.Position = versionOffset; // Seek last byte of pro version.
             var version = br.ReadByte();
             switch (version)                    // Compare last byte.
             {
@@ -50,9 +50,8 @@ namespace Selmetra.Calibration.Metcal
             }
         }
         /// <summary>
-        /// V2 records, whose Tag is 2 even though their case is named V2, carry their own 16-bit
-        /// length and advance the reader by two bytes. Every other version uses a fixed 92-byte
-        /// record and reads nothing.
+        /// V3 records, whose Tag is 2, carry their own 16-bit length and advance the reader by two
+        /// bytes. Every other version uses a fixed 92-byte record and reads nothing.
         /// </summary>
         internal static long readFscLength(BinaryReader br, Versions proVersion)
         {
@@ -74,43 +73,42 @@ namespace Selmetra.Calibration.Metcal
             Stream s = br.BaseStream;
 
             s.Position = 0L;                    // Seek start of file.
-            const long N = 13;
+            const long statusOffset = 13;
             Versions v = readVersion(br);
 
             byte c;
-            Stream s2 = br.BaseStream;
             // Offset 13 is the byte right after the version byte, and it must be 18 for the file
             // to be accepted.
-            s2.Position = N;
+            s.Position = statusOffset;
             c = br.ReadByte();
 
-            string bytes;
+            string msg;
             if (c != 18)
             {
-                bytes = string.Format("not an executable .pro, status: {0}", c);
-                throw new Exception(bytes);
+                msg = string.Format("not an executable .pro, status: {0}", c);
+                throw new Exception(msg);
             }
 
-            const long pos = 17;
+            const long countOffset = 17;
 
-            s.Position = pos;
+            s.Position = countOffset;
             // The record count is the sum of two 16-bit counts at offsets 17 and 19. The sum is
             // cast back to short, so a total above 32767 wraps negative and yields no records.
-            var n1 = br.ReadInt16();
-            var n2 = br.ReadInt16();
-            short nh = (short)(n1 + n2);
+            var firstCount = br.ReadInt16();
+            var secondCount = br.ReadInt16();
+            short recordCount = (short)(firstCount + secondCount);
 
             long initGap;
             // Where the first record starts depends on the version's Tag. Tag 1 (V2) starts at
-            // 3479 plus two bytes per record, for example nh=10 gives 3499. Tag 2 (V3) starts at
-            // 182, and Tag 0 (V1) at 3479.
+            // 3479. Tag 2 (V3) starts at 3479 plus two bytes per record, for example
+            // recordCount=10 gives 3499, and Tag 0 (V1) at 182.
             switch (v.Tag)
             {
                 case 1:
                     initGap = 3479L;
                     break;
                 case 2:
-                    initGap = 3479L + nh * 2L;
+                    initGap = 3479L + recordCount * 2L;
                     break;
                 default:
                     initGap = 182L;
@@ -140,7 +138,7 @@ namespace Selmetra.Calibration.Metcal
 
             // Segments are materialized into a list first, so all length reads happen before any
             // record body read moves the stream position.
-            var segments = SeqModule.ToList(getFscSegments(br, nh, initGap, v));
+            var segments = SeqModule.ToList(getFscSegments(br, recordCount, initGap, v));
             var mapFunc = FSharpFunc<Tuple<long, long>, FscBytes>.FromConverter(
                 segment => readFscBytes(br, s, v, fscHeaderLength, segment));
             return SeqModule.Map(mapFunc, segments);
@@ -159,8 +157,8 @@ namespace Selmetra.Calibration.Metcal
             {
                 case 0:
                     {
-                        var num1 = instrumentLine.IndexOf('(');
-                        switch (num1 - -1)
+                        var parenPos = instrumentLine.IndexOf('(');
+                        switch (parenPos - -1)
                         {
                             case 0:
                                 {
@@ -169,20 +167,20 @@ namespace Selmetra.Calibration.Metcal
                                     throw new Exception(msg);
                                 }
                             default:
-                                return instrumentLine.Substring(0, num1).Trim();
+                                return instrumentLine.Substring(0, parenPos).Trim();
                         }
                     }
                 default:
                     {
-                        var l1 = instrumentLine.Substring(0, colonPos);
-                        var num1 = l1.IndexOfAny(new char[] { '(', '"' });
+                        var beforeColon = instrumentLine.Substring(0, colonPos);
+                        var cutPos = beforeColon.IndexOfAny(new char[] { '(', '"' });
 
-                        switch (num1 - -1)
+                        switch (cutPos - -1)
                         {
                             case 0:
-                                return l1.Trim();
+                                return beforeColon.Trim();
                             default:
-                                return l1.Substring(0, num1).Trim();
+                                return beforeColon.Substring(0, cutPos).Trim();
                         }
                     }
             }
@@ -217,19 +215,18 @@ namespace Selmetra.Calibration.Metcal
         /// </summary>
         public static FSharpList<string> readInstrumentLines(BinaryReader br)
         {
-            string f(string procedure) => procedure.TrimEnd();
-            string g(FscBytes fsc) => fscAsAscii(fsc);
-            bool h(FscBytes fsc) => isInstrumentLine(fsc);
+            string trimEnd(string line) => line.TrimEnd();
+            string toText(FscBytes fsc) => fscAsAscii(fsc);
+            bool isInstrument(FscBytes fsc) => isInstrumentLine(fsc);
 
-            bool proc(FscBytes fsc) => fsc.Type == 4u;
+            bool isHeader(FscBytes fsc) => fsc.Type == 4u;
 
-            var thing = SeqModule.TakeWhile(FSharpFunc<FscBytes, bool>.FromConverter(proc), read(br));
-            var thing3 = SeqModule.Filter(FSharpFunc<FscBytes, bool>.FromConverter(h), thing);
-            var thing2 = SeqModule.Map(FSharpFunc<FscBytes, string>.FromConverter(g), thing3);
-            var thing4 = SeqModule.Map(FSharpFunc<string, string>.FromConverter(f), thing2);
-            var thing5 = SeqModule.ToList(thing4);
+            var headerRecords = SeqModule.TakeWhile(FSharpFunc<FscBytes, bool>.FromConverter(isHeader), read(br));
+            var instrumentRecords = SeqModule.Filter(FSharpFunc<FscBytes, bool>.FromConverter(isInstrument), headerRecords);
+            var texts = SeqModule.Map(FSharpFunc<FscBytes, string>.FromConverter(toText), instrumentRecords);
+            var lines = SeqModule.Map(FSharpFunc<string, string>.FromConverter(trimEnd), texts);
 
-            return thing5;
+            return SeqModule.ToList(lines);
         }
 
         public static Version parseVersion(string s)
@@ -238,15 +235,14 @@ namespace Selmetra.Calibration.Metcal
 
             var regex = new Regex(@"\d+");
 
-            int size = 4;
+            int maxParts = 4;
 
-            var thing1 = regex.Matches(s);
+            var matchCollection = regex.Matches(s);
 
-            var thing2 = SeqModule.Cast<System.Text.RegularExpressions.Match>(thing1);
-            var thing3 = SeqModule.Truncate(size, thing2);
-            var thing4 = ArrayModule.OfSeq(thing3);
+            var matches = SeqModule.Cast<System.Text.RegularExpressions.Match>(matchCollection);
+            var firstMatches = SeqModule.Truncate(maxParts, matches);
 
-            var vals = thing4;
+            var vals = ArrayModule.OfSeq(firstMatches);
             if (vals.Length > 0)
             {
                 major = int.Parse(vals[0].Value);

@@ -13,7 +13,7 @@ namespace Selmetra.Calibration.Metcal
         internal const uint RevisionCode = 4u;
 
         /// <summary>Reads one field of a record header: 32 bits in V3 (24-byte header), 16 bits otherwise.</summary>
-        internal static uint ed(BinaryReader br, Versions v, Unit _)
+        internal static uint readHeaderField(BinaryReader br, Versions v)
         {
             return v.IsV3 ? br.ReadUInt32() : br.ReadUInt16();
         }
