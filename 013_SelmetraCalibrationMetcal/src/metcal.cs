@@ -28,7 +28,7 @@ namespace Selmetra.Calibration.Metcal {
       // Selects MainProcedure elements whose text is "True" in any case, then takes the Include
       // attribute of their parent item. Parents without Include are skipped, and the value is
       // URL-unescaped, so "%20" becomes a space.
-      Microsoft.FSharp.Collections.SeqModule.Iterate<XAttribute>(FSharpFunc<XAttribute, Unit>.FromConverter(at => { mains.Add(Uri.UnescapeDataString(at.Value)); return null; }), Microsoft.FSharp.Collections.SeqModule.Filter<XAttribute>(FSharpFunc<XAttribute, bool>.FromConverter(at => !(object.ReferenceEquals((XAttribute)at, (XAttribute)null))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XAttribute>(FSharpFunc<XElement, XAttribute>.FromConverter(el => el.Attribute(XName.Get("Include", XNamespace.None.NamespaceName))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XElement>(FSharpFunc<XElement, XElement>.FromConverter(el => el.Parent), Microsoft.FSharp.Collections.SeqModule.Filter<XElement>(FSharpFunc<XElement, bool>.FromConverter(el => string.Equals(el.Value, "True", StringComparison.OrdinalIgnoreCase)), doc.Descendants(XName.Get("MainProcedure", ns)))))));
+      Microsoft.FSharp.Collections.SeqModule.Iterate<XAttribute>(FSharpFunc<XAttribute, Unit>.FromConverter(at => { mains.Add(Uri.UnescapeDataString(at.Value)); return null; }), Microsoft.FSharp.Collections.SeqModule.Filter<XAttribute>(FSharpFunc<XAttribute, bool>.FromConverter(at => !(object.ReferenceEquals(at, null))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XAttribute>(FSharpFunc<XElement, XAttribute>.FromConverter(el => el.Attribute(XName.Get("Include", XNamespace.None.NamespaceName))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XElement>(FSharpFunc<XElement, XElement>.FromConverter(el => el.Parent), Microsoft.FSharp.Collections.SeqModule.Filter<XElement>(FSharpFunc<XElement, bool>.FromConverter(el => string.Equals(el.Value, "True", StringComparison.OrdinalIgnoreCase)), doc.Descendants(XName.Get("MainProcedure", ns)))))));
       return mains;
     }
 
@@ -37,7 +37,7 @@ namespace Selmetra.Calibration.Metcal {
       var doc = XDocument.Load(mcproj);
       var ns = doc.Root.Name.NamespaceName;
       // Same selection as for main procedures, applied to SectionedProcedure flags.
-      Microsoft.FSharp.Collections.SeqModule.Iterate<XAttribute>(FSharpFunc<XAttribute, Unit>.FromConverter(at => { sections.Add(Uri.UnescapeDataString(at.Value)); return null; }), Microsoft.FSharp.Collections.SeqModule.Filter<XAttribute>(FSharpFunc<XAttribute, bool>.FromConverter(at => !(object.ReferenceEquals((XAttribute)at, (XAttribute)null))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XAttribute>(FSharpFunc<XElement, XAttribute>.FromConverter(el => el.Attribute(XName.Get("Include", XNamespace.None.NamespaceName))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XElement>(FSharpFunc<XElement, XElement>.FromConverter(el => el.Parent), Microsoft.FSharp.Collections.SeqModule.Filter<XElement>(FSharpFunc<XElement, bool>.FromConverter(el => string.Equals(el.Value, "True", StringComparison.OrdinalIgnoreCase)), doc.Descendants(XName.Get("SectionedProcedure", ns)))))));
+      Microsoft.FSharp.Collections.SeqModule.Iterate<XAttribute>(FSharpFunc<XAttribute, Unit>.FromConverter(at => { sections.Add(Uri.UnescapeDataString(at.Value)); return null; }), Microsoft.FSharp.Collections.SeqModule.Filter<XAttribute>(FSharpFunc<XAttribute, bool>.FromConverter(at => !(object.ReferenceEquals(at, null))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XAttribute>(FSharpFunc<XElement, XAttribute>.FromConverter(el => el.Attribute(XName.Get("Include", XNamespace.None.NamespaceName))), Microsoft.FSharp.Collections.SeqModule.Map<XElement, XElement>(FSharpFunc<XElement, XElement>.FromConverter(el => el.Parent), Microsoft.FSharp.Collections.SeqModule.Filter<XElement>(FSharpFunc<XElement, bool>.FromConverter(el => string.Equals(el.Value, "True", StringComparison.OrdinalIgnoreCase)), doc.Descendants(XName.Get("SectionedProcedure", ns)))))));
       return sections;
     }
 
@@ -46,7 +46,7 @@ namespace Selmetra.Calibration.Metcal {
       var ns = doc.Root.Name.NamespaceName;
       Microsoft.FSharp.Collections.SeqModule.Iterate<XElement>(FSharpFunc<XElement, Unit>.FromConverter(el => {
         var hasInclude = el.Attribute(XName.Get("Include", XNamespace.None.NamespaceName));
-        if (!(object.ReferenceEquals((XAttribute)hasInclude, (XAttribute)null))) {
+        if (!(object.ReferenceEquals(hasInclude, null))) {
           var path = hasInclude.Value;
           // Compiled procedures are renamed to the bare name with a ".mc" extension whatever their
           // original extension, so "Sub\Cal.txt" becomes "Cal.mc".
@@ -58,7 +58,7 @@ namespace Selmetra.Calibration.Metcal {
             // The original path is kept as an XML comment inside the element so it can still be
             // seen after the rewrite.
             var comment = new XComment(path);
-            el.Add((object)comment);
+            el.Add(comment);
             return null;
           } else
             return null;
@@ -67,14 +67,14 @@ namespace Selmetra.Calibration.Metcal {
       }), (doc.Descendants(XName.Get("Compile", ns))));
       Microsoft.FSharp.Collections.SeqModule.Iterate<XElement>(FSharpFunc<XElement, Unit>.FromConverter(el => {
         var hasInclude = el.Attribute(XName.Get("Include", XNamespace.None.NamespaceName));
-        if (!(object.ReferenceEquals((XAttribute)hasInclude, (XAttribute)null))) {
+        if (!(object.ReferenceEquals(hasInclude, null))) {
           var path = hasInclude.Value;
           // Content files keep their extension; only the directory part is dropped.
           var fileName = Path.GetFileName(path);
           if (!string.Equals(path, fileName)) {
             hasInclude.Value = fileName;
             var comment = new XComment(path);
-            el.Add((object)comment);
+            el.Add(comment);
             return null;
           } else
             return null;
@@ -171,25 +171,25 @@ namespace Selmetra.Calibration.Metcal {
       }
 
       public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FileInPkm, string>>(new PrintfFormat<FSharpFunc<FileInPkm, string>, Unit, string, string, FileInPkm>("%+A")).Invoke((FileInPkm)this);
+        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FileInPkm, string>>(new PrintfFormat<FSharpFunc<FileInPkm, string>, Unit, string, string, FileInPkm>("%+A")).Invoke(this);
       }
 
       public int GetHashCode(IEqualityComparer comp) {
         if (this != null) {
-          int num = 0;
+          int hash = 0;
           // Hash combines the stream first, then the name, with the usual record mixing; a null
           // name counts as 0.
-          num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<MemoryStream>(comp, this.stream) + ((num << 6) + (num >> 2)));
-          int num2 = -1640531527;
-          string item = this.name;
-          int num5;
-          if (item == null) {
-            num5 = 0;
+          hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<MemoryStream>(comp, this.stream) + ((hash << 6) + (hash >> 2)));
+          int hashSeed = -1640531527;
+          string fileName = this.name;
+          int nameHash;
+          if (fileName == null) {
+            nameHash = 0;
           } else {
-            num5 = item.GetHashCode();
+            nameHash = fileName.GetHashCode();
           }
-          num = num2 + (num5 + ((num << 6) + (num >> 2)));
-          return num;
+          hash = hashSeed + (nameHash + ((hash << 6) + (hash >> 2)));
+          return hash;
         } else return 0;
       }
 
@@ -215,8 +215,7 @@ namespace Selmetra.Calibration.Metcal {
       public bool Equals(object obj, IEqualityComparer comp) {
         var other = obj as FileInPkm;
         if (other != null) {
-          var casted = (FileInPkm)other;
-          return this.Equals(casted, comp);
+          return this.Equals(other, comp);
         } else
           return false;
       }
@@ -237,8 +236,7 @@ namespace Selmetra.Calibration.Metcal {
       public sealed override bool Equals(object obj) {
         var other = obj as FileInPkm;
         if (other != null) {
-          var casted = (FileInPkm)other;
-          return this.Equals(casted);
+          return this.Equals(other);
         } else
           return false;
       }
