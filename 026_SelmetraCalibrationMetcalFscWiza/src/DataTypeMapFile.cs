@@ -10,35 +10,35 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 		#region Public Constants
 
 		/// <summary>
-		/// Root rootPathement name.
+		/// Root element name.
 		/// </summary>
 		public const string ROOT = "datatypemap";
 		/// <summary>
-		/// Web File rootPathement name.
+		/// Web File element name.
 		/// </summary>
 		public const string DATATYPE = "datatype";
 		/// <summary>
-		/// The key rootPathement name.
+		/// The key element name.
 		/// </summary>
 		public const string KEY = "key";
 		/// <summary>
-		/// The source rootPathement name.
+		/// The source element name.
 		/// </summary>
 		public const string SOURCE = "source";
 		/// <summary>
-		/// The target rootPathement name.
+		/// The target element name.
 		/// </summary>
 		public const string TARGET = "target";
         /// <summary>
-        /// The by-reference target rootPathement name.
+        /// The by-reference target element name.
         /// </summary>
         public const string TARGETBYREF = "targetbyref";
         /// <summary>
-		/// Include a const variation of the source rootPathement name.
+		/// Include a const variation of the source element name.
 		/// </summary>
 		public const string INCLUDECONST = "includeconst";
         /// <summary>
-        /// The by-reference rootPathement name.
+        /// The by-reference element name.
         /// </summary>
         public const string BYREF = "byref";
 

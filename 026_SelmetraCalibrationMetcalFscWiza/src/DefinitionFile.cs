@@ -8,27 +8,27 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 		#region Public Constants
 
 		/// <summary>
-		/// Root rootPathement name.
+		/// Root element name.
 		/// </summary>
 		public const string ROOT = "libraryfsc";
 		/// <summary>
-		/// Web File rootPathement name.
+		/// Web File element name.
 		/// </summary>
 		public const string COMPONENT = "component";
 		/// <summary>
-		/// The key rootPathement name.
+		/// The key element name.
 		/// </summary>
 		public const string KEY = "key";
 		/// <summary>
-		/// The name rootPathement name.
+		/// The name element name.
 		/// </summary>
 		public const string NAME = "name";
 		/// <summary>
-		/// The path rootPathement name.
+		/// The path element name.
 		/// </summary>
 		public const string PATH = "path";
 		/// <summary>
-		/// The alias rootPathement name.
+		/// The alias element name.
 		/// </summary>
 		public const string ALIAS = "alias";
 		/// <summary>
@@ -36,83 +36,83 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 		/// </summary>
 		public const string DESCRIPTION = "description";
 		/// <summary>
-		/// The type rootPathement name.
+		/// The type element name.
 		/// </summary>
 		public const string TYPE = "type";
 		/// <summary>
-		/// Can be created by MET/CAL rootPathement name.
+		/// Can be created by MET/CAL element name.
 		/// </summary>
 		public const string CAN_CREATE = "cancreate";
 		/// <summary>
-		/// COM rootPathement name.
+		/// COM element name.
 		/// </summary>
 		public const string COM = "COM";
 		/// <summary>
-		/// DLL rootPathement name.
+		/// DLL element name.
 		/// </summary>
 		public const string DLL = "DLL";
 		/// <summary>
-		/// The method rootPathement name.
+		/// The method element name.
 		/// </summary>
 		public const string METHOD = "method";
 		/// <summary>
-		/// The return type rootPathement name.
+		/// The return type element name.
 		/// </summary>
 		public const string RETURN_TYPE = "returntype";
 		/// <summary>
-		/// If enum rootPathement name.
+		/// If enum element name.
 		/// </summary>
 		public const string IS_ENUM = "isenum";
 		/// <summary>
-		/// The property rootPathement name.
+		/// The property element name.
 		/// </summary>
 		public const string PROPERTY = "property";
 		/// <summary>
-		/// Read-only rootPathement name.
+		/// Read-only element name.
 		/// </summary>
 		public const string CAN_READ = "canread";
 		/// <summary>
-		/// Can write rootPathement name.
+		/// Can write element name.
 		/// </summary>
 		public const string CAN_WRITE = "canwrite";
 		/// <summary>
-		/// The method callee rootPathement name.
+		/// The method callee element name.
 		/// </summary>
 		public const string ARGUMENT = "argument";
 		/// <summary>
-		/// ByRef rootPathement name.
+		/// ByRef element name.
 		/// </summary>
 		public const string BYREF = "byref";
 		/// <summary>
-		/// Optional rootPathement name.
+		/// Optional element name.
 		/// </summary>
 		public const string IS_OPTIONAL = "isoptional";
 		/// <summary>
-		/// Position rootPathement name.
+		/// Position element name.
 		/// </summary>
 		public const string POSITION = "position";
 		/// <summary>
-		/// If array rootPathement name.
+		/// If array element name.
 		/// </summary>
 		public const string IS_ARRAY = "isarray";
 		/// <summary>
-		/// The enumeration rootPathement name.
+		/// The enumeration element name.
 		/// </summary>
 		public const string ENUMERATION = "enumeration";
 		/// <summary>
-		/// The item rootPathement name.
+		/// The item element name.
 		/// </summary>
 		public const string ITEM = "item";
 		/// <summary>
-		/// The value rootPathement name.
+		/// The value element name.
 		/// </summary>
 		public const string VALUE = "value";
 		/// <summary>
-		/// The struct rootPathement name.
+		/// The struct element name.
 		/// </summary>
 		public const string STRUCT = "struct";
 		/// <summary>
-		/// The struct member rootPathement name.
+		/// The struct member element name.
 		/// </summary>
 		public const string MEMBER = "member";
 
