@@ -34,7 +34,7 @@ namespace MetCalOptions
 
         private bool _controlEnabled;
 
-        private int _groupCountMax = 100;
+        private int _groupCountMax = GROUPS_MAX_LIMITED;
 
 
         MetcalConfigurationManager _mcm = MetcalConfigurationManager.Instance;
@@ -135,7 +135,7 @@ namespace MetCalOptions
             }
         }
 
-        public bool ProcedureectionSelect
+        public bool ProcedureSectionSelect
         {
             get
             {
