@@ -135,16 +135,16 @@ namespace Vellavan.Storage
                             // out of the switch. It then reaches the "Field not supported!" log
                             // and the empty return after the try.
                             case 4237:
-                                var u1 = (from u in dataContext.Users where u.nUserUID == a.nAddUserUID && u.lDeleted == 0 && u.lActive != 0 select u).FirstOrDefault();
-                                if (u1 == null) { return string.Empty; }
+                                var addUser = (from u in dataContext.Users where u.nUserUID == a.nAddUserUID && u.lDeleted == 0 && u.lActive != 0 select u).FirstOrDefault();
+                                if (addUser == null) { return string.Empty; }
                                 // The creating user is returned by user name. The by-name overload
                                 // returns first and last name instead, so the two overloads give
                                 // different text for the same user.
-                                return u1.cUsername;
+                                return addUser.cUsername;
                             case 4239:
-                                var u2 = (from u in dataContext.Users where u.nUserUID == a.nUpdateUserUID && u.lDeleted == 0 && u.lActive != 0 select u).FirstOrDefault();
-                                if (u2 == null) { return string.Empty; }
-                                return u2.cUsername;
+                                var updateUser = (from u in dataContext.Users where u.nUserUID == a.nUpdateUserUID && u.lDeleted == 0 && u.lActive != 0 select u).FirstOrDefault();
+                                if (updateUser == null) { return string.Empty; }
+                                return updateUser.cUsername;
                         }
                     }
                     else if (table == "Facilities")
@@ -156,18 +156,18 @@ namespace Vellavan.Storage
                                 // before the lookup. The facility key at 4240 is queried without a
                                 // check; a null there matches no row and returns empty.
                                 if (a.nManufacturerUID == null) { return string.Empty; }
-                                var f1 = (from f in dataContext.Facilities where f.nFacilityUID == a.nManufacturerUID && f.lDeleted == 0 && f.lActive != 0 select f).FirstOrDefault();
-                                if (f1 == null) { return string.Empty; }
-                                return f1.cFacilityName ?? string.Empty;
+                                var manufacturer = (from f in dataContext.Facilities where f.nFacilityUID == a.nManufacturerUID && f.lDeleted == 0 && f.lActive != 0 select f).FirstOrDefault();
+                                if (manufacturer == null) { return string.Empty; }
+                                return manufacturer.cFacilityName ?? string.Empty;
                             case 4218:
                                 if (a.nDepartmentUID == null) { return string.Empty; }
-                                var f2 = (from f in dataContext.Facilities where f.nFacilityUID == a.nDepartmentUID && f.lDeleted == 0 && f.lActive != 0 select f).FirstOrDefault();
-                                if (f2 == null) { return string.Empty; }
-                                return f2.cFacilityName ?? string.Empty;
+                                var department = (from f in dataContext.Facilities where f.nFacilityUID == a.nDepartmentUID && f.lDeleted == 0 && f.lActive != 0 select f).FirstOrDefault();
+                                if (department == null) { return string.Empty; }
+                                return department.cFacilityName ?? string.Empty;
                             case 4240:
-                                var f3 = (from f in dataContext.Facilities where f.nFacilityUID == a.nFacilityUID && f.lDeleted == 0 && f.lActive != 0 select f).FirstOrDefault();
-                                if (f3 == null) { return string.Empty; }
-                                return f3.cFacilityName ?? string.Empty;
+                                var facility = (from f in dataContext.Facilities where f.nFacilityUID == a.nFacilityUID && f.lDeleted == 0 && f.lActive != 0 select f).FirstOrDefault();
+                                if (facility == null) { return string.Empty; }
+                                return facility.cFacilityName ?? string.Empty;
                         }
                     }
                 }

@@ -174,22 +174,22 @@ namespace Selmetra.Calibration.Metcal.Dialogs
 
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
-                    BitmapImage bi3 = new BitmapImage();
+                    BitmapImage bitmap = new BitmapImage();
 
-                    bi3.BeginInit();
-                    bi3.CreateOptions = BitmapCreateOptions.IgnoreColorProfile;
+                    bitmap.BeginInit();
+                    bitmap.CreateOptions = BitmapCreateOptions.IgnoreColorProfile;
                     // Re-encoding to BMP in memory turns a System.Drawing image into a WPF
                     // BitmapImage; the seek back to 0 is needed before WPF reads the stream.
                     img.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Bmp);
                     memoryStream.Seek(0, SeekOrigin.Begin);
-                    bi3.StreamSource = memoryStream;
-                    bi3.EndInit();
+                    bitmap.StreamSource = memoryStream;
+                    bitmap.EndInit();
 
-                    image.Source = bi3;
+                    image.Source = bitmap;
                     // Caps the displayed image at its native pixel size, so Uniform stretch can
                     // shrink it but never enlarge it.
-                    image.MaxWidth = bi3.PixelWidth;
-                    image.MaxHeight = bi3.PixelHeight;
+                    image.MaxWidth = bitmap.PixelWidth;
+                    image.MaxHeight = bitmap.PixelHeight;
 
                     // ShowDialog runs inside the using block, so the memory stream is still open
                     // while the window renders from it.

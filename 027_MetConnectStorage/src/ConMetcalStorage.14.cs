@@ -209,8 +209,8 @@ namespace MetConnect.Storage
                 {
                     // The group counts as exportable as soon as any one of its results has rows in
                     // the view.
-                    var stuff = dataContext.vw_METCONNECT_RESULTS.Where(x => x.ResultKey == result.nCallSheetResultUID).ToList();
-                    if (stuff.Any())
+                    var rows = dataContext.vw_METCONNECT_RESULTS.Where(x => x.ResultKey == result.nCallSheetResultUID).ToList();
+                    if (rows.Any())
                     {
                         return true;
                     }

@@ -117,7 +117,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
         /// <returns></returns>
         private static string CreateString(bool enabled, double delay, int count, bool allowUserToAbort)
         {
-            string foo;
+            string text;
             if (enabled)
             {
                 if (delay < BEEP_DELAY_MIN)
@@ -130,25 +130,25 @@ namespace Selmetra.Calibration.Metcal.Helpers
                 {
                     count = 1;
                 }
-                foo = LocalizationHelper.ReplaceDecimalSeparatorWithDot(string.Format("{0}", delay));
+                text = LocalizationHelper.ReplaceDecimalSeparatorWithDot(string.Format("{0}", delay));
                 if (count == BEEP_UNLIMITED)
                 {
-                    foo += ", 0";
+                    text += ", 0";
                 }
                 else
                 {
-                    foo = string.Format("{0}, {1}", foo, count);
+                    text = string.Format("{0}, {1}", text, count);
                 }
                 if (allowUserToAbort)
                 {
-                    foo += ", TRIP";
+                    text += ", TRIP";
                 }
             }
             else
             {
-                foo = "OFF";
+                text = "OFF";
             }
-            return foo;
+            return text;
         }
     }
 }
