@@ -607,7 +607,7 @@ namespace MetConnect.Storage
                                     {
                                         ID = group.nSecurityGroupUID,
                                         GroupName = group.cGroupName,
-                                        Members = (int)group.Count.Value
+                                        Members = group.Count.Value
                                     };
                                     settings.Add(item);
                                 }

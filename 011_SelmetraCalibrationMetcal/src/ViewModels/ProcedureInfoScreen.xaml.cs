@@ -74,10 +74,10 @@ namespace Selmetra.Calibration.Metcal.ViewModels
                 }
 
 
-                InfoStatement labelInfo = new InfoStatement((StatementHeading)infoType);
+                InfoStatement labelInfo = new InfoStatement(infoType);
                 labelInfo.Text = message.Label;
 
-                InfoStatement valueInfo = new InfoStatement((StatementHeading)infoType);
+                InfoStatement valueInfo = new InfoStatement(infoType);
                 valueInfo.Text = message.Value;
 
                 // Label and value are given the same heading so both columns of a line are styled

@@ -22,7 +22,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
 
         public object Data
         {
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
 

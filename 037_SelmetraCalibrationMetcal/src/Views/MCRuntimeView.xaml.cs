@@ -306,7 +306,7 @@ namespace Selmetra.Calibration.Metcal.Views
                     helpTopic = HELP_TOPIC_RESULTS_TAB;
                 }
                 // A null view model throws here, and the empty catch turns Help into a no-op.
-                GetVM().ShowHelp((uint)helpTopic);
+                GetVM().ShowHelp(helpTopic);
             }
             catch { }
         }
