@@ -163,7 +163,7 @@ namespace Selmetra.Communications
 
                 // Return code 21 with errCode 1 marks a timeout. Every other failure returns 2
                 // with errCode -1 and the exception message.
-                result = 21;
+                result = CommunicationConstants.FCERR_TIMEOUT;
                 errCode = 1;
                 errMsg = "Write timeout";
                 return result;
@@ -208,7 +208,7 @@ namespace Selmetra.Communications
             {
                 LogHelper.CommLogger?.Log(ex);
 
-                result = 21;
+                result = CommunicationConstants.FCERR_TIMEOUT;
                 errCode = 1;
                 errMsg = "Write timeout";
                 return result;
@@ -430,7 +430,7 @@ namespace Selmetra.Communications
                 LogHelper.CommLogger?.Log(ex);
                 LogHelper.CommLogger?.Log($"(Received: '{Encoding.UTF8.GetString(arr ?? new byte[0])}')", LogMessageVerbosity.Normal);
 
-                result = 21;
+                result = CommunicationConstants.FCERR_TIMEOUT;
                 errCode = 1;
                 errMsg = "Read timeout";
                 return result;

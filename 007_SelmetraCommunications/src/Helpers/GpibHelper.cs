@@ -9,7 +9,7 @@ namespace Selmetra.Communications.Helpers
         public static string GetFullAddress(Address address)
         {
             var primaryAddress = address.PrimaryAddress;
-            var secondaryAddress = address.SecondaryAddress > 0 ? address.SecondaryAddress : -1;
+            var secondaryAddress = address.SecondaryAddress > 0 ? address.SecondaryAddress : CommunicationConstants.GPIB_ADDRESS_NONE;
 
             return GetFullAddress(primaryAddress, secondaryAddress);
         }
@@ -19,17 +19,17 @@ namespace Selmetra.Communications.Helpers
         /// but the shift applies first to 96+sa, since addition binds tighter than the shift:
         /// 98&lt;&lt;8 = 25088, OR 5 gives "25093".
         /// </summary>
-        public static string GetFullAddress(int primaryAddress, int secondaryAddress = -1)
+        public static string GetFullAddress(int primaryAddress, int secondaryAddress = CommunicationConstants.GPIB_ADDRESS_NONE)
         {
-            if (primaryAddress <= 0 || primaryAddress > 30) throw new Exception($"Primary address out of range: {primaryAddress}");
+            if (primaryAddress <= 0 || primaryAddress > CommunicationConstants.GPIB_ADDRESS_MAX) throw new Exception($"Primary address out of range: {primaryAddress}");
 
-            if (secondaryAddress != -1)
+            if (secondaryAddress != CommunicationConstants.GPIB_ADDRESS_NONE)
             {
                 // Accepts the secondary either as a plain value or already offset by 96; both
                 // forms then need to fall within 0 to 30.
-                int sa = secondaryAddress < 96 ? secondaryAddress : secondaryAddress - 96;
-                if (sa < 0 || sa > 30) throw new Exception($"Secondary address out of range: {secondaryAddress}");
-                return $"{96 + sa << 8 | primaryAddress}";
+                int sa = secondaryAddress < CommunicationConstants.GPIB_SECONDARY_ADDRESS_OFFSET ? secondaryAddress : secondaryAddress - CommunicationConstants.GPIB_SECONDARY_ADDRESS_OFFSET;
+                if (sa < 0 || sa > CommunicationConstants.GPIB_ADDRESS_MAX) throw new Exception($"Secondary address out of range: {secondaryAddress}");
+                return $"{CommunicationConstants.GPIB_SECONDARY_ADDRESS_OFFSET + sa << 8 | primaryAddress}";
             }
             return $"{primaryAddress:D02}";
         }
@@ -62,17 +62,17 @@ namespace Selmetra.Communications.Helpers
                 if (!int.TryParse(parts[i], out var addr)) throw new Exception("Invalid address format: " + address);
                 // A value above 30 is read back as the packed form from GetFullAddress: 25093
                 // gives primary 5 and secondary 2.
-                if (addr > 30)
+                if (addr > CommunicationConstants.GPIB_ADDRESS_MAX)
                 {
                     primaryAddress = (byte)(addr & 0xff);
-                    secondaryAddress = (byte)((addr >> 8) - 96);
+                    secondaryAddress = (byte)((addr >> 8) - CommunicationConstants.GPIB_SECONDARY_ADDRESS_OFFSET);
                     hasSecondaryAddress = true;
                 }
                 else
                 {
                     primaryAddress = (byte)addr;
                 }
-                if ((primaryAddress <= 0 || primaryAddress > 30) || (secondaryAddress < 0 || secondaryAddress > 30))
+                if ((primaryAddress <= 0 || primaryAddress > CommunicationConstants.GPIB_ADDRESS_MAX) || (secondaryAddress < 0 || secondaryAddress > CommunicationConstants.GPIB_ADDRESS_MAX))
                     throw new Exception("Invalid address format: " + address);
             }
             catch

@@ -54,7 +54,7 @@ namespace Selmetra.Communications.Settings
         public override InterfaceType InterfaceType => InterfaceType.GPIB;
 
         [JsonIgnore]
-        public int MaxBoards => 99;
+        public int MaxBoards => CommunicationConstants.GPIB_BOARD_NUM_MAX;
 
         #region Public Properties
 
@@ -72,7 +72,7 @@ namespace Selmetra.Communications.Settings
             set
             {
                 // Range 0 to 99 matches MaxBoards and the GPIB_BOARD_NUM_MAX constant.
-                if (value > 99 || value < 0) throw new ArgumentOutOfRangeException("Invalid board number value");
+                if (value > CommunicationConstants.GPIB_BOARD_NUM_MAX || value < CommunicationConstants.GPIB_BOARD_NUM_MIN) throw new ArgumentOutOfRangeException("Invalid board number value");
                 _boardNumber = value;
                 NotifyPropertyChanged("BoardNumber");
                 // AsString is computed from ToString, so bindings need to hear that it changed
@@ -90,7 +90,7 @@ namespace Selmetra.Communications.Settings
             set
             {
                 // Zero is rejected, so the valid primary range is 1 to 30.
-                if (value <= 0 || value > 30) throw new ArgumentOutOfRangeException("Invalid primary address value");
+                if (value <= 0 || value > CommunicationConstants.GPIB_ADDRESS_MAX) throw new ArgumentOutOfRangeException("Invalid primary address value");
                 _primaryAddress = value;
                 NotifyPropertyChanged("PrimaryAddress");
                 NotifyPropertyChanged("AsString");
@@ -107,7 +107,7 @@ namespace Selmetra.Communications.Settings
             {
                 // Holds the secondary number 0 to 30 without the 96 offset; the offset is added
                 // only when the address is formatted.
-                if ((value < 0) || (value > 30))
+                if ((value < 0) || (value > CommunicationConstants.GPIB_ADDRESS_MAX))
                 {
                     throw new ArgumentOutOfRangeException("Invalid secondary address value");
                 }
