@@ -158,8 +158,8 @@ namespace Selmetra.Calibration.ProcedureSelector
                 // Columns 8 and 9 exist only if the bound Procedure type exposes that many
                 // properties. Column 8 is always hidden, and column 9 is shown only in editor
                 // mode.
-                if (dataGridView1.ColumnCount > 8)
-                    dataGridView1.Columns[8].Visible = false;
+                if (dataGridView1.ColumnCount > INSTR_ALL_COL)
+                    dataGridView1.Columns[INSTR_ALL_COL].Visible = false;
 
                 if (dataGridView1.ColumnCount > 9)
                     dataGridView1.Columns[9].Visible = editorMode;
