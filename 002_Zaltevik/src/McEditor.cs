@@ -336,8 +336,7 @@
          // the MET/CAL Engine execution file, mcrt.exe.
          public static int LaunchMetcalRuntime()
          {
-            int retval = tm_exec("mcrt.exe");
-            return retval;
+            return tm_exec("mcrt.exe");
          }
 
          // Interfaces for downloading the PXE into the instrument library

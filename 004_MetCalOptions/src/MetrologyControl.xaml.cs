@@ -696,8 +696,7 @@ namespace MetCalOptions
 
     public bool DoValidation()
     {
-      bool isOk = true;
-      return isOk;
+      return true;
     }
 
     public void DoRestoreAfterDiscard()

@@ -304,16 +304,12 @@ namespace Selmetra.Calibration.Metcal.ViewModels
         /// <returns></returns>
         private IStepBoxItem GetCurrentTestObj()
         {
-            IStepBoxItem step = GetTestObj(_currentTest);
-
-            return step;
+            return GetTestObj(_currentTest);
         }
 
         private IStepBoxItem GetATestObj(int testNum)
         {
-            IStepBoxItem step = GetTestObj(testNum);
-
-            return step;
+            return GetTestObj(testNum);
         }
         /// <summary>
         /// Add tests for steps box
