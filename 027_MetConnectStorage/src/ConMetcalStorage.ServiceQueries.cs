@@ -14,7 +14,8 @@ using RaldeNor;
 
 namespace MetConnect.Storage
 {
-    // Members of ConMetcalStorage that the other pieces use but none of them declares.
+    // Work order result queries, user and password lookups, licence counts and sign-in handling
+    // of ConMetcalStorage.
     public partial class ConMetcalStorage
     {
         /// <summary>Stops the licence ping; the storage is not used afterwards.</summary>

@@ -8,7 +8,7 @@ using Vellavan.Client;
 
 namespace Vellavan.Storage
 {
-    /// <summary>Members IMetcalStorage asks for that the other MtsMetcalStorage files don't have.</summary>
+    /// <summary>Asset lookup by uid, and the work order result members of IMetcalStorage, which this server does not support.</summary>
     public partial class MtsMetcalStorage
     {
         /// <summary>
