@@ -7,7 +7,7 @@ using Selmetra.Calibration.Metcal.Helpers;
 
 namespace MetConnect.Storage
 {
-    // Written for part 005 (mobile check-out), which calls it; no piece of 027 declared it.
+    // Used by Zaltevik.Mobile's check-out.
     public partial class ConMetcalStorage
     {
         /// <summary>

@@ -1,5 +1,5 @@
-// Entity classes of the asset-management data service that the generated client files refer to but
-// that were not among them: only the columns the client and the storage use (plus the audit columns).
+// Entity classes of the asset-management data service that the generated client files refer to:
+// only the columns the client and the storage use (plus the audit columns).
 namespace Vellavan.Client
 {
     using System;

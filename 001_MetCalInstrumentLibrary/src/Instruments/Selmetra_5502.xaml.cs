@@ -23,7 +23,7 @@ namespace MetCalInstrumentLibrary.Instruments
         private const string _600MHz = "600 MHz";
         private const string _1100MHz = "1100 MHz";
         /// <summary>
-        /// SCOPE_OPTION is not read by the code shown here.
+        /// SCOPE_OPTION is unused.
         /// </summary>
         private const int SCOPE_OPTION = 0;
 

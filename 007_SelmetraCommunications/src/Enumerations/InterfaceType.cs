@@ -18,7 +18,7 @@ namespace Selmetra.Communications.Enumerations
 		/// </summary>
 		None = -1,
 
-		// Other names the parts use for the same kinds.
+		// Other names callers use for the same kinds.
 		NONE = None,
 		Undefined = None,
 		Gpib = GPIB,

@@ -9,7 +9,7 @@ namespace Selmetra.Communications.Enumerations
         USBTMC = 1,
         VXI11 = 2,
 
-        // Other names the parts use for the same kinds: a TCPIP resource, a USB resource.
+        // Other names callers use for the same kinds: a TCPIP resource, a USB resource.
         TcpIpSocket = VXI11,
         UsbRaw = USBTMC
     }

@@ -4,7 +4,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Enums
     /// The instrument models the program knows. Values are stored in the configuration, so they are
     /// fixed (for example 11 = 5725A, 289-291 = 52120A and its coils, 299/300 = 96040A heads), and
     /// DeviceHelper tests some families as numeric runs (700 series modules, 8480 sensors, and the
-    /// E4418 screen the E4418A-E4419B meters), which are kept together. Spellings that other parts
+    /// E4418 screen the E4418A-E4419B meters), which are kept together. Spellings that callers
     /// use for the same model are aliases at the end.
     /// </summary>
     public enum DeviceCode

@@ -10,8 +10,7 @@ namespace Selmetra.Calibration.Metcal.Instruments.Helpers
     public static partial class DeviceHelper
     {
         /// <summary>
-        /// Not read or written by any member shown here. The type is partial, so other parts of
-        /// DeviceHelper may use it.
+        /// Unused.
         /// </summary>
         private static List<string> _pressureModulesList;
 

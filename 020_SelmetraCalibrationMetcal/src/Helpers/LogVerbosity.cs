@@ -2,7 +2,7 @@ namespace Selmetra.Calibration.Metcal.Helpers
 {
     /// <summary>
     /// Verbosity of MCLogger. Detailed, Normal and Minimum map onto the logger library's levels
-    /// (VerbosityExtensions); the other names the parts log with are unmapped and so log, and set
+    /// (VerbosityExtensions); the other names callers log with are unmapped and so log, and set
     /// the verbosity, as Normal.
     /// </summary>
     public enum LogVerbosity
