@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace Selmetra.Calibration.Communications
 {
     /// <summary>
-    /// The remote interface an instrument is driven over. The parts name the same interface in more
+    /// The remote interface an instrument is driven over. Callers name the same interface in more
     /// than one way, so the other names are kept as aliases with the same description.
     /// </summary>
     public enum RemoteInterface
