@@ -21,7 +21,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.statusStripMain = new System.Windows.Forms.StatusStrip();
             this.toolStripProgressBar1 = new System.Windows.Forms.ToolStripProgressBar();
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
-            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.splitContainerFilterAndGrid = new System.Windows.Forms.SplitContainer();
             this.checkBoxValidate = new System.Windows.Forms.CheckBox();
             this.panelReload = new System.Windows.Forms.Panel();
             this.textBoxChanges = new System.Windows.Forms.TextBox();
@@ -30,7 +30,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.checkBoxHidden = new System.Windows.Forms.CheckBox();
             this.buttonUnhide = new System.Windows.Forms.Button();
             this.buttonHide = new System.Windows.Forms.Button();
-            this.label6 = new System.Windows.Forms.Label();
+            this.labelFilterRecords = new System.Windows.Forms.Label();
             this.buttonProcDir = new System.Windows.Forms.Button();
             this.buttonSelect = new System.Windows.Forms.Button();
             this.buttonReset = new System.Windows.Forms.Button();
@@ -41,23 +41,23 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.textBoxAuthor = new System.Windows.Forms.TextBox();
             this.textBoxReference = new System.Windows.Forms.TextBox();
             this.textBoxInstrumentLine = new System.Windows.Forms.TextBox();
-            this.label5 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelDate = new System.Windows.Forms.Label();
+            this.labelRevision = new System.Windows.Forms.Label();
+            this.labelAuthor = new System.Windows.Forms.Label();
+            this.labelReference = new System.Windows.Forms.Label();
+            this.labelInstrumentLine = new System.Windows.Forms.Label();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
-            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.toolTipButtons = new System.Windows.Forms.ToolTip(this.components);
             this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.fileSystemWatcherMetCalIni = new System.IO.FileSystemWatcher();
             this.fileSystemWatcherProcDir = new System.IO.FileSystemWatcher();
             this.errorProviderProcDirChanged = new System.Windows.Forms.ErrorProvider(this.components);
             this.buttonCancelLoading = new System.Windows.Forms.Button();
             this.statusStripMain.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
-            this.splitContainer1.Panel1.SuspendLayout();
-            this.splitContainer1.Panel2.SuspendLayout();
-            this.splitContainer1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainerFilterAndGrid)).BeginInit();
+            this.splitContainerFilterAndGrid.Panel1.SuspendLayout();
+            this.splitContainerFilterAndGrid.Panel2.SuspendLayout();
+            this.splitContainerFilterAndGrid.SuspendLayout();
             this.panelReload.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.fileSystemWatcherMetCalIni)).BeginInit();
@@ -104,47 +104,47 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.toolStripStatusLabel1.Name = "toolStripStatusLabel1";
             this.toolStripStatusLabel1.Size = new System.Drawing.Size(0, 13);
             // 
-            // splitContainer1
+            // splitContainerFilterAndGrid
             // 
-            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.splitContainer1.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
-            this.splitContainer1.Location = new System.Drawing.Point(0, 0);
-            this.splitContainer1.Margin = new System.Windows.Forms.Padding(2);
-            this.splitContainer1.Name = "splitContainer1";
-            this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainerFilterAndGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainerFilterAndGrid.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.splitContainerFilterAndGrid.Location = new System.Drawing.Point(0, 0);
+            this.splitContainerFilterAndGrid.Margin = new System.Windows.Forms.Padding(2);
+            this.splitContainerFilterAndGrid.Name = "splitContainerFilterAndGrid";
+            this.splitContainerFilterAndGrid.Orientation = System.Windows.Forms.Orientation.Horizontal;
             // 
-            // splitContainer1.Panel1
+            // splitContainerFilterAndGrid.Panel1
             // 
-            this.splitContainer1.Panel1.Controls.Add(this.checkBoxValidate);
-            this.splitContainer1.Panel1.Controls.Add(this.panelReload);
-            this.splitContainer1.Panel1.Controls.Add(this.checkBoxHidden);
-            this.splitContainer1.Panel1.Controls.Add(this.buttonUnhide);
-            this.splitContainer1.Panel1.Controls.Add(this.buttonHide);
-            this.splitContainer1.Panel1.Controls.Add(this.label6);
-            this.splitContainer1.Panel1.Controls.Add(this.buttonProcDir);
-            this.splitContainer1.Panel1.Controls.Add(this.buttonSelect);
-            this.splitContainer1.Panel1.Controls.Add(this.buttonReset);
-            this.splitContainer1.Panel1.Controls.Add(this.labelResults);
-            this.splitContainer1.Panel1.Controls.Add(this.buttonFind);
-            this.splitContainer1.Panel1.Controls.Add(this.textBoxDate);
-            this.splitContainer1.Panel1.Controls.Add(this.textBoxRevision);
-            this.splitContainer1.Panel1.Controls.Add(this.textBoxAuthor);
-            this.splitContainer1.Panel1.Controls.Add(this.textBoxReference);
-            this.splitContainer1.Panel1.Controls.Add(this.textBoxInstrumentLine);
-            this.splitContainer1.Panel1.Controls.Add(this.label5);
-            this.splitContainer1.Panel1.Controls.Add(this.label4);
-            this.splitContainer1.Panel1.Controls.Add(this.label3);
-            this.splitContainer1.Panel1.Controls.Add(this.label2);
-            this.splitContainer1.Panel1.Controls.Add(this.label1);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.checkBoxValidate);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.panelReload);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.checkBoxHidden);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.buttonUnhide);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.buttonHide);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelFilterRecords);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.buttonProcDir);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.buttonSelect);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.buttonReset);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelResults);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.buttonFind);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.textBoxDate);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.textBoxRevision);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.textBoxAuthor);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.textBoxReference);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.textBoxInstrumentLine);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelDate);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelRevision);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelAuthor);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelReference);
+            this.splitContainerFilterAndGrid.Panel1.Controls.Add(this.labelInstrumentLine);
             // 
-            // splitContainer1.Panel2
+            // splitContainerFilterAndGrid.Panel2
             // 
-            this.splitContainer1.Panel2.Controls.Add(this.dataGridView1);
-            this.splitContainer1.Size = new System.Drawing.Size(987, 601);
-            this.splitContainer1.SplitterDistance = 188;
-            this.splitContainer1.SplitterWidth = 3;
-            this.splitContainer1.TabIndex = 0;
-            this.splitContainer1.TabStop = false;
+            this.splitContainerFilterAndGrid.Panel2.Controls.Add(this.dataGridView1);
+            this.splitContainerFilterAndGrid.Size = new System.Drawing.Size(987, 601);
+            this.splitContainerFilterAndGrid.SplitterDistance = 188;
+            this.splitContainerFilterAndGrid.SplitterWidth = 3;
+            this.splitContainerFilterAndGrid.TabIndex = 0;
+            this.splitContainerFilterAndGrid.TabStop = false;
             // 
             // checkBoxValidate
             // 
@@ -254,16 +254,16 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.buttonHide.UseVisualStyleBackColor = true;
             this.buttonHide.Click += new System.EventHandler(this.buttonHide_Click);
             // 
-            // label6
+            // labelFilterRecords
             // 
-            this.label6.AutoSize = true;
-            this.label6.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label6.Location = new System.Drawing.Point(16, 15);
-            this.label6.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(86, 13);
-            this.label6.TabIndex = 0;
-            this.label6.Text = "Filter Records";
+            this.labelFilterRecords.AutoSize = true;
+            this.labelFilterRecords.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelFilterRecords.Location = new System.Drawing.Point(16, 15);
+            this.labelFilterRecords.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.labelFilterRecords.Name = "labelFilterRecords";
+            this.labelFilterRecords.Size = new System.Drawing.Size(86, 13);
+            this.labelFilterRecords.TabIndex = 0;
+            this.labelFilterRecords.Text = "Filter Records";
             // 
             // buttonProcDir
             // 
@@ -386,55 +386,55 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.textBoxInstrumentLine.TabIndex = 2;
             this.textBoxInstrumentLine.KeyUp += new System.Windows.Forms.KeyEventHandler(this.entryField_KeyUp);
             // 
-            // label5
+            // labelDate
             // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(16, 119);
-            this.label5.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(30, 13);
-            this.label5.TabIndex = 9;
-            this.label5.Text = "Date";
+            this.labelDate.AutoSize = true;
+            this.labelDate.Location = new System.Drawing.Point(16, 119);
+            this.labelDate.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.labelDate.Name = "labelDate";
+            this.labelDate.Size = new System.Drawing.Size(30, 13);
+            this.labelDate.TabIndex = 9;
+            this.labelDate.Text = "Date";
             // 
-            // label4
+            // labelRevision
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(16, 99);
-            this.label4.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(48, 13);
-            this.label4.TabIndex = 7;
-            this.label4.Text = "Revision";
+            this.labelRevision.AutoSize = true;
+            this.labelRevision.Location = new System.Drawing.Point(16, 99);
+            this.labelRevision.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.labelRevision.Name = "labelRevision";
+            this.labelRevision.Size = new System.Drawing.Size(48, 13);
+            this.labelRevision.TabIndex = 7;
+            this.labelRevision.Text = "Revision";
             // 
-            // label3
+            // labelAuthor
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(16, 79);
-            this.label3.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(38, 13);
-            this.label3.TabIndex = 5;
-            this.label3.Text = "Author";
+            this.labelAuthor.AutoSize = true;
+            this.labelAuthor.Location = new System.Drawing.Point(16, 79);
+            this.labelAuthor.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.labelAuthor.Name = "labelAuthor";
+            this.labelAuthor.Size = new System.Drawing.Size(38, 13);
+            this.labelAuthor.TabIndex = 5;
+            this.labelAuthor.Text = "Author";
             // 
-            // label2
+            // labelReference
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(16, 59);
-            this.label2.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(57, 13);
-            this.label2.TabIndex = 3;
-            this.label2.Text = "Reference";
+            this.labelReference.AutoSize = true;
+            this.labelReference.Location = new System.Drawing.Point(16, 59);
+            this.labelReference.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.labelReference.Name = "labelReference";
+            this.labelReference.Size = new System.Drawing.Size(57, 13);
+            this.labelReference.TabIndex = 3;
+            this.labelReference.Text = "Reference";
             // 
-            // label1
+            // labelInstrumentLine
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(16, 39);
-            this.label1.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(79, 13);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "Instrument Line";
+            this.labelInstrumentLine.AutoSize = true;
+            this.labelInstrumentLine.Location = new System.Drawing.Point(16, 39);
+            this.labelInstrumentLine.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.labelInstrumentLine.Name = "labelInstrumentLine";
+            this.labelInstrumentLine.Size = new System.Drawing.Size(79, 13);
+            this.labelInstrumentLine.TabIndex = 1;
+            this.labelInstrumentLine.Text = "Instrument Line";
             // 
             // dataGridView1
             // 
@@ -495,7 +495,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(987, 619);
             this.Controls.Add(this.buttonCancelLoading);
-            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.splitContainerFilterAndGrid);
             this.Controls.Add(this.statusStripMain);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.KeyPreview = true;
@@ -510,11 +510,11 @@ namespace Selmetra.Calibration.ProcedureSelector
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.FormProcedureOpen_KeyUp);
             this.statusStripMain.ResumeLayout(false);
             this.statusStripMain.PerformLayout();
-            this.splitContainer1.Panel1.ResumeLayout(false);
-            this.splitContainer1.Panel1.PerformLayout();
-            this.splitContainer1.Panel2.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
-            this.splitContainer1.ResumeLayout(false);
+            this.splitContainerFilterAndGrid.Panel1.ResumeLayout(false);
+            this.splitContainerFilterAndGrid.Panel1.PerformLayout();
+            this.splitContainerFilterAndGrid.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainerFilterAndGrid)).EndInit();
+            this.splitContainerFilterAndGrid.ResumeLayout(false);
             this.panelReload.ResumeLayout(false);
             this.panelReload.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
@@ -529,27 +529,27 @@ namespace Selmetra.Calibration.ProcedureSelector
         private System.Windows.Forms.ToolStripProgressBar toolStripProgressBar1;
         private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
         private System.Windows.Forms.ImageList imageListListView;
-        private System.Windows.Forms.SplitContainer splitContainer1;
+        private System.Windows.Forms.SplitContainer splitContainerFilterAndGrid;
         private System.Windows.Forms.Button buttonFind;
         private System.Windows.Forms.TextBox textBoxDate;
         private System.Windows.Forms.TextBox textBoxRevision;
         private System.Windows.Forms.TextBox textBoxAuthor;
         private System.Windows.Forms.TextBox textBoxReference;
         private System.Windows.Forms.TextBox textBoxInstrumentLine;
-        private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelDate;
+        private System.Windows.Forms.Label labelRevision;
+        private System.Windows.Forms.Label labelAuthor;
+        private System.Windows.Forms.Label labelReference;
+        private System.Windows.Forms.Label labelInstrumentLine;
         private System.Windows.Forms.DataGridView dataGridView1;
         private System.Windows.Forms.Label labelResults;
         private System.Windows.Forms.Button buttonReset;
         private System.Windows.Forms.Button buttonSelect;
-        private System.Windows.Forms.ToolTip toolTip1;
+        private System.Windows.Forms.ToolTip toolTipButtons;
         private System.Windows.Forms.ImageList imageListButtons;
         private System.Windows.Forms.Button buttonProcDir;
         private System.Windows.Forms.OpenFileDialog openFileDialog;
-        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label labelFilterRecords;
         private System.Windows.Forms.Button buttonHide;
         private System.Windows.Forms.CheckBox checkBoxHidden;
         private System.Windows.Forms.Button buttonUnhide;

@@ -195,7 +195,7 @@ namespace Selmetra.Calibration.ProcedureSelector
 
         private void Reset()
         {
-            foreach (Control ctl in splitContainer1.Panel1.Controls)
+            foreach (Control ctl in splitContainerFilterAndGrid.Panel1.Controls)
             {
                 if (ctl.GetType() == typeof(TextBox))
                     ctl.Text = string.Empty;
@@ -404,7 +404,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             // The filter panel stays disabled while the directory changes, so no filter or button
             // action runs against a half-loaded list. Every return path below re-enables it,
             // except the rebuild and the failure of LoadProcedures itself.
-            splitContainer1.Panel1.Enabled = false;
+            splitContainerFilterAndGrid.Panel1.Enabled = false;
             if (checkBoxValidate.Checked)
                 ShowStatus("Validating proc.dir, please wait...");
             else
@@ -417,7 +417,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             procs = new List<Procedure>();
             if (!Config.Instance.SetNewProcedureDirectory(newProcDir, true, checkBoxValidate.Checked))
             {
-                splitContainer1.Panel1.Enabled = true;
+                splitContainerFilterAndGrid.Panel1.Enabled = true;
                 return false;
             }
 
@@ -447,7 +447,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             if (result == 0)
             {
                 ShowStatus("Invalid proc.dir.");
-                splitContainer1.Panel1.Enabled = true;
+                splitContainerFilterAndGrid.Panel1.Enabled = true;
                 Application.DoEvents();
                 Cursor.Current = Cursors.Default;
                 // If the user declines the rebuild, execution continues to the normal tail, and
@@ -466,7 +466,7 @@ namespace Selmetra.Calibration.ProcedureSelector
             else if (result == 1)
             {
                 ShowStatus("Aborted.");
-                splitContainer1.Panel1.Enabled = true;
+                splitContainerFilterAndGrid.Panel1.Enabled = true;
                 Application.DoEvents();
                 this.Cursor = Cursors.Default;
                 Application.DoEvents();
@@ -477,7 +477,7 @@ namespace Selmetra.Calibration.ProcedureSelector
                 currentSortOrder[i] = ListSortDirection.Descending;
 
             ShowStatus(string.Empty);
-            splitContainer1.Panel1.Enabled = true;
+            splitContainerFilterAndGrid.Panel1.Enabled = true;
             Application.DoEvents();
             textBoxInstrumentLine.Focus();
             {
@@ -758,7 +758,7 @@ namespace Selmetra.Calibration.ProcedureSelector
                 Application.DoEvents();
                 this.DialogResult = DialogResult.None;
 
-                splitContainer1.Panel1.Enabled = false;
+                splitContainerFilterAndGrid.Panel1.Enabled = false;
 
                 // A configured directory that no longer exists makes the user pick a proc.dir
                 // first. Cancelling that returns with the filter panel still disabled.
@@ -768,13 +768,13 @@ namespace Selmetra.Calibration.ProcedureSelector
                 dataGridView1.MultiSelect = !singleSelectOnly;
                 SetHidingProcedureMenuOptions();
 
-                toolTip1.SetToolTip(buttonFind, "Find (CTRL-F)");
-                toolTip1.SetToolTip(buttonReset, "Reset Filter (CTRL-R)");
-                toolTip1.SetToolTip(buttonSelect, "Select Highlighted Procedure(s) (CTRL-O)");
-                toolTip1.SetToolTip(buttonProcDir, "Change Procedure Directory (CTRL-G)");
-                toolTip1.SetToolTip(buttonHide, "Hide Highlighted Procedure(s) (CTRL-H)");
-                toolTip1.SetToolTip(buttonUnhide, "Unhide Highlighted Procedure(s) (CTRL-U)");
-                toolTip1.SetToolTip(buttonCancelLoading, "Cancel");
+                toolTipButtons.SetToolTip(buttonFind, "Find (CTRL-F)");
+                toolTipButtons.SetToolTip(buttonReset, "Reset Filter (CTRL-R)");
+                toolTipButtons.SetToolTip(buttonSelect, "Select Highlighted Procedure(s) (CTRL-O)");
+                toolTipButtons.SetToolTip(buttonProcDir, "Change Procedure Directory (CTRL-G)");
+                toolTipButtons.SetToolTip(buttonHide, "Hide Highlighted Procedure(s) (CTRL-H)");
+                toolTipButtons.SetToolTip(buttonUnhide, "Unhide Highlighted Procedure(s) (CTRL-U)");
+                toolTipButtons.SetToolTip(buttonCancelLoading, "Cancel");
 
                 Application.DoEvents();
 
@@ -815,7 +815,7 @@ namespace Selmetra.Calibration.ProcedureSelector
                             fileSystemWatcherProcDir, errorProviderProcDirChanged, buttonReload, textBoxChanges, panelReload);
                 }
                 else
-                    splitContainer1.Panel1.Enabled = true;
+                    splitContainerFilterAndGrid.Panel1.Enabled = true;
 
                 Application.DoEvents();
 
