@@ -30,12 +30,12 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.components = new System.ComponentModel.Container();
             this.ilComponents = new System.Windows.Forms.ImageList(this.components);
             this.btnClose = new System.Windows.Forms.Button();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.pnlMain = new System.Windows.Forms.Panel();
             this.lblDataTypeWarning = new System.Windows.Forms.Label();
             this.lblStatus = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblInvokeHint = new System.Windows.Forms.Label();
+            this.lblUndefinedComponents = new System.Windows.Forms.Label();
+            this.lblComponentTree = new System.Windows.Forms.Label();
             this.lbFailed = new System.Windows.Forms.ListBox();
             this.tvwComponents = new System.Windows.Forms.TreeView();
             this.btnInvoke = new System.Windows.Forms.Button();
@@ -44,7 +44,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.cboPropertyMethodName = new System.Windows.Forms.ComboBox();
             this.radMethod = new System.Windows.Forms.RadioButton();
             this.radProperty = new System.Windows.Forms.RadioButton();
-            this.panel1.SuspendLayout();
+            this.pnlMain.SuspendLayout();
             this.SuspendLayout();
             // 
             // ilComponents
@@ -66,25 +66,25 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.btnClose.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             this.btnClose.UseVisualStyleBackColor = true;
             // 
-            // panel1
+            // pnlMain
             // 
-            this.panel1.Controls.Add(this.lblDataTypeWarning);
-            this.panel1.Controls.Add(this.lblStatus);
-            this.panel1.Controls.Add(this.label3);
-            this.panel1.Controls.Add(this.label2);
-            this.panel1.Controls.Add(this.label1);
-            this.panel1.Controls.Add(this.lbFailed);
-            this.panel1.Controls.Add(this.tvwComponents);
-            this.panel1.Controls.Add(this.btnInvoke);
-            this.panel1.Controls.Add(this.lblSelectedDataType);
-            this.panel1.Controls.Add(this.txtSelectedDataType);
-            this.panel1.Controls.Add(this.cboPropertyMethodName);
-            this.panel1.Controls.Add(this.radMethod);
-            this.panel1.Controls.Add(this.radProperty);
-            this.panel1.Location = new System.Drawing.Point(12, 12);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(826, 308);
-            this.panel1.TabIndex = 2;
+            this.pnlMain.Controls.Add(this.lblDataTypeWarning);
+            this.pnlMain.Controls.Add(this.lblStatus);
+            this.pnlMain.Controls.Add(this.lblInvokeHint);
+            this.pnlMain.Controls.Add(this.lblUndefinedComponents);
+            this.pnlMain.Controls.Add(this.lblComponentTree);
+            this.pnlMain.Controls.Add(this.lbFailed);
+            this.pnlMain.Controls.Add(this.tvwComponents);
+            this.pnlMain.Controls.Add(this.btnInvoke);
+            this.pnlMain.Controls.Add(this.lblSelectedDataType);
+            this.pnlMain.Controls.Add(this.txtSelectedDataType);
+            this.pnlMain.Controls.Add(this.cboPropertyMethodName);
+            this.pnlMain.Controls.Add(this.radMethod);
+            this.pnlMain.Controls.Add(this.radProperty);
+            this.pnlMain.Location = new System.Drawing.Point(12, 12);
+            this.pnlMain.Name = "pnlMain";
+            this.pnlMain.Size = new System.Drawing.Size(826, 308);
+            this.pnlMain.TabIndex = 2;
             // 
             // lblDataTypeWarning
             // 
@@ -105,32 +105,32 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.lblStatus.TabIndex = 24;
             this.lblStatus.Text = "Status";
             // 
-            // label3
+            // lblInvokeHint
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(4, 176);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(784, 17);
-            this.label3.TabIndex = 17;
-            this.label3.Text = "Using the selected component above, select the property or method to invoke to create an instance of a related component";
+            this.lblInvokeHint.AutoSize = true;
+            this.lblInvokeHint.Location = new System.Drawing.Point(4, 176);
+            this.lblInvokeHint.Name = "lblInvokeHint";
+            this.lblInvokeHint.Size = new System.Drawing.Size(784, 17);
+            this.lblInvokeHint.TabIndex = 17;
+            this.lblInvokeHint.Text = "Using the selected component above, select the property or method to invoke to create an instance of a related component";
             // 
-            // label2
+            // lblUndefinedComponents
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(419, 5);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(154, 17);
-            this.label2.TabIndex = 15;
-            this.label2.Text = "Undefined components";
+            this.lblUndefinedComponents.AutoSize = true;
+            this.lblUndefinedComponents.Location = new System.Drawing.Point(419, 5);
+            this.lblUndefinedComponents.Name = "lblUndefinedComponents";
+            this.lblUndefinedComponents.Size = new System.Drawing.Size(154, 17);
+            this.lblUndefinedComponents.TabIndex = 15;
+            this.lblUndefinedComponents.Text = "Undefined components";
             // 
-            // label1
+            // lblComponentTree
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(4, 5);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(109, 17);
-            this.label1.TabIndex = 13;
-            this.label1.Text = "Component tree";
+            this.lblComponentTree.AutoSize = true;
+            this.lblComponentTree.Location = new System.Drawing.Point(4, 5);
+            this.lblComponentTree.Name = "lblComponentTree";
+            this.lblComponentTree.Size = new System.Drawing.Size(109, 17);
+            this.lblComponentTree.TabIndex = 13;
+            this.lblComponentTree.Text = "Component tree";
             // 
             // lbFailed
             // 
@@ -219,7 +219,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.CancelButton = this.btnClose;
             this.ClientSize = new System.Drawing.Size(850, 391);
             this.ControlBox = false;
-            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.pnlMain);
             this.Controls.Add(this.btnClose);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "ComAdvancedWizard";
@@ -227,8 +227,8 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Library FSC - Advanced COM Component";
-            this.panel1.ResumeLayout(false);
-            this.panel1.PerformLayout();
+            this.pnlMain.ResumeLayout(false);
+            this.pnlMain.PerformLayout();
             this.ResumeLayout(false);
 
         }
@@ -237,12 +237,12 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 
         private System.Windows.Forms.Button btnClose;
         private System.Windows.Forms.ImageList ilComponents;
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel pnlMain;
         private System.Windows.Forms.Label lblDataTypeWarning;
         private System.Windows.Forms.Label lblStatus;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblInvokeHint;
+        private System.Windows.Forms.Label lblUndefinedComponents;
+        private System.Windows.Forms.Label lblComponentTree;
         private System.Windows.Forms.ListBox lbFailed;
         private System.Windows.Forms.TreeView tvwComponents;
         private System.Windows.Forms.Button btnInvoke;

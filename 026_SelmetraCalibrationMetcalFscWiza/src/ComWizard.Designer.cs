@@ -30,19 +30,19 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             this.radCOMUseDefArgumentValues = new System.Windows.Forms.RadioButton();
             this.radCOMPromptForArgs = new System.Windows.Forms.RadioButton();
             this.chkCOMUseMethods = new System.Windows.Forms.CheckBox();
-            this.label4 = new System.Windows.Forms.Label();
+            this.lblParentCreationHint = new System.Windows.Forms.Label();
             this.chkCOMUseProperties = new System.Windows.Forms.CheckBox();
             this.grpSelectionOptions = new System.Windows.Forms.GroupBox();
             this.radCOMAutoIncludeAll = new System.Windows.Forms.RadioButton();
             this.radCOMPromptToSelectComp = new System.Windows.Forms.RadioButton();
             this.cboFriendlyName = new System.Windows.Forms.ComboBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblSelectComponent = new System.Windows.Forms.Label();
             this.pnlSeccessfulResultsStep = new System.Windows.Forms.Panel();
             this.lbSuccess = new System.Windows.Forms.ListBox();
             this.lblSuccess = new System.Windows.Forms.Label();
             this.lblStatus = new System.Windows.Forms.Label();
             this.pnlFailedResultsStep = new System.Windows.Forms.Panel();
-            this.label5 = new System.Windows.Forms.Label();
+            this.lblAdvancedHint = new System.Windows.Forms.Label();
             this.btnAdvanced = new System.Windows.Forms.Button();
             this.lbFailed = new System.Windows.Forms.ListBox();
             this.lblFailed = new System.Windows.Forms.Label();
@@ -62,7 +62,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             this.pnlSelectComponentStep.Controls.Add(this.grpInstantiationOptions);
             this.pnlSelectComponentStep.Controls.Add(this.grpSelectionOptions);
             this.pnlSelectComponentStep.Controls.Add(this.cboFriendlyName);
-            this.pnlSelectComponentStep.Controls.Add(this.label1);
+            this.pnlSelectComponentStep.Controls.Add(this.lblSelectComponent);
             this.pnlSelectComponentStep.Location = new System.Drawing.Point(12, 12);
             this.pnlSelectComponentStep.Name = "pnlSelectComponentStep";
             this.pnlSelectComponentStep.Size = new System.Drawing.Size(591, 259);
@@ -74,7 +74,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             this.grpInstantiationOptions.Controls.Add(this.radCOMUseDefArgumentValues);
             this.grpInstantiationOptions.Controls.Add(this.radCOMPromptForArgs);
             this.grpInstantiationOptions.Controls.Add(this.chkCOMUseMethods);
-            this.grpInstantiationOptions.Controls.Add(this.label4);
+            this.grpInstantiationOptions.Controls.Add(this.lblParentCreationHint);
             this.grpInstantiationOptions.Controls.Add(this.chkCOMUseProperties);
             this.grpInstantiationOptions.Location = new System.Drawing.Point(3, 131);
             this.grpInstantiationOptions.Name = "grpInstantiationOptions";
@@ -117,14 +117,14 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             this.chkCOMUseMethods.Text = "Methods";
             this.chkCOMUseMethods.UseVisualStyleBackColor = true;
             // 
-            // label4
+            // lblParentCreationHint
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(14, 25);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(537, 17);
-            this.label4.TabIndex = 0;
-            this.label4.Text = "For components that cannot be created directly, attempt to use parent component\'" +
+            this.lblParentCreationHint.AutoSize = true;
+            this.lblParentCreationHint.Location = new System.Drawing.Point(14, 25);
+            this.lblParentCreationHint.Name = "lblParentCreationHint";
+            this.lblParentCreationHint.Size = new System.Drawing.Size(537, 17);
+            this.lblParentCreationHint.TabIndex = 0;
+            this.lblParentCreationHint.Text = "For components that cannot be created directly, attempt to use parent component\'" +
     "s:";
             // 
             // chkCOMUseProperties
@@ -183,14 +183,14 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             this.cboFriendlyName.Sorted = true;
             this.cboFriendlyName.TabIndex = 1;
             // 
-            // label1
+            // lblSelectComponent
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(3, 3);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(239, 17);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Select the COM component to define";
+            this.lblSelectComponent.AutoSize = true;
+            this.lblSelectComponent.Location = new System.Drawing.Point(3, 3);
+            this.lblSelectComponent.Name = "lblSelectComponent";
+            this.lblSelectComponent.Size = new System.Drawing.Size(239, 17);
+            this.lblSelectComponent.TabIndex = 0;
+            this.lblSelectComponent.Text = "Select the COM component to define";
             // 
             // pnlSeccessfulResultsStep
             // 
@@ -229,7 +229,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             // 
             // pnlFailedResultsStep
             // 
-            this.pnlFailedResultsStep.Controls.Add(this.label5);
+            this.pnlFailedResultsStep.Controls.Add(this.lblAdvancedHint);
             this.pnlFailedResultsStep.Controls.Add(this.btnAdvanced);
             this.pnlFailedResultsStep.Controls.Add(this.lbFailed);
             this.pnlFailedResultsStep.Controls.Add(this.lblFailed);
@@ -239,13 +239,13 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
             this.pnlFailedResultsStep.TabIndex = 3;
             this.pnlFailedResultsStep.Visible = false;
             // 
-            // label5
+            // lblAdvancedHint
             // 
-            this.label5.Location = new System.Drawing.Point(8, 228);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(493, 22);
-            this.label5.TabIndex = 2;
-            this.label5.Text = "Click Advanced to attempt to manually define these components";
+            this.lblAdvancedHint.Location = new System.Drawing.Point(8, 228);
+            this.lblAdvancedHint.Name = "lblAdvancedHint";
+            this.lblAdvancedHint.Size = new System.Drawing.Size(493, 22);
+            this.lblAdvancedHint.TabIndex = 2;
+            this.lblAdvancedHint.Text = "Click Advanced to attempt to manually define these components";
             // 
             // btnAdvanced
             // 
@@ -362,13 +362,13 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
         private System.Windows.Forms.Panel pnlSeccessfulResultsStep;
         private System.Windows.Forms.Label lblSuccess;
         private System.Windows.Forms.ComboBox cboFriendlyName;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblSelectComponent;
         private System.Windows.Forms.Panel pnlFailedResultsStep;
         private System.Windows.Forms.ListBox lbSuccess;
         private System.Windows.Forms.Button btnAdvanced;
         private System.Windows.Forms.ListBox lbFailed;
         private System.Windows.Forms.Label lblFailed;
-        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label lblAdvancedHint;
         private System.Windows.Forms.GroupBox grpSelectionOptions;
         private System.Windows.Forms.RadioButton radCOMPromptToSelectComp;
         private System.Windows.Forms.RadioButton radCOMAutoIncludeAll;
@@ -376,7 +376,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
         private System.Windows.Forms.RadioButton radCOMUseDefArgumentValues;
         private System.Windows.Forms.RadioButton radCOMPromptForArgs;
         private System.Windows.Forms.CheckBox chkCOMUseMethods;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label lblParentCreationHint;
         private System.Windows.Forms.CheckBox chkCOMUseProperties;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Label lblStatus;

@@ -28,7 +28,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.panel1 = new System.Windows.Forms.Panel();
+			this.pnlStruct = new System.Windows.Forms.Panel();
 			this.chkWriteDefinition = new System.Windows.Forms.CheckBox();
 			this.btnNewMember = new System.Windows.Forms.Button();
 			this.btnDeleteMember = new System.Windows.Forms.Button();
@@ -40,23 +40,23 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 			this.btnGenerateCode = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.btnParsePrototype = new System.Windows.Forms.Button();
-			this.panel1.SuspendLayout();
+			this.pnlStruct.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.gvMembers)).BeginInit();
 			this.SuspendLayout();
 			// 
-			// panel1
+			// pnlStruct
 			// 
-			this.panel1.Controls.Add(this.chkWriteDefinition);
-			this.panel1.Controls.Add(this.btnNewMember);
-			this.panel1.Controls.Add(this.btnDeleteMember);
-			this.panel1.Controls.Add(this.gvMembers);
-			this.panel1.Controls.Add(this.lblPropMethArguments);
-			this.panel1.Controls.Add(this.txtStructName);
-			this.panel1.Controls.Add(this.lblComponentName);
-			this.panel1.Location = new System.Drawing.Point(12, 12);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(452, 242);
-			this.panel1.TabIndex = 0;
+			this.pnlStruct.Controls.Add(this.chkWriteDefinition);
+			this.pnlStruct.Controls.Add(this.btnNewMember);
+			this.pnlStruct.Controls.Add(this.btnDeleteMember);
+			this.pnlStruct.Controls.Add(this.gvMembers);
+			this.pnlStruct.Controls.Add(this.lblPropMethArguments);
+			this.pnlStruct.Controls.Add(this.txtStructName);
+			this.pnlStruct.Controls.Add(this.lblComponentName);
+			this.pnlStruct.Location = new System.Drawing.Point(12, 12);
+			this.pnlStruct.Name = "pnlStruct";
+			this.pnlStruct.Size = new System.Drawing.Size(452, 242);
+			this.pnlStruct.TabIndex = 0;
 			// 
 			// chkWriteDefinition
 			// 
@@ -176,7 +176,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
 			this.ClientSize = new System.Drawing.Size(473, 320);
 			this.ControlBox = false;
-			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.pnlStruct);
 			this.Controls.Add(this.btnGenerateCode);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnOK);
@@ -187,8 +187,8 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Library FSC - Struct Definition";
-			this.panel1.ResumeLayout(false);
-			this.panel1.PerformLayout();
+			this.pnlStruct.ResumeLayout(false);
+			this.pnlStruct.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.gvMembers)).EndInit();
 			this.ResumeLayout(false);
 		}
@@ -198,7 +198,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
 		private System.Windows.Forms.Button btnCancel;
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnGenerateCode;
-		private System.Windows.Forms.Panel panel1;
+		private System.Windows.Forms.Panel pnlStruct;
 		private System.Windows.Forms.Button btnNewMember;
 		private System.Windows.Forms.Button btnDeleteMember;
 		private System.Windows.Forms.DataGridView gvMembers;

@@ -34,7 +34,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.btnBrowse = new System.Windows.Forms.Button();
             this.radMethod = new System.Windows.Forms.RadioButton();
             this.radProperty = new System.Windows.Forms.RadioButton();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.pnlPropMeth = new System.Windows.Forms.Panel();
             this.btnPropMethDelete = new System.Windows.Forms.Button();
             this.btnPropMethNewArgument = new System.Windows.Forms.Button();
             this.btnPropMethDeleteArgument = new System.Windows.Forms.Button();
@@ -65,7 +65,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.lblDataType = new System.Windows.Forms.Label();
             this.lblDataTypeName = new System.Windows.Forms.Label();
             this.pnlStep2.SuspendLayout();
-            this.panel1.SuspendLayout();
+            this.pnlPropMeth.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gvPropMethArguments)).BeginInit();
             this.SuspendLayout();
             // 
@@ -75,7 +75,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.pnlStep2.Controls.Add(this.btnBrowse);
             this.pnlStep2.Controls.Add(this.radMethod);
             this.pnlStep2.Controls.Add(this.radProperty);
-            this.pnlStep2.Controls.Add(this.panel1);
+            this.pnlStep2.Controls.Add(this.pnlPropMeth);
             this.pnlStep2.Controls.Add(this.btnDefineStructs);
             this.pnlStep2.Controls.Add(this.tvComponent);
             this.pnlStep2.Controls.Add(this.txtDescription);
@@ -134,27 +134,27 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.radProperty.Text = "Properties";
             this.radProperty.UseVisualStyleBackColor = true;
             // 
-            // panel1
+            // pnlPropMeth
             // 
-            this.panel1.Controls.Add(this.btnPropMethDelete);
-            this.panel1.Controls.Add(this.btnPropMethNewArgument);
-            this.panel1.Controls.Add(this.btnPropMethDeleteArgument);
-            this.panel1.Controls.Add(this.cbPropMethDataType);
-            this.panel1.Controls.Add(this.chkPropMethIsEnum);
-            this.panel1.Controls.Add(this.chkPropCanWrite);
-            this.panel1.Controls.Add(this.chkPropCanRead);
-            this.panel1.Controls.Add(this.btnPropMethNew);
-            this.panel1.Controls.Add(this.lblPropMethSelect);
-            this.panel1.Controls.Add(this.cbPropMethSelection);
-            this.panel1.Controls.Add(this.gvPropMethArguments);
-            this.panel1.Controls.Add(this.lblPropMethArguments);
-            this.panel1.Controls.Add(this.lblPropMethDataType);
-            this.panel1.Controls.Add(this.txtPropMethName);
-            this.panel1.Controls.Add(this.lblPropMethName);
-            this.panel1.Location = new System.Drawing.Point(6, 154);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(512, 251);
-            this.panel1.TabIndex = 11;
+            this.pnlPropMeth.Controls.Add(this.btnPropMethDelete);
+            this.pnlPropMeth.Controls.Add(this.btnPropMethNewArgument);
+            this.pnlPropMeth.Controls.Add(this.btnPropMethDeleteArgument);
+            this.pnlPropMeth.Controls.Add(this.cbPropMethDataType);
+            this.pnlPropMeth.Controls.Add(this.chkPropMethIsEnum);
+            this.pnlPropMeth.Controls.Add(this.chkPropCanWrite);
+            this.pnlPropMeth.Controls.Add(this.chkPropCanRead);
+            this.pnlPropMeth.Controls.Add(this.btnPropMethNew);
+            this.pnlPropMeth.Controls.Add(this.lblPropMethSelect);
+            this.pnlPropMeth.Controls.Add(this.cbPropMethSelection);
+            this.pnlPropMeth.Controls.Add(this.gvPropMethArguments);
+            this.pnlPropMeth.Controls.Add(this.lblPropMethArguments);
+            this.pnlPropMeth.Controls.Add(this.lblPropMethDataType);
+            this.pnlPropMeth.Controls.Add(this.txtPropMethName);
+            this.pnlPropMeth.Controls.Add(this.lblPropMethName);
+            this.pnlPropMeth.Location = new System.Drawing.Point(6, 154);
+            this.pnlPropMeth.Name = "pnlPropMeth";
+            this.pnlPropMeth.Size = new System.Drawing.Size(512, 251);
+            this.pnlPropMeth.TabIndex = 11;
             // 
             // btnPropMethDelete
             // 
@@ -451,8 +451,8 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.Text = "Library FSC - Manual Component Definition";
             this.pnlStep2.ResumeLayout(false);
             this.pnlStep2.PerformLayout();
-            this.panel1.ResumeLayout(false);
-            this.panel1.PerformLayout();
+            this.pnlPropMeth.ResumeLayout(false);
+            this.pnlPropMeth.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gvPropMethArguments)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -464,7 +464,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Panel pnlStep2;
-        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.Panel pnlPropMeth;
         private System.Windows.Forms.DataGridView gvPropMethArguments;
         private System.Windows.Forms.Label lblPropMethArguments;
         private System.Windows.Forms.Label lblPropMethDataType;

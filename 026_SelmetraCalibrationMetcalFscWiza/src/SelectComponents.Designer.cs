@@ -32,7 +32,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
       this.radCOMUseDefArgumentValues = new System.Windows.Forms.RadioButton();
       this.radCOMPromptForArgs = new System.Windows.Forms.RadioButton();
       this.chkCOMUseMethods = new System.Windows.Forms.CheckBox();
-      this.label1 = new System.Windows.Forms.Label();
+      this.lblParentCreationHint = new System.Windows.Forms.Label();
       this.chkCOMUseProperties = new System.Windows.Forms.CheckBox();
       this.grpSelectionOptions = new System.Windows.Forms.GroupBox();
       this.radCOMAutoIncludeAll = new System.Windows.Forms.RadioButton();
@@ -79,7 +79,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
       this.grpInstantiationOptions.Controls.Add(this.radCOMUseDefArgumentValues);
       this.grpInstantiationOptions.Controls.Add(this.radCOMPromptForArgs);
       this.grpInstantiationOptions.Controls.Add(this.chkCOMUseMethods);
-      this.grpInstantiationOptions.Controls.Add(this.label1);
+      this.grpInstantiationOptions.Controls.Add(this.lblParentCreationHint);
       this.grpInstantiationOptions.Controls.Add(this.chkCOMUseProperties);
       this.grpInstantiationOptions.Location = new System.Drawing.Point(10, 348);
       this.grpInstantiationOptions.Name = "grpInstantiationOptions";
@@ -122,14 +122,14 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
       this.chkCOMUseMethods.Text = "Methods";
       this.chkCOMUseMethods.UseVisualStyleBackColor = true;
       // 
-      // label1
+      // lblParentCreationHint
       // 
-      this.label1.AutoSize = true;
-      this.label1.Location = new System.Drawing.Point(14, 25);
-      this.label1.Name = "label1";
-      this.label1.Size = new System.Drawing.Size(537, 17);
-      this.label1.TabIndex = 0;
-      this.label1.Text = "For components that cannot be created directly, attempt to use parent component\'s" +
+      this.lblParentCreationHint.AutoSize = true;
+      this.lblParentCreationHint.Location = new System.Drawing.Point(14, 25);
+      this.lblParentCreationHint.Name = "lblParentCreationHint";
+      this.lblParentCreationHint.Size = new System.Drawing.Size(537, 17);
+      this.lblParentCreationHint.TabIndex = 0;
+      this.lblParentCreationHint.Text = "For components that cannot be created directly, attempt to use parent component\'s" +
           ":";
       // 
       // chkCOMUseProperties
@@ -248,7 +248,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard {
     private System.Windows.Forms.RadioButton radCOMUseDefArgumentValues;
     private System.Windows.Forms.RadioButton radCOMPromptForArgs;
     private System.Windows.Forms.CheckBox chkCOMUseMethods;
-    private System.Windows.Forms.Label label1;
+    private System.Windows.Forms.Label lblParentCreationHint;
     private System.Windows.Forms.CheckBox chkCOMUseProperties;
     private System.Windows.Forms.GroupBox grpSelectionOptions;
     private System.Windows.Forms.RadioButton radCOMAutoIncludeAll;

@@ -10,7 +10,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
         private System.Windows.Forms.Button btnUseSecondaryNode;
         private System.Windows.Forms.Panel pnlTop;
         private System.Windows.Forms.Label lblInstructions;
-        private System.Windows.Forms.SplitContainer splitContainer1;
+        private System.Windows.Forms.SplitContainer splitContainerNodes;
         private SyncTextBox txtPrimaryNode;
         private SyncTextBox txtSecondaryNode;
 
@@ -41,15 +41,15 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.btnUsePrimaryNode = new System.Windows.Forms.Button();
             this.pnlTop = new System.Windows.Forms.Panel();
             this.lblInstructions = new System.Windows.Forms.Label();
-            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.splitContainerNodes = new System.Windows.Forms.SplitContainer();
             this.txtPrimaryNode = new Selmetra.Calibration.Metcal.Fsc.Wizard.SyncTextBox();
             this.txtSecondaryNode = new Selmetra.Calibration.Metcal.Fsc.Wizard.SyncTextBox();
             this.pnlBottom.SuspendLayout();
             this.pnlTop.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
-            this.splitContainer1.Panel1.SuspendLayout();
-            this.splitContainer1.Panel2.SuspendLayout();
-            this.splitContainer1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainerNodes)).BeginInit();
+            this.splitContainerNodes.Panel1.SuspendLayout();
+            this.splitContainerNodes.Panel2.SuspendLayout();
+            this.splitContainerNodes.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlBottom
@@ -125,22 +125,22 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.lblInstructions.Text = "The definition files being merged contain different definitions for the same item" +
     ". Select the definition to include in the merged file. ";
             // 
-            // splitContainer1
+            // splitContainerNodes
             // 
-            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.splitContainer1.Location = new System.Drawing.Point(0, 50);
-            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainerNodes.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainerNodes.Location = new System.Drawing.Point(0, 50);
+            this.splitContainerNodes.Name = "splitContainerNodes";
             // 
-            // splitContainer1.Panel1
+            // splitContainerNodes.Panel1
             // 
-            this.splitContainer1.Panel1.Controls.Add(this.txtPrimaryNode);
+            this.splitContainerNodes.Panel1.Controls.Add(this.txtPrimaryNode);
             // 
-            // splitContainer1.Panel2
+            // splitContainerNodes.Panel2
             // 
-            this.splitContainer1.Panel2.Controls.Add(this.txtSecondaryNode);
-            this.splitContainer1.Size = new System.Drawing.Size(742, 375);
-            this.splitContainer1.SplitterDistance = 371;
-            this.splitContainer1.TabIndex = 3;
+            this.splitContainerNodes.Panel2.Controls.Add(this.txtSecondaryNode);
+            this.splitContainerNodes.Size = new System.Drawing.Size(742, 375);
+            this.splitContainerNodes.SplitterDistance = 371;
+            this.splitContainerNodes.TabIndex = 3;
             // 
             // txtPrimaryNode
             // 
@@ -171,7 +171,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(742, 488);
-            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.splitContainerNodes);
             this.Controls.Add(this.pnlTop);
             this.Controls.Add(this.pnlBottom);
             this.MinimizeBox = false;
@@ -181,12 +181,12 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.pnlBottom.ResumeLayout(false);
             this.pnlTop.ResumeLayout(false);
             this.pnlTop.PerformLayout();
-            this.splitContainer1.Panel1.ResumeLayout(false);
-            this.splitContainer1.Panel1.PerformLayout();
-            this.splitContainer1.Panel2.ResumeLayout(false);
-            this.splitContainer1.Panel2.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
-            this.splitContainer1.ResumeLayout(false);
+            this.splitContainerNodes.Panel1.ResumeLayout(false);
+            this.splitContainerNodes.Panel1.PerformLayout();
+            this.splitContainerNodes.Panel2.ResumeLayout(false);
+            this.splitContainerNodes.Panel2.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainerNodes)).EndInit();
+            this.splitContainerNodes.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion

@@ -33,7 +33,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.cbExistingStructs = new System.Windows.Forms.ComboBox();
             this.radExistingStruct = new System.Windows.Forms.RadioButton();
             this.radNewStruct = new System.Windows.Forms.RadioButton();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblSelectStruct = new System.Windows.Forms.Label();
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.pnlStep3.SuspendLayout();
@@ -43,7 +43,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             // pnlStep3
             // 
             this.pnlStep3.Controls.Add(this.pnlSelectComponent);
-            this.pnlStep3.Controls.Add(this.label1);
+            this.pnlStep3.Controls.Add(this.lblSelectStruct);
             this.pnlStep3.Location = new System.Drawing.Point(12, 12);
             this.pnlStep3.Name = "pnlStep3";
             this.pnlStep3.Size = new System.Drawing.Size(460, 138);
@@ -91,13 +91,13 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
             this.radNewStruct.Text = "Create a new struct definition";
             this.radNewStruct.UseVisualStyleBackColor = true;
             // 
-            // label1
+            // lblSelectStruct
             // 
-            this.label1.Location = new System.Drawing.Point(3, 6);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(449, 38);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Select the struct definition to work with.";
+            this.lblSelectStruct.Location = new System.Drawing.Point(3, 6);
+            this.lblSelectStruct.Name = "lblSelectStruct";
+            this.lblSelectStruct.Size = new System.Drawing.Size(449, 38);
+            this.lblSelectStruct.TabIndex = 0;
+            this.lblSelectStruct.Text = "Select the struct definition to work with.";
             // 
             // btnCancel
             // 
@@ -154,7 +154,7 @@ namespace Selmetra.Calibration.Metcal.Fsc.Wizard
         private System.Windows.Forms.ComboBox cbExistingStructs;
         private System.Windows.Forms.RadioButton radExistingStruct;
         private System.Windows.Forms.RadioButton radNewStruct;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblSelectStruct;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnOK;
     }
