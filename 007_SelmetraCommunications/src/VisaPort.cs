@@ -174,10 +174,10 @@ namespace Selmetra.Communications
                // Kept in a field so the delegate stays reachable while native code holds the
                // callback, and so the same instance is passed to viUninstallHandler.
                _cbDelegate = CbNotify;
-               VisaDll.viInstallHandler((int)deviceId, VI_EVENT_SERVICE_REQ, _cbDelegate, ref _userHandle);
+               VisaDll.viInstallHandler(deviceId, VI_EVENT_SERVICE_REQ, _cbDelegate, ref _userHandle);
                // Enabling after installing means no service request can arrive before the handler
                // exists.
-               VisaDll.viEnableEvent((int)deviceId, VI_EVENT_SERVICE_REQ, VI_HNDLR, 0);
+               VisaDll.viEnableEvent(deviceId, VI_EVENT_SERVICE_REQ, VI_HNDLR, 0);
                _enableNotify = true;
             }
 
@@ -185,8 +185,8 @@ namespace Selmetra.Communications
             if (_enableNotify && !value)
             {
                // Disabling comes before uninstalling, the reverse of the turn-on order.
-               VisaDll.viDisableEvent((int)deviceId, VI_EVENT_SERVICE_REQ, VI_HNDLR);
-               VisaDll.viUninstallHandler((int)deviceId, VI_EVENT_SERVICE_REQ, _cbDelegate, ref _userHandle);
+               VisaDll.viDisableEvent(deviceId, VI_EVENT_SERVICE_REQ, VI_HNDLR);
+               VisaDll.viUninstallHandler(deviceId, VI_EVENT_SERVICE_REQ, _cbDelegate, ref _userHandle);
                _enableNotify = false;
             }
          }
@@ -204,7 +204,7 @@ namespace Selmetra.Communications
       {
          LogHelper.CommLogger?.Log($"SetAttribute (int): device: {deviceId} attribute: {attribute} attrState: {attrState}");
 
-         return VisaDll.viSetAttribute_Int32((int)deviceId, attribute, attrState);
+         return VisaDll.viSetAttribute_Int32(deviceId, attribute, attrState);
       }
 
       /// <summary>
@@ -216,7 +216,7 @@ namespace Selmetra.Communications
       {
          LogHelper.CommLogger?.Log($"SetAttribute (unit): device: {deviceId} attribute: {attribute} attrState: {attrState}");
          
-         return VisaDll.viSetAttribute_UInt32((int)deviceId, attribute, attrState);
+         return VisaDll.viSetAttribute_UInt32(deviceId, attribute, attrState);
       }
 
       /// <summary>
@@ -239,7 +239,7 @@ namespace Selmetra.Communications
       {
          LogHelper.CommLogger?.Log($"GetAttribute (uint): device: {deviceId} attribute: {attribute}");
          
-         return VisaDll.viGetAttribute_UInt32((int)deviceId, attribute, out attrState);
+         return VisaDll.viGetAttribute_UInt32(deviceId, attribute, out attrState);
       }
       #endregion
 
@@ -311,7 +311,7 @@ namespace Selmetra.Communications
 
          if (deviceId != 0)
          {
-            VisaDll.viClose((int)deviceId);
+            VisaDll.viClose(deviceId);
             // Resetting deviceId to 0 makes a second dispose skip viClose.
             deviceId = 0;
          }
@@ -325,7 +325,7 @@ namespace Selmetra.Communications
          int retCount = 0;
          int retVal = 0;
 
-         var error = VisaDll.viWrite((int)deviceId, cmd, ref retCount);
+         var error = VisaDll.viWrite(deviceId, cmd, ref retCount);
 
          ClearParameters();    // clear the state variables read by CQ spectrum analyzers
 
@@ -383,7 +383,7 @@ namespace Selmetra.Communications
 
          // Only the first count bytes of cmd are sent, and count is what the reply count is
          // checked against.
-         var error = VisaDll.viBufWrite((int)deviceId, cmd, count, ref retCount);
+         var error = VisaDll.viBufWrite(deviceId, cmd, count, ref retCount);
 
          ClearParameters();    // clear the state variables read by CQ spectrum analyzers
 
@@ -437,7 +437,7 @@ namespace Selmetra.Communications
          short stb = 0;
          int retVal = 0;
 
-         var error = VisaDll.viReadSTB((int)deviceId, ref stb);
+         var error = VisaDll.viReadSTB(deviceId, ref stb);
 
          // The status byte is the low 8 bits of the 16-bit value read. MAV is tested against
          // MavMask.
@@ -488,7 +488,7 @@ namespace Selmetra.Communications
          int returnCount = 0;
          int retVal = 0;
             
-         var error = VisaDll.viRead((int)deviceId, _buffer, _buffer.Length, ref returnCount);
+         var error = VisaDll.viRead(deviceId, _buffer, _buffer.Length, ref returnCount);
 
 
          // 0, VI_SUCCESS_TERM_CHAR and VI_SUCCESS_MAX_CNT are all successful reads. MAX_CNT means
@@ -542,7 +542,7 @@ namespace Selmetra.Communications
          LogHelper.CommLogger?.Log($"ClearPort: device: {deviceId}");
 
          int retVal = 0;
-         var error = VisaDll.viClear((int)deviceId);
+         var error = VisaDll.viClear(deviceId);
 
          // Any nonzero status, including a success code other than 0, is reported as a reset
          // error.
@@ -762,36 +762,36 @@ namespace Selmetra.Communications
          }
 
          // Open Visa address
-         var tempVar = VisaDll.viOpen(session, settings.ResourceId, VI_LOAD_CONFIG, timeout, ref deviceId);
+         var status = VisaDll.viOpen(session, settings.ResourceId, VI_LOAD_CONFIG, timeout, ref deviceId);
 
          // The raw VISA status goes out as ErrorCode. Unreachable addresses get an extra hint
          // line.
-         if (tempVar >= VI_ERROR)
+         if (status >= VI_ERROR)
          {
             var msg = $"Could not open Visa device at address {settings.ResourceId}";
 
-            if ((tempVar == VI_ERROR_NLISTENERS) || (tempVar == VI_ERROR_RSRC_NFOUND))
+            if ((status == VI_ERROR_NLISTENERS) || (status == VI_ERROR_RSRC_NFOUND))
             {
                msg = msg + Environment.NewLine + "No devices detected at this address";
             }
 
-            throw new SelmetraCommException(msg) { ErrorCode = tempVar };
+            throw new SelmetraCommException(msg) { ErrorCode = status };
          }
 
          // Clear the device
          if (_clearOnStartup)
          {
-            tempVar = VisaDll.viClear(deviceId);
-            if (tempVar >= VI_ERROR)
+            status = VisaDll.viClear(deviceId);
+            if (status >= VI_ERROR)
             {
                var msg = $"Could not clear Visa device at address {settings.ResourceId}";
 
-               if (tempVar == VI_ERROR_NLISTENERS)
+               if (status == VI_ERROR_NLISTENERS)
                {
                   msg = msg + Environment.NewLine + "No listeners detected at this address";
                }
 
-               throw new SelmetraCommException(msg) { ErrorCode = tempVar };
+               throw new SelmetraCommException(msg) { ErrorCode = status };
             }
          }
 
