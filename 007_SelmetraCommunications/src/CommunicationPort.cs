@@ -339,17 +339,17 @@ namespace Selmetra.Communications
 								switch (pollerr)
 								{
 									case 0:
-										Query.ErrorCode = 21;
+										Query.ErrorCode = Helpers.CommunicationConstants.FCERR_TIMEOUT;
 										Query.ErrorMessage = String.Format("Poll timeout: MAV not set (status: {0})", sb);
 										break;
-									case 21:
-										Query.ErrorCode = 21;
+									case Helpers.CommunicationConstants.FCERR_TIMEOUT:
+										Query.ErrorCode = Helpers.CommunicationConstants.FCERR_TIMEOUT;
 										Query.ErrorMessage = "Poll timeout: cannot get status byte";
 										break;
 									// Code 120 marks an invalid session. Setting Abort stops every
 									// retry, because a retry cannot succeed.
-									case 120:
-										Query.ErrorCode = 120;
+									case Helpers.CommunicationConstants.FCERR_INVALID_VISA_SESSION:
+										Query.ErrorCode = Helpers.CommunicationConstants.FCERR_INVALID_VISA_SESSION;
 										Query.ErrorMessage = "Invalid VISA session";
 										Abort = true;
 										break;
@@ -430,10 +430,10 @@ namespace Selmetra.Communications
 						return;
 					}
 
-					if (cmderr == 21)
+					if (cmderr == Helpers.CommunicationConstants.FCERR_TIMEOUT)
 					{
 						Query.Status = 1;
-						Query.ErrorCode = 21;
+						Query.ErrorCode = Helpers.CommunicationConstants.FCERR_TIMEOUT;
 						Query.ErrorMessage = "Write timeout";
 						return;
 					}
@@ -441,9 +441,9 @@ namespace Selmetra.Communications
 					// Some libraries don't return standard codes
 					Query.Status = 4;
 
-					if (cmderr == 120)
+					if (cmderr == Helpers.CommunicationConstants.FCERR_INVALID_VISA_SESSION)
 					{
-						Query.ErrorCode = 120;
+						Query.ErrorCode = Helpers.CommunicationConstants.FCERR_INVALID_VISA_SESSION;
 						Query.ErrorMessage = "Invalid VISA session";
 						Abort = true;
 					}
@@ -533,7 +533,7 @@ namespace Selmetra.Communications
 						{
 							Query.Status = (checkEOI ? -3 : 0);
 						}
-						else if (readerr == 21)
+						else if (readerr == Helpers.CommunicationConstants.FCERR_TIMEOUT)
 						{
 							// Check timeouts
 							if (System.DateTime.Now.Subtract(timeTimer).TotalMilliseconds < Parent.ReadTimeout)
@@ -545,7 +545,7 @@ namespace Selmetra.Communications
 							{
 								read = false;
 								Query.Status = 3;
-								Query.ErrorCode = 21;
+								Query.ErrorCode = Helpers.CommunicationConstants.FCERR_TIMEOUT;
 								Query.ErrorMessage = "Read timeout";
 								if (checkEOI)
 									Query.ErrorMessage += "  (EOI not set)";
@@ -556,9 +556,9 @@ namespace Selmetra.Communications
 							// Some libraries don't return standard codes
 							Query.Status = 6;
 
-							if (readerr == 120)
+							if (readerr == Helpers.CommunicationConstants.FCERR_INVALID_VISA_SESSION)
 							{
-								Query.ErrorCode = 120;
+								Query.ErrorCode = Helpers.CommunicationConstants.FCERR_INVALID_VISA_SESSION;
 								Query.ErrorMessage = "Invalid VISA session";
 								Abort = true;
 							}

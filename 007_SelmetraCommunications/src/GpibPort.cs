@@ -647,7 +647,7 @@ namespace Selmetra.Communications
             if (this._board == null)
             {
                 LogHelper.CommLogger?.Log(string.Format("Creating new GPIB board: {0}", this.gpibBoard));
-                this._board = new Board((int)this.gpibBoard);
+                this._board = new Board(this.gpibBoard);
             }
             // When no listener is found, the constructor does not throw. It sets LastErrorCode and
             // LastErrorMessage and returns with _device null, while _board is still created.
@@ -661,7 +661,7 @@ namespace Selmetra.Communications
                 return;
             }
             LogHelper.CommLogger?.Log(String.Format("Creating new GPIB device: Primary Address: {0} Secondary Address: {1}", this.gpibAddress, this.gpibSecondaryAddress));
-            this._device = new Device((int)this.gpibBoard, new Address(this.gpibAddress, this.gpibSecondaryAddress));
+            this._device = new Device(this.gpibBoard, new Address(this.gpibAddress, this.gpibSecondaryAddress));
             this._device.DefaultBufferSize = bufferSize;
             this._board.DefaultBufferSize = bufferSize;
             // The board number is used as the lock id, so all ports on one board share an
@@ -682,7 +682,7 @@ namespace Selmetra.Communications
                 return false;
             }
             // validate the primary and secondary addresses
-            if ((primaryAddress <= 0) || (primaryAddress > 30))
+            if ((primaryAddress <= 0) || (primaryAddress > CommunicationConstants.GPIB_ADDRESS_MAX))
             {
                 throw new Exception(string.Format("Primary address out of range: {0}", primaryAddress));
             }
@@ -690,7 +690,7 @@ namespace Selmetra.Communications
             {
                 // The range 96 to 126 holds the stored, offset secondary addresses, which are 0 to
                 // 30 before the offset.
-                if ((secondaryAddress < 96) || (secondaryAddress > 126))
+                if ((secondaryAddress < CommunicationConstants.GPIB_SECONDARY_ADDRESS_OFFSET) || (secondaryAddress > CommunicationConstants.GPIB_SECONDARY_ADDRESS_OFFSET + CommunicationConstants.GPIB_ADDRESS_MAX))
                 {
                     throw new Exception(string.Format("Secondary address out of range: {0}", secondaryAddress - 0x60));
                 }

@@ -47,9 +47,9 @@ namespace Zaltevik.Prompts
         /// <summary>
         /// Star widths share space by ratio; a long column gets 65/40 of a short one.
         /// </summary>
-        private static readonly DataGridLength _widthShort = new DataGridLength(40, DataGridLengthUnitType.Star);
-        private static readonly DataGridLength _widthMedium = new DataGridLength(50, DataGridLengthUnitType.Star);
-        private static readonly DataGridLength _widthLong = new DataGridLength(65, DataGridLengthUnitType.Star);
+        private static readonly DataGridLength _widthShort = new DataGridLength(COL_WIDTH_SHORT, DataGridLengthUnitType.Star);
+        private static readonly DataGridLength _widthMedium = new DataGridLength(COL_WIDTH_MEDIUM, DataGridLengthUnitType.Star);
+        private static readonly DataGridLength _widthLong = new DataGridLength(COL_WIDTH_LONG, DataGridLengthUnitType.Star);
 
         #endregion
 
