@@ -472,9 +472,7 @@ namespace Vellavan.Storage
 
                 // Single throws when the id matches no call sheet or more than one; the exception
                 // is logged and rethrown.
-                var callSheet = dataContext.CallSheets.Where(cs => cs.nCallSheetUID == uid).Single();
-
-                return callSheet;
+                return dataContext.CallSheets.Where(cs => cs.nCallSheetUID == uid).Single();
             }
             catch (Exception e)
             {
@@ -595,22 +593,22 @@ namespace Vellavan.Storage
                 if (number == null) return false;
 
                 var asset = GetAsset(number, false) as MtsAsset;
-                var event2 = GetLatestCalibration(asset.MtcAsset.nAssetUID);
+                var latestCalibration = GetLatestCalibration(asset.MtcAsset.nAssetUID);
 
-                if (event2 == null)
+                if (latestCalibration == null)
                 {
                     return false;
                 }
 
                 // An interval of "0" with unit "None" means no recall is due, so the asset always
                 // counts as in calibration.
-                if (event2.cInterval == "0" && event2.cIntervalUOM == "None")
+                if (latestCalibration.cInterval == "0" && latestCalibration.cIntervalUOM == "None")
                 {
                     return true;
                 }
 
                 // Any other interval without a next-maintenance date counts as out of calibration.
-                if (!event2.tNextMaintDate.HasValue)
+                if (!latestCalibration.tNextMaintDate.HasValue)
                 {
                     return false;
                 }
@@ -626,11 +624,11 @@ namespace Vellavan.Storage
                     // Compares dates only, so the whole due day counts as in calibration. For
                     // example, an asset due at 09:00 and checked at 15:00 the same day passes here
                     // but fails the full comparison below.
-                    return DateTime.Compare(DateTime.UtcNow.Date, event2.tNextMaintDate.Value.Date) <= 0;
+                    return DateTime.Compare(DateTime.UtcNow.Date, latestCalibration.tNextMaintDate.Value.Date) <= 0;
                 }
                 // The current UTC time is compared with the stored date exactly as stored.
                 // Equality counts as in calibration.
-                return DateTime.Compare(DateTime.UtcNow, event2.tNextMaintDate.Value) <= 0;
+                return DateTime.Compare(DateTime.UtcNow, latestCalibration.tNextMaintDate.Value) <= 0;
             }
             catch (Exception e)
             {
@@ -760,8 +758,7 @@ namespace Vellavan.Storage
                     throw new ApplicationException("Cannot retrieve CallSheet for Asset ID: " + assetUID);
                 }
 
-                var callSheet = GetCallSheet(callSheetUid);
-                return callSheet;
+                return GetCallSheet(callSheetUid);
             }
             catch (Exception e)
             {
@@ -859,8 +856,7 @@ namespace Vellavan.Storage
             {
                 var procedure = GetProcedure(procedureName, revision, md5, true);
                 // Null when no procedure matches the name, revision and MD5.
-                var val = procedure != null ? new Guid?(procedure.nProcedureUID) : null;
-                return val;
+                return procedure != null ? new Guid?(procedure.nProcedureUID) : null;
             }
             catch (Exception e)
             {

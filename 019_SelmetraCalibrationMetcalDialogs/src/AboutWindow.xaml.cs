@@ -183,14 +183,14 @@ namespace Selmetra.Calibration.Metcal.Dialogs
 		/// </summary>
 		private static string GetDotNetVersion()
 		{
-			var npo = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP");
-			if (npo == null)
+			var ndpKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP");
+			if (ndpKey == null)
 				return string.Empty;
 			
 			var versions = new List<Version>();
-			foreach (var skn in npo.GetSubKeyNames())
+			foreach (var skn in ndpKey.GetSubKeyNames())
 			{
-				var skNpd = npo.OpenSubKey(skn);
+				var skNpd = ndpKey.OpenSubKey(skn);
 				if (skNpd.Name.EndsWith("v4"))
 				{
 					foreach (var sksk in skNpd.GetSubKeyNames())
