@@ -97,8 +97,7 @@ namespace Selmetra.Calibration.MigrationFunctions
             string strChar = unit.Substring(0, 1);
             // The code is the UTF-16 value of that first character, for example "m" gives 109 and
             // "°" gives 176, so upper and lower case letters give different codes.
-            int ret = Convert.ToInt32(strChar[0]);
-            return ret;
+            return Convert.ToInt32(strChar[0]);
         }
 
         // Name methods.

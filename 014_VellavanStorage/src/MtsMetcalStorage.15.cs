@@ -80,14 +80,8 @@ namespace Vellavan.Storage
 
         public void CheckAndUpdateVellaVanProcedure(string instrumentLine, string pxeFilePath, string pxeVersion, ref StringBuilder sbLog)
         {
-            /// Since we have a closure with a lambda function, we need to use a value that won't 
-            /// change after the first setting (which happens in this function). If we use an argument,
-            /// it's going to change with each iteration in a loop, etc.
-            /// 
-            var instrumentLine2 = instrumentLine;
-
             StorageLogger.Log("CheckAndUpdateVellaVanProcedure", LogVerbosity.Full);
-            StorageLogger.Log("  Line: " + instrumentLine2, LogVerbosity.Quiet);
+            StorageLogger.Log("  Line: " + instrumentLine, LogVerbosity.Quiet);
             StorageLogger.Log("  Path: " + pxeFilePath, LogVerbosity.Quiet);
             StorageLogger.Log("  Version: " + pxeVersion, LogVerbosity.Quiet);
 
@@ -101,7 +95,7 @@ namespace Vellavan.Storage
                 }
 
                 sbLog.AppendLine(string.Format("{0}\t\tProcessing instrument line: {1}, for PXE: {2}.",
-                    DateTimeHelper.GetTimeStampLocal(), instrumentLine2, pxeFilePath));
+                    DateTimeHelper.GetTimeStampLocal(), instrumentLine, pxeFilePath));
 
                 string fileName = System.IO.Path.GetFileName(pxeFilePath);
 
@@ -116,7 +110,7 @@ namespace Vellavan.Storage
                         /// Category 03D30256-B643-4735-A42A-E65601DCF9CF (WORK ORDER) 
                         /// GuidHelper.KnownGuids.GuidWorkOrderProcedure...doesn't work, not same value
                         x => 
-                            x.cProcedureName.ToUpper() == instrumentLine2.ToUpper()
+                            x.cProcedureName.ToUpper() == instrumentLine.ToUpper()
                             && x.nCategoryUID != null
                             && (x.nCategoryUID == Guid.Parse("03D30256-B643-4735-A42A-E65601DCF9CF"))
                             && x.lDeleted == 0
@@ -129,7 +123,7 @@ namespace Vellavan.Storage
                 if (list.Count == 0)
                 {
                     sbLog.AppendLine(string.Format("{0}\t\tNo active procedures to update for instrument line: {1}.",
-                        DateTimeHelper.GetTimeStampLocal(), instrumentLine2));
+                        DateTimeHelper.GetTimeStampLocal(), instrumentLine));
 
                     /// This can happen for 1050's, where there is a range FROM 10500a TO 10500A50,
                     /// and lines such as 10510.  Not likely any workstations will be on version 50, or
@@ -178,7 +172,7 @@ namespace Vellavan.Storage
                 if (procedures.Count == 0)
                 {
                     sbLog.AppendLine(string.Format("{0}\t\tNo active procedures to update for instrument line: {1}.",
-                        DateTimeHelper.GetTimeStampLocal(), instrumentLine2));
+                        DateTimeHelper.GetTimeStampLocal(), instrumentLine));
                     return;
                 }
 

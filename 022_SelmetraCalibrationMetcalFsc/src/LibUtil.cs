@@ -869,8 +869,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
                 ConvertComObjParamType(param.ToString(), ref typeName);
             }
 
-            Type type = System.Type.GetType(typeName);
-            return type;
+            return System.Type.GetType(typeName);
         }
 
         /// <summary>

@@ -1078,8 +1078,7 @@ namespace Selmetra.Metcal.Editor.Project
             // also a window whose title is a trailing part of the caption.
             string mainWindowCaption = Package.DTE.MainWindow.Caption + ";Test Results;";
             string windowText = WindowUtilities.GetActiveWindowText() + ";";
-            bool rval = mainWindowCaption.Contains(windowText);
-            return rval;
+            return mainWindowCaption.Contains(windowText);
         }
 
         /// <summary>

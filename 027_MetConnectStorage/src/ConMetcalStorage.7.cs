@@ -800,8 +800,7 @@ namespace MetConnect.Storage
         {
             Log("GetProcedureForType", LogVerbosity.Debug);
             Log($"  Type: {typeUid}");
-            string result = null;
-            return result;
+            return null;
         }
 
         #endregion
