@@ -4,7 +4,7 @@ using System.Windows;
 
 namespace BackEnd.Tests
 {
-    /// <summary>The user of a job that ends with message boxes (019's MCMessageBox, on the WPF stand-in).</summary>
+    /// <summary>The user of a job that ends with message boxes (the dialogs' MCMessageBox, on the WPF stand-in).</summary>
     internal static class MessageBoxes
     {
         [ThreadStatic]

@@ -1,4 +1,4 @@
-// Stand-in for SharpHook.Native's KeyCode and KeyboardEventData (key codes of libuiohook): only the keys 024 uses.
+// Stand-in for SharpHook.Native's KeyCode and KeyboardEventData (key codes of libuiohook): only the keys the procedure editor package uses.
 namespace SharpHook.Native
 {
     public enum KeyCode : ushort

@@ -129,7 +129,7 @@ namespace BackEnd.Tests.Helpers
 
             string expected;
             using (var md5 = MD5.Create()) expected = BitConverter.ToString(md5.ComputeHash(bytes)).Replace("-", "");
-            // Hex, as 030 gives it, so it compares with the storages' ComputeMD5ForFile values.
+            // Hex, as the encryption part gives it, so it compares with the storages' ComputeMD5ForFile values.
             Assert.Equal(expected, EncryptionHelper.ComputeFileMD5(file));
             Assert.Equal(Selmetra.Calibration.Encryption.Encryption.ComputeMD5ForFile(file), EncryptionHelper.ComputeFileMD5(file));
             Assert.Throws<FileNotFoundException>(() => EncryptionHelper.ComputeFileMD5(file + ".missing"));

@@ -26,7 +26,7 @@ using Zaltevik;
 namespace BackEnd.Tests.Options
 {
     /// <summary>
-    /// The options dialog (part 004) and the instrument library (part 001). Their pages are WPF
+    /// The options dialog (MetCalOptions) and the instrument library (MetCalInstrumentLibrary). Their pages are WPF
     /// controls, which don't run here, so each job is followed through the code under the pages:
     /// the dialog's view model, the configuration manager the pages write, the page mapping and the
     /// instrument set-up layer the instrument pages call, and the run time calls of the workstation page.
@@ -179,7 +179,7 @@ namespace BackEnd.Tests.Options
             Assert.Equal(5, icm.GetConfiguredDevices(true).Count);
         }
 
-        /// <summary>A back end that keeps the workstations' configuration files (what the storages of 014/027 do over their servers).</summary>
+        /// <summary>A back end that keeps the workstations' configuration files (what the Vellavan and MetConnect storages do over their servers).</summary>
         public class ConfigFileBackEnd : MarshalByRefObject
         {
             public readonly Dictionary<string, (ConfigFileItem Item, string Text)> Files = new Dictionary<string, (ConfigFileItem, string)>();

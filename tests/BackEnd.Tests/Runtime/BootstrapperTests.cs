@@ -12,7 +12,7 @@ using Xunit;
 namespace BackEnd.Tests.Runtime
 {
     /// <summary>
-    /// Part 037's start as App.xaml makes it: the bootstrapper's constructor and Configure (with no WPF
+    /// The program's start as App.xaml makes it: the bootstrapper's constructor and Configure (with no WPF
     /// application object, so nothing hooks Startup) and GetInstance through Caliburn's IoC. metcal.ini names a
     /// shared folder holding the communication defaults; the test puts back the metcal.ini that was there. Every
     /// test that loads metcal.ini or moves the log is in this collection, so none does so in between.

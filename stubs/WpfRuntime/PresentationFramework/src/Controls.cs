@@ -1,5 +1,5 @@
 // Stands in (test run under Mono only) for the WPF panels and controls that the option and
-// instrument pages (parts 001, 004) hold as named elements, so their types load, and the panels the
+// instrument pages (MetCalInstrumentLibrary, MetCalOptions) hold as named elements, so their types load, and the panels the
 // message box and the export settings dialog are built of (their children kept); nothing is drawn.
 using System.Collections;
 using System.Collections.Generic;

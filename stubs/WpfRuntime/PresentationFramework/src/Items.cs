@@ -1,5 +1,5 @@
 // Stands in (test run under Mono only) for the WPF item controls, shapes and event arguments that the
-// runtime's views and view models (parts 011, 037) hold, so that their types load, with the members the
+// runtime's views and view models (mcr32lib, Selmetra.Calibration.Metcal) hold, so that their types load, with the members the
 // message box and the export settings dialog set (items source, selected item, image source, click); nothing
 // is drawn or clicked.
 namespace System.Windows.Controls
