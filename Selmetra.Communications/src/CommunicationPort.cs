@@ -1266,30 +1266,7 @@ namespace Selmetra.Communications
 			// compete with the async thread only for the device lock.
 			itask.Query.TimeCall = System.DateTime.Now;
 
-			// Set currentBlockingTask
-			Interlocked.Exchange(ref _currentBlockingTask, itask);
-
-			try
-			{
-				// Clear parent's exposed error values
-				LastErrorCode = 0;
-				LastErrorMessage = string.Empty;
-
-				// Execute IOTask
-				itask.TaskProc();
-			}
-			finally
-			{
-				// Reset currentBlockingTask to allow another call
-				itask.Blocking = false;
-
-				// Update error values
-				LastErrorCode = (uint)itask.Query.ErrorCode;
-				LastErrorMessage = itask.Query.ErrorMessage;
-
-				// Mark blocking call complete
-				Interlocked.Exchange(ref _currentBlockingTask, null);
-			}
+			RunBlockingTask(itask);
 
 
 			return q.Status;
@@ -1449,30 +1426,7 @@ namespace Selmetra.Communications
 			itask.Blocking = true;
 			itask.Query.TimeCall = System.DateTime.Now;
 
-			// Set currentBlockingTask
-			Interlocked.Exchange(ref _currentBlockingTask, itask);
-
-			try
-			{
-				// Clear parent's exposed error values
-				LastErrorCode = 0;
-				LastErrorMessage = string.Empty;
-
-				// Execute IOTask
-				itask.TaskProc();
-			}
-			finally
-			{
-				// Reset currentBlockingTask to allow another call
-				itask.Blocking = false;
-
-				// Update error values
-				LastErrorCode = (uint)itask.Query.ErrorCode;
-				LastErrorMessage = itask.Query.ErrorMessage;
-
-				// Mark blocking call complete
-				Interlocked.Exchange(ref _currentBlockingTask, null);
-			}
+			RunBlockingTask(itask);
 			return q.Status;
 		}
 
@@ -1520,6 +1474,19 @@ namespace Selmetra.Communications
 			itask.Blocking = true;
 			itask.Query.TimeCall = System.DateTime.Now;
 
+			RunBlockingTask(itask);
+			return q.Status;
+		}
+
+
+
+
+		/// <summary>
+		/// Runs a blocking task on the calling thread. The blocking state and the exposed error
+		/// values are reset even when the task throws.
+		/// </summary>
+		private void RunBlockingTask(IOTask itask)
+		{
 			// Set currentBlockingTask
 			Interlocked.Exchange(ref _currentBlockingTask, itask);
 
@@ -1544,10 +1511,7 @@ namespace Selmetra.Communications
 				// Mark blocking call complete
 				Interlocked.Exchange(ref _currentBlockingTask, null);
 			}
-			return q.Status;
 		}
-
-
 
 
 		/// <summary>
