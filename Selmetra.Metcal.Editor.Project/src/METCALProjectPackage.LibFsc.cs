@@ -298,15 +298,24 @@ namespace Selmetra.Metcal.Editor.Project
             EditorLogger.Log("GetSharedLibFscDefinitionFilePath");
 
             // default to LIB FSC shared directory
-            string directory = MetcalConfigurationManager.Instance.SharedDirectory;
-
-            // mapped drive must end with ":\"
-            if (directory.Trim().EndsWith(":"))
-                directory += "\\";
+            string directory = GetSharedLibFscDirectory();
 
             EditorLogger.Log("Looking in: " + directory, LogVerbosity.Debug);
 
             return Path.Combine(directory, "libraryfsc.xml");
+        }
+
+        /// <summary>
+        /// The LIB FSC shared directory; a mapped drive must end with ":\".
+        /// </summary>
+        private static string GetSharedLibFscDirectory()
+        {
+            string directory = MetcalConfigurationManager.Instance.SharedDirectory;
+
+            if (directory.Trim().EndsWith(":"))
+                directory += "\\";
+
+            return directory;
         }
 
         /// <summary>
@@ -344,11 +353,7 @@ namespace Selmetra.Metcal.Editor.Project
             EditorLogger.Log("GetSharedLibFscDataTypeMapFilePath");
             EditorLogger.Log("Path: " + MetcalConfigurationManager.Instance.SharedDirectory, LogVerbosity.Debug);
 
-            // Like the definition path, a bare mapped drive must end with ":\".
-            string directory = MetcalConfigurationManager.Instance.SharedDirectory;
-            if (directory.Trim().EndsWith(":"))
-                directory += "\\";
-            return Path.Combine(directory,
+            return Path.Combine(GetSharedLibFscDirectory(),
                 "datatypemap.xml");
         }
 
