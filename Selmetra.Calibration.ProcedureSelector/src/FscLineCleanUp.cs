@@ -18,15 +18,12 @@ namespace Selmetra.Calibration.ProcedureSelector
             // The flag removals only run when a dash is present at all.
             if (fscStatementLine.Contains("-"))
             {
-                // Each Replace removes the two-character sequence only where it stands as a switch,
+                // Each flag, in this order, is removed only where it stands as a switch,
                 // at the start of the line or after whitespace.
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-n", string.Empty);
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-a", string.Empty);
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-x", string.Empty);
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-i", string.Empty);
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-b", string.Empty);
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-w", string.Empty);
-                fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-u", string.Empty);
+                foreach (char flag in "naxibwu")
+                {
+                    fscStatementLine = Regex.Replace(fscStatementLine, @"(?<=^|\s)-" + flag, string.Empty);
+                }
             }
 
             // Removes the markers [s1] through [s20]; higher numbers are left in place. Trim after
