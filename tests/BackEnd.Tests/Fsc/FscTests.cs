@@ -117,6 +117,10 @@ namespace BackEnd.Tests.Fsc
                     Assert.Equal("7", nv.Vars["r"]);
                     Assert.Equal(0, Run("M[2] = lib.abs(-9);"));
                     Assert.Equal(9.0, reg.M[2]);
+                    // an M register written as "M[n]" among the arguments passes the register's value
+                    reg.M[3] = -4;
+                    Assert.Equal(0, Run("r = lib.abs(M[3]);"));
+                    Assert.Equal("4", nv.Vars["r"]);
                     util.Errors.Clear();
                     Assert.Equal(-1, Run("r = lib.labs(n);"));
                     Assert.Equal(new[] { LibErr.E_LIB_DEF_ERR + " labs" }, util.Errors);
@@ -145,50 +149,6 @@ namespace BackEnd.Tests.Fsc
                     util.Errors.Clear();
                     Assert.Equal(3, fsc.LibObjNameCheck("5", "COM m = \"Lab.Meter;"));
                     Assert.Equal(new[] { LibErr.E_LIB_QUOTES.ToString() }, util.Errors);
-                }
-            }
-            finally
-            {
-                fsc.LibDestroy();
-                fsc.LibGetDefStream(null, null);
-                Environment.SetEnvironmentVariable("Path", oldPath);
-            }
-        }
-
-        /// <summary>An M register written as "M[n]" among a function's arguments passes the register's value.</summary>
-        [Fact]
-        public void LibFsc_PassesAnMRegisterArgumentByItsValue()
-        {
-            var dir = NewTempDir();
-            string defFile = Path.Combine(dir, "libraryfsc.xml"), mapFile = Path.Combine(dir, "datatypemap.xml");
-            var libc = new Component { Name = "libc.so.6", CompType = ComponentType.DLL };
-            var abs = new Method { Name = "abs", ReturnDataTypeName = "int" };
-            abs.Arguments.Add(new Argument { Name = "x", DataTypeName = "int" });
-            libc.Methods.Add(abs);
-            Assert.True(libc.WriteComponent(defFile));
-            Assert.True(new DataType { Source = "int", Target = "System.Int32" }.WriteDataType(mapFile));
-
-            string libcDir = new[] { "/lib", "/lib64", "/usr/lib" }.SelectMany(d => new[] { d }.Concat(Directory.Exists(d) ? Directory.GetDirectories(d) : new string[0]))
-                .First(d => File.Exists(Path.Combine(d, "libc.so.6")));
-            string oldPath = Environment.GetEnvironmentVariable("Path");
-            var reg = new FakeMcReg();
-            var nv = new FakeMcNv();
-            var fsc = LibFsc.Instance;
-            fsc.LibDestroy();
-            try
-            {
-                Environment.SetEnvironmentVariable("Path", libcDir);
-                Assert.True(fsc.LibGetMcUtilObj(new FakeMcUtil { Folder = dir }));
-                Assert.True(fsc.LibGetMcRegObj(reg));
-                Assert.True(fsc.LibGetMcNvObj(nv));
-                using (var libStream = File.OpenRead(defFile))
-                using (var mapStream = File.OpenRead(mapFile))
-                {
-                    fsc.LibGetDefStream(libStream, mapStream);
-                    Assert.Equal(1, Run("DLL lib = \"libc.so.6\";"));
-                    reg.M[3] = -4;
-                    Assert.Equal(0, Run("r = lib.abs(M[3]);"));
-                    Assert.Equal("4", nv.Vars["r"]);
                 }
             }
             finally
