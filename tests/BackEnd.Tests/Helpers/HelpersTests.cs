@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
-using System.Threading;
 using Selmetra.Calibration.Metcal;
 using Selmetra.Calibration.Metcal.Helpers;
 using Xunit;
@@ -79,9 +78,7 @@ namespace BackEnd.Tests.Helpers
         [Fact]
         public void FloatingPointCalculator_AddsSubtractsAndRounds()
         {
-            var saved = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            try
+            InCulture(CultureInfo.InvariantCulture, () =>
             {
                 Assert.Equal(0.3, FloatingPointCalculator.Add(0.1, 0.2));
                 Assert.Equal(0.2, FloatingPointCalculator.Subtract(0.3, 0.1));
@@ -91,11 +88,7 @@ namespace BackEnd.Tests.Helpers
                 Assert.Throws<ArgumentOutOfRangeException>(() => FloatingPointCalculator.RoundToDecimalPlaces(1.5, -1));
                 Assert.Equal(15, FloatingPointCalculator.RoundToIncrement(15.8, 5));
                 Assert.Equal(1.1, FloatingPointCalculator.RoundToIncrement(1.125, 0.05));
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = saved;
-            }
+            });
         }
 
         [Fact]

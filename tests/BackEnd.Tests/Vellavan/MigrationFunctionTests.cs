@@ -1,7 +1,7 @@
 using System.Globalization;
-using System.Threading;
 using Selmetra.Calibration.MigrationFunctions;
 using Xunit;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Vellavan
 {
@@ -40,16 +40,8 @@ namespace BackEnd.Tests.Vellavan
         [Fact]
         public void NumberText_IsValidatedInTheRequestedCulture_NotTheThreadCulture()
         {
-            var saved = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
-            try
-            {
-                Assert.Equal("12.5", VellaVan.ValidateNumberString("12.5", CultureInfo.InvariantCulture));
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = saved;
-            }
+            InCulture(new CultureInfo("fr-FR"), () =>
+                Assert.Equal("12.5", VellaVan.ValidateNumberString("12.5", CultureInfo.InvariantCulture)));
         }
     }
 }

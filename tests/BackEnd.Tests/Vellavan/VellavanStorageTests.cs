@@ -17,6 +17,7 @@ using Vellavan.Client;
 using VellavanServer;
 using Xunit;
 using File = Vellavan.Client.File;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Vellavan
 {
@@ -296,18 +297,12 @@ namespace BackEnd.Tests.Vellavan
         [Fact]
         public void ResultToPoint_StoresTheTurAsWritten_WhateverTheCulture()
         {
-            var saved = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            InCulture(new CultureInfo("de-DE"), () =>
             {
                 var point = new global::Vellavan.Storage.ResultToPoint();
                 point.TransformResult(new CallSheet(), new Result { RowNum = 1, Fsc = "VSET", Tur = "4.5" }, (global::Vellavan.Storage.MtsMetcalStorage)_f.Storage);
                 Assert.Equal(4.5, point.PointExNumeric.nField030);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = saved;
-            }
+            });
         }
 
         [Fact]
