@@ -568,9 +568,9 @@ namespace Selmetra.Calibration.Metcal.Fsc
                     {
                         success = StructObjSetMemberValue(objName, valStr, structName);
 
-                        // The member is read back to report the stored value; if the set failed
-                        // and the member or object does not exist, ToString on null throws here.
-                        objValue = StructObjGetMemberValue(objName, valStr).ToString();
+                        // The member is read back to report the stored value; if the member or
+                        // object does not exist the value is null and the failed set is returned.
+                        objValue = StructObjGetMemberValue(objName, valStr)?.ToString();
                         objName = string.Format("{0}.{1}", objName, valStr);
                     }
                     break;

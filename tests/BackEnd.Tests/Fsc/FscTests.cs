@@ -135,6 +135,8 @@ namespace BackEnd.Tests.Fsc
                     Assert.Equal(0, Run("vals[2] = 4.5;"));
                     Assert.Equal(0, Run("w = vals[2];"));
                     Assert.Equal("4.5", nv.Vars["w"]);
+                    // a record or array command that fails reports the failure and sets nothing
+                    Assert.Equal(-1, Run("rec.nope = 1;"));
                     util.Errors.Clear();
                     Run("STRUCT other NEW OF Missing;");
                     Assert.Equal(new[] { LibErr.E_LIB_DEF_NO + " Missing" }, util.Errors);
