@@ -1104,7 +1104,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
                     if (isRunTime && isProceed)
                     {
                         isSuccess = StructArrayObjSetValue(objName, memberID, schVarStr, memberVariable);
-                        objectVal = StructArrayObjGetValue(objName, memberID, schVarStr).ToString();
+                        objectVal = StructArrayObjGetValue(objName, memberID, schVarStr)?.ToString();
 
                         objName = objName + "[" + memberID + "]." + schVarStr;
                     }

@@ -138,6 +138,9 @@ namespace BackEnd.Tests.Fsc
                     // a record or array command that fails reports the failure and sets nothing
                     Assert.Equal(-1, Run("rec.nope = 1;"));
                     util.Errors.Clear();
+                    Assert.Equal(-1, Run("nope[0].volt = 1;"));
+                    Assert.Contains(LibErr.E_LIB_OBJ_NONE + " nope", util.Errors);
+                    util.Errors.Clear();
                     Run("STRUCT other NEW OF Missing;");
                     Assert.Equal(new[] { LibErr.E_LIB_DEF_NO + " Missing" }, util.Errors);
 
