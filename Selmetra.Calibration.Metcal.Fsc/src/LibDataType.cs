@@ -1056,11 +1056,10 @@ namespace Selmetra.Calibration.Metcal.Fsc
                         if (objVar != null)
                             isSuccess = LibFsc.Instance.McVarSet(nvName, objVar);
 
-                        // objVar is null when the lookup throws, and then ToString below throws; a
-                        // failed lookup otherwise returns the boolean false, which is written to
-                        // the variable as a value.
+                        // objVar is null when the lookup fails, and then nothing is written to
+                        // the variable and the failure is returned.
                         objName = objName + "[" + memberID + "]";
-                        objectVal = objVar.ToString();
+                        objectVal = objVar?.ToString();
                     }
                     break;
 
@@ -1070,7 +1069,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
                     if (isRunTime && isProceed)
                     {
                         isSuccess = BasicArrayObjSetValue(objName, memberID, memberVariable);
-                        objectVal = BasicArrayObjGetValue(objName, memberID).ToString();
+                        objectVal = BasicArrayObjGetValue(objName, memberID)?.ToString();
 
                         objName = objName + "[" + memberID + "]";
                     }
@@ -1250,16 +1249,15 @@ namespace Selmetra.Calibration.Metcal.Fsc
             if (tLibArray == null)
             {
                 LibMsg.ShowErr(14122, objName);
-                // Errors are returned as the boolean false, not null, so callers see a non-null
-                // result and store false.
-                return false;
+                // Errors are returned as null, so callers store nothing and report the failure.
+                return null;
             }
 
             // gets the array size
             if (tLibArray.obj == null || tLibArray.obj.Length == 0)
             {
                 LibMsg.ShowErr(14130, objName);
-                return false;
+                return null;
             }
 
             //converts string cmd to respective cmd
@@ -1267,7 +1265,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
             if (idxX == null)
             {
                 LibMsg.ShowErr(14131, objName, idxStr);
-                return false;
+                return null;
             }
             // The index text is evaluated the same way as a size; a non-integer value that cannot
             // be converted throws here, outside any try.
@@ -1277,7 +1275,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
             if ((index < 0) || (index >= tLibArray.obj.Length))
             {
                 LibMsg.ShowErr(14132, objName, idxStr);
-                return false;
+                return null;
             }
 
             var obj = tLibArray.obj[index];
@@ -1285,7 +1283,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
             {
                 string objStr = objName + "[" + index.ToString() + "]";
                 LibMsg.ShowErr(14130, objStr);
-                return false;
+                return null;
             }
 
             object val = null;
@@ -1586,9 +1584,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
             if (tLibArray.obj == null || tLibArray.obj.Length == 0)
             {
                 LibMsg.ShowErr(14130, objName);
-                // This error path returns the boolean false while the others return null, so
-                // callers treat the two differently.
-                return false;
+                return null;
             }
 
             object idxObj = LibUtil.ConvertStringToObj(idxStr);

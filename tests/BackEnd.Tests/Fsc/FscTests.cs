@@ -140,6 +140,10 @@ namespace BackEnd.Tests.Fsc
                     util.Errors.Clear();
                     Assert.Equal(-1, Run("nope[0].volt = 1;"));
                     Assert.Contains(LibErr.E_LIB_OBJ_NONE + " nope", util.Errors);
+                    Assert.Equal(-1, Run("w = vals[0];"));
+                    Assert.Equal(0, Run("ARRAY none[0] NEW OF Rec;"));
+                    Assert.Equal(-1, Run("w = none[0].volt;"));
+                    Assert.Equal("4.5", nv.Vars["w"]);
                     util.Errors.Clear();
                     Run("STRUCT other NEW OF Missing;");
                     Assert.Equal(new[] { LibErr.E_LIB_DEF_NO + " Missing" }, util.Errors);
