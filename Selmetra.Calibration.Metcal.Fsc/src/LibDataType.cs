@@ -1602,8 +1602,8 @@ namespace Selmetra.Calibration.Metcal.Fsc
             }
 
             // Elements are always LibStruct in arrays created here, but the same list holds plain
-            // arrays, so a member read on a plain array throws on the null cast.
-            object tObj = (tLibArray.obj[index] as LibStruct).obj;
+            // arrays, so a member read on a plain array finds no record and is reported below.
+            object tObj = (tLibArray.obj[index] as LibStruct)?.obj;
             if (tObj == null)
             {
                 LibMsg.ShowErr(14122, string.Format("{0}[{1}]", tLibArray.name, idxStr));

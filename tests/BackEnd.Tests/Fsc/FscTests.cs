@@ -143,6 +143,9 @@ namespace BackEnd.Tests.Fsc
                     Assert.Equal(-1, Run("w = vals[0];"));
                     Assert.Equal(0, Run("ARRAY none[0] NEW OF Rec;"));
                     Assert.Equal(-1, Run("w = none[0].volt;"));
+                    util.Errors.Clear();
+                    Assert.Equal(-1, Run("w = vals[2].volt;"));
+                    Assert.Equal(new[] { LibErr.E_LIB_OBJ_NONE + " vals[2]" }, util.Errors);
                     Assert.Equal("4.5", nv.Vars["w"]);
                     util.Errors.Clear();
                     Run("STRUCT other NEW OF Missing;");
