@@ -346,8 +346,9 @@ namespace Selmetra.Calibration.Metcal.Fsc
                     var tField = type2.GetField(field.Name);
                     var tyepX = field.FieldType;
                     // Values whose runtime type differs from the source field type are converted
-                    // with Convert.ChangeType, which throws if no conversion exists.
-                    if (value.GetType() != tyepX)
+                    // with Convert.ChangeType, which throws if no conversion exists; a member never
+                    // assigned (null) is copied as it is.
+                    if (value != null && value.GetType() != tyepX)
                     {
                         value = Convert.ChangeType(value, tyepX);
                     }
@@ -452,7 +453,7 @@ namespace Selmetra.Calibration.Metcal.Fsc
                             sValue = Convert.ChangeType(sValue, tType);
                         }
                     }
-                    else if (sValue.GetType() != type)
+                    else if (sValue != null && sValue.GetType() != type)
                     {
                         sValue = Convert.ChangeType(sValue, type);
                     }

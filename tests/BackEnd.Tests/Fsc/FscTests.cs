@@ -131,6 +131,10 @@ namespace BackEnd.Tests.Fsc
                     Assert.Equal(0, Run("rec.volt = 5;"));
                     Assert.Equal(0, Run("v = rec.volt;"));
                     Assert.Equal("5", nv.Vars["v"]);
+                    // a copy of the record whose amp was never set
+                    object recObj = LibDataType.Instance.GetStructObjFromList("rec").obj, copy = Activator.CreateInstance(recObj.GetType());
+                    Assert.True(LibDataType.Instance.CopyStructObjValue(ref copy, recObj));
+                    Assert.Equal("5", copy.GetType().GetField("volt").GetValue(copy).ToString());
                     Assert.Equal(0, Run("ARRAY vals NEW [3];"));
                     Assert.Equal(0, Run("vals[2] = 4.5;"));
                     Assert.Equal(0, Run("w = vals[2];"));
