@@ -582,6 +582,11 @@ namespace MetConnect.Storage
                     retryCount--;
                 }
                 while (!success && retryCount > 0);
+
+                if (!success)
+                {
+                    throw new WebException($"{nameof(PostData)} failure: {uri}");
+                }
             }
             catch (WebException ex)
             {

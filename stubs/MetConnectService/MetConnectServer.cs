@@ -43,6 +43,9 @@ namespace MetConnectService
         public string PdfStyleSheet { get; set; } = "body { font-family: sans-serif; }";
         public byte[] PdfLogo { get; set; } = new byte[0];
 
+        /// <summary>When set, api/TestData/PostTestData answers with this error status, as a service in error does.</summary>
+        public int? TestDataError { get; set; }
+
         /// <summary>Adds a user whose password hash is made as the clients make it.</summary>
         public void AddUser(Guid userUid, string userName, string password, string firstName = null, string lastName = null)
         {
@@ -99,6 +102,8 @@ namespace MetConnectService
                     WriteJson(ctx, 200, JArray.FromObject(SecuritySettings(Guid.Parse(query["userUid"]))));
                     return true;
                 case "api/TestData/PostTestData":
+                    if (TestDataError != null)
+                        throw new StandInException("TestData", "The test data could not be stored.", TestDataError.Value);
                     // The body's checksum header must match, as the service checks it.
                     if (!string.Equals(ctx.Request.Headers["mc-checksum"], Fips.ComputeHash(Encoding.UTF8.GetBytes(body)), StringComparison.OrdinalIgnoreCase))
                         throw new StandInException("Checksum", "The test data does not match its checksum.");

@@ -129,6 +129,15 @@ namespace BackEnd.Tests.MetConnect
             Assert.Equal("ACC", _storage.GetResultData(workOrder, "fsc", 1));
             Assert.Single(_server.Store.Query<Point>("Points"));
             Assert.Equal("Pass", _server.Store.Query<CallSheetResult>("CallSheetResults").Single().cStatus);
+
+            // A service that errors on every try of the points' post: the save fails, and the user is told so.
+            _server.TestDataError = 500;
+            var failing = NewCalibrationRun(asset);
+            _storage.SaveResults(failing, new List<Result> { result });
+            var (failure, messages) = MessageBoxes.Answered(() => Record.Exception(() => _storage.SaveCalibration(failing, 1)));
+            Assert.IsType<System.Net.WebException>(failure);
+            Assert.Single(messages);
+            Assert.Single(_server.Store.Query<Point>("Points"));
         }
 
         [Fact]
