@@ -51,18 +51,19 @@ namespace Selmetra.Calibration.Metcal.Dialogs
             _app = app;
             _selectUserMode = selectUserMode;
             InitializeComponent();
-            DataContext = this;
 
             if (selectUserMode)
             {
                 // The visibility and selection-mode properties raise no change notification, so
-                // they are set here in the constructor and never changed later.
+                // they are set here in the constructor, before the bindings read them, and never
+                // changed later.
                 SetUserSelectMode();
             }
             else
             {
                 Title = Zaltevik.i18n.L.Instance.__("Manage_Users");
             }
+            DataContext = this;
 
             //Add this so that if a user is edited the user names can be checked from the main load
             this.Activated += (source, args) => LoadUserAccounts();
