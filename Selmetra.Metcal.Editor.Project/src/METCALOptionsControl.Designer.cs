@@ -41,6 +41,7 @@ namespace Selmetra.Metcal.Editor.Project
             this.cbSaveProcAfterHeaderChange.TabIndex = 2;
             this.cbSaveProcAfterHeaderChange.Text = "Only save procedure source when INSTRUMENT lines change";
             this.cbSaveProcAfterHeaderChange.UseVisualStyleBackColor = true;
+            this.cbSaveProcAfterHeaderChange.CheckedChanged += new System.EventHandler(this.cbSaveProcAfterHeaderChange_CheckedChanged);
             //
             // METCALOptionsControl
             //

@@ -24,6 +24,7 @@ namespace Selmetra.Metcal.Editor.Project
             this.Location = location;
 
             _optionsPage = optionsPage;
+            cbSaveProcAfterHeaderChange.Checked = _optionsPage.SaveProcAfterHeaderChange;
         }
 
         /// <summary>

@@ -363,6 +363,23 @@ namespace BackEnd.Tests.Editor
             Assert.Empty(factory.Projects);
         }
 
+        [Fact]
+        public void OptionsPage_CheckboxShowsTheSavedSettingAndTogglingItChangesTheSetting()
+        {
+            // The host's page base needs the host's threading to construct, so the page is made without it.
+            var page = (METCALOptionsPage)FormatterServices.GetUninitializedObject(typeof(METCALOptionsPage));
+            page.SaveProcAfterHeaderChange = true;
+            using (var control = new METCALOptionsControl(page, System.Drawing.Point.Empty))
+            {
+                var checkBox = control.Controls.OfType<System.Windows.Forms.CheckBox>().Single();
+                Assert.True(checkBox.Checked);
+
+                checkBox.Checked = false;
+
+                Assert.False(page.SaveProcAfterHeaderChange);
+            }
+        }
+
         /// <summary>Writes a procedure project file with its files into the test folder and loads it as the project factory does.</summary>
         private McProjectNode LoadProject(string items, string properties, params (string Name, string Text)[] files)
         {
