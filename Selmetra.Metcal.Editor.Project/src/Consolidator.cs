@@ -112,11 +112,11 @@ namespace Selmetra.Metcal.Editor.Project
                                 Progress1_Text = "Consolidate in progress..."
                             }, "");
                             cw.CancelClosesWindowImmediately = true;
-                            manulResetEvent.Set();
 
-                            //this might result in a race condition, but it should be okay because 
-                            //there is a little bit of time that passes before this is used.
+                            // Assigned before the event is set, so this thread never reads a null
+                            // window once WaitOne returns.
                             cancelWindow = cw;
+                            manulResetEvent.Set();
                             cw.ShowDialog();
                             if (cw.IsWindowCancelled)
                             {

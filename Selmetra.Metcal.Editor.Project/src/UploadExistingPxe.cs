@@ -34,8 +34,8 @@ namespace Selmetra.Metcal.Editor.Project
 
             string inputDir = string.Empty;
             List<ImportPXEMapping> importPXEMappingList = new List<ImportPXEMapping>();
-            // Assigned on the cancel-window thread once that thread builds the window; it stays
-            // null until then.
+            // Assigned on the cancel-window thread once that thread builds the window; this thread
+            // waits for that before it reads it.
             CancelWindow window = null;
 
             string lastDir = string.Empty;
@@ -127,6 +127,7 @@ namespace Selmetra.Metcal.Editor.Project
             {
                 EditorLogger.Log("Creating thread for cancel window...");
 
+                ManualResetEvent windowReady = new ManualResetEvent(false);
                 // The cancel window gets its own STA thread and dispatcher so it keeps responding
                 // while this thread compiles and uploads. All later access to it goes through
                 // window.Dispatcher.
@@ -144,6 +145,7 @@ namespace Selmetra.Metcal.Editor.Project
                     EditorLogger.Log("Creating cancel window...");
                     window = new CancelWindow(statusBar, "Upload PXEs to MET/TEAM");
                     window.Topmost = true;
+                    windowReady.Set();
                     EditorLogger.Log("Showing cancel window...");
                     // ShowDialog runs this thread's message loop until the window closes, which
                     // keeps the thread alive.
@@ -158,6 +160,8 @@ namespace Selmetra.Metcal.Editor.Project
                 // closed.
                 cancelThread.IsBackground = true;
                 cancelThread.Start();
+                windowReady.WaitOne();
+                windowReady.Close();
 
                 // Give the window a chance to open before we cause thread blocking...
                 EventProcessing.WpfDoEvents();
