@@ -44,10 +44,35 @@ namespace Zaltevik.ProcedureSplitter
             // means there is no mcproj, so create a default name property
             if (mcproj == null)
             {
-                // With no project file only the name entry exists, and no descriptions are added,
-                // so GetAllReferenceModels would throw KeyNotFoundException on the first standard
-                // key and every selection leaves the description unchanged.
+                // With no project file only the name entry and the 25 standards exist, the
+                // standards empty, since GetAllReferenceModels indexes them all; no descriptions
+                // are added, so every selection leaves the description unchanged.
                 _properties.Add(TagSelectorStrings.KEY_NAME_PROPERTY, TagSelectorStrings.KEY_NAME_DEFAULT_VALUE);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD1SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD2SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD3SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD4SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD5SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD6SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD7SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD8SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD9SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD10SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD11SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD12SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD13SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD14SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD15SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD16SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD17SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD18SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD19SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD20SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD21SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD22SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD23SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD24SETTING_PROPERTY, string.Empty);
+                _properties.Add(TagSelectorStrings.KEY_STANDARD25SETTING_PROPERTY, string.Empty);
                 return;
             }
 

@@ -72,6 +72,13 @@ namespace BackEnd.Tests.Procedures
         }
 
         [Fact]
+        public void WithoutAPackageTheReferenceListIsEmpty()
+        {
+            // The selector opened with no package has no project file: only the default name is known.
+            Assert.Equal(string.Empty, new PxePropertiesViewModel(null).GetAllReferenceModels());
+        }
+
+        [Fact]
         public void LabelsAreFoundAndBadTagsAreReportedAtTheirBlock()
         {
             Assert.True(TagMap.IsLabelStatement("  1.001  LABEL        WARM_S"));
