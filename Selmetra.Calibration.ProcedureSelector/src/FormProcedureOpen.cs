@@ -262,6 +262,9 @@ namespace Selmetra.Calibration.ProcedureSelector
                 // read in the proc.dir file
                 string[] lines = Procedures.GetProcDirLines(file);
 
+                // the flags of each procedure changed below, as they were, for a failed write
+                Dictionary<Procedure, string> oldFlags = new Dictionary<Procedure, string>();
+
                 // modify the mask for any procedures that match the ones we're modifying
                 for (int i = 0; i < rows.Count; i++)
                 {
@@ -276,6 +279,7 @@ namespace Selmetra.Calibration.ProcedureSelector
                         if (state == HiddenState.hidden && !p.Hidden ||
                             state == HiddenState.unhidden && p.Hidden)
                         {
+                            oldFlags[p] = p.Flags;
                             if (state == HiddenState.hidden)
                                 p.Hide();
                             else
@@ -321,6 +325,11 @@ namespace Selmetra.Calibration.ProcedureSelector
                 }
                 catch
                 {
+                    // proc.dir is unchanged, so the procedures get their old flags back before
+                    // the failure is reported below
+                    foreach (KeyValuePair<Procedure, string> old in oldFlags)
+                        old.Key.Flags = old.Value;
+                    throw;
                 }
             }
             catch (Exception ex)
@@ -330,7 +339,8 @@ namespace Selmetra.Calibration.ProcedureSelector
             }
 
             // The cache is written and the grid rebound even when the steps above threw, so the
-            // on-screen state follows whatever hide or unhide changes were already made in memory.
+            // on-screen state follows whatever hide or unhide changes were already made in memory
+            // (none after a failed write of proc.dir, which undoes them).
             CachedProcedures.Instance.WriteCache();
             SetDataSource();
         }

@@ -121,6 +121,44 @@ namespace BackEnd.Tests.Procedures
             Assert.Equal(Path.Combine(dir, "v1.pro"), selected.FullFileName);
         }
 
+        [Fact]
+        public void HidingWhileProcDirIsLockedIsReportedAndUndone()
+        {
+            WriteProcDir();
+            var boxes = new List<string>();
+            bool hidden = true;
+            var form = new FormProcedureOpen { Configuration = FormProcedureOpen.SelectorConfiguration.Open, EditorMode = true, AutoFind = true };
+            var grid = (DataGridView)form.Controls.Find("dataGridView1", true).Single();
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
+                {
+                    boxes.Add(box.Text);
+                    box.Close();
+                }
+            };
+            form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
+            {
+                closer.Start();
+                var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Counter 53");
+                grid.ClearSelection();
+                row.Selected = true;
+                // Another program holds proc.dir open for reading only, so it cannot be written.
+                using (new FileStream(Path.Combine(dir, "proc.dir"), FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    ((Button)form.Controls.Find("buttonHide", true).Single()).PerformClick();
+                }
+                hidden = ((Procedure)row.DataBoundItem).Hidden;
+                closer.Stop();
+                form.Close();
+            }));
+
+            form.ShowDialog();
+            Assert.Equal(new[] { "Procedure Selector" }, boxes);
+            Assert.False(hidden);                      // as before the failed write
+        }
+
         void WriteProcDir()
         {
             var entries = new[] { " EF  v1.pro       Meter 45", " E L v1.pro       Meter 45 Dual", " EFL v2.pro       Counter 53", " EFL v3.pro       Scope 20", "  FL text.pro     Source 10" };
