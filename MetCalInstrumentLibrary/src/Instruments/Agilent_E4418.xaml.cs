@@ -96,9 +96,6 @@ namespace MetCalInstrumentLibrary.Instruments
             //Set up the power sensor data
             this.SetPowerSensorData();
 
-            //Populate the controls
-            this.PopulateControls();
-
             // Reset to GPIB - pull the RS232 defaults - helps with RS232 display when migration is needed as that code path is not finished.
             if (SelectedDevice != null && SelectedDevice.DeviceCode >= DeviceCode.Agilent_E4418A && SelectedDevice.DeviceCode <= DeviceCode.Agilent_E4419B)
             {
@@ -111,6 +108,9 @@ namespace MetCalInstrumentLibrary.Instruments
                     SelectedDevice.InterfaceSettings = Selmetra.Calibration.Communications.CommunicationManager.Instance.GetDefaultCommSettings(SelectedDevice.Name).InterfaceType == Selmetra.Communications.Enumerations.InterfaceType.RS232 ? (Selmetra.Communications.Interfaces.IInterfaceSettings)new Selmetra.Communications.Settings.GpibSettings() : Selmetra.Calibration.Communications.CommunicationManager.Instance.GetDefaultCommSettings(SelectedDevice.Name).ToInterfaceSettings();
                 }
             }
+
+            //Populate the controls, after the reset so the interfaces control shows and keeps GPIB
+            this.PopulateControls();
 
             return true;
         }
