@@ -186,8 +186,8 @@ namespace Selmetra.Metcal.Editor.Project
 
                         // If the user cancelled during mapping, the empty list is reported as a
                         // cancellation rather than as nothing to update.
-                        string msg = window != null && window.IsWindowCancelled ? "Upload process cancelled." : "No procedures to update found in MET/TEAM.";
-                        System.Windows.Forms.MessageBoxIcon icon = window != null && window.IsWindowCancelled ? System.Windows.Forms.MessageBoxIcon.Warning : System.Windows.Forms.MessageBoxIcon.Information;
+                        string msg = window.IsWindowCancelled ? "Upload process cancelled." : "No procedures to update found in MET/TEAM.";
+                        System.Windows.Forms.MessageBoxIcon icon = window.IsWindowCancelled ? System.Windows.Forms.MessageBoxIcon.Warning : System.Windows.Forms.MessageBoxIcon.Information;
 
                         EditorLogger.Log(msg);
 
@@ -228,7 +228,7 @@ namespace Selmetra.Metcal.Editor.Project
                     si.Progress2_MAXValue = 100.0f;
                     si.Progress2_Value = 50.0f;
 
-                    if (window != null) CommonUtils.UpdateBuildStatus(window, si);
+                    CommonUtils.UpdateBuildStatus(window, si);
 
                     // Starts at 1 so that the last mapping fills the first bar.
                     int loopIndex = 1;
@@ -237,7 +237,7 @@ namespace Selmetra.Metcal.Editor.Project
                     {
                         // After a cancel the remaining mappings are skipped rather than breaking
                         // out, so the collected sql is still logged below.
-                        if (window == null || window.IsWindowCancelled == false)
+                        if (window.IsWindowCancelled == false)
                         {
                             ProgressWinInfo statusInfo = new ProgressWinInfo();
                             statusInfo.UseDualProgressBars = true;
@@ -252,7 +252,7 @@ namespace Selmetra.Metcal.Editor.Project
                             // 100.
                             statusInfo.Progress2_Value = ((int)statusInfo.Progress1_Value * 50 / (int)statusInfo.Progress1_MAXValue) + 50;
 
-                            if (window != null) CommonUtils.UpdateBuildStatus(window, statusInfo);
+                            CommonUtils.UpdateBuildStatus(window, statusInfo);
 
                             // A failure on one mapping is logged, and the loop goes on with the
                             // next one.
@@ -282,8 +282,8 @@ namespace Selmetra.Metcal.Editor.Project
                 // Close Cancel Window
                 if (window != null) window.Dispatcher.Invoke(new Action(() => { window.Close(); }));
 
-                string outcome = window != null && window.IsWindowCancelled ? "cancelled" : "complete";
-                System.Windows.Forms.MessageBoxIcon outcomeIcon = window != null && window.IsWindowCancelled ? System.Windows.Forms.MessageBoxIcon.Warning : System.Windows.Forms.MessageBoxIcon.Information;
+                string outcome = window.IsWindowCancelled ? "cancelled" : "complete";
+                System.Windows.Forms.MessageBoxIcon outcomeIcon = window.IsWindowCancelled ? System.Windows.Forms.MessageBoxIcon.Warning : System.Windows.Forms.MessageBoxIcon.Information;
 
                 EditorLogger.Log("Upload process " + outcome);
 
