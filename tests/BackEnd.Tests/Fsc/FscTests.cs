@@ -335,16 +335,7 @@ namespace BackEnd.Tests.Fsc
             {
                 try
                 {
-                    var closer = new Timer { Interval = 100 };
-                    closer.Tick += (s, e) =>
-                    {
-                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                        {
-                            messages.Add(box.Text);
-                            box.Close();
-                        }
-                    };
-                    closer.Start();
+                    var closer = StartModalBoxCloser(messages);
 
                     var wizard = new Wizard(defFile, ComponentType.COM);
                     wizard.Show();

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Selmetra.Calibration.Metcal.Configuration;
 using Selmetra.Calibration.ProcedureSelector;
 using Xunit;
+using static BackEnd.Tests.TestSupport;
 
 namespace BackEnd.Tests.Procedures
 {
@@ -129,18 +130,9 @@ namespace BackEnd.Tests.Procedures
             bool hidden = true;
             var form = new FormProcedureOpen { Configuration = FormProcedureOpen.SelectorConfiguration.Open, EditorMode = true, AutoFind = true };
             var grid = (DataGridView)form.Controls.Find("dataGridView1", true).Single();
-            var closer = new Timer { Interval = 100 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
-                {
-                    boxes.Add(box.Text);
-                    box.Close();
-                }
-            };
             form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
             {
-                closer.Start();
+                var closer = StartModalBoxCloser(boxes, form);
                 var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Counter 53");
                 grid.ClearSelection();
                 row.Selected = true;
